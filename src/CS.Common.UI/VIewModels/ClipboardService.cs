@@ -1,0 +1,14 @@
+using Dratalix.CS.DaliGwDca.Common.Extensions;
+using System.Windows;
+using System.Xml.Serialization;
+
+namespace Dratalix.CS.DaliGwDca.Common
+{
+    public class ClipboardService : IClipboard
+    {
+        public void SetText(string _sText)
+        {
+            System.Windows.ClipboardExtension.SetTextAsync(_sText);
+        }
+    }
+}

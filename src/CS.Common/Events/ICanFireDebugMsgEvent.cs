@@ -1,0 +1,9 @@
+using System;
+
+namespace Dratalix.CS.DaliGwDca
+{
+    public interface ICanFireDebugMsgEvent
+    {
+        event EventHandler<Events.DebugMessageEventArgs> DebugMessageEvent;
+    }
+}

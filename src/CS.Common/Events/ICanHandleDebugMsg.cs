@@ -1,0 +1,7 @@
+namespace Dratalix.CS.DaliGwDca
+{
+    public interface ICanHandleDebugMsg
+    {
+        void OnDebugMessageEvent(object sender, Events.DebugMessageEventArgs e);
+    }
+}

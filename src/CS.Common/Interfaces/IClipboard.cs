@@ -1,0 +1,7 @@
+namespace Dratalix.CS.DaliGwDca
+{
+    public interface IClipboard
+    {
+        void SetText(string _sText);
+    }
+}

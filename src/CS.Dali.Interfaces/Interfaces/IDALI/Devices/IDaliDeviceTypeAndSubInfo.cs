@@ -1,0 +1,8 @@
+namespace Dratalix.CS.DaliGwDca
+{
+    public interface IDaliDeviceTypeAndSubInfo
+    {
+        EnumDaliDeviceType DaliDeviceType { get; }
+        SubInformationOfDaliDeviceType SubInfo { get; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Dratalix.CS.DaliGwDca
+{
+    public interface ICommandParameterColourAndBrightness
+    {
+        // uint: Colour for DaliColourType.Rgb and DaliColourType.Rgbw
+        uint Colour { get; }
+        byte Brightness { get; }
+    }
+}

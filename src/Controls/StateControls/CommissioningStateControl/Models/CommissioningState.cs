@@ -1,0 +1,12 @@
+namespace Dratalix.CS.DaliGwDca.Controls.StateControls
+{
+    public class CommissioningState : CommissioningStateControlView
+    {
+        public CommissioningState()
+            : base()
+        {
+
+        }
+    }
+
+}

@@ -1,0 +1,9 @@
+namespace Dratalix.CS.DaliGwDca
+{
+    public partial class CommissionDevicesWorkerResult
+    {
+        public CommissionDevicesWorkerResult()
+        {
+        }
+    }
+}

@@ -1,0 +1,92 @@
+using System;
+using Dratalix.CS.DaliGwDca.Exceptions;
+using Dratalix.CS.DaliGwDca.Events;
+using Dratalix.Knx.Ets.Sdk;
+using Dratalix.Knx.Ets.Sdk.EtsObject;
+
+namespace Dratalix.CS.DaliGwDca
+{
+	public class DeviceParameterGlobal : DeviceParameterBase, IDeviceParameterGlobal
+	{
+        #region Properties
+
+		public EnumDaliSystemConfiguration DaliSystemConfiguration { get { return GetDaliSystemConfiguration(); } }
+
+		public Boolean ErrorStateGlobal { get { return GetErrorStateGlobal(); } }
+
+		public Boolean ErrorStateDaliSystem1 { get { return GetErrorStateDaliSystem1(); } }
+
+		public Boolean ErrorStateDaliSystem2 { get { return GetErrorStateDaliSystem2(); } }
+        #endregion
+
+
+		public DeviceParameterGlobal(IParameterManager _parameterManager)
+			: base(_parameterManager)
+		{
+		}
+
+        #region Private methods
+
+		EnumDaliSystemConfiguration GetDaliSystemConfiguration()
+		{
+			EnumDaliSystemConfiguration eDaliSystemConfiguration = EnumDaliSystemConfiguration.DaliSystem1;
+			UInt32 nParameterId = 200001;
+
+			Byte? bValue = (Byte?)Parameters.GetParameterValueRestriction(nParameterId);
+
+			if (bValue != null)
+			{
+				eDaliSystemConfiguration = DaliHelper.ToEnumDaliSystemConfiguration(bValue.Value);
+			}
+			else
+			{
+				throw new EtsDatabaseParameterExcpetion(nParameterId);
+			}
+
+			return eDaliSystemConfiguration;
+		}
+
+		Boolean GetErrorStateGlobal()
+		{
+			UInt32 nParameterId = 200002;
+
+			Byte? bValue = Parameters.GetParameterValueUInt08(nParameterId);
+
+			if (bValue == null)
+			{
+				throw new EtsDatabaseParameterExcpetion(nParameterId);
+			}
+
+			return Convert.ToBoolean(bValue.Value);
+		}
+
+		Boolean GetErrorStateDaliSystem1()
+		{
+			UInt32 nParameterId = 200003;
+
+			Byte? bValue = Parameters.GetParameterValueUInt08(nParameterId);
+
+			if (bValue == null)
+			{
+				throw new EtsDatabaseParameterExcpetion(nParameterId);
+			}
+
+			return Convert.ToBoolean(bValue.Value);
+		}
+
+		Boolean GetErrorStateDaliSystem2()
+		{
+			UInt32 nParameterId = 200004;
+
+			Byte? bValue = Parameters.GetParameterValueUInt08(nParameterId);
+
+			if (bValue == null)
+			{
+				throw new EtsDatabaseParameterExcpetion(nParameterId);
+			}
+
+			return Convert.ToBoolean(bValue.Value);
+		}
+        #endregion
+	}
+}

@@ -1,0 +1,8 @@
+namespace Dratalix.CS.DaliGwDca.Controls.StateControls
+{
+  public enum EnumCommissioningState
+  {
+    NotCommissioned = 0,
+    Commissioned
+  }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Dratalix.CS.DaliGwDca.Events
+{
+  public interface ICanFireDeviceLastModifiedChangedEvent
+  {
+    event EventHandler<DeviceLastModifiedChangedEventArgs> DeviceLastModifiedChanged;
+  }
+}

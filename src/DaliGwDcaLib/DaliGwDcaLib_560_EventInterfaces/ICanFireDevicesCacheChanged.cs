@@ -1,0 +1,10 @@
+using System;
+using System.Collections.Specialized;
+
+namespace Dratalix.CS.DaliGwDca.Events
+{
+  public interface ICanFireDevicesCacheChanged
+  {
+    event EventHandler<NotifyCollectionChangedEventArgs> DevicesCacheChanged;
+  }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Dratalix.CS.DaliGwDca.Events
+{
+  public interface ICanFireUpdateGatewayFunctionStateEvent
+  {
+    event EventHandler<UpdateGatewayFunctionStateEventArgs> UpdateGatewayFunctionState;
+  }
+}

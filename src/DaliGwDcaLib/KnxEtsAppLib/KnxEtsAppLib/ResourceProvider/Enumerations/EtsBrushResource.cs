@@ -1,0 +1,14 @@
+namespace Dratalix.Knx.Ets.Common.Resources.Enumerations
+{
+  public enum EtsBrushResource
+  {
+    Toolbar,
+    DataGridHeader,
+    DashboardNavigation,
+    TreeToolbar,
+    QuickActionsBackground,
+    SelectionBorder,
+    SelectionBackground,
+    SidebarTabBackground
+  }
+}

@@ -1,0 +1,8 @@
+namespace Dratalix.Knx.Ets.Sdk.Product;
+
+using Common.Types.Enumerations;
+
+public interface IParameterTypeColor : IParameterType
+{
+    ColorSpace Space { get; }
+}

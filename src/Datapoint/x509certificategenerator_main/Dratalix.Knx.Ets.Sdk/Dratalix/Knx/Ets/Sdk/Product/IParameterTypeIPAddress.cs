@@ -1,0 +1,9 @@
+namespace Dratalix.Knx.Ets.Sdk.Product;
+
+using Common.Types.Enumerations;
+
+public interface IParameterTypeIPAddress : IParameterType
+{
+    IPAddressTypes AddressType { get; }
+    IPAddressVersions Version { get; }
+}

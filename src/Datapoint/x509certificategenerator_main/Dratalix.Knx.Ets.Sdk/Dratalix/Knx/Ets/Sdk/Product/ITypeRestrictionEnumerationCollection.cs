@@ -1,0 +1,9 @@
+namespace Dratalix.Knx.Ets.Sdk.Product;
+
+using System.Collections.Generic;
+
+public interface ITypeRestrictionEnumerationCollection : IEnumerable<ITypeRestrictionEnumeration>
+{
+    ITypeRestrictionEnumeration this[int index] { get; }
+    IParameterTypeRestriction Parent { get; }
+}

@@ -1,0 +1,86 @@
+using System.Linq;
+using MigraDoc.DocumentObjectModel;
+
+namespace Dratalix.CS.DaliGwDca
+{
+    /// <summary>
+    /// Defines the styles that are used in this document
+    /// </summary>
+    public class Styles
+    {
+        public static void DefineStyles(MigraDoc.DocumentObjectModel.Document document)
+        {
+            // Get the predefined style Normal.
+            MigraDoc.DocumentObjectModel.Style style = document.Styles["Normal"];
+            // Because all styles are derived from Normal, the next line changes the 
+            // font of the whole document. Or, more exactly, it changes the font of
+            // all styles and paragraphs that do not redefine the font.
+            style.Font.Name = "Segoe UI";
+            style.Font.Color = MigraDoc.DocumentObjectModel.Colors.Black;
+
+
+            document.Styles.AddStyle("TextNormalBold", "Normal").Font.Bold = true;
+            document.Styles.AddStyle("TextNormalCenterd", "Normal").ParagraphFormat.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Center;
+            document.Styles.AddStyle("TextNormalBoldCentered", "TextNormalBold").ParagraphFormat.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Center;
+
+            style = document.Styles.AddStyle("Text1", "Normal");
+            style.Font.Size = (Unit)14;
+            style.ParagraphFormat.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Left;
+            document.Styles.AddStyle("Text2", "Text1").Font.Size = (Unit)11;
+
+            document.Styles.AddStyle("TextBold1", "Text1").Font.Bold = true;
+            document.Styles.AddStyle("TextBold2", "Text2").Font.Bold = true;
+
+            var styleTextSpaced1 = document.Styles.AddStyle("TextSpaced1", "Text1");
+            styleTextSpaced1.ParagraphFormat.SpaceBefore = (Unit)3;
+            styleTextSpaced1.ParagraphFormat.SpaceAfter = (Unit)3;
+
+            var styleTextSpaced2 = document.Styles.AddStyle("TextSpaced2", "Text2");
+            styleTextSpaced2.ParagraphFormat.SpaceBefore = (Unit)3;
+            styleTextSpaced2.ParagraphFormat.SpaceAfter = (Unit)3;
+
+            var styleTextBoldSpaced1 = document.Styles.AddStyle("TextBoldSpaced1", "TextBold1");
+            styleTextBoldSpaced1.ParagraphFormat.SpaceBefore = (Unit)3;
+            styleTextBoldSpaced1.ParagraphFormat.SpaceAfter = (Unit)3;
+
+            var styleTextBoldSpaced2 = document.Styles.AddStyle("TextBoldSpaced2", "TextBold2");
+            styleTextBoldSpaced2.ParagraphFormat.SpaceBefore = (Unit)3;
+            styleTextBoldSpaced2.ParagraphFormat.SpaceAfter = (Unit)3;
+
+
+            // Heading1 to Heading9 are predefined styles with an outline level. An outline level
+            // other than BodyText automatically creates the outline (or bookmarks) 
+            // in PDF.
+
+            style = document.Styles["Heading1"];
+            style.Font.Size = 16;
+            style.Font.Bold = true;
+            style.ParagraphFormat.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Center;
+            style.ParagraphFormat.SpaceBefore = (Unit)6;
+            style.ParagraphFormat.SpaceAfter = (Unit)6;
+            style.ParagraphFormat.KeepWithNext = true;
+
+            var styleHeader2 = document.Styles.AddStyle("Heading2", "Heading1");
+            styleHeader2.Font.Size = 14;
+            styleHeader2.ParagraphFormat.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Left;
+
+            var styleHeader3 = document.Styles.AddStyle("Heading3", "Heading1");
+            styleHeader3.Font.Size = 11;
+            styleHeader3.ParagraphFormat.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Left;
+            styleHeader3.ParagraphFormat.SpaceBefore = 12;
+
+            style = document.Styles.AddStyle("Legend", "Heading2");
+            style.ParagraphFormat.SpaceBefore = (Unit)18;
+
+            // Add a right aligned tab stop to the predefined style Header
+            document.Styles["Header"]
+                .ParagraphFormat
+                .AddTabStop("16cm", MigraDoc.DocumentObjectModel.TabAlignment.Right);
+
+            // Add a centered tab stop to the predefined style Footer
+            document.Styles["Footer"]
+                .ParagraphFormat
+                .AddTabStop("8cm", MigraDoc.DocumentObjectModel.TabAlignment.Center);
+        }
+    }
+}

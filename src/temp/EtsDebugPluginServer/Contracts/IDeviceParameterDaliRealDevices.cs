@@ -1,0 +1,12 @@
+namespace Dratalix.CS.DaliGwDca
+{
+    public interface IDeviceParameterDaliRealDevices : ICanFireDebugMsgEvent
+    {
+        #region Methods
+
+        IDeviceParameterDaliRealDevice GetRealDevice(uint _nNumber);
+        void ResetToDefault();
+
+        #endregion
+    }
+}

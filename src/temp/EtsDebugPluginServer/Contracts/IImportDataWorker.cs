@@ -1,0 +1,9 @@
+namespace Dratalix.CS.DaliGwDca
+{
+    using System;
+
+    public interface IImportDataWorker : IBackgroundWorker, IDisposable, ICanFireDebugMsgEvent
+    {
+        void DoImportDataAsync(ImportDataWorkerArgs _args);
+    }
+}

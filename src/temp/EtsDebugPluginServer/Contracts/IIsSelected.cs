@@ -1,0 +1,7 @@
+namespace Dratalix.CS.DaliGwDca
+{
+    public interface IIsSelected
+    {
+        bool IsSelected { get; set; }
+    }
+}

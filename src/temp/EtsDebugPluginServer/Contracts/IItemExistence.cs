@@ -1,0 +1,9 @@
+namespace Dratalix.CS.DaliGwDca
+{
+    using System;
+
+    public interface IItemExistence
+    {
+        Boolean Exists();
+    }
+}
