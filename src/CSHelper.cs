@@ -74,7 +74,7 @@ namespace Dratalix.CS.DaliGwDca
 
         public static string GetDirectoryFromAssembly() => Path.GetDirectoryName(CSHelper.GetLocationFromAssembly());
 
-        public static bool ArraysEqual(byte[] _ba1, byte[] _ba2, bool _fUseLengthOfSecondArray = false)
+        public static bool ArraysEqual(this byte[] _ba1, byte[] _ba2, bool _fUseLengthOfSecondArray = false)
         {
             if (_ba1 == null)
                 throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", (object)nameof(_ba1)));
@@ -265,7 +265,7 @@ namespace Dratalix.CS.DaliGwDca
         }
 
         public static string ConvertByteArrayWithAsciiDataToString(
-            byte[] _baAsciiData,
+            this byte[] _baAsciiData,
             bool _fIgnoreZeroTermination = false)
         {
             if (_baAsciiData == null)
@@ -400,7 +400,7 @@ namespace Dratalix.CS.DaliGwDca
             return flag;
         }
 
-        public static ushort GetWordFromByteArray(byte[] _abData, uint _dwIndex = 0)
+        public static ushort GetWordFromByteArray(this byte[] _abData, uint _dwIndex = 0)
         {
             if (_abData == null)
                 throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", (object)nameof(_abData)));
@@ -494,14 +494,14 @@ namespace Dratalix.CS.DaliGwDca
             return str.Replace('\n', ' ');
         }
 
-        public static int GetUtf8ByteLengthFromString(string _sText)
+        public static int GetUtf8ByteLengthFromString(this string _sText)
         {
             if (_sText == null)
                 throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", (object)nameof(_sText)));
             return Encoding.UTF8.GetBytes(_sText).Length;
         }
 
-        public static string ShortenTextToUtf8ByteLength(string _sText, int _nNewUtf8ByteLength)
+        public static string ShortenTextToUtf8ByteLength(this string _sText, int _nNewUtf8ByteLength)
         {
             if (_sText == null)
                 throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", (object)nameof(_sText)));

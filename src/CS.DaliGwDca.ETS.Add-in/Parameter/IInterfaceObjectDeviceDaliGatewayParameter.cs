@@ -3,7 +3,7 @@ using System;
 
 namespace Dratalix.CS.DaliGwDca
 {
-    public interface IInterfaceObjectDaliSystem
+    public interface IInterfaceObjectDeviceDaliGatewayParameter
     {
         EnumDaliSystem DaliSystem { get; }
         ushort Index { get; }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Dratalix.CS.DaliGwDca
 {
-    public interface IInterfaceObjectDevice
+    public interface IInterfaceObjectDeviceParameter
     {
         ushort Index { get; }
         

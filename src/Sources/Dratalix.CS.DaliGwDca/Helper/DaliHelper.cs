@@ -354,7 +354,7 @@ namespace Dratalix.CS.DaliGwDca
 			return eResult;
 		}
 
-		public static EnumDaliChannelType ToEnumDaliChannelType(uint _nDaliChannelType)
+		public static EnumDaliChannelType ToEnumDaliChannelType(this uint _nDaliChannelType)
 		{
 			EnumDaliChannelType eResult;
 

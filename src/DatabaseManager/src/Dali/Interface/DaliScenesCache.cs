@@ -8,7 +8,7 @@ using Dratalix.CS.DaliGwDca.Events;
 
 namespace Dratalix.CS.DaliGwDca
 {
-    public interface IDaliScenesCache : IDisposableObject, ICanFireScenesCacheChanged, ICanFireDebugMsgEvent
+    public interface IDaliScenesCache : IDisposable, IDisposableObject, ICanFireScenesCacheChanged, ICanFireDebugMsgEvent
     {
         Dictionary<Guid, IDaliScene> DaliScenes { get; }
 
