@@ -1,4 +1,3 @@
-using Dratalix.CS.DaliGwDca.Common.Extensions;
 using System.Windows;
 using System.Xml.Serialization;
 
@@ -8,7 +7,7 @@ namespace Dratalix.CS.DaliGwDca.Common
     {
         public void SetText(string _sText)
         {
-            System.Windows.ClipboardExtension.SetTextAsync(_sText);
+            new CSClipboardWrapper().SetText(_sText);
         }
     }
 }

@@ -1,4 +1,4 @@
-using Dratalix.CS.Mvvm.Framework;
+using Mvvm.Framework;
 using System;
 using System.ComponentModel;
 
