@@ -4,10 +4,11 @@ using Dratalix.CS.Extensions;
 using Dratalix.CS.KnxEtsAppLibrary;
 using Dratalix.CS.KnxEtsAppLibrary.MessageBoxes;
 using Dratalix.Knx.Ets.Sdk.Project;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.MigraDoc.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.Rendering;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -75,6 +76,7 @@ namespace Dratalix.CS.DaliGwDca
             m_VirtualDaliDeviceManager2 = _virtualDaliDeviceManager2;
             m_RealDaliDeviceManager2 = _realDaliDeviceManager2;
             m_sImagePath = Path.Combine(CSHelper.GetDirectoryFromAssembly(), "Images");
+            ImageSource.ImageSourceImpl = new PdfSharpCore.Utils.ImageSharpImageSource<SixLabors.ImageSharp.PixelFormats.Rgba32>();
             ResetDocument();
         }
 
@@ -228,7 +230,7 @@ namespace Dratalix.CS.DaliGwDca
             // create paragraph 3 with image
             Paragraph _paragraph3 = new Paragraph();
             _paragraph3.Format.Alignment = ParagraphAlignment.Right;
-            Image _image = _paragraph3.AddImage(MakeImagePath(_sHeaderImage));
+            Image _image = _paragraph3.AddImage(ImageSource.FromFile(MakeImagePath(_sHeaderImage)));
             _image.Height = "8.5mm";
 
             // and add paragraph 3 to cell 3
@@ -415,7 +417,7 @@ namespace Dratalix.CS.DaliGwDca
             {
                 Style = _sStyle
             };
-            Image _image = _paragraph.AddImage(_sFile);
+            Image _image = _paragraph.AddImage(ImageSource.FromFile(_sFile));
             _image.Height = "3mm";
             _paragraph.AddText(_sText);
 
@@ -516,7 +518,7 @@ namespace Dratalix.CS.DaliGwDca
             {
                 Style = _sStyle
             };
-            Image _image = _paragraph.AddImage(_sFile);
+            Image _image = _paragraph.AddImage(ImageSource.FromFile(_sFile));
             _image.Height = "3mm";
             _paragraph.AddText(_sText);
 
@@ -623,7 +625,7 @@ namespace Dratalix.CS.DaliGwDca
             List<List<Paragraph>> _liContent = GetCommomInfoContent();
 
             /* Border color */
-            Color _colBorder = MigraDoc.DocumentObjectModel.Colors.Transparent;
+            Color _colBorder = MigraDocCore.DocumentObjectModel.Colors.Transparent;
 
             /* Line break */
             _section.AddParagraph();
@@ -692,7 +694,7 @@ namespace Dratalix.CS.DaliGwDca
             List<List<string>> _liContent = GetDeviceInfoContent();
 
             /* Border color */
-            Color _colBorder = MigraDoc.DocumentObjectModel.Colors.Black;
+            Color _colBorder = MigraDocCore.DocumentObjectModel.Colors.Black;
 
             _section.Add(CreateStringTable(DocumentConstants.liCOLUMN_SIZES_DEVICE_INFO, _colBorder, _liContent));
         }
@@ -728,7 +730,7 @@ namespace Dratalix.CS.DaliGwDca
             List<List<string>> _liContent = GetExplanationGroupContent();
 
             /* Border color */
-            Color _colBorder = MigraDoc.DocumentObjectModel.Colors.Black;
+            Color _colBorder = MigraDocCore.DocumentObjectModel.Colors.Black;
 
             _section.Add(CreateStringTable(DocumentConstants.liCOLUMN_SIZES_EXPLANATION_GROUP, _colBorder, _liContent));
         }
@@ -794,7 +796,7 @@ namespace Dratalix.CS.DaliGwDca
             List<List<string>> _liContent = GetExplanationDeviceContent();
 
             /* Border color */
-            Color _colBorder = MigraDoc.DocumentObjectModel.Colors.Black;
+            Color _colBorder = MigraDocCore.DocumentObjectModel.Colors.Black;
 
             _section.Add(CreateStringTable(DocumentConstants.liCOLUMN_SIZES_EXPLANATION_DEVICE, _colBorder, _liContent));
         }
@@ -825,7 +827,7 @@ namespace Dratalix.CS.DaliGwDca
             List<List<Paragraph>> _liContent = GetExplanationStateContent();
 
             /* Border color */
-            Color _colBorder = MigraDoc.DocumentObjectModel.Colors.Black;
+            Color _colBorder = MigraDocCore.DocumentObjectModel.Colors.Black;
 
             _section.Add(CreateParagraphTable(DocumentConstants.liCOLUMN_SIZES_EXPLANATION_STATE, _colBorder, _liContent));
         }
@@ -941,7 +943,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             /* Create headline (header) */
             Table _table = new Table();
-            _table.Borders.Color = MigraDoc.DocumentObjectModel.Colors.Transparent;
+            _table.Borders.Color = MigraDocCore.DocumentObjectModel.Colors.Transparent;
             int columns = AddColumnsToGroupTable(_table, liColumnSizes);
 
             string _sName = Properties.Resources.sChName;
@@ -966,7 +968,7 @@ namespace Dratalix.CS.DaliGwDca
             {
                 _table.SetEdge(0, 0, columns, 1, Edge.Top | Edge.Left | Edge.Right | Edge.Interior, styleBdr, unitBdrWidth, colBdrHeadline);
             }
-            _table.Format.Shading.Color = MigraDoc.DocumentObjectModel.Colors.WhiteSmoke;
+            _table.Format.Shading.Color = MigraDocCore.DocumentObjectModel.Colors.WhiteSmoke;
 
             return _table;
         }
@@ -980,11 +982,11 @@ namespace Dratalix.CS.DaliGwDca
             /* Define border */
             BorderStyle styleBdr = BorderStyle.Single;
             Unit unitBdrWidth = new Unit(0.5);
-            Color colBdrHeadline = MigraDoc.DocumentObjectModel.Colors.Black;
-            Color colBdrDeviceHeader = MigraDoc.DocumentObjectModel.Colors.Black;
-            Color colBdrDeviceContent = MigraDoc.DocumentObjectModel.Colors.Black;
-            Color colBdrDevice = MigraDoc.DocumentObjectModel.Colors.Black;
-            Color colBdrFooter = MigraDoc.DocumentObjectModel.Colors.Black;
+            Color colBdrHeadline = MigraDocCore.DocumentObjectModel.Colors.Black;
+            Color colBdrDeviceHeader = MigraDocCore.DocumentObjectModel.Colors.Black;
+            Color colBdrDeviceContent = MigraDocCore.DocumentObjectModel.Colors.Black;
+            Color colBdrDevice = MigraDocCore.DocumentObjectModel.Colors.Black;
+            Color colBdrFooter = MigraDocCore.DocumentObjectModel.Colors.Black;
 
             Section _section = GetSectionForDaliSystem(_system);
             IDaliVirtualDeviceManager _virtualDevicemanager = GetVirtualDaliDeviceManagerForDaliSystem(_system);
@@ -1097,7 +1099,7 @@ namespace Dratalix.CS.DaliGwDca
             }
 
             /* Border color */
-            Color _colBorder = MigraDoc.DocumentObjectModel.Colors.Black;
+            Color _colBorder = MigraDocCore.DocumentObjectModel.Colors.Black;
 
             _section.Add(CreateParagraphTable(DocumentConstants.liCOLUMN_SIZES_SINGLEDEVICES, _colBorder , _liContent ));
         }
@@ -1135,7 +1137,7 @@ namespace Dratalix.CS.DaliGwDca
             }
 
             /* Border color */
-            Color _colBorder = MigraDoc.DocumentObjectModel.Colors.Black;
+            Color _colBorder = MigraDocCore.DocumentObjectModel.Colors.Black;
 
             _section.Add(CreateParagraphTable(DocumentConstants.liCOLUMN_SIZES_REALDEVICES, _colBorder, _liContent));
         }

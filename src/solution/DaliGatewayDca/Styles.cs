@@ -1,5 +1,5 @@
 using System.Linq;
-using MigraDoc.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel;
 
 namespace Dratalix.CS.DaliGwDca
 {
@@ -8,24 +8,24 @@ namespace Dratalix.CS.DaliGwDca
     /// </summary>
     public class Styles
     {
-        public static void DefineStyles(MigraDoc.DocumentObjectModel.Document document)
+        public static void DefineStyles(MigraDocCore.DocumentObjectModel.Document document)
         {
             // Get the predefined style Normal.
-            MigraDoc.DocumentObjectModel.Style style = document.Styles["Normal"];
+            MigraDocCore.DocumentObjectModel.Style style = document.Styles["Normal"];
             // Because all styles are derived from Normal, the next line changes the 
             // font of the whole document. Or, more exactly, it changes the font of
             // all styles and paragraphs that do not redefine the font.
             style.Font.Name = "Segoe UI";
-            style.Font.Color = MigraDoc.DocumentObjectModel.Colors.Black;
+            style.Font.Color = MigraDocCore.DocumentObjectModel.Colors.Black;
 
 
             document.Styles.AddStyle("TextNormalBold", "Normal").Font.Bold = true;
-            document.Styles.AddStyle("TextNormalCenterd", "Normal").ParagraphFormat.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Center;
-            document.Styles.AddStyle("TextNormalBoldCentered", "TextNormalBold").ParagraphFormat.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Center;
+            document.Styles.AddStyle("TextNormalCenterd", "Normal").ParagraphFormat.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Center;
+            document.Styles.AddStyle("TextNormalBoldCentered", "TextNormalBold").ParagraphFormat.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Center;
 
             style = document.Styles.AddStyle("Text1", "Normal");
             style.Font.Size = (Unit)14;
-            style.ParagraphFormat.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Left;
+            style.ParagraphFormat.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Left;
             document.Styles.AddStyle("Text2", "Text1").Font.Size = (Unit)11;
 
             document.Styles.AddStyle("TextBold1", "Text1").Font.Bold = true;
@@ -55,18 +55,18 @@ namespace Dratalix.CS.DaliGwDca
             style = document.Styles["Heading1"];
             style.Font.Size = 16;
             style.Font.Bold = true;
-            style.ParagraphFormat.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Center;
+            style.ParagraphFormat.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Center;
             style.ParagraphFormat.SpaceBefore = (Unit)6;
             style.ParagraphFormat.SpaceAfter = (Unit)6;
             style.ParagraphFormat.KeepWithNext = true;
 
             var styleHeader2 = document.Styles.AddStyle("Heading2", "Heading1");
             styleHeader2.Font.Size = 14;
-            styleHeader2.ParagraphFormat.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Left;
+            styleHeader2.ParagraphFormat.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Left;
 
             var styleHeader3 = document.Styles.AddStyle("Heading3", "Heading1");
             styleHeader3.Font.Size = 11;
-            styleHeader3.ParagraphFormat.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Left;
+            styleHeader3.ParagraphFormat.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Left;
             styleHeader3.ParagraphFormat.SpaceBefore = 12;
 
             style = document.Styles.AddStyle("Legend", "Heading2");
@@ -75,12 +75,12 @@ namespace Dratalix.CS.DaliGwDca
             // Add a right aligned tab stop to the predefined style Header
             document.Styles["Header"]
                 .ParagraphFormat
-                .AddTabStop("16cm", MigraDoc.DocumentObjectModel.TabAlignment.Right);
+                .AddTabStop("16cm", MigraDocCore.DocumentObjectModel.TabAlignment.Right);
 
             // Add a centered tab stop to the predefined style Footer
             document.Styles["Footer"]
                 .ParagraphFormat
-                .AddTabStop("8cm", MigraDoc.DocumentObjectModel.TabAlignment.Center);
+                .AddTabStop("8cm", MigraDocCore.DocumentObjectModel.TabAlignment.Center);
         }
     }
 }
