@@ -206,7 +206,7 @@ namespace Dratalix.Knx.Ets.Sdk.Project
         /// <value>
         /// The type of the building part.
         /// </value>
-        public BuildingPartType Type => m_buildingPart.Type;
+        public BuildingPartType Type => (BuildingPartType)m_buildingPart.Type;
 
         /// <summary>
         /// Links the specified device.

@@ -1,5 +1,4 @@
 using Dratalix.Knx.Ets.Sdk.eXtensions;
-using Knx.Ets.Common.Resources;
 using Knx.Ets.Sdk;
 
 

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using Dratalix.Knx.Ets.Sdk.eXtensions;
 using Dratalix.Knx.Ets.Sdk.MasterData;
 using Dratalix.Knx.Ets.Sdk.Product;
-using Knx.Ets.Common.Resources;
 using Knx.Ets.Sdk;
 
 

@@ -1,6 +1,5 @@
 using System.Net;
 using Dratalix.Knx.Ets.Sdk.eXtensions;
-using Knx.Ets.Common.Resources;
 using Knx.Ets.Sdk;
 
 

@@ -89,7 +89,7 @@ namespace Dratalix.Knx.Ets.Sdk.Network
         }
         public void CompareProperty(byte objectIndex, byte propertyId, Dratalix.Knx.Ets.Common.Types.Enumerations.PropType propertyType, ushort startElement, ushort count, byte[] data, byte[] mask)
         {
-            this.m_deviceManagement.CompareProperty(objectIndex, propertyId, propertyType, startElement, count, data, mask);
+            this.m_deviceManagement.CompareProperty(objectIndex, propertyId, (byte)propertyType, startElement, count, data, mask);
         }
         public void Connect()
         {
@@ -117,7 +117,7 @@ namespace Dratalix.Knx.Ets.Sdk.Network
         }
         public byte[] ReadProperty(byte objectIndex, byte propertyId, Dratalix.Knx.Ets.Common.Types.Enumerations.PropType propertyType, ushort startElement, ushort count, uint size)
         {
-            return this.m_deviceManagement.ReadProperty(objectIndex, propertyId, propertyType, startElement, count, size);
+            return this.m_deviceManagement.ReadProperty(objectIndex, propertyId, (byte)propertyType, startElement, count, size);
         }
         public IPropertyDescriptor ReadPropertyDescriptorById(byte objectIndex, byte propertyId)
         {
@@ -137,11 +137,11 @@ namespace Dratalix.Knx.Ets.Sdk.Network
         }
         public void WriteMemory(ResourceAddressSpace addressSpace, uint startAddress, byte[] data, byte[] mask, WriteOptions writeOptions)
         {
-            this.m_deviceManagement.WriteMemory(addressSpace, startAddress, data, mask, writeOptions);
+            this.m_deviceManagement.WriteMemory((byte)addressSpace, startAddress, data, mask, (int)writeOptions);
         }
         public void WriteProperty(byte objectIndex, byte propertyId, Dratalix.Knx.Ets.Common.Types.Enumerations.PropType propertyType, ushort startElement, ushort count, byte[] data, byte[] mask, WriteOptions writeOptions)
         {
-            this.m_deviceManagement.WriteProperty(objectIndex, propertyId, propertyType, startElement, count, data, mask, writeOptions);
+            this.m_deviceManagement.WriteProperty(objectIndex, propertyId, (byte)propertyType, startElement, count, data, mask, (int)writeOptions);
         }
         #endregion
     }

@@ -25,7 +25,7 @@ public interface IRoot
 
     void CancelPendingOperations();
     IDeviceManagement CreateDeviceManagement(IDevice device, bool connectionless);
-    INetworkManagement CreateNetworkManagement(ILine line);
+    INetworkManagement CreateNetworkManagement(ILine line = null);
     bool ExportProject(string filename, bool includeCatalog = true);
     bool ExportProject(FileInfo file, bool includeCatalog = true);
     void InternalizeProductData(string hardwareId);

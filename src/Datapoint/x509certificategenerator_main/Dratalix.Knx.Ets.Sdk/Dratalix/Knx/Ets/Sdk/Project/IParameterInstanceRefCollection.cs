@@ -1,0 +1,7 @@
+namespace Dratalix.Knx.Ets.Sdk.Project;
+
+using System.Collections.Generic;
+
+public interface IParameterInstanceRefCollection : IEnumerable<IParameterInstanceRef>
+{
+}
