@@ -23,8 +23,10 @@ namespace Knx.Ets.Sdk.Project
             Hardware2Program = _product?.Hardware2Program;
             m_sName = _product?.Text;
             ParameterInstanceRefs = new ParameterInstanceRefCollection();
-            ActiveParameterInstanceRefs = new RefParameterInstanceRefCollection(() => ParameterInstanceRefs.Where(p => p.IsActive));
             ModuleInstances = new ModuleInstanceCollection();
+            //! The active parameters of the device are its own and those of its module instances.
+            ActiveParameterInstanceRefs = new RefParameterInstanceRefCollection(
+                () => ParameterInstanceRefs.Concat(ModuleInstances.SelectMany(m => m.ParameterInstanceRefs)).Where(p => p.IsActive));
             AdditionalAddressInfos = new AdditionalDeviceAddressInfoCollection(this);
             AdditionalAddresses = new AdditionalDeviceAddressCollection(AdditionalAddressInfos);
             ApplicationProgram application = Hardware2Program?.ApplicationProgram;

@@ -1,0 +1,120 @@
+// Stand-in for the ETS catalogue entry of the DALNORIO KNX DALI-2 gateway (product data that ETS imports
+// from the maker's product file). It holds what the DCA looks up: the application's parameters with their
+// tags (parameter ids), types and defaults, its module instances and the hardware type property parameter.
+//
+// Parameter ids: the DCA's constants (DbConst) name the ids of DALI system 1 and of the first group, device
+// or scene; system s adds (s - 1) * 30000 (DbConst.nPARA_ID_SYSTEM_OFFSET), instance n adds (n - 1) * 100
+// (DbConst.nPARA_ID_OFFSET). The channel module's parameters carry "xx" in their tag (one tag per module).
+using System;
+using Knx.Ets.Common.Types.Enums;
+using Knx.Ets.Sdk.MasterData;
+using Knx.Ets.Sdk.Product;
+
+namespace Knx.Ets.Sdk.Simulation
+{
+    public static class DaliGatewayProduct
+    {
+        public const ushort nMANUFACTURER_ID = 0x008E;
+        public const uint nDALI_SYSTEMS = 2;
+        public const uint nGROUPS = 32;
+        public const uint nDEVICES = 64;
+        public const uint nSCENES = 16;
+
+        //! The hardware type the gateway answers at object 0 / property 78.
+        public static readonly byte[] HardwareType = { 0x00, 0x00, 0x00, 0x8E, 0x01, 0xCF };
+
+        private static readonly ParameterTypeNumber s_ptUInt8 = new ParameterTypeNumber("PT-UInt8", NumberTypes.UnsignedInt, 8, 0, 255);
+        private static readonly ParameterTypeNumber s_ptUInt32 = new ParameterTypeNumber("PT-UInt32", NumberTypes.UnsignedInt, 32, 0, uint.MaxValue);
+        private static readonly ParameterTypeText s_ptText = new ParameterTypeText("PT-Text40", 40 * 8);
+
+        //! Creates the product with its application program.
+        public static Product.Product Create()
+        {
+            Manufacturer manufacturer = new Manufacturer("M-008E", "DALNORIO", nMANUFACTURER_ID);
+            ApplicationProgram application = new ApplicationProgram("M-008E_A-01CF-10-0001", manufacturer, new MaskVersion("MV-07B0", "System 7 (BIM M 112)", 0x07B0))
+            {
+                ApplicationNumber = 0x01CF,
+                ApplicationVersion = 0x10,
+                Fingerprint = "0001",
+                SupportsExtendedMemoryServices = true
+            };
+
+            ParameterTypeRestriction ptHardwareType = new ParameterTypeRestriction("PT-HardwareType", BaseTypes.BinaryValue, 8);
+            ptHardwareType.Enumerations.Add(new TypeRestrictionEnumeration(ptHardwareType, 0, "DALI-2 gateway", HardwareType));
+            application.ParameterRefs.Add(new ParameterRef("M-008E_A-01CF_PR-HardwareType",
+                new PropertyParameter("M-008E_A-01CF_P-HardwareType", "HardwareType", ptHardwareType, 0, 78), null, 0u));
+
+            Add(application.ParameterRefs, 200001, Restriction("PT-SystemConfiguration", 2), 0u);
+            for (uint nId = 200002; nId <= 200004; nId++)
+                Add(application.ParameterRefs, nId, s_ptUInt8, (byte)0);
+
+            for (uint nSystem = 1; nSystem <= nDALI_SYSTEMS; nSystem++)
+            {
+                uint nSystemOffset = (nSystem - 1) * 30000;
+                for (uint nId = 90021; nId <= 90025; nId++)
+                    Add(application.ParameterRefs, nSystemOffset + nId, s_ptUInt8, (byte)0);
+                Add(application.ParameterRefs, nSystemOffset + 90070, Raw(640), new byte[640]);
+                Add(application.ParameterRefs, nSystemOffset + 90071, Raw(640), new byte[640]);
+                Add(application.ParameterRefs, nSystemOffset + 90072, Raw(192), new byte[192]);
+                Add(application.ParameterRefs, nSystemOffset + 90073, Raw(256), new byte[256]);
+                Add(application.ParameterRefs, nSystemOffset + 90074, Restriction("PT-Addressing", 6), 0u);
+                Add(application.ParameterRefs, nSystemOffset + 90080, s_ptUInt8, (byte)0);
+                Add(application.ParameterRefs, nSystemOffset + 97010, Raw(256), new byte[256]);
+                Add(application.ParameterRefs, nSystemOffset + 97011, Raw(256), new byte[256]);
+                Add(application.ParameterRefs, nSystemOffset + 100080, s_ptUInt8, (byte)0);
+                Add(application.ParameterRefs, nSystemOffset + 300000, Raw(6), new byte[6]);
+                Add(application.ParameterRefs, nSystemOffset + 500000, s_ptUInt8, (byte)0);
+                Add(application.ParameterRefs, nSystemOffset + 500080, s_ptUInt8, (byte)0);
+
+                ModuleDefinition channel = new ModuleDefinition(string.Format("M-008E_A-01CF_MD-1_M-{0}", nSystem));
+                channel.ParameterRefs.Add(new ParameterRef(channel.Id + "_R-90010", new Parameter("P-90010", "ChannelType", Restriction("PT-ChannelType", 2)), "9xx10", 0u));
+                channel.ParameterRefs.Add(new ParameterRef(channel.Id + "_R-90011", new Parameter("P-90011", "Number", s_ptUInt8), "9xx11", (byte)nSystem));
+                application.Modules.Add(channel);
+
+                for (uint n = 1; n <= nGROUPS; n++)
+                    application.Modules.Add(Module("Group", nSystem, n, 100101, Restriction("PT-GroupType", 5), 0u, 100102, s_ptText, ""));
+                for (uint n = 1; n <= nDEVICES; n++)
+                    application.Modules.Add(Module("SingleDevice", nSystem, n, 90101, s_ptUInt8, (byte)0xFF, 90102, s_ptUInt8, (byte)0,
+                        90103, s_ptUInt8, (byte)0, 90104, s_ptText, "", 90105, s_ptUInt8, (byte)0, 90106, s_ptUInt8, (byte)0));
+                for (uint n = 1; n <= nDEVICES; n++)
+                    application.Modules.Add(Module("RealDevice", nSystem, n, 90111, s_ptUInt8, (byte)0xFF, 90112, Raw(10), new byte[10],
+                        90113, Raw(10), new byte[10], 90114, s_ptText, "", 90115, s_ptUInt32, 0u, 90116, s_ptUInt8, (byte)0,
+                        90117, s_ptUInt8, (byte)0xFF, 90118, s_ptText, ""));
+                for (uint n = 1; n <= nSCENES; n++)
+                    application.Modules.Add(Module("Scene", nSystem, n, 500101, s_ptText, "", 500102, s_ptUInt8, (byte)n));
+            }
+
+            Hardware hardware = new Hardware("M-008E_H-DALI2GW", manufacturer);
+            return new Product.Product("M-008E_H-DALI2GW_P-DALI2GW", hardware, new Hardware2Program("M-008E_H-DALI2GW_HP-01CF-10", application))
+            {
+                Text = "KNX DALI-2 Gateway secure",
+                OrderNumber = "DALI2GW"
+            };
+        }
+
+        private static void Add(System.Collections.Generic.List<ParameterRef> _liParameterRefs, uint _nId, ParameterType _type, object _defaultValue)
+        {
+            _liParameterRefs.Add(new ParameterRef("M-008E_A-01CF_R-" + _nId, new Parameter("M-008E_A-01CF_P-" + _nId, "P" + _nId, _type), _nId.ToString(), _defaultValue));
+        }
+
+        //! A module instance's definition: (id of the first instance, type, default) triples, moved to system and instance.
+        private static ModuleDefinition Module(string _sKind, uint _nSystem, uint _nNumber, params object[] _parameters)
+        {
+            ModuleDefinition module = new ModuleDefinition(string.Format("M-008E_A-01CF_MD-{0}_S-{1}_M-{2}", _sKind, _nSystem, _nNumber));
+            for (int i = 0; i < _parameters.Length; i += 3)
+                Add(module.ParameterRefs, Convert.ToUInt32(_parameters[i]) + (_nSystem - 1) * 30000 + (_nNumber - 1) * 100, (ParameterType)_parameters[i + 1], _parameters[i + 2]);
+            return module;
+        }
+
+        private static ParameterTypeRaw Raw(uint _nSize) => new ParameterTypeRaw("PT-Raw" + _nSize, _nSize);
+
+        //! An enumeration with the values 0 .. count - 1.
+        private static ParameterTypeRestriction Restriction(string _sId, uint _nCount)
+        {
+            ParameterTypeRestriction type = new ParameterTypeRestriction(_sId, BaseTypes.Value, 8);
+            for (uint nValue = 0; nValue < _nCount; nValue++)
+                type.Enumerations.Add(new TypeRestrictionEnumeration(type, nValue, nValue.ToString()));
+            return type;
+        }
+    }
+}
