@@ -12,6 +12,17 @@ namespace Knx.Ets.Sdk.AddIns.AddInViews
         Project.Project Project { get; }
     }
 
+    //! The context ETS hands over: the open project.
+    public class InitializationContext : IInitializationContext
+    {
+        public InitializationContext(Project.Project _project)
+        {
+            Project = _project;
+        }
+
+        public Project.Project Project { get; }
+    }
+
     public enum DcaLifeCycleEventReasons
     {
         DeviceReadCommenced,
