@@ -131,10 +131,11 @@ namespace Knx.Ets.Sdk.Network
             }
         }
 
-        //! The device descriptor: the simulated device runs the mask version of its application.
+        //! The device descriptor (read from the connected device): the simulated device runs the mask version of its application.
         public DeviceDescriptor GetDeviceDescriptor()
         {
-            return new DeviceDescriptor(Gateway == null ? null : m_device.Hardware2Program?.ApplicationProgram.MaskVersion);
+            _ = Gateway;
+            return new DeviceDescriptor(m_device.Hardware2Program?.ApplicationProgram.MaskVersion);
         }
 
         public byte[] ReadProperty(byte _nObjectIndex, byte _nPropertyId, byte _nPropertyType, ushort _nStartElement, ushort _nCount, uint _nSize)
