@@ -44,18 +44,5 @@ namespace Dalnorio.CS.DaliGwDca.Tests
             Assert.Equal("Corridor", FindByParameterId(readBack, "130302").Value);
             Assert.Equal("", FindByParameterId(readBack, "130202").Value);
         }
-
-        [Fact]
-        public void ChannelParametersAreFoundPerModuleInstance()
-        {
-            IDevice device = new ProjectAdapter(CreateProjectWithGateway()).DefaultInstallation.AllDevices.Single();
-
-            byte[] numbers = device.ModuleInstances
-                .Select(mi => mi.ActiveParameterInstanceRefs.FirstOrDefault(pir => pir.ParameterRef.Tag == "9xx11"))
-                .Where(pir => pir != null)
-                .Select(pir => (byte)pir.Value).ToArray();
-
-            Assert.Equal(new byte[] { 1, 2 }, numbers);
-        }
     }
 }

@@ -4,7 +4,9 @@
 //
 // Parameter ids: the DCA's constants (DbConst) name the ids of DALI system 1 and of the first group, device
 // or scene; system s adds (s - 1) * 30000 (DbConst.nPARA_ID_SYSTEM_OFFSET), instance n adds (n - 1) * 100
-// (DbConst.nPARA_ID_OFFSET). The channel module's parameters carry "xx" in their tag (one tag per module).
+// (DbConst.nPARA_ID_OFFSET). The device holds the global parameters and one module instance for each DALI
+// system, group, single device, real device and scene; the channel parameters of the group and single device
+// modules carry "xx" in their tag (the same tag in every module instance).
 using System;
 using Knx.Ets.Common.Types.Enums;
 using Knx.Ets.Sdk.MasterData;
@@ -50,32 +52,17 @@ namespace Knx.Ets.Sdk.Simulation
 
             for (uint nSystem = 1; nSystem <= nDALI_SYSTEMS; nSystem++)
             {
-                uint nSystemOffset = (nSystem - 1) * 30000;
-                for (uint nId = 90021; nId <= 90025; nId++)
-                    Add(application.ParameterRefs, nSystemOffset + nId, s_ptUInt8, (byte)0);
-                Add(application.ParameterRefs, nSystemOffset + 90070, Raw(640), new byte[640]);
-                Add(application.ParameterRefs, nSystemOffset + 90071, Raw(640), new byte[640]);
-                Add(application.ParameterRefs, nSystemOffset + 90072, Raw(192), new byte[192]);
-                Add(application.ParameterRefs, nSystemOffset + 90073, Raw(256), new byte[256]);
-                Add(application.ParameterRefs, nSystemOffset + 90074, Restriction("PT-Addressing", 6), 0u);
-                Add(application.ParameterRefs, nSystemOffset + 90080, s_ptUInt8, (byte)0);
-                Add(application.ParameterRefs, nSystemOffset + 97010, Raw(256), new byte[256]);
-                Add(application.ParameterRefs, nSystemOffset + 97011, Raw(256), new byte[256]);
-                Add(application.ParameterRefs, nSystemOffset + 100080, s_ptUInt8, (byte)0);
-                Add(application.ParameterRefs, nSystemOffset + 300000, Raw(6), new byte[6]);
-                Add(application.ParameterRefs, nSystemOffset + 500000, s_ptUInt8, (byte)0);
-                Add(application.ParameterRefs, nSystemOffset + 500080, s_ptUInt8, (byte)0);
-
-                ModuleDefinition channel = new ModuleDefinition(string.Format("M-008E_A-01CF_MD-1_M-{0}", nSystem));
-                channel.ParameterRefs.Add(new ParameterRef(channel.Id + "_R-90010", new Parameter("P-90010", "ChannelType", Restriction("PT-ChannelType", 2)), "9xx10", 0u));
-                channel.ParameterRefs.Add(new ParameterRef(channel.Id + "_R-90011", new Parameter("P-90011", "Number", s_ptUInt8), "9xx11", (byte)nSystem));
-                application.Modules.Add(channel);
-
+                application.Modules.Add(Module("DaliSystem", nSystem, 1, 90021, s_ptUInt8, (byte)0, 90022, s_ptUInt8, (byte)0,
+                    90023, s_ptUInt8, (byte)0, 90024, s_ptUInt8, (byte)0, 90025, s_ptUInt8, (byte)0,
+                    90070, Raw(640), new byte[640], 90071, Raw(640), new byte[640], 90072, Raw(192), new byte[192],
+                    90073, Raw(256), new byte[256], 90074, Restriction("PT-Addressing", 6), 0u, 90080, s_ptUInt8, (byte)0,
+                    97010, Raw(256), new byte[256], 97011, Raw(256), new byte[256], 100080, s_ptUInt8, (byte)0,
+                    300000, Raw(6), new byte[6], 500000, s_ptUInt8, (byte)0, 500080, s_ptUInt8, (byte)0));
                 for (uint n = 1; n <= nGROUPS; n++)
-                    application.Modules.Add(Module("Group", nSystem, n, 100101, Restriction("PT-GroupType", 5), 0u, 100102, s_ptText, ""));
+                    application.Modules.Add(Channel(Module("Group", nSystem, n, 100101, Restriction("PT-GroupType", 5), 0u, 100102, s_ptText, ""), 0u, n));
                 for (uint n = 1; n <= nDEVICES; n++)
-                    application.Modules.Add(Module("SingleDevice", nSystem, n, 90101, s_ptUInt8, (byte)0xFF, 90102, s_ptUInt8, (byte)0,
-                        90103, s_ptUInt8, (byte)0, 90104, s_ptText, "", 90105, s_ptUInt8, (byte)0, 90106, s_ptUInt8, (byte)0));
+                    application.Modules.Add(Channel(Module("SingleDevice", nSystem, n, 90101, s_ptUInt8, (byte)0xFF, 90102, s_ptUInt8, (byte)0,
+                        90103, s_ptUInt8, (byte)0, 90104, s_ptText, "", 90105, s_ptUInt8, (byte)0, 90106, s_ptUInt8, (byte)0), 1u, n));
                 for (uint n = 1; n <= nDEVICES; n++)
                     application.Modules.Add(Module("RealDevice", nSystem, n, 90111, s_ptUInt8, (byte)0xFF, 90112, Raw(10), new byte[10],
                         90113, Raw(10), new byte[10], 90114, s_ptText, "", 90115, s_ptUInt32, 0u, 90116, s_ptUInt8, (byte)0,
@@ -104,6 +91,14 @@ namespace Knx.Ets.Sdk.Simulation
             for (int i = 0; i < _parameters.Length; i += 3)
                 Add(module.ParameterRefs, Convert.ToUInt32(_parameters[i]) + (_nSystem - 1) * 30000 + (_nNumber - 1) * 100, (ParameterType)_parameters[i + 1], _parameters[i + 2]);
             return module;
+        }
+
+        //! A DALI channel (a group: type 0, or a single device: type 1): its type and number, one tag for every channel.
+        private static ModuleDefinition Channel(ModuleDefinition _module, uint _nChannelType, uint _nNumber)
+        {
+            _module.ParameterRefs.Add(new ParameterRef(_module.Id + "_R-90010", new Parameter("M-008E_A-01CF_P-90010", "ChannelType", Restriction("PT-ChannelType", 2)), "9xx10", _nChannelType));
+            _module.ParameterRefs.Add(new ParameterRef(_module.Id + "_R-90011", new Parameter("M-008E_A-01CF_P-90011", "Number", s_ptUInt8), "9xx11", (byte)_nNumber));
+            return _module;
         }
 
         private static ParameterTypeRaw Raw(uint _nSize) => new ParameterTypeRaw("PT-Raw" + _nSize, _nSize);
