@@ -107,11 +107,11 @@ namespace Knx.Ets.Sdk.Simulation
                     m_baTestResult = Result(device != null, _baData[1], _baData[2], device?.Level ?? 0);
                     break;
                 case bFUNC_READ_CHANNEL_COLOUR_TEMP:
-                    device = GetChannelDevices(_baData[1], _baData[2]).FirstOrDefault();
+                    device = GetChannelDevices(_baData[1], _baData[2]).FirstOrDefault(_device => _device.SupportsColourTemp);
                     m_baTestResult = ColourTempResult(device, _baData[1], _baData[2]);
                     break;
                 case bFUNC_READ_CHANNEL_COLOUR:
-                    device = GetChannelDevices(_baData[1], _baData[2]).FirstOrDefault();
+                    device = GetChannelDevices(_baData[1], _baData[2]).FirstOrDefault(_device => _device.SupportsColour);
                     m_baTestResult = ColourResult(device, _baData[3], _baData[1], _baData[2], _baData[3]);
                     break;
                 case bFUNC_LEARN_SCENE:
@@ -149,7 +149,7 @@ namespace Knx.Ets.Sdk.Simulation
             return device == null ? new List<SimulatedDaliDevice>() : new List<SimulatedDaliDevice> { device };
         }
 
-        //! Group channel 1..32: the members of the group; single-device channel 1..64: the EVG assigned to it.
+        //! Group channel 1..32: the members of the group (a read answers with the first member that can); single-device channel 1..64: the EVG assigned to it.
         private List<SimulatedDaliDevice> GetChannelDevices(byte _bChannelType, byte _bChannel)
         {
             byte bEvgNumber;
