@@ -13,6 +13,8 @@ namespace Knx.Ets.Sdk.Simulation
         public const byte bNO_SHORT_ADDRESS = 0xFF;
         public const byte bDEVICE_TYPE_8 = 8;
         public const byte bLEVEL_MAX = 0xFE;
+        //! Neutral white of a reset (the DCA's comment on the reset says "500K": taken as 5000 K).
+        public const ushort wRESET_COLOUR_TEMP = 5000;
 
         //! DALI QUERY STATUS bits.
         public const byte bSTATUS_CONTROL_GEAR_FAILURE = 0x01;
@@ -40,7 +42,8 @@ namespace Knx.Ets.Sdk.Simulation
             m_bDeviceType = _bDeviceType;
             m_bSubInfo = _bSubInfo;
             ShortAddress = bNO_SHORT_ADDRESS;
-            Level = bLEVEL_MAX;
+            //! A new control gear holds the reset values.
+            Reset();
         }
 
         #endregion
@@ -131,10 +134,10 @@ namespace Knx.Ets.Sdk.Simulation
         }
 
         //! DALI RESET: levels to maximum, neutral white, no groups, no scenes.
-        public void Reset(ushort _wColourTemp)
+        public void Reset()
         {
             Level = bLEVEL_MAX;
-            ColourTemp = _wColourTemp;
+            ColourTemp = wRESET_COLOUR_TEMP;
             Red = 0;
             Green = 0;
             Blue = 0;

@@ -40,9 +40,6 @@ namespace Knx.Ets.Sdk.Simulation
         private const byte bSTATE_ERROR = 0x02;
         private const byte bLOCK_ACTIVE = 0x01;
 
-        //! Neutral white of the reset (the DCA's comment says "500K": taken as 5000 K).
-        private const ushort wRESET_COLOUR_TEMP = 5000;
-
         private const int nSIZE_LONG_ADDRESS = 3;
         private const int nSIZE_GROUP_TABLE = 8;
         private const int nSIZE_PROJECT_DEVICE_ID = 6;
@@ -171,7 +168,7 @@ namespace Knx.Ets.Sdk.Simulation
                     fComplete = m_fLocked;
                     if (fComplete)
                     {
-                        m_liDevices.ForEach(_device => _device.Reset(wRESET_COLOUR_TEMP));
+                        m_liDevices.ForEach(_device => _device.Reset());
                     }
                     break;
                 default:
@@ -212,9 +209,9 @@ namespace Knx.Ets.Sdk.Simulation
                     device.ShortAddress = (byte)(nEvg - 1);
                 }
                 int nIndex = device.ShortAddress;
-                m_baLongAddresses[nIndex * 3] = (byte)(device.LongAddress >> 16);
-                m_baLongAddresses[nIndex * 3 + 1] = (byte)(device.LongAddress >> 8);
-                m_baLongAddresses[nIndex * 3 + 2] = (byte)device.LongAddress;
+                m_baLongAddresses[nIndex * nSIZE_LONG_ADDRESS] = (byte)(device.LongAddress >> 16);
+                m_baLongAddresses[nIndex * nSIZE_LONG_ADDRESS + 1] = (byte)(device.LongAddress >> 8);
+                m_baLongAddresses[nIndex * nSIZE_LONG_ADDRESS + 2] = (byte)device.LongAddress;
                 for (int i = 0; i < nSIZE_DEVICE_TYPES; i++)
                 {
                     m_baDeviceTypes[nIndex * nSIZE_DEVICE_TYPES + i] = i == 0 ? device.DeviceType : (byte)0xFF;
