@@ -115,10 +115,10 @@ namespace Knx.Ets.Sdk.Simulation
                     m_baTestResult = ColourResult(device, _baData[3], _baData[1], _baData[2], _baData[3]);
                     break;
                 case bFUNC_LEARN_SCENE:
-                    m_liDevices.Where(_device => _device.ShortAddress != SimulatedDaliDevice.bNO_SHORT_ADDRESS).ToList().ForEach(_device => _device.LearnScene(bEvgNumber));
+                    m_liDevices.Where(_device => _device.ShortAddress != SimulatedDaliDevice.bNO_SHORT_ADDRESS).ToList().ForEach(_device => _device.LearnScene(_baData[1]));
                     break;
                 case bFUNC_ACTIVATE_SCENE:
-                    m_liDevices.ForEach(_device => _device.RecallScene(bEvgNumber));
+                    m_liDevices.ForEach(_device => _device.RecallScene(_baData[1]));
                     break;
                 default:
                     _baReturnedBytes = new byte[] { bFUNC_INVALID };
