@@ -4,7 +4,6 @@ using System.Reflection;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
-using Knx.Ets.Common.Resources;
 using Knx.Ets.Common.Types;
 using Dratalix.CS.DaliGwDca.Events;
 

@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 
-using Knx.Ets.UnitDevelopment.CPEditor;
 
 namespace Dratalix.CS.DaliGwDca.Helper
 {
