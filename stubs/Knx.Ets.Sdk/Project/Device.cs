@@ -15,7 +15,7 @@ namespace Knx.Ets.Sdk.Project
         private string m_sDescription;
         private ushort? m_nnAddress;
 
-        public Device(Installation _installation, Line _line, Product.Product _product)
+        internal Device(Installation _installation, Line _line, Product.Product _product)
         {
             Parent = _installation;
             Line = _line;
