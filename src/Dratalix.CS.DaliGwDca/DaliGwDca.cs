@@ -256,6 +256,7 @@ namespace Dratalix.CS.DaliGwDca
 
             m_virtualDaliDeviceManager1 = new DaliVirtualDeviceManager(m_log, m_project, _device, EnumDaliSystem.Dali1, m_databaseManager);
             m_realDaliDeviceManager1 = new DaliRealDeviceManager(m_log, m_project, _device, EnumDaliSystem.Dali1, m_databaseManager);
+            m_realDaliDeviceManager1.Init(m_deviceCommunication);
             m_assignmentManager1 = new DaliAssignmentManager(m_log, m_project, _device, EnumDaliSystem.Dali1, m_databaseManager,
                 m_deviceCommunication, m_virtualDaliDeviceManager1, m_realDaliDeviceManager1);
             m_daliSceneManager1 = new DaliSceneManager(m_log, m_project, _device, EnumDaliSystem.Dali1, m_databaseManager);
@@ -268,6 +269,7 @@ namespace Dratalix.CS.DaliGwDca
             {
                 m_virtualDaliDeviceManager2 = new DaliVirtualDeviceManager(m_log, m_project, _device, EnumDaliSystem.Dali2, m_databaseManager);
                 m_realDaliDeviceManager2 = new DaliRealDeviceManager(m_log, m_project, _device, EnumDaliSystem.Dali2, m_databaseManager);
+                m_realDaliDeviceManager2.Init(m_deviceCommunication);
                 m_assignmentManager2 = new DaliAssignmentManager(m_log, m_project, _device, EnumDaliSystem.Dali2, m_databaseManager,
                     m_deviceCommunication, m_virtualDaliDeviceManager2, m_realDaliDeviceManager2);
                 m_daliSceneManager2 = new DaliSceneManager(m_log, m_project, _device, EnumDaliSystem.Dali2, m_databaseManager);

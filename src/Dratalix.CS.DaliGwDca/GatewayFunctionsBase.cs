@@ -272,7 +272,7 @@ namespace Dratalix.CS.DaliGwDca
         }
         public void FireEventUpdateConnectionState(bool _fIsPending, Exception _exError = null)
         {
-            var eventArgs = new UpdateConnectionStateEventArgs(_isPending: _fIsPending, _exError: _exError);
+            var eventArgs = new UpdateConnectionStateEventArgs(m_eDaliSystem, _fIsPending, _exError);
             FireEventUpdateConnectionState(eventArgs);
         }
         protected void FireEventUpdateConnectionState(UpdateConnectionStateEventArgs _eventArgs)

@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using Dratalix.CS.DaliGwDca.Events;
 using Dratalix.CS.DaliGwDca.Exceptions;
 using Dratalix.Knx.Ets.Sdk.Network;
+using EnumFunctionIdRxDim = Dratalix.CS.DaliGwDca.EnumDaliSystemFunctionIdDaliTest;
 
 namespace Dratalix.CS.DaliGwDca
 {
@@ -158,7 +159,7 @@ namespace Dratalix.CS.DaliGwDca
             }
 
             int nFunctionType = (int)EnumGatewayFunctionType.RxDim;
-            int nFunctionId = (int)EnumFunctionIdRxDim.BlinkSelectedEvgs;
+            int nFunctionId = (int)EnumFunctionIdRxDim.BlinkSelectedDaliRealDevices;
             bool fIsActiveFunctionSequence = FunctionSequence.IsActive;
             bool fIsPollingActiveFunctionSequence = FunctionSequence.IsPollingActive;
             bool fIsBlinkSelectedDaliRealDevices = (FunctionSequence.FunctionType == nFunctionType && FunctionSequence.FunctionId == nFunctionId);
@@ -473,7 +474,7 @@ namespace Dratalix.CS.DaliGwDca
             m_tokenSource = new CancellationTokenSource();
 
             int nFunctionType = (int)EnumGatewayFunctionType.RxDim;
-            int nFunctionId = (int)EnumFunctionIdRxDim.BlinkSelectedEvgs;
+            int nFunctionId = (int)EnumFunctionIdRxDim.BlinkSelectedDaliRealDevices;
             if (IsActiveReadSequenceStateOfBlinkSelectedDaliRealDevices() == true)
             {
                 throw new InvalidOperationException(string.Format(sFORMAT_INVALID_OPERATION_EXPECTED_FUNCTION_SEQUENCE_NOT_ACTIVE, nFunctionType, nFunctionId));
@@ -749,7 +750,7 @@ namespace Dratalix.CS.DaliGwDca
             CallGatewayFunctionErrors result = null;
 
             int nFunctionType = (int)EnumGatewayFunctionType.RxDim;
-            int nFunctionId = (int)EnumFunctionIdRxDim.BlinkSelectedEvgs;
+            int nFunctionId = (int)EnumFunctionIdRxDim.BlinkSelectedDaliRealDevices;
             bool fFireEvent = true;
 
             bool fFirstStartOfFunctionSequence = (FunctionSequenceIsActive == false && FunctionSequenceIsPending == false);
@@ -825,7 +826,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             if (_daliGroup == null)
             {
-                throw new ArgumentNullException(string.Format(sFORMAT_EXC_ARG_MUST_NOT_BE_NULL, "_daliGroup"));
+                throw new ArgumentNullException(string.Format(ConstsExcept.sFORMAT_ARGUMENT_NULL_EXCEPTION, "_daliGroup"));
             }
 
             EnumChannelType eChannelType = EnumChannelType.DaliGroup;
@@ -838,7 +839,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             if (_daliGroup == null)
             {
-                throw new ArgumentNullException(string.Format(sFORMAT_EXC_ARG_MUST_NOT_BE_NULL, "_daliGroup"));
+                throw new ArgumentNullException(string.Format(ConstsExcept.sFORMAT_ARGUMENT_NULL_EXCEPTION, "_daliGroup"));
             }
 
             EnumChannelType eChannelType = EnumChannelType.DaliGroup;
@@ -851,7 +852,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             if (_daliGroup == null)
             {
-                throw new ArgumentNullException(string.Format(sFORMAT_EXC_ARG_MUST_NOT_BE_NULL, "_daliGroup"));
+                throw new ArgumentNullException(string.Format(ConstsExcept.sFORMAT_ARGUMENT_NULL_EXCEPTION, "_daliGroup"));
             }
 
             EnumChannelType eChannelType = EnumChannelType.DaliGroup;
@@ -864,7 +865,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             if (_daliRealDevice == null)
             {
-                throw new ArgumentNullException(string.Format(sFORMAT_EXC_ARG_MUST_NOT_BE_NULL, "_daliRealDevice"));
+                throw new ArgumentNullException(string.Format(ConstsExcept.sFORMAT_ARGUMENT_NULL_EXCEPTION, "_daliRealDevice"));
             }
 
             byte bEvgNumber = _daliRealDevice.ShortAddress;
@@ -970,7 +971,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             if (_daliRealDevice == null)
             {
-                throw new ArgumentNullException(string.Format(sFORMAT_EXC_ARG_MUST_NOT_BE_NULL, "_daliRealDevice"));
+                throw new ArgumentNullException(string.Format(ConstsExcept.sFORMAT_ARGUMENT_NULL_EXCEPTION, "_daliRealDevice"));
             }
 
             byte bEvgNumber = _daliRealDevice.ShortAddress;
@@ -1080,7 +1081,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             if (_daliRealDevice == null)
             {
-                throw new ArgumentNullException(string.Format(sFORMAT_EXC_ARG_MUST_NOT_BE_NULL, "_daliRealDevice"));
+                throw new ArgumentNullException(string.Format(ConstsExcept.sFORMAT_ARGUMENT_NULL_EXCEPTION, "_daliRealDevice"));
             }
 
             byte bEvgNumber = _daliRealDevice.ShortAddress;
@@ -1187,7 +1188,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             if (_daliRealDevice == null)
             {
-                throw new ArgumentNullException(string.Format(sFORMAT_EXC_ARG_MUST_NOT_BE_NULL, "_daliRealDevice"));
+                throw new ArgumentNullException(string.Format(ConstsExcept.sFORMAT_ARGUMENT_NULL_EXCEPTION, "_daliRealDevice"));
             }
 
             byte bEvgNumber = _daliRealDevice.ShortAddress;
@@ -1293,7 +1294,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             if (_daliSingleDevice == null)
             {
-                throw new ArgumentNullException(string.Format(sFORMAT_EXC_ARG_MUST_NOT_BE_NULL, "_daliSingleDevice"));
+                throw new ArgumentNullException(string.Format(ConstsExcept.sFORMAT_ARGUMENT_NULL_EXCEPTION, "_daliSingleDevice"));
             }
 
             EnumChannelType eChannelType = EnumChannelType.DaliSingleDevice;
@@ -1306,7 +1307,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             if (_daliSingleDevice == null)
             {
-                throw new ArgumentNullException(string.Format(sFORMAT_EXC_ARG_MUST_NOT_BE_NULL, "_daliSingleDevice"));
+                throw new ArgumentNullException(string.Format(ConstsExcept.sFORMAT_ARGUMENT_NULL_EXCEPTION, "_daliSingleDevice"));
             }
 
             EnumChannelType eChannelType = EnumChannelType.DaliSingleDevice;
@@ -1319,7 +1320,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             if (_daliSingleDevice == null)
             {
-                throw new ArgumentNullException(string.Format(sFORMAT_EXC_ARG_MUST_NOT_BE_NULL, "_daliSingleDevice"));
+                throw new ArgumentNullException(string.Format(ConstsExcept.sFORMAT_ARGUMENT_NULL_EXCEPTION, "_daliSingleDevice"));
             }
 
             EnumChannelType eChannelType = EnumChannelType.DaliSingleDevice;
@@ -1333,7 +1334,7 @@ namespace Dratalix.CS.DaliGwDca
             await CancelActiveFunctionSequence();
 
             int nFunctionType = (int)EnumGatewayFunctionType.DaliSystemDaliCommissioning;
-            int nFunctionId = (int)EnumFunctionIdDaliSystemCommissioning.ResetDaliSystem;
+            int nFunctionId = (int)EnumDaliSystemFunctionIdDaliCommissioning.DaliReset;
             bool fFireEvent = true;
             BeginFunctionCall(nFunctionType, nFunctionId, fFireEvent);
 
@@ -1456,7 +1457,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             if (_daliGroup == null)
             {
-                throw new ArgumentNullException(string.Format(sFORMAT_EXC_ARG_MUST_NOT_BE_NULL, "_daliGroup"));
+                throw new ArgumentNullException(string.Format(ConstsExcept.sFORMAT_ARGUMENT_NULL_EXCEPTION, "_daliGroup"));
             }
 
             EnumChannelType eChannelType = EnumChannelType.DaliGroup;
@@ -1469,7 +1470,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             if (_daliGroup == null)
             {
-                throw new ArgumentNullException(string.Format(sFORMAT_EXC_ARG_MUST_NOT_BE_NULL, "_daliGroup"));
+                throw new ArgumentNullException(string.Format(ConstsExcept.sFORMAT_ARGUMENT_NULL_EXCEPTION, "_daliGroup"));
             }
 
             EnumChannelType eChannelType = EnumChannelType.DaliGroup;
@@ -1482,7 +1483,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             if (_daliGroup == null)
             {
-                throw new ArgumentNullException(string.Format(sFORMAT_EXC_ARG_MUST_NOT_BE_NULL, "_daliGroup"));
+                throw new ArgumentNullException(string.Format(ConstsExcept.sFORMAT_ARGUMENT_NULL_EXCEPTION, "_daliGroup"));
             }
 
             EnumChannelType eChannelType = EnumChannelType.DaliGroup;
@@ -1495,7 +1496,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             if (_daliRealDevice == null)
             {
-                throw new ArgumentNullException(string.Format(sFORMAT_EXC_ARG_MUST_NOT_BE_NULL, "_daliRealDevice"));
+                throw new ArgumentNullException(string.Format(ConstsExcept.sFORMAT_ARGUMENT_NULL_EXCEPTION, "_daliRealDevice"));
             }
 
             byte bEvgNumber = _daliRealDevice.ShortAddress;
@@ -1527,7 +1528,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             if (_daliRealDevice == null)
             {
-                throw new ArgumentNullException(string.Format(sFORMAT_EXC_ARG_MUST_NOT_BE_NULL, "_daliRealDevice"));
+                throw new ArgumentNullException(string.Format(ConstsExcept.sFORMAT_ARGUMENT_NULL_EXCEPTION, "_daliRealDevice"));
             }
 
             byte bEvgNumber = _daliRealDevice.ShortAddress;
@@ -1563,11 +1564,11 @@ namespace Dratalix.CS.DaliGwDca
         {
             if (_daliRealDevice == null)
             {
-                throw new ArgumentNullException(string.Format(sFORMAT_EXC_ARG_MUST_NOT_BE_NULL, "_daliRealDevice"));
+                throw new ArgumentNullException(string.Format(ConstsExcept.sFORMAT_ARGUMENT_NULL_EXCEPTION, "_daliRealDevice"));
             }
             if (_wColourTemp > 10000)
             {
-                throw new ArgumentOutOfRangeException(string.Format(sFORMAT_EXC_ARG_MUST_NOT_BE_OUT_OF_RANGE, "_wColourTemp", _wColourTemp));
+                throw new ArgumentOutOfRangeException(string.Format(ConstsExcept.sFORMAT_ARGUMENT_OUT_OF_RANGE_EXCEPTION, "_wColourTemp", _wColourTemp));
             }
 
             byte bEvgNumber = _daliRealDevice.ShortAddress;
@@ -1599,7 +1600,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             if (_daliSingleDevice == null)
             {
-                throw new ArgumentNullException(string.Format(sFORMAT_EXC_ARG_MUST_NOT_BE_NULL, "_daliSingleDevice"));
+                throw new ArgumentNullException(string.Format(ConstsExcept.sFORMAT_ARGUMENT_NULL_EXCEPTION, "_daliSingleDevice"));
             }
 
             EnumChannelType eChannelType = EnumChannelType.DaliSingleDevice;
@@ -1612,7 +1613,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             if (_daliSingleDevice == null)
             {
-                throw new ArgumentNullException(string.Format(sFORMAT_EXC_ARG_MUST_NOT_BE_NULL, "_daliSingleDevice"));
+                throw new ArgumentNullException(string.Format(ConstsExcept.sFORMAT_ARGUMENT_NULL_EXCEPTION, "_daliSingleDevice"));
             }
 
             EnumChannelType eChannelType = EnumChannelType.DaliSingleDevice;
@@ -1625,7 +1626,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             if (_daliSingleDevice == null)
             {
-                throw new ArgumentNullException(string.Format(sFORMAT_EXC_ARG_MUST_NOT_BE_NULL, "_daliSingleDevice"));
+                throw new ArgumentNullException(string.Format(ConstsExcept.sFORMAT_ARGUMENT_NULL_EXCEPTION, "_daliSingleDevice"));
             }
 
             EnumChannelType eChannelType = EnumChannelType.DaliSingleDevice;
@@ -1636,7 +1637,7 @@ namespace Dratalix.CS.DaliGwDca
 
         public async Task<CallGatewayFunctionErrors> SwitchAllDaliRealDevices(EnumSwitch _eSwitch)
         {
-            byte bEvgNumber = (byte)EnumDaliAddressesVariants.DaliBroadcast;
+            byte bEvgNumber = DaliConst.bALL_EVGS;
 
             return await this.SwitchDaliRealDevice(bEvgNumber, _eSwitch);
         }
@@ -1645,7 +1646,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             if (_daliGroup == null)
             {
-                throw new ArgumentNullException(string.Format(sFORMAT_EXC_ARG_MUST_NOT_BE_NULL, "_daliGroup"));
+                throw new ArgumentNullException(string.Format(ConstsExcept.sFORMAT_ARGUMENT_NULL_EXCEPTION, "_daliGroup"));
             }
 
             EnumChannelType eChannelType = EnumChannelType.DaliGroup;
@@ -1658,7 +1659,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             if (_daliRealDevice == null)
             {
-                throw new ArgumentNullException(string.Format(sFORMAT_EXC_ARG_MUST_NOT_BE_NULL, "_daliRealDevice"));
+                throw new ArgumentNullException(string.Format(ConstsExcept.sFORMAT_ARGUMENT_NULL_EXCEPTION, "_daliRealDevice"));
             }
 
             byte bEvgNumber = _daliRealDevice.ShortAddress;
@@ -1696,7 +1697,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             if (_daliSingleDevice == null)
             {
-                throw new ArgumentNullException(string.Format(sFORMAT_EXC_ARG_MUST_NOT_BE_NULL, "_daliSingleDevice"));
+                throw new ArgumentNullException(string.Format(ConstsExcept.sFORMAT_ARGUMENT_NULL_EXCEPTION, "_daliSingleDevice"));
             }
 
             EnumChannelType eChannelType = EnumChannelType.DaliSingleDevice;
@@ -1709,7 +1710,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             if (_daliScene == null)
             {
-                throw new ArgumentNullException(string.Format(sFORMAT_EXC_ARG_MUST_NOT_BE_NULL, "_daliScene"));
+                throw new ArgumentNullException(string.Format(ConstsExcept.sFORMAT_ARGUMENT_NULL_EXCEPTION, "_daliScene"));
             }
 
             byte bKnxSceneNumber = _daliScene.KnxSceneNumber;
@@ -1721,7 +1722,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             if (_daliScene == null)
             {
-                throw new ArgumentNullException(string.Format(sFORMAT_EXC_ARG_MUST_NOT_BE_NULL, "_daliScene"));
+                throw new ArgumentNullException(string.Format(ConstsExcept.sFORMAT_ARGUMENT_NULL_EXCEPTION, "_daliScene"));
             }
 
             byte bKnxSceneNumber = _daliScene.KnxSceneNumber;
@@ -1732,7 +1733,7 @@ namespace Dratalix.CS.DaliGwDca
         public async Task<CallGatewayFunctionErrors> CheckProjectDeviceIds(ulong _lProjectDeviceIdDatabase)
         {
             int nFunctionType = (int)EnumGatewayFunctionType.DaliSystemConfiguration;
-            int nFunctionId = (int)EnumFunctionIdDaliSystemConfiguration.CheckProjectDeviceIds;
+            int nFunctionId = (int)EnumDaliSystemFunctionIdAccessProjectDeviceId.CheckProjectDeviceId;
             bool fFireEvent = true;
             BeginFunctionCall(nFunctionType, nFunctionId, fFireEvent);
 
@@ -1755,7 +1756,7 @@ namespace Dratalix.CS.DaliGwDca
         public async Task<CallGatewayFunctionResult> GetProjectDeviceId()
         {
             int nFunctionType = (int)EnumGatewayFunctionType.DaliSystemConfiguration;
-            int nFunctionId = (int)EnumFunctionIdDaliSystemConfiguration.GetProjectDeviceId;
+            int nFunctionId = (int)EnumDaliSystemFunctionIdAccessProjectDeviceId.GetProjectDeviceId;
             bool fFireEvent = true;
             BeginFunctionCall(nFunctionType, nFunctionId, fFireEvent);
 
@@ -1772,7 +1773,7 @@ namespace Dratalix.CS.DaliGwDca
         public async Task<CallGatewayFunctionErrors> SetProjectDeviceId(ulong _lProjectDeviceId)
         {
             int nFunctionType = (int)EnumGatewayFunctionType.DaliSystemConfiguration;
-            int nFunctionId = (int)EnumFunctionIdDaliSystemConfiguration.SetProjectDeviceId;
+            int nFunctionId = (int)EnumDaliSystemFunctionIdAccessProjectDeviceId.SetProjectDeviceId;
             bool fFireEvent = true;
             BeginFunctionCall(nFunctionType, nFunctionId, fFireEvent);
 
@@ -1790,7 +1791,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             if (_devMgmnt == null)
             {
-                throw new ArgumentNullException(string.Format(sFORMAT_EXC_ARG_MUST_NOT_BE_NULL, "_devMgmnt"));
+                throw new ArgumentNullException(string.Format(ConstsExcept.sFORMAT_ARGUMENT_NULL_EXCEPTION, "_devMgmnt"));
             }
 
             ulong lProjectDeviceIdGateway = GetProjectDeviceId(_devMgmnt);
@@ -1829,7 +1830,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             if (_devMgmnt == null)
             {
-                throw new ArgumentNullException(string.Format(sFORMAT_EXC_ARG_MUST_NOT_BE_NULL, "_devMgmnt"));
+                throw new ArgumentNullException(string.Format(ConstsExcept.sFORMAT_ARGUMENT_NULL_EXCEPTION, "_devMgmnt"));
             }
 
             string sDebugMessage = "Read property - Project device id";
@@ -1849,7 +1850,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             if (_devMgmnt == null)
             {
-                throw new ArgumentNullException(string.Format(sFORMAT_EXC_ARG_MUST_NOT_BE_NULL, "_devMgmnt"));
+                throw new ArgumentNullException(string.Format(ConstsExcept.sFORMAT_ARGUMENT_NULL_EXCEPTION, "_devMgmnt"));
             }
 
             string sDebugMessage = "Write property - Project device id";
@@ -1869,7 +1870,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             if (_devMgmnt == null)
             {
-                throw new ArgumentNullException(string.Format(sFORMAT_EXC_ARG_MUST_NOT_BE_NULL, "_devMgmnt"));
+                throw new ArgumentNullException(string.Format(ConstsExcept.sFORMAT_ARGUMENT_NULL_EXCEPTION, "_devMgmnt"));
             }
 
             LogDebugMsg("Is DALI commissioning idle...");
@@ -1889,7 +1890,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             if (_devMgmnt == null)
             {
-                throw new ArgumentNullException(string.Format(sFORMAT_EXC_ARG_MUST_NOT_BE_NULL, "_devMgmnt"));
+                throw new ArgumentNullException(string.Format(ConstsExcept.sFORMAT_ARGUMENT_NULL_EXCEPTION, "_devMgmnt"));
             }
 
             bool fLockState = false;
@@ -1964,7 +1965,7 @@ namespace Dratalix.CS.DaliGwDca
                 LogErrorMsg(sMessage);
 
                 int nFunctionType = (int)EnumGatewayFunctionType.DaliSystemDaliCommissioning;
-                int nFunctionId = (int)EnumFunctionIdDaliSystemCommissioning.RequestReleaseLockDaliSystem;
+                int nFunctionId = (int)EnumDaliSystemFunctionIdDaliCommissioning.MaintenanceDaliLock;
 
                 // Throw exception - Failed to release lock.
                 throw new GatewayFunctionReportsErrorException(nFunctionType, nFunctionId, sMessage);
@@ -1977,7 +1978,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             if (_devMgmnt == null)
             {
-                throw new ArgumentNullException(string.Format(sFORMAT_EXC_ARG_MUST_NOT_BE_NULL, "_devMgmnt"));
+                throw new ArgumentNullException(string.Format(ConstsExcept.sFORMAT_ARGUMENT_NULL_EXCEPTION, "_devMgmnt"));
             }
 
             bool fLockState = false;
@@ -2052,7 +2053,7 @@ namespace Dratalix.CS.DaliGwDca
                 LogErrorMsg(sMessage);
 
                 int nFunctionType = (int)EnumGatewayFunctionType.DaliSystemDaliCommissioning;
-                int nFunctionId = (int)EnumFunctionIdDaliSystemCommissioning.RequestReleaseLockDaliSystem;
+                int nFunctionId = (int)EnumDaliSystemFunctionIdDaliCommissioning.MaintenanceDaliLock;
 
                 // Throw exception - Failed to request lock.
                 throw new GatewayFunctionReportsErrorException(nFunctionType, nFunctionId, sMessage);
@@ -2065,7 +2066,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             if (_devMgmnt == null)
             {
-                throw new ArgumentNullException(string.Format(sFORMAT_EXC_ARG_MUST_NOT_BE_NULL, "_devMgmnt"));
+                throw new ArgumentNullException(string.Format(ConstsExcept.sFORMAT_ARGUMENT_NULL_EXCEPTION, "_devMgmnt"));
             }
 
             LogDebugMsg("Write sub infos of DALI device types...");
@@ -2104,7 +2105,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             if (_devMgmnt == null)
             {
-                throw new ArgumentNullException(string.Format(sFORMAT_EXC_ARG_MUST_NOT_BE_NULL, "_devMgmnt"));
+                throw new ArgumentNullException(string.Format(ConstsExcept.sFORMAT_ARGUMENT_NULL_EXCEPTION, "_devMgmnt"));
             }
 
             LogDebugMsg("Write DALI device types...");
@@ -2143,7 +2144,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             if (_devMgmnt == null)
             {
-                throw new ArgumentNullException(string.Format(sFORMAT_EXC_ARG_MUST_NOT_BE_NULL, "_devMgmnt"));
+                throw new ArgumentNullException(string.Format(ConstsExcept.sFORMAT_ARGUMENT_NULL_EXCEPTION, "_devMgmnt"));
             }
 
             LogDebugMsg("Write DALI group assignments...");
@@ -2184,7 +2185,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             if (_devMgmnt == null)
             {
-                throw new ArgumentNullException(string.Format(sFORMAT_EXC_ARG_MUST_NOT_BE_NULL, "_devMgmnt"));
+                throw new ArgumentNullException(string.Format(ConstsExcept.sFORMAT_ARGUMENT_NULL_EXCEPTION, "_devMgmnt"));
             }
 
             LogDebugMsg("Write long addresses...");
@@ -2217,7 +2218,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             if (_devMgmnt == null)
             {
-                throw new ArgumentNullException(string.Format(sFORMAT_EXC_ARG_MUST_NOT_BE_NULL, "_devMgmnt"));
+                throw new ArgumentNullException(string.Format(ConstsExcept.sFORMAT_ARGUMENT_NULL_EXCEPTION, "_devMgmnt"));
             }
 
             var eFunctionState = EnumFunctionState.Unknown;
@@ -2292,7 +2293,7 @@ namespace Dratalix.CS.DaliGwDca
                 LogErrorMsg(sMessage);
 
                 int nFunctionType = (int)EnumGatewayFunctionType.DaliSystemDaliCommissioning;
-                int nFunctionId = (int)EnumFunctionIdDaliSystemCommissioning.UpdateEvgGroupAssigments;
+                int nFunctionId = (int)EnumDaliSystemFunctionIdDaliCommissioning.UpdateDaliGroupAssignments;
 
                 // Throw exception - Failed to update group assignments.
                 throw new GatewayFunctionReportsErrorException(nFunctionType, nFunctionId, sMessage);
@@ -2305,7 +2306,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             if (_devMgmnt == null)
             {
-                throw new ArgumentNullException(string.Format(sFORMAT_EXC_ARG_MUST_NOT_BE_NULL, "_devMgmnt"));
+                throw new ArgumentNullException(string.Format(ConstsExcept.sFORMAT_ARGUMENT_NULL_EXCEPTION, "_devMgmnt"));
             }
 
             var eFunctionState = EnumFunctionState.Unknown;
@@ -2380,7 +2381,7 @@ namespace Dratalix.CS.DaliGwDca
                 LogErrorMsg(sMessage);
 
                 int nFunctionType = (int)EnumGatewayFunctionType.DaliSystemDaliCommissioning;
-                int nFunctionId = (int)EnumFunctionIdDaliSystemCommissioning.UpdateEvgShortAddressAssigment;
+                int nFunctionId = (int)EnumDaliSystemFunctionIdDaliCommissioning.UpdateDaliRealDeviceShortAddressAssignments;
 
                 // Throw exception - Failed to update short address assignments.
                 throw new GatewayFunctionReportsErrorException(nFunctionType, nFunctionId, sMessage);

@@ -28,6 +28,7 @@ namespace Dratalix.CS.DaliGwDca
     {
         Rgb = 0,
         Rgbw = 1,
+        RGB = Rgb,
     }
 
     public enum EnumCommissionDaliEvgsState
@@ -84,6 +85,7 @@ namespace Dratalix.CS.DaliGwDca
         dcsNotCommissioned = 0,
         dcsCommissioningRequired = 1,
         dcsCommissioned = 2,
+        Standby = dcsNotCommissioned,
     }
 
     public enum EnumDaliDeviceManagerState
@@ -98,6 +100,7 @@ namespace Dratalix.CS.DaliGwDca
         dsUnknown = 0xFFFF,
         dsNotAssigned = 0,
         dsAssigned = 1,
+        Unknown = dsUnknown,
     }
 
     public enum EnumDaliDeviceType : byte
@@ -114,6 +117,17 @@ namespace Dratalix.CS.DaliGwDca
         DT9_Sequenzer = 9,
         Universal = 254,
         Unused = 255,
+        dtFluorescentLamp = DT0_FluorescentlampControlGear,
+        dtNONDIMMABLELAMP = DT2_DischargeLlampControlGear,
+        dtLVHALOGENEN = DT3_LowVoltageHalogenLampControlGear,
+        dtHVHALOGENEN = DT4_IncandescentLampDimmer,
+        dtLEDMODULE = DT6_LED_LampControlGear,
+        dtSWITCHINGFUNCTION = DT7_SwitchingControlGear,
+        dtColourControl = DT8_ColourControlGear,
+        DT_Mehrfachtyp = Universal,
+        DT_Unbekannt = Unused,
+        Free = Unused,
+        unknown = Unused,
     }
 
     public enum EnumDaliGroupType : byte
@@ -123,6 +137,7 @@ namespace Dratalix.CS.DaliGwDca
         BrightnessAndRgb = 2,
         BrightnessAndRgbw = 3,
         BrightnessAndXyCoordinates = 4,
+        OnOff = Brightness,
     }
 
     public enum EnumDaliSceneManagerState
@@ -139,6 +154,7 @@ namespace Dratalix.CS.DaliGwDca
 
     public enum EnumDaliSystem
     {
+        Undefined = 0,
         Dali1 = 1,
         Dali2 = 2,
     }
@@ -269,6 +285,7 @@ namespace Dratalix.CS.DaliGwDca
         ResetState = 0x20,
         ShortAddress = 0x40,
         PowerCycleSeen = 0x80,
+        None = 0,
     }
 
     public enum EnumFunctionState : byte
@@ -277,6 +294,7 @@ namespace Dratalix.CS.DaliGwDca
         Complete = 1,
         Error = 2,
         Unknown = 255,
+        Busy = Active,
     }
 
     public enum EnumFunctionStateBlinkSelectedEvgs : byte
@@ -299,6 +317,8 @@ namespace Dratalix.CS.DaliGwDca
         DaliSystemDaliCommissioning = 209,
         DaliSystemAccessProjectDeviceId = 212,
         DaliSystemDaliTest = 213,
+        RxDim = DaliSystemDaliTest,
+        DaliSystemConfiguration = DaliSystemAccessProjectDeviceId,
     }
 
     public enum EnumGlobalFunctionId

@@ -773,17 +773,17 @@ namespace Dratalix.CS.DaliGwDca
             _liContent.Add(new List<string> { _sName, _sValue });
 
             /* Content of line 8 */
-            _sName = DaliHelper.DaliSingleDeviceTypesAsString(EnumDaliDeviceType.dtColourControl, (byte)EnumColourTypeMulti.ctTW, "", true);
+            _sName = DaliHelper.DaliSingleDeviceTypesAsString(EnumDaliDeviceType.dtColourControl, (byte)EnumDaliColourType.ColourTemperature, "", true);
             _sValue = Properties.Resources.sDocTxtDeviceType8TW;
             _liContent.Add(new List<string> { _sName, _sValue });
 
             /* Content of line 9 */
-            _sName = DaliHelper.DaliSingleDeviceTypesAsString(EnumDaliDeviceType.dtColourControl, (byte)EnumColourTypeMulti.ctRGB, "", true);
+            _sName = DaliHelper.DaliSingleDeviceTypesAsString(EnumDaliDeviceType.dtColourControl, (byte)EnumDaliColourType.Rgb, "", true);
             _sValue = Properties.Resources.sDocTxtDeviceType8RGB;
             _liContent.Add(new List<string> { _sName, _sValue });
 
             /* Content of line 10 */
-            _sName = DaliHelper.DaliSingleDeviceTypesAsString(EnumDaliDeviceType.dtColourControl, (byte)EnumColourTypeMulti.ctRGBW, "", true);
+            _sName = DaliHelper.DaliSingleDeviceTypesAsString(EnumDaliDeviceType.dtColourControl, (byte)EnumDaliColourType.Rgbw, "", true);
             _sValue = Properties.Resources.sDocTxtDeviceType8RGBW;
             _liContent.Add(new List<string> { _sName, _sValue });
             return _liContent;

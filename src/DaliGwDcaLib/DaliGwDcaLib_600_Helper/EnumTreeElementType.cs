@@ -18,6 +18,7 @@ namespace Dratalix.CS.DaliGwDca.Helper
     tetDaliGroup,
     tetDaliSingleDevice,
     tetDaliSensor,
-    tetDaliRealDevice
+    tetDaliRealDevice,
+    tetProjectFolderVirtualDaliDevicesAndGroups
   }
 }

@@ -1,6 +1,5 @@
 using System;
 using Dratalix.CS.DaliGwDca.Exceptions;
-using Dratalix.CS.DaliGwDca.Utilities;
 using Dratalix.Knx.Ets.Sdk.Project;
 
 namespace Dratalix.CS.DaliGwDca {
@@ -49,7 +48,7 @@ namespace Dratalix.CS.DaliGwDca {
 		/// </exception>
 		public DeviceParameterDaliChannel(IParameterManager _parameterManager, IModuleInstance _moduleInstance, uint _nSystemNumber)
 			: base(_parameterManager, _nSystemNumber) {
-			if(_nSystemNumber > (uint)NumberOfDaliChannel.DaliChannelC) {
+			if(_nSystemNumber > DaliConst.nDALI_SYSTEMS_MAX) {
 				throw new ArgumentOutOfRangeException("Argument is out of range. [" + "_nSystemNumber" + " = " + _nSystemNumber.ToString() + "]");
 			}
 			this.m_moduleInstance = _moduleInstance;
@@ -63,7 +62,7 @@ namespace Dratalix.CS.DaliGwDca {
 		/// <returns>The DALI channel type.</returns>
 		private EnumDaliChannelType GetChannelType() {
 			EnumDaliChannelType eDaliChannelType = EnumDaliChannelType.DaliGroup;
-			uint nParameterId = this.GetParameterId(ParameterIdOffset.DaliChannel_ChannelType);
+			uint nParameterId = this.GetParameterId(DbConst.nMODULE_PARA_ID_CHANNEL_TYPE);
 			// Check value.
 			uint? eDaliChannelType_ = this.Parameters.GetParameterValueRestriction(nParameterId, this.m_moduleInstance);
 
@@ -81,7 +80,7 @@ namespace Dratalix.CS.DaliGwDca {
 		/// </summary>
 		/// <returns>The number.</returns>
 		private byte GetNumber() {
-			uint nParameterId = this.GetParameterId(ParameterIdOffset.DaliChannel_Number);
+			uint nParameterId = this.GetParameterId(DbConst.nMODULE_PARA_ID_NUMBER);
 			byte? bValue = this.Parameters.GetParameterValueUInt08(nParameterId, this.m_moduleInstance);
 
 			// Check value.

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Dratalix.CS.DaliGwDca.Exceptions;
-using Dratalix.CS.DaliGwDca.Utilities;
 using System.Linq;
 using Dratalix.Knx.Ets.Sdk.Project;
 
@@ -85,8 +84,8 @@ namespace Dratalix.CS.DaliGwDca {
 		/// </summary>
 		/// <returns>The raw value.</returns>
 		private byte[] GetParameterValueRawOfFoundRealDevicesDeviceTypes() {
-			uint nParameterId = this.GetParameterId(ParameterIdOffset.DaliCommissioningDeviceSearch_FoundRealDevicesDeviceTypes);
-			byte[] baValue = this.Parameters.GetParameterValueRaw((uint)NumberOfElement.DaliRealDevice, nParameterId, null);
+			uint nParameterId = this.GetParameterId(DbConst.nPARA_ID_COMMISSIONIG_REALDEVICE_DEVICE_TYPES);
+			byte[] baValue = this.Parameters.GetParameterValueRaw(DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_DEVICE_TYPES, nParameterId, null);
 			if(baValue == null) {
 				throw new EtsDatabaseParameterExcpetion(nParameterId);
 			}
@@ -98,8 +97,8 @@ namespace Dratalix.CS.DaliGwDca {
 		/// </summary>
 		/// <returns>The raw value.</returns>
 		private byte[] GetParameterValueRawOfFoundRealDevicesSubInfos() {
-			uint nParameterId = this.GetParameterId(ParameterIdOffset.DaliCommissioningDeviceSearch_FoundRealDevicesSubInfos);
-			byte[] baValue = this.Parameters.GetParameterValueRaw((uint)NumberOfElement.DaliRealDevice, nParameterId, null);
+			uint nParameterId = this.GetParameterId(DbConst.nPARA_ID_COMMISSIONIG_REALDEVICE_SUB_INFOS);
+			byte[] baValue = this.Parameters.GetParameterValueRaw(DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_DEVICE_TYPES, nParameterId, null);
 			if(baValue == null) {
 				throw new EtsDatabaseParameterExcpetion(nParameterId);
 			}
@@ -111,8 +110,8 @@ namespace Dratalix.CS.DaliGwDca {
 		/// </summary>
 		/// <returns>The raw value.</returns>
 		private byte[] GetParameterValueRawOfFoundRealDevicesLongAddresses() {
-			uint nParameterId = this.GetParameterId(ParameterIdOffset.DaliCommissioningDeviceSearch_FoundRealDevicesLongAddresses);
-			byte[] baValue = this.Parameters.GetParameterValueRaw((uint)NumberOfElement.DaliElementInfoLongaddress, nParameterId, null);
+			uint nParameterId = this.GetParameterId(DbConst.nPARA_ID_COMMISSIONIG_REALDEVICE_LONG_ADDRESSES);
+			byte[] baValue = this.Parameters.GetParameterValueRaw(DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_LONG_ADDRESSES, nParameterId, null);
 			if(baValue == null) {
 				throw new EtsDatabaseParameterExcpetion(nParameterId);
 			}
@@ -173,7 +172,7 @@ namespace Dratalix.CS.DaliGwDca {
 			if(_dicDaliDeviceTypesWithEvgNumber == null) {
 				throw new ArgumentNullException("Argument is not valid. ['_dicDaliDeviceTypesWithEvgNumber' must not be 'null']");
 			}
-			uint nParameterId = this.GetParameterId(ParameterIdOffset.DaliCommissioningDeviceSearch_FoundRealDevicesDeviceTypes);
+			uint nParameterId = this.GetParameterId(DbConst.nPARA_ID_COMMISSIONIG_REALDEVICE_DEVICE_TYPES);
 			// Create byte array for found real devices (device types) from EVG number and the corresponding DALI device type.
 			byte[] baFoundRealDevicesDeviceTypes = DeviceParameterDaliCommissioningDeviceSearch.CreateByteArrayFromRealDevicesDeviceTypes(_dicDaliDeviceTypesWithEvgNumber);
 			// Show debug message.
@@ -190,7 +189,7 @@ namespace Dratalix.CS.DaliGwDca {
 		/// </summary>
 		public void SetFoundRealDevicesDeviceTypesToDefault() {
 			// Get the parameter id and info about the module instance.
-			uint nParameterId = this.GetParameterId(ParameterIdOffset.DaliCommissioningDeviceSearch_FoundRealDevicesDeviceTypes);
+			uint nParameterId = this.GetParameterId(DbConst.nPARA_ID_COMMISSIONIG_REALDEVICE_DEVICE_TYPES);
 			// Set the parameter to the default value configured in the EDITOR.
 			if(this.Parameters.SetParameterDefaultValue(nParameterId, null) == false) {
 				throw new EtsDatabaseParameterExcpetion(nParameterId);
@@ -213,7 +212,7 @@ namespace Dratalix.CS.DaliGwDca {
 			if(_dicSubInfosOfDaliDeviceTypesWithEvgNumber == null) {
 				throw new ArgumentNullException("Argument is not valid. ['_dicSubInfosOfDaliDeviceTypesWithEvgNumber' must not be 'null']");
 			}
-			uint nParameterId = this.GetParameterId(ParameterIdOffset.DaliCommissioningDeviceSearch_FoundRealDevicesSubInfos);
+			uint nParameterId = this.GetParameterId(DbConst.nPARA_ID_COMMISSIONIG_REALDEVICE_SUB_INFOS);
 			// Create byte array for found real devices (sub infos) from EVG number and the corresponding sub info.
 			byte[] baFoundRealDevicesSubInfos = DeviceParameterDaliCommissioningDeviceSearch.CreateByteArrayFromRealDevicesSubInfos(_dicSubInfosOfDaliDeviceTypesWithEvgNumber);
 			// Show debug message.
@@ -230,7 +229,7 @@ namespace Dratalix.CS.DaliGwDca {
 		/// </summary>
 		public void SetFoundRealDevicesSubInfosToDefault() {
 			// Get the parameter id and info about the module instance.
-			uint nParameterId = this.GetParameterId(ParameterIdOffset.DaliCommissioningDeviceSearch_FoundRealDevicesSubInfos);
+			uint nParameterId = this.GetParameterId(DbConst.nPARA_ID_COMMISSIONIG_REALDEVICE_SUB_INFOS);
 			// Set the parameter to the default value configured in the EDITOR.
 			if(this.Parameters.SetParameterDefaultValue(nParameterId, null) == false) {
 				throw new EtsDatabaseParameterExcpetion(nParameterId);
@@ -251,7 +250,7 @@ namespace Dratalix.CS.DaliGwDca {
 			if(_dicLongAddressesWithEvgNumber == null) {
 				throw new ArgumentNullException("Argument is not valid. ['_dicLongAddressesWithEvgNumber' must not be 'null']");
 			}
-			uint nParameterId = this.GetParameterId(ParameterIdOffset.DaliCommissioningDeviceSearch_FoundRealDevicesLongAddresses);
+			uint nParameterId = this.GetParameterId(DbConst.nPARA_ID_COMMISSIONIG_REALDEVICE_LONG_ADDRESSES);
 			// Create byte array for found real devices (long addresses) from EVG number and the corresponding long address of devices in the range of 1 to 64.
 			byte[] baFoundRealDevicesLongAddresses = DeviceParameterDaliCommissioningDeviceSearch.CreateByteArrayFromRealDevicesLongAddresses(_dicLongAddressesWithEvgNumber);
 			// Show debug message.
@@ -268,7 +267,7 @@ namespace Dratalix.CS.DaliGwDca {
 		/// </summary>
 		public void SetFoundRealDevicesLongAddressesToDefault() {
 			// Get the parameter id and info about the module instance.
-			uint nParameterId = this.GetParameterId(ParameterIdOffset.DaliCommissioningDeviceSearch_FoundRealDevicesLongAddresses);
+			uint nParameterId = this.GetParameterId(DbConst.nPARA_ID_COMMISSIONIG_REALDEVICE_LONG_ADDRESSES);
 			// Set the parameter to the default value configured in the EDITOR.
 			if(this.Parameters.SetParameterDefaultValue(nParameterId, null) == false) {
 				throw new EtsDatabaseParameterExcpetion(nParameterId);
@@ -285,7 +284,7 @@ namespace Dratalix.CS.DaliGwDca {
 		/// <param name="_baValue">A byte array with the setting for DALI real device types.</param>
 		/// <returns>A list with the DALI real device types.</returns>
 		public static List<List<EnumDaliDeviceType>> CreateListFromRealDevicesDeviceTypes(byte[] _baValue) {
-			uint nLength = (uint)NumberOfElement.DaliRealDevice;
+			uint nLength = DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_DEVICE_TYPES;
 			// Check arguments.
 			if(_baValue == null) {
 				throw new ArgumentNullException("Argument is not valid. ['_baValue' must not be 'null']");
@@ -295,7 +294,7 @@ namespace Dratalix.CS.DaliGwDca {
 			}
 
 			List<List<EnumDaliDeviceType>> liDaliRealDeviceTypes = new List<List<EnumDaliDeviceType>>();
-			uint nElementSize = (uint)NumberOfElement.DaliElementInfoEntryForSingleDevice;
+			uint nElementSize = DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_DEVICE_TYPE;
 
 			// Create the group.
 			uint nIndex = 0;
@@ -337,7 +336,7 @@ namespace Dratalix.CS.DaliGwDca {
 			if(_dicDaliDeviceTypesWithEvgNumber == null) {
 				throw new ArgumentNullException("Argument is not valid. ['_dicDaliDeviceTypesWithEvgNumber' must not be 'null']");
 			}
-			byte[] baValue = CSHelper.CreateAndInitByteArrayWith0xFF((int)NumberOfElement.DaliRealDevice);
+			byte[] baValue = CSHelper.CreateAndInitByteArrayWith0xFF((int)DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_DEVICE_TYPES);
 
 			// Handle each key in dictionary.
 			foreach(KeyValuePair<int, List<EnumDaliDeviceType>> item in _dicDaliDeviceTypesWithEvgNumber) {
@@ -370,10 +369,10 @@ namespace Dratalix.CS.DaliGwDca {
 			if(_liDaliRealDeviceDeviceTypes == null) {
 				throw new ArgumentNullException("Argument is not valid. ['_liDaliRealDeviceDeviceTypes' must not be 'null']");
 			}
-			if(_liDaliRealDeviceDeviceTypes.Count > (int)NumberOfElement.DaliElementInfoEntryForSingleDevice) {
+			if(_liDaliRealDeviceDeviceTypes.Count > (int)DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_DEVICE_TYPE) {
 				throw new ArgumentOutOfRangeException("Argument is out of range. [" + "Count" + " = " + _liDaliRealDeviceDeviceTypes.Count + "]");
 			}
-			byte[] baValue = CSHelper.CreateAndInitByteArray((int)NumberOfElement.DaliElementInfoEntryForSingleDevice, 255);
+			byte[] baValue = CSHelper.CreateAndInitByteArray((int)DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_DEVICE_TYPE, 255);
 			int nIndex = 0;
 
 			// Handle each element of the list.
@@ -393,7 +392,7 @@ namespace Dratalix.CS.DaliGwDca {
 		/// <param name="_baValue">A byte array with the setting for DALI real device sub infos.</param>
 		/// <returns>A list with the DALI real device sub infos.</returns>
 		public static List<List<SubInformationOfDaliDeviceType>> CreateListFromRealDevicesSubInfos(byte[] _baValue) {
-			uint nLength = (uint)NumberOfElement.DaliRealDevice;
+			uint nLength = DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_DEVICE_TYPES;
 			// Check arguments.
 			if(_baValue == null) {
 				throw new ArgumentNullException("Argument is not valid. ['_baValue' must not be 'null']");
@@ -403,7 +402,7 @@ namespace Dratalix.CS.DaliGwDca {
 			}
 
 			List<List<SubInformationOfDaliDeviceType>> liDaliRealDevSubInfos = new List<List<SubInformationOfDaliDeviceType>>();
-			uint nElementSize = (uint)NumberOfElement.DaliElementInfoEntryForSingleDevice;
+			uint nElementSize = DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_DEVICE_TYPE;
 
 			// Create the group.
 			uint nIndex = 0;
@@ -445,7 +444,7 @@ namespace Dratalix.CS.DaliGwDca {
 			if(_dicSubInfosOfDaliDeviceTypesWithEvgNumber == null) {
 				throw new ArgumentNullException("Argument is not valid. ['_dicSubInfosOfDaliDeviceTypesWithEvgNumber' must not be 'null']");
 			}
-			byte[] baValue = CSHelper.CreateAndInitByteArrayWith0xFF((int)NumberOfElement.DaliRealDevice);
+			byte[] baValue = CSHelper.CreateAndInitByteArrayWith0xFF((int)DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_DEVICE_TYPES);
 
 			// Handle each key in dictionary.
 			foreach(KeyValuePair<int, List<SubInformationOfDaliDeviceType>> item in _dicSubInfosOfDaliDeviceTypesWithEvgNumber) {
@@ -478,10 +477,10 @@ namespace Dratalix.CS.DaliGwDca {
 			if(_liDaliRealDeviceSubInfos == null) {
 				throw new ArgumentNullException("Argument is not valid. ['_liDaliRealDeviceSubInfos' must not be 'null']");
 			}
-			if(_liDaliRealDeviceSubInfos.Count > (int)NumberOfElement.DaliElementInfoEntryForSingleDevice) {
+			if(_liDaliRealDeviceSubInfos.Count > (int)DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_DEVICE_TYPE) {
 				throw new ArgumentOutOfRangeException("Argument is out of range. [" + "Count" + " = " + _liDaliRealDeviceSubInfos.Count + "]");
 			}
-			byte[] baValue = CSHelper.CreateAndInitByteArray((int)NumberOfElement.DaliElementInfoEntryForSingleDevice, 255);
+			byte[] baValue = CSHelper.CreateAndInitByteArray((int)DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_DEVICE_TYPE, 255);
 			int nIndex = 0;
 
 			// Handle each element of the list.
@@ -501,7 +500,7 @@ namespace Dratalix.CS.DaliGwDca {
 		/// <param name="_baValue">A byte array with the setting for DALI real device long addresses.</param>
 		/// <returns>A list with the DALI real device long addresses.</returns>
 		public static List<uint> CreateListFromRealDevicesLongAddresses(byte[] _baValue) {
-			uint nLength = (uint)NumberOfElement.DaliElementInfoLongaddress;
+			uint nLength = DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_LONG_ADDRESSES;
 			// Check arguments.
 			if(_baValue == null) {
 				throw new ArgumentNullException("Argument is not valid. ['_baValue' must not be 'null']");
@@ -511,7 +510,7 @@ namespace Dratalix.CS.DaliGwDca {
 			}
 
 			List<uint> liLongAddresses = new List<uint>();
-			uint nElementSize = (uint)NumberOfElement.DaliElementInfoLongaddressEntry;
+			uint nElementSize = DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_LONG_ADDRESS;
 
 			// Create the group.
 			uint nIndex = 0;
@@ -546,7 +545,7 @@ namespace Dratalix.CS.DaliGwDca {
 			if(_dicLongAddressesWithEvgNumber == null) {
 				throw new ArgumentNullException("Argument is not valid. ['_dicLongAddressesWithEvgNumber' must not be 'null']");
 			}
-			byte[] baValue = CSHelper.CreateAndInitByteArrayWith0xFF((int)NumberOfElement.DaliElementInfoLongaddress);
+			byte[] baValue = CSHelper.CreateAndInitByteArrayWith0xFF((int)DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_LONG_ADDRESSES);
 
 			// Handle each key in dictionary.
 			foreach(KeyValuePair<int, uint> item in _dicLongAddressesWithEvgNumber) {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Dratalix.CS.DaliGwDca.Exceptions;
-using Dratalix.CS.DaliGwDca.Utilities;
 using Dratalix.Knx.Ets.Sdk.Project;
 
 namespace Dratalix.CS.DaliGwDca {
@@ -47,7 +46,7 @@ namespace Dratalix.CS.DaliGwDca {
 		/// <returns>The Group Assignments.</returns>
 		private List<GroupAssignmentTable> GetGroupAssignments() {
 			List<GroupAssignmentTable> liGroupAssignments = new List<GroupAssignmentTable>();
-			uint nParameterId = this.GetParameterId(ParameterIdOffset.DaliCommissioningGroups_GroupAssignments);
+			uint nParameterId = this.GetParameterId(DbConst.nPARA_ID_COMMISSIONIG_REALDEVICE_GROUPASSIGNMENT);
 			byte[] baGroupAssignments = this.Parameters.GetParameterValueRaw(256u, nParameterId, null);
 			if(baGroupAssignments == null) {
 				throw new EtsDatabaseParameterExcpetion(nParameterId);
@@ -60,7 +59,7 @@ namespace Dratalix.CS.DaliGwDca {
 		/// </summary>
 		/// <param name="_liGroupAssignments">The Group Assignments.</param>
 		private void SetGroupAssignments(List<GroupAssignmentTable> _liGroupAssignments) {
-			uint nParameterId = this.GetParameterId(ParameterIdOffset.DaliCommissioningGroups_GroupAssignments);
+			uint nParameterId = this.GetParameterId(DbConst.nPARA_ID_COMMISSIONIG_REALDEVICE_GROUPASSIGNMENT);
 			byte[] baGroupAssignments = DeviceParameterDaliGroups.CreateByteArrayFromGroupAssignments(_liGroupAssignments);
 
 			// Show debug message.
@@ -89,7 +88,7 @@ namespace Dratalix.CS.DaliGwDca {
 		/// </summary>
 		public void SetGroupAssignmentsToDefault() {
 			// Get the parameter id and info about the module instance.
-			uint nParameterId = this.GetParameterId(ParameterIdOffset.DaliCommissioningGroups_GroupAssignments);
+			uint nParameterId = this.GetParameterId(DbConst.nPARA_ID_COMMISSIONIG_REALDEVICE_GROUPASSIGNMENT);
 			// Set the parameter to the default value configured in the EDITOR.
 			if(this.Parameters.SetParameterDefaultValue(nParameterId, null) == false) {
 				throw new EtsDatabaseParameterExcpetion(nParameterId);

@@ -1,5 +1,4 @@
 using Dratalix.CS.DaliGwDca.Exceptions;
-using Dratalix.CS.DaliGwDca.Utilities;
 
 namespace Dratalix.CS.DaliGwDca {
 	/// <summary>
@@ -57,7 +56,7 @@ namespace Dratalix.CS.DaliGwDca {
 		private EnumDaliGroupType GetDaliGroupType() {
 			EnumDaliGroupType eDaliGroupType = EnumDaliGroupType.Brightness;
 			string sNotKnown = string.Empty;
-			uint nParameterId = this.GetParameterId(ParameterIdOffset.DaliGroup_DaliGroupType);
+			uint nParameterId = this.GetParameterId(DbConst.nPARA_ID_GROUP_GROUP_TYPE);
 			byte? bValue = (byte?)this.m_parameterManager.GetParameterValueRestriction(nParameterId, null);
 			EnumDaliGroupType? eDaliGroupType_ = DaliHelper.ToEnumDaliGroupType(bValue, ref sNotKnown);
 
@@ -76,7 +75,7 @@ namespace Dratalix.CS.DaliGwDca {
 		/// </summary>
 		/// <returns>The name.</returns>
 		private string GetName() {
-			uint nParameterId = this.GetParameterId(ParameterIdOffset.DaliGroup_Name);
+			uint nParameterId = this.GetParameterId(DbConst.nPARA_ID_GROUP_NAME);
 			return this.Parameters.GetParameterValueText(nParameterId);
 		}
 
@@ -94,7 +93,7 @@ namespace Dratalix.CS.DaliGwDca {
 			if(_sName.GetUtf8ByteLengthFromString() > nMaxlengthInByte) {
 				_sName = _sName.ShortenTextToUtf8ByteLength((int)nMaxlengthInByte);
 			}
-			uint nParameterId = this.GetParameterId(ParameterIdOffset.DaliGroup_Name);
+			uint nParameterId = this.GetParameterId(DbConst.nPARA_ID_GROUP_NAME);
 
 			if(this.Parameters.SetParameterValueText(_sName, nParameterId) == false) {
 				throw new EtsDatabaseParameterExcpetion(nParameterId);
@@ -110,7 +109,7 @@ namespace Dratalix.CS.DaliGwDca {
 		/// </summary>
 		/// <returns>The length in byte of the UTF-8 string of the name.</returns>
 		public long GetNameMaxSizeInByte() {
-			uint nParameterId = this.GetParameterId(ParameterIdOffset.DaliGroup_Name);
+			uint nParameterId = this.GetParameterId(DbConst.nPARA_ID_GROUP_NAME);
 			return this.Parameters.GetParameterValueTextSizeInByte(nParameterId);
 		}
 
@@ -128,7 +127,7 @@ namespace Dratalix.CS.DaliGwDca {
 		/// </summary>
 		public void SetNameToDefault() {
 			// Get the parameter id and info about the module instance.
-			uint nParameterId = this.GetParameterId(ParameterIdOffset.DaliGroup_Name);
+			uint nParameterId = this.GetParameterId(DbConst.nPARA_ID_GROUP_NAME);
 			// Set the parameter to the default value configured in the EDITOR.
 			if(this.Parameters.SetParameterDefaultValue(nParameterId, null) == false) {
 				throw new EtsDatabaseParameterExcpetion(nParameterId);
@@ -140,7 +139,7 @@ namespace Dratalix.CS.DaliGwDca {
 		/// </summary>
 		public void SetDaliGroupTypeToDefault() {
 			// Get the parameter id and info about the module instance.
-			uint nParameterId = this.GetParameterId(ParameterIdOffset.DaliGroup_DaliGroupType);
+			uint nParameterId = this.GetParameterId(DbConst.nPARA_ID_GROUP_GROUP_TYPE);
 			// Set the parameter to the default value configured in the EDITOR.
 			if(this.Parameters.SetParameterDefaultValue(nParameterId, null) == false) {
 				throw new EtsDatabaseParameterExcpetion(nParameterId);

@@ -52,7 +52,7 @@ namespace Dratalix.CS.DaliGwDca {
 		/// </summary>
 		public void ResetToDefault() {
 			// Set all parameter to default value configured in the EDITOR.
-			for(uint nNumber = (uint)NumberOfRealDevice.First; nNumber <= (uint)NumberOfRealDevice.RealDevices; nNumber++) {
+			for(uint nNumber = DaliConst.bEVG_NO_MIN; nNumber <= DaliConst.bEVG_NO_MAX; nNumber++) {
 				IDeviceParameterDaliRealDevice deviceParameter = this.GetRealDevice(nNumber);
 				deviceParameter.ResetToDefault();
 			}

@@ -1,6 +1,5 @@
 using System;
 using Dratalix.CS.DaliGwDca.Exceptions;
-using Dratalix.CS.DaliGwDca.Utilities;
 using System.Windows;
 using Dratalix.Knx.Ets.Sdk.Project;
 
@@ -86,7 +85,7 @@ namespace Dratalix.CS.DaliGwDca {
 		/// </summary>
 		/// <returns>The short address.</returns>
 		private byte GetShortAddress() {
-			uint nParameterId = this.GetParameterId(ParameterIdOffset.DaliSingleDevice_ShortAddress);
+			uint nParameterId = this.GetParameterId(DbConst.nPARA_ID_SINGLEDEVICE_SHORT_ADDRESS);
 			byte? bValue = this.Parameters.GetParameterValueUInt08(nParameterId);
 
 			// Check value.
@@ -101,7 +100,7 @@ namespace Dratalix.CS.DaliGwDca {
 		/// </summary>
 		/// <param name="_bValue">The short address.</param>
 		private void SetShortAddress(byte _bValue) {
-			uint nParameterId = this.GetParameterId(ParameterIdOffset.DaliSingleDevice_ShortAddress);
+			uint nParameterId = this.GetParameterId(DbConst.nPARA_ID_SINGLEDEVICE_SHORT_ADDRESS);
 			if(this.Parameters.SetParameterValueUInt08(_bValue, nParameterId) == false) {
 				throw new EtsDatabaseParameterExcpetion(nParameterId);
 			}
@@ -113,7 +112,7 @@ namespace Dratalix.CS.DaliGwDca {
 		/// <returns>The DALI device type.</returns>
 		private EnumDaliDeviceType GetDeviceType() {
 			EnumDaliDeviceType eDaliDeviceType;
-			uint nParameterId = this.GetParameterId(ParameterIdOffset.DaliSingleDevice_DeviceType);
+			uint nParameterId = this.GetParameterId(DbConst.nPARA_ID_SINGLEDEVICE_DEVICE_TYPE);
 			byte? bValue = this.Parameters.GetParameterValueUInt08(nParameterId);
 
 			// Check value.
@@ -131,7 +130,7 @@ namespace Dratalix.CS.DaliGwDca {
 		/// </summary>
 		/// <returns>The sub type.</returns>
 		private byte GetSubType() {
-			uint nParameterId = this.GetParameterId(ParameterIdOffset.DaliSingleDevice_SubType);
+			uint nParameterId = this.GetParameterId(DbConst.nPARA_ID_SINGLEDEVICE_SUB_TYPE);
 			byte? bValue = this.Parameters.GetParameterValueUInt08(nParameterId);
 
 			// Check value.
@@ -146,7 +145,7 @@ namespace Dratalix.CS.DaliGwDca {
 		/// </summary>
 		/// <returns>The name.</returns>
 		private string GetName() {
-			uint nParameterId = this.GetParameterId(ParameterIdOffset.DaliSingleDevice_Name);
+			uint nParameterId = this.GetParameterId(DbConst.nPARA_ID_SINGLEDEVICE_NAME);
 			return this.Parameters.GetParameterValueText(nParameterId);
 		}
 
@@ -164,7 +163,7 @@ namespace Dratalix.CS.DaliGwDca {
 			if(_sName.GetUtf8ByteLengthFromString() > nMaxlengthInByte) {
 				_sName = _sName.ShortenTextToUtf8ByteLength((int)nMaxlengthInByte);
 			}
-			uint nParameterId = this.GetParameterId(ParameterIdOffset.DaliSingleDevice_Name);
+			uint nParameterId = this.GetParameterId(DbConst.nPARA_ID_SINGLEDEVICE_NAME);
 
 			if(this.Parameters.SetParameterValueText(_sName, nParameterId)
 				== false) {
@@ -178,7 +177,7 @@ namespace Dratalix.CS.DaliGwDca {
 		/// <returns>The assignment state.</returns>
 		private bool GetAssignmentState() {
 			bool fAssignmentState = false;
-			uint nParameterId = this.GetParameterId(ParameterIdOffset.DaliSingleDevice_AssignmentState);
+			uint nParameterId = this.GetParameterId(DbConst.nPARA_ID_SINGLEDEVICE_ASSIGNMENT_STATE);
 			byte? bValue = this.Parameters.GetParameterValueUInt08(nParameterId);
 
 			// Check value.
@@ -196,7 +195,7 @@ namespace Dratalix.CS.DaliGwDca {
 		/// </summary>
 		/// <param name="_fState">The assignment state.</param>
 		private void SetAssignmentState(bool _fState) {
-			uint nParameterId = this.GetParameterId(ParameterIdOffset.DaliSingleDevice_AssignmentState);
+			uint nParameterId = this.GetParameterId(DbConst.nPARA_ID_SINGLEDEVICE_ASSIGNMENT_STATE);
 			byte bValue = Convert.ToByte(_fState);
 
 			if(this.Parameters.SetParameterValueUInt08(bValue, nParameterId) == false) {
@@ -210,7 +209,7 @@ namespace Dratalix.CS.DaliGwDca {
 		/// <returns>The commissioning state.</returns>
 		private EnumDaliDeviceCommissioningState GetCommissioningState() {
 			EnumDaliDeviceCommissioningState eDaliDeviceCommissioningState = EnumDaliDeviceCommissioningState.dcsNotCommissioned;
-			uint nParameterId = this.GetParameterId(ParameterIdOffset.DaliSingleDevice_CommissioningState);
+			uint nParameterId = this.GetParameterId(DbConst.nPARA_ID_SINGLEDEVICE_COMMISSIONING_STATE);
 			byte? bValue = this.Parameters.GetParameterValueUInt08(nParameterId);
 
 			// Check value.
@@ -228,7 +227,7 @@ namespace Dratalix.CS.DaliGwDca {
 		/// </summary>
 		/// <param name="_eState">The commissioning state.</param>
 		private void SetCommissioningState(EnumDaliDeviceCommissioningState _eState) {
-			uint nParameterId = this.GetParameterId(ParameterIdOffset.DaliSingleDevice_CommissioningState);
+			uint nParameterId = this.GetParameterId(DbConst.nPARA_ID_SINGLEDEVICE_COMMISSIONING_STATE);
 			byte bValue = Convert.ToByte(_eState);
 
 			if(this.Parameters.SetParameterValueUInt08(bValue, nParameterId) == false) {
@@ -245,7 +244,7 @@ namespace Dratalix.CS.DaliGwDca {
 		/// </summary>
 		/// <returns>The length in byte of the UTF-8 string of the name.</returns>
 		public long GetNameMaxSizeInByte() {
-			uint nParameterId = this.GetParameterId(ParameterIdOffset.DaliSingleDevice_Name);
+			uint nParameterId = this.GetParameterId(DbConst.nPARA_ID_SINGLEDEVICE_NAME);
 			return this.Parameters.GetParameterValueTextSizeInByte(nParameterId);
 		}
 
@@ -266,7 +265,7 @@ namespace Dratalix.CS.DaliGwDca {
 		/// Sets the short address to the value which is configured in the EDITOR.
 		/// </summary>
 		public void SetShortAddressToDefault() {
-			uint nParameterId = this.GetParameterId(ParameterIdOffset.DaliSingleDevice_ShortAddress);
+			uint nParameterId = this.GetParameterId(DbConst.nPARA_ID_SINGLEDEVICE_SHORT_ADDRESS);
 			if(this.Parameters.SetParameterDefaultValue(nParameterId, null) == false) {
 				throw new EtsDatabaseParameterExcpetion(nParameterId);
 			}
@@ -276,7 +275,7 @@ namespace Dratalix.CS.DaliGwDca {
 		/// Sets the device type to the value which is configured in the EDITOR.
 		/// </summary>
 		public void SetDeviceTypeToDefault() {
-			uint nParameterId = this.GetParameterId(ParameterIdOffset.DaliSingleDevice_DeviceType);
+			uint nParameterId = this.GetParameterId(DbConst.nPARA_ID_SINGLEDEVICE_DEVICE_TYPE);
 			if(this.Parameters.SetParameterDefaultValue(nParameterId, null) == false) {
 				throw new EtsDatabaseParameterExcpetion(nParameterId);
 			}
@@ -286,7 +285,7 @@ namespace Dratalix.CS.DaliGwDca {
 		/// Sets the sub type to the value which is configured in the EDITOR.
 		/// </summary>
 		public void SetSubTypeToDefault() {
-			uint nParameterId = this.GetParameterId(ParameterIdOffset.DaliSingleDevice_SubType);
+			uint nParameterId = this.GetParameterId(DbConst.nPARA_ID_SINGLEDEVICE_SUB_TYPE);
 			if(this.Parameters.SetParameterDefaultValue(nParameterId, null) == false) {
 				throw new EtsDatabaseParameterExcpetion(nParameterId);
 			}
@@ -296,7 +295,7 @@ namespace Dratalix.CS.DaliGwDca {
 		/// Sets the name to the value which is configured in the EDITOR.
 		/// </summary>
 		public void SetNameToDefault() {
-			uint nParameterId = this.GetParameterId(ParameterIdOffset.DaliSingleDevice_Name);
+			uint nParameterId = this.GetParameterId(DbConst.nPARA_ID_SINGLEDEVICE_NAME);
 			if(this.Parameters.SetParameterDefaultValue(nParameterId, null) == false) {
 				throw new EtsDatabaseParameterExcpetion(nParameterId);
 			}
@@ -306,7 +305,7 @@ namespace Dratalix.CS.DaliGwDca {
 		/// Sets the assignment state to the value which is configured in the EDITOR.
 		/// </summary>
 		public void SetAssignmentStateToDefault() {
-			uint nParameterId = this.GetParameterId(ParameterIdOffset.DaliSingleDevice_AssignmentState);
+			uint nParameterId = this.GetParameterId(DbConst.nPARA_ID_SINGLEDEVICE_ASSIGNMENT_STATE);
 			if(this.Parameters.SetParameterDefaultValue(nParameterId, null) == false) {
 				throw new EtsDatabaseParameterExcpetion(nParameterId);
 			}
@@ -316,7 +315,7 @@ namespace Dratalix.CS.DaliGwDca {
 		/// Sets the commissioning state to the value which is configured in the EDITOR.
 		/// </summary>
 		public void SetCommissioningStateToDefault() {
-			uint nParameterId = this.GetParameterId(ParameterIdOffset.DaliSingleDevice_CommissioningState);
+			uint nParameterId = this.GetParameterId(DbConst.nPARA_ID_SINGLEDEVICE_COMMISSIONING_STATE);
 			if(this.Parameters.SetParameterDefaultValue(nParameterId, null) == false) {
 				throw new EtsDatabaseParameterExcpetion(nParameterId);
 			}

@@ -728,7 +728,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             switch (_eChannelType)
             {
-                case EnumChannelType.Aux:
+                case EnumChannelType.DaliGroup:
                     if ((_bChannelNumber < 1) ||
                         (_bChannelNumber > 32))
                         throw new ArgumentOutOfRangeException(

@@ -150,8 +150,8 @@ namespace Dratalix.CS.DaliGwDca
         public void Init(HashSet<ushort> _hsSupportedManufacturerIds = null,
                          Dictionary<ushort, HashSet<ulong>> _dicSupportedHWTypesForManufacturer = null)
         {
-            m_devicesCache.Init(fForce: true,
-                                _hsManufacturerIds: _hsSupportedManufacturerIds,
+            m_devicesCache.Init(_fnCheckIndividualAddress: true,
+                                _hsSupportedManufacturerIds: _hsSupportedManufacturerIds,
                                 _dicSupportedHWTypesForManufacturer: _dicSupportedHWTypesForManufacturer);
         }
 

@@ -985,7 +985,7 @@ namespace Dratalix.CS.DaliGwDca
             IDeviceParameterDaliSingleDevices parameterDaliSingleDevices = m_databaseManager.DeviceParameters.GetDaliSystem(m_eDaliSystem).DaliSingleDevices;
             
             // for every index, starting after last
-            for (uint nNumber = (parameterDaliSingleDevices.Count + 1); nNumber <= 64; nNumber++)
+            for (uint nNumber = (parameterDaliSingleDevices.Count + 1u); nNumber <= 64; nNumber++)
             {
                 GetCheckAndResetDaliSingleDeviceToDefault(parameterDaliSingleDevices, nNumber);
             }

@@ -246,7 +246,7 @@ namespace Dratalix.CS.DaliGwDca
             Byte nAssignedShortAddress = realDeviceParam.AssignedShortAddress;
             UInt32 nNumber = realDeviceParam.Number;
 
-            IDaliRealDevice daliRealDevice = new DaliRealDevice(sName, false, nNumber, nShortAddress, nLongAddress, eCommissioningState, sAssignedName, nAssignedShortAddress, liDaliDeviceTypesAndSubInfos);
+            IDaliRealDevice daliRealDevice = new DaliRealDevice(sName, false, nNumber, nShortAddress, nLongAddress, eCommissioningState, sAssignedName, nAssignedShortAddress, liDaliDeviceTypesAndSubInfos, false);
 
             _liDaliRealDevices.Add(daliRealDevice);
           }
