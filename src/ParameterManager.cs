@@ -2,7 +2,6 @@ using Dratalix.CS.Base.Pattern;
 using Dratalix.Knx.Ets.Common.Types.Enumerations;
 using Dratalix.Knx.Ets.Sdk.Product;
 using Dratalix.Knx.Ets.Sdk.Project;
-using Dratalix.Knx.Ets.Sdk.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Linq;

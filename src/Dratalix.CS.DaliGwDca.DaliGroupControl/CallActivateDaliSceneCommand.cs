@@ -1,5 +1,4 @@
 using System;
-using Dratalix.CS.DaliGwDca.Commons;
 
 namespace Dratalix.CS.DaliGwDca
 {

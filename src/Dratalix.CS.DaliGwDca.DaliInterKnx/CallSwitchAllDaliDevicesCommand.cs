@@ -1,4 +1,3 @@
-using Dratalix.CS.DaliGwDca.Commons;
 
 namespace Dratalix.CS.DaliGwDca
 {

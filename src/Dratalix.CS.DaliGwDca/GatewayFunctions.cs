@@ -1,6 +1,5 @@
 using Dratalix.CS.DaliGwDca.Events;
 using Dratalix.Knx.Ets.Sdk.Network;
-using Dratalix.Knx.Ets.Sdk.Network.Protocol;
 using System;
 using System.ComponentModel;
 using System.Runtime.ExceptionServices;

@@ -1,5 +1,4 @@
 using System;
-using Dratalix.CS.DaliGwDca.Commons;
 using Dratalix.CS.DaliGwDca.Events;
 
 namespace Dratalix.CS.DaliGwDca

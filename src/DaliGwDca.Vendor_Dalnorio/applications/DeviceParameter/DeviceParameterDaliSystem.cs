@@ -1,7 +1,6 @@
 using Dratalix.CS.DaliGwDca.Exceptions;
 using Dratalix.CS.DaliGwDca.Events;
 using Dratalix.Knx.Ets.Sdk;
-using Dratalix.Knx.Ets.Sdk.EtsObject;
 using Dratalix.Knx.Ets.Sdk.Project;
 using System;
 

@@ -2,7 +2,6 @@ using System;
 using Dratalix.CS.DaliGwDca.Exceptions;
 using Dratalix.CS.DaliGwDca.Events;
 using Dratalix.Knx.Ets.Sdk;
-using Dratalix.Knx.Ets.Sdk.EtsObject;
 
 namespace Dratalix.CS.DaliGwDca
 {

@@ -1,5 +1,4 @@
 using System;
-using Dratalix.CS.DaliGwDca.Commons;
 using Dratalix.CS.DaliGwDca.Exceptions;
 using Dratalix.CS.DaliGwDca.Properties;
 using Dratalix.CS.KnxEtsAppLibrary;

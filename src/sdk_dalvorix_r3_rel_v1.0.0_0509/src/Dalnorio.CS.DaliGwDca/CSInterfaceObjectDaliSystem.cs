@@ -3,7 +3,6 @@ using System.ComponentModel;
 using Dratalix.Knx.Ets.Common.Types;
 using Dratalix.Knx.Ets.Common.Types.Enumerations;
 using Dratalix.Knx.Ets.Sdk.Network;
-using Dratalix.Knx.Ets.Sdk.Types;
 
 namespace Dratalix.CS.DaliGwDca
 {
