@@ -4,7 +4,6 @@ using System.Linq;
 using System.ComponentModel;
 using Dratalix.CS.DaliGwDca.Events;
 using System.Diagnostics;
-using Dratalix.CS.DaliGwDca.Interfaces;
 using Dratalix.CS.DaliGwDca.Exceptions;
 using System.Drawing;
 using Dratalix.Knx.Ets.Sdk.Project;

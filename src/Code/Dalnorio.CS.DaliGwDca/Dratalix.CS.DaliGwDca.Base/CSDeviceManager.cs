@@ -1,4 +1,3 @@
-using Dratalix.CS.Base.ExtensionsAndHelpers.DateTimeHelper;
 using Dratalix.CS.Base.Pattern;
 using Dratalix.CS.DaliGwDca.Events;
 using Dratalix.Knx.Ets.Common.Types.Enumerations;

@@ -5,7 +5,6 @@ using System.Linq;
 
 using Dratalix.CS.Base;
 using Dratalix.CS.DaliGwDca.Events;
-using Dratalix.CS.Foundation.ETS;
 
 namespace Dratalix.CS.DaliGwDca
 {
