@@ -1,7 +1,6 @@
 namespace Dratalix.CS.DaliGwDca
 {
     using System;
-    using Base.Helper;
     using Exceptions;
 
     /// <summary>

@@ -1,5 +1,4 @@
 using Dratalix.CS.DaliGwDca.Events;
-using Knx.Ets.Common.Types.Enums;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,4 +1,3 @@
-using Knx.Ets.Common.Types.Enums;
 using System.Collections.Generic;
 
 

@@ -1,4 +1,3 @@
-using Knx.Ets.Common.Types.Enums;
 
 namespace Dratalix.CS.DaliGwDca
 {
