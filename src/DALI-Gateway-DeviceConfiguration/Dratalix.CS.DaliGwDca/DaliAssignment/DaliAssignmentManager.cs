@@ -2991,7 +2991,7 @@ namespace Dratalix.CS.DaliGwDca
                     // commissiong state 
                     realDevice.Commission();
                     
-                    m_databaseManager.DeviceParameters.GetDaliSystem(m_eDaliSystem).DaliRealDevices.GetRealDevice(realDevice.ShortAddress).CommissioningState = realDevice.CommissioningState;
+                    m_databaseManager.DeviceParameters.GetDaliSystem(m_eDaliSystem).DaliRealDevices.GetRealDevice(realDevice.InstanceNumber).CommissioningState = realDevice.CommissioningState;
                 }
             }
         }
