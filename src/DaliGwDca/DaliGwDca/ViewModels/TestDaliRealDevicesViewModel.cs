@@ -1,4 +1,3 @@
-using Dratalix.CS.DaliGwDca.Commands;
 using Dratalix.CS.DaliGwDca.Events;
 using Dratalix.CS.DaliGwDca.Helper;
 using Dratalix.CS.Controls;
