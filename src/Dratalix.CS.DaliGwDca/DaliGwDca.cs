@@ -20,6 +20,7 @@ using Project = Knx.Ets.Sdk.Project.Project;
 using IInitializationContext = Dratalix.Knx.Ets.Sdk.AddIns.AddInViews.IInitializationContext;
 using MessageBoxButton = Dratalix.CS.KnxEtsAppLibrary.MessageBoxes.MessageBoxButton;
 using MessageBoxImage = Dratalix.CS.KnxEtsAppLibrary.MessageBoxes.MessageBoxImage;
+using DcaInfoUI = Dratalix.CS.DaliGwDca.Views.InfoView;
 #pragma warning disable VSTHRD100  // Avoid 'async void' methods.
 
 namespace Dratalix.CS.DaliGwDca

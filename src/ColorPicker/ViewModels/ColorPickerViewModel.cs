@@ -1,10 +1,10 @@
-using Extensions;
+using Dratalix.CS.Controls.ColorPicker.Extensions;
 using Dratalix.CS.Controls.ColorPicker.Models;
 using Mvvm.Framework;
 using System.ComponentModel;
 using System.Windows.Input;
 using System.Windows.Media;
-using Utilities;
+using Dratalix.CS.Controls.ColorPicker.Utilities;
 
 namespace Dratalix.CS.Controls.ColorPicker.ViewModels
 {

@@ -2,9 +2,9 @@ using System;
 using System.ComponentModel;
 using System.Windows.Media;
 
-using Extensions;
+using Dratalix.CS.Controls.ColorPicker.Extensions;
 using Mvvm.Framework;
-using Utilities;
+using Dratalix.CS.Controls.ColorPicker.Utilities;
 
 using Dratalix.CS.Controls.ColorPicker.Models;
 

@@ -1,10 +1,10 @@
 using System;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Extensions;
+using Dratalix.CS.Controls.ColorPicker.Extensions;
 
 using Dratalix.CS.Controls.ColorPicker.ViewModels;
-using Utilities;
+using Dratalix.CS.Controls.ColorPicker.Utilities;
 
 
 namespace Dratalix.CS.Controls.ColorPicker.Views

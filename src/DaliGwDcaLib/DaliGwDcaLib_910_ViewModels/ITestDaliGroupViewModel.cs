@@ -1,0 +1,8 @@
+using System;
+
+namespace Dratalix.CS.DaliGwDca.ViewModels
+{
+  public interface ITestDaliGroupViewModel : IDisposable, ITestViewModelBase
+  {
+  }
+}
