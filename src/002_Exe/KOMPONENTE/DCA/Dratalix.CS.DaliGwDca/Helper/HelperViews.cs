@@ -43,6 +43,11 @@ namespace Dratalix.CS.DaliGwDca.Helper
             return (CreateBitmapImage("Images/Szenen.png"));
         }
 
+        public static ImageSource GetImageForEffects()
+        {
+            return (CreateBitmapImage("Images/Effekte.png"));
+        }
+
         public static ImageSource GetImageForDaliDeviceStandard()
         {
             return (CreateBitmapImage("Images/EVG_std.png"));
