@@ -45,7 +45,12 @@ namespace Dratalix.CS.Controls
         public String NodeText
         {
             get { return m_sNodeText; }
-            set { SetValue(ref m_sNodeText, value, nameof(NodeText)); }
+            set
+            {
+                //! A new node text (also the unchanged one written back by the edit box) ends the edit mode.
+                SetValue(ref m_sNodeText, value, nameof(NodeText));
+                IsEditModeActiveNodeText = false;
+            }
         }
 
         public String OptionalNodeText
