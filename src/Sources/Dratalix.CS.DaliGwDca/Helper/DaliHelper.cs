@@ -1,5 +1,3 @@
-using Dratalix.CS.DaliGwDca.Gui.ViewModel;
-using Dratalix.CS.Common;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
