@@ -1,5 +1,4 @@
 using Dratalix.CS.Controls;
-using Dratalix.CS.DaliGwDca.Commands;
 using Dratalix.CS.DaliGwDca.Events;
 using Dratalix.CS.DaliGwDca.Helper;
 using System;
