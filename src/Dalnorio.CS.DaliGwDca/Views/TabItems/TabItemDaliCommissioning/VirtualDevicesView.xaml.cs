@@ -165,7 +165,7 @@ namespace Dratalix.CS.DaliGwDca.Views
                 throw new ArgumentNullException(String.Format("Argument is not valid. ['{0}' must not be 'null']", nameof(_actionDeAssignRealFromVirtual)));
             }
 
-            if(!(_actionDeAssignRealFromVirtual is DeAssignRealFromVirtualCommand))
+            if(!(_actionDeAssignRealFromVirtual is DeAssignRealFromVirtualAction))
             {
                 throw new ArgumentException(String.Format("Argument is not valid. ['{0}' has invalid content!]", nameof(_actionDeAssignRealFromVirtual)));
             }
