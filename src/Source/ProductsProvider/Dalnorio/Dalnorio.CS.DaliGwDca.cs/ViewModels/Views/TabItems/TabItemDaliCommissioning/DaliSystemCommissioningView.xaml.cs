@@ -107,9 +107,6 @@ namespace Dratalix.CS.DaliGwDca.Views
 
             m_fDaliCommissioningRequired = m_daliRealDeviceManager.IsCommissioningRequired;
 
-            //! the device search of the real device manager and its handler of an invalid project device id need the device communication
-            m_daliRealDeviceManager.Init(m_deviceCommunication);
-
             m_actionDeAssignRealFromVirtual = new DeAssignRealFromVirtualAction(m_assignmentManager);
 
             ucRealDevicesView.Init(m_log, m_deviceCommunication, m_daliRealDeviceManager);

@@ -1,0 +1,60 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Dratalix.CS.DaliGwDca;
+using Dratalix.CS.DaliGwDca.Events;
+using Dratalix.CS.DaliGwDca.Exceptions;
+using Knx.Ets.Sdk.Simulation;
+using Xunit;
+
+namespace Dalnorio.CS.DaliGwDca.Tests
+{
+    //! What the commissioning view's real devices tree asks of the gateway: stop blinking (menu, or ETS starting a
+    //! device operation) with no list of devices, switch one device, and the project device id check of the search.
+    public class RealDevicesTreeGatewayFunctionsTests
+    {
+        [Fact]
+        public async Task BlinkingIsStoppedWithoutAListOfDevices()
+        {
+            DaliGatewayTestBed bed = new DaliGatewayTestBed().Addressed();
+            await bed.Functions.BlinkSelectedDaliRealDevices(new List<IDaliRealDevice> { DaliGatewayTestBed.RealDevice(2) }, EnumBlink.Start);
+            Assert.Equal(1, bed.BlinkState());
+
+            CallGatewayFunctionErrors stopped = await bed.Functions.BlinkSelectedDaliRealDevices(null, EnumBlink.Stop);
+
+            Assert.False(stopped.HasError);
+            Assert.False(bed.Functions.FunctionSequenceIsActive);
+            Assert.Equal(0, bed.BlinkState());
+        }
+
+        [Fact]
+        public async Task OneDeviceIsSwitchedOffWhileTheOthersStayOn()
+        {
+            DaliGatewayTestBed bed = new DaliGatewayTestBed().Addressed();
+
+            CallGatewayFunctionErrors errors = await bed.Functions.SwitchDaliRealDevice(DaliGatewayTestBed.RealDevice(2), EnumSwitch.Off);
+
+            Assert.False(errors.HasError);
+            Assert.Equal(0, bed[DaliGatewayTestBed.nLONG_ADDRESS_TW].Level);
+            Assert.Equal(SimulatedDaliDevice.bLEVEL_MAX, bed[DaliGatewayTestBed.nLONG_ADDRESS_LED].Level);
+        }
+
+        [Fact]
+        public void ProjectDeviceIdOfAnotherCommissioningIsReportedAndRefused()
+        {
+            DaliGatewayTestBed bed = new DaliGatewayTestBed();
+            InvalidProjectDeviceIdDetectedEventArgs detected = null;
+            bed.Functions.InvalidProjectDeviceIdDetected += (_sender, _e) => detected = _e;
+
+            bed.Locked(_devMgmnt =>
+            {
+                bed.Functions.SetProjectDeviceId(_devMgmnt, 0x1A0C0A120000);
+                bed.Functions.CheckProjectDeviceIds(_devMgmnt, 0x1A0C0A120000);
+                Assert.Null(detected);
+                Assert.Throws<InvalidProjectDeviceIdException>(() => bed.Functions.CheckProjectDeviceIds(_devMgmnt, DaliConst.lPROJECT_DEVICE_ID_DEFAULT));
+            });
+
+            Assert.Equal(0x1A0C0A120000ul, detected.ProjectDeviceIdGateway);
+            Assert.Equal(DaliConst.lPROJECT_DEVICE_ID_DEFAULT, detected.ProjectDeviceIdDatabase);
+        }
+    }
+}
