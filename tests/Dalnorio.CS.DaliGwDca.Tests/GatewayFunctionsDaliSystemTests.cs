@@ -249,6 +249,8 @@ namespace Dalnorio.CS.DaliGwDca.Tests
             Assert.False(started.HasError);
             Assert.True(bed.Functions.FunctionSequenceIsActive);
             Assert.Equal(1, bed.BlinkState());
+            //! The DCA polls the blink state while the lamps blink; stop comes while it polls, as from the user.
+            await WaitUntil(() => bed.Functions.FunctionSequence?.IsPollingActive == true);
 
             CallGatewayFunctionErrors stopped = await bed.Functions.BlinkSelectedDaliRealDevices(liSelected, EnumBlink.Stop);
             Assert.False(stopped.HasError);
