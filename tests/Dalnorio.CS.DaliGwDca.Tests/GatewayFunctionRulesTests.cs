@@ -89,6 +89,21 @@ namespace Dalnorio.CS.DaliGwDca.Tests
         }
 
         [Fact]
+        public async Task GatewayOfAnotherHardwareTypeIsShownAsConnectionError()
+        {
+            DaliGatewayTestBed bed = new DaliGatewayTestBed().Addressed();
+            bed.EtsDevice.Gateway = new SimulatedGateway(new byte[] { 0x00, 0x00, 0x00, 0x8E, 0x02, 0x00 });
+            EnumConnectionState eShown = EnumConnectionState.NotConnected;
+            bed.Communication.ConnectionStateChanged += (_sender, _e) => eShown = bed.Communication.ConnectionState;
+
+            CallGatewayFunctionErrors errors = await bed.Functions.SwitchAllDaliRealDevices(EnumSwitch.Off);
+
+            Assert.IsType<InvalidHardwareTypeException>(errors.ConnectionError);
+            Assert.Equal(EnumConnectionState.ConnectionErrorInvalidHardwareType, eShown);
+            Assert.All(bed.Line.Devices, _device => Assert.Equal(SimulatedDaliDevice.bLEVEL_MAX, _device.Level));
+        }
+
+        [Fact]
         public async Task ReadOfADeviceThatDoesNotAnswerReportsAnError()
         {
             DaliGatewayTestBed bed = new DaliGatewayTestBed().Addressed();

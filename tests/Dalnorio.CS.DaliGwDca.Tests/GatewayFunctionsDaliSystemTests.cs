@@ -27,7 +27,8 @@ namespace Dalnorio.CS.DaliGwDca.Tests
         public DaliGatewayTestBed()
         {
             EtsProject etsProject = EtsProjectParameterTests.CreateProjectWithGateway();
-            Gateway = etsProject.DefaultInstallation.AllDevices.Single().Gateway;
+            EtsDevice = etsProject.DefaultInstallation.AllDevices.Single();
+            Gateway = EtsDevice.Gateway;
             Line = Gateway.DaliSystem1;
             Line.AddDevice(nLONG_ADDRESS_LED, 6);
             Line.AddDevice(nLONG_ADDRESS_TW, 8, 0x02);
@@ -41,6 +42,7 @@ namespace Dalnorio.CS.DaliGwDca.Tests
             Functions = Communication.GatewayFunctions.GetDaliSystem(EnumDaliSystem.Dali1);
         }
 
+        public Knx.Ets.Sdk.Project.Device EtsDevice { get; }
         public SimulatedGateway Gateway { get; }
         public SimulatedDaliSystem Line { get; }
         public ILogger Log { get; }
