@@ -103,6 +103,25 @@ namespace Dalnorio.CS.DaliGwDca.Tests
             Assert.All(bed.Line.Devices, _device => Assert.Equal(SimulatedDaliDevice.bLEVEL_MAX, _device.Level));
         }
 
+        //! The search first compares the project device ids: a gateway commissioned from another project is refused.
+        [Fact]
+        public async Task GatewayOfAnotherProjectIsRefusedByTheProjectDeviceIdCheck()
+        {
+            DaliGatewayTestBed bed = new DaliGatewayTestBed();
+            ulong lIdOfOtherProject = CSInterfaceObjectDaliSystem.GenerateProjectDeviceId();
+            InvalidProjectDeviceIdDetectedEventArgs detected = null;
+            bed.Functions.InvalidProjectDeviceIdDetected += (_sender, _e) => detected = _e;
+
+            Assert.False((await bed.Functions.SetProjectDeviceId(lIdOfOtherProject)).HasError);
+            Assert.False((await bed.Functions.CheckProjectDeviceIds(lIdOfOtherProject)).HasError);
+            CallGatewayFunctionErrors errors = await bed.Functions.CheckProjectDeviceIds(DaliConst.lPROJECT_DEVICE_ID_DEFAULT);
+
+            Assert.IsType<InvalidProjectDeviceIdException>(errors.ConnectionError);
+            Assert.Equal(EnumConnectionState.ConnectionErrorInvalidProjectDeviceId, bed.Communication.ConnectionState);
+            Assert.Equal(lIdOfOtherProject, detected.ProjectDeviceIdGateway);
+            Assert.Equal(DaliConst.lPROJECT_DEVICE_ID_DEFAULT, detected.ProjectDeviceIdDatabase);
+        }
+
         [Fact]
         public async Task ReadOfADeviceThatDoesNotAnswerReportsAnError()
         {
