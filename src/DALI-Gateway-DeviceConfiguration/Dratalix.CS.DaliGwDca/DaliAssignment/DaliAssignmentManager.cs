@@ -985,7 +985,7 @@ namespace Dratalix.CS.DaliGwDca
             IDeviceParameterDaliSingleDevices parameterDaliSingleDevices = m_databaseManager.DeviceParameters.GetDaliSystem(m_eDaliSystem).DaliSingleDevices;
             
             // for every index, starting after last
-            for (uint nNumber = (parameterDaliSingleDevices.Count + 1); nNumber <= 64; nNumber++)
+            for (uint nNumber = (parameterDaliSingleDevices.Count + 1u); nNumber <= 64; nNumber++)
             {
                 GetCheckAndResetDaliSingleDeviceToDefault(parameterDaliSingleDevices, nNumber);
             }
@@ -2991,7 +2991,7 @@ namespace Dratalix.CS.DaliGwDca
                     // commissiong state 
                     realDevice.Commission();
                     
-                    m_databaseManager.DeviceParameters.GetDaliSystem(m_eDaliSystem).DaliRealDevices.GetRealDevice(realDevice.ShortAddress).CommissioningState = realDevice.CommissioningState;
+                    m_databaseManager.DeviceParameters.GetDaliSystem(m_eDaliSystem).DaliRealDevices.GetRealDevice(realDevice.InstanceNumber).CommissioningState = realDevice.CommissioningState;
                 }
             }
         }
