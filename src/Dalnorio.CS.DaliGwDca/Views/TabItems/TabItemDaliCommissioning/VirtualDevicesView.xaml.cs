@@ -1142,7 +1142,7 @@ namespace Dratalix.CS.DaliGwDca.Views
             }
             else
             {
-                strDeviceTypeToolTip = DaliHelper.DaliSingleDeviceTypesAsString(_singleDevice, "DT", _fAppendDecimalValue: true);
+                strDeviceTypeToolTip = DaliHelper.DaliSingleDeviceTypesAsString(_singleDevice, "DT", _fIncludeDt8SubType: true);
             }
 
             return strDeviceTypeToolTip;
@@ -1194,7 +1194,7 @@ namespace Dratalix.CS.DaliGwDca.Views
 
         private String DeviceTypeAsString(IDaliSingleDevice _singleDevice)
         {
-            return DaliHelper.DaliSingleDeviceTypesAsString(_singleDevice, "", _fAppendDecimalValue:false);
+            return DaliHelper.DaliSingleDeviceTypesAsString(_singleDevice, "", _fIncludeDt8SubType:false);
         }
 
         private String GroupTypeToolTip(IDaliGroup _daliGroup)
