@@ -10,8 +10,6 @@ using System.Runtime.Remoting.Metadata.W3cXsd2001;
 
 using Dratalix.CS.DaliGwDca.Controls;
 
-using Dratalix.CS.DaliGwDca.Classes;
-using Dratalix.CS.DaliGwDca.Interfaces;
 using Knx.Ets.Common.Types;
 
 namespace Dratalix.CS.DaliGwDca.Views
