@@ -282,10 +282,11 @@ namespace Dratalix.CS.DaliGwDca.Views
 
         #region Progress views
 
-        private void ShowProgressView(bool _fShow)
+        //! while a progress view is shown, the devices views are hidden and the buttons disabled
+        private void EnableDevicesViews(bool _fIsEnabled)
         {
-            spCommissioningButtons.IsEnabled = !_fShow;
-            gridDevicesViews.Visibility = _fShow ? Visibility.Hidden : Visibility.Visible;
+            spCommissioningButtons.IsEnabled = _fIsEnabled;
+            gridDevicesViews.Visibility = _fIsEnabled ? Visibility.Visible : Visibility.Hidden;
         }
 
         private void OnProgressView_BtnCloseClick(object sender, RoutedEventArgs e)
@@ -293,7 +294,7 @@ namespace Dratalix.CS.DaliGwDca.Views
             ucRealDevicesSearchProgressView.Hide();
             ucCommissionDaliDevicesProgressView.Hide();
 
-            ShowProgressView(false);
+            EnableDevicesViews(true);
         }
 
         #endregion
@@ -306,7 +307,7 @@ namespace Dratalix.CS.DaliGwDca.Views
 
             IDeviceParameterSettings settings = GetSettings();
 
-            ShowProgressView(true);
+            EnableDevicesViews(false);
 
             ucRealDevicesSearchProgressView.ClearProgressLabels();
             ucRealDevicesSearchProgressView.HideNumberOfDevicesControls();
@@ -390,7 +391,7 @@ namespace Dratalix.CS.DaliGwDca.Views
 
             IDeviceParameterSettings settings = GetSettings();
 
-            ShowProgressView(true);
+            EnableDevicesViews(false);
 
             ucCommissionDaliDevicesProgressView.ClearProgressLabels();
             ucCommissionDaliDevicesProgressView.SetImageProgressToProgress();
