@@ -6,11 +6,12 @@ using System.Windows;
 using System.Windows.Controls;
 
 using Dratalix.CS.DaliGwDca.Events;
+using Dratalix.CS.DaliGwDca.Exceptions;
 
 namespace Dratalix.CS.DaliGwDca.Views
 {
-    //! Commissioning of one DALI system (the view of TabItemDaliCommissioningView, as DaliSystemTestView is of the test tab):
-    //! the found real devices beside the projected virtual devices, the device search and the commissioning with their progress.
+    //! The commissioning view of one DALI system: joins the real and virtual devices views and the progress views
+    //! of the device search and of the commissioning to the managers of that DALI system.
     public partial class DaliSystemCommissioningView : UserControl, IDisposable, ICanFireDebugMsgEvent
     {
         #region Members
@@ -18,15 +19,20 @@ namespace Dratalix.CS.DaliGwDca.Views
         private bool m_fDisposed;
         private ILogger m_log;
 
+        private IDatabaseManager m_databaseManager;
         private IDeviceCommunication m_deviceCommunication;
         private IDaliVirtualDeviceManager m_daliVirtualDeviceManager;
         private IDaliRealDeviceManager m_daliRealDeviceManager;
         private IDaliAssignmentManager m_assignmentManager;
-        private IDeviceParameterSettings m_settings;
+        private DeAssignRealFromVirtualAction m_actionDeAssignRealFromVirtual;
+        private EnumDaliSystem m_eDaliSystem;
+
+        private bool m_fDaliCommissioningRequired;
+        private bool m_fUseProjectedName;
 
         #endregion
 
-        public bool DaliCommissioningRequired { get { return (m_daliRealDeviceManager != null) && m_daliRealDeviceManager.IsCommissioningRequired; } }
+        public bool DaliCommissioningRequired { get { return m_fDaliCommissioningRequired; } }
 
         public event EventHandler<CommissioningRequiredChangedEventArgs> CommissioningRequiredChanged;
         public event EventHandler<NavigateToViewCalledEventArgs> NavigateToViewCalled;
@@ -39,6 +45,9 @@ namespace Dratalix.CS.DaliGwDca.Views
 
             m_fDisposed = false;
             m_log = null;
+            m_eDaliSystem = EnumDaliSystem.Dali1;
+            m_fDaliCommissioningRequired = false;
+            m_fUseProjectedName = false;
         }
 
         #region IDisposable
@@ -59,6 +68,7 @@ namespace Dratalix.CS.DaliGwDca.Views
             if (_fDisposing)
             {
                 UnregisterEventHandler();
+
                 ucRealDevicesView.Dispose();
             }
 
@@ -67,9 +77,15 @@ namespace Dratalix.CS.DaliGwDca.Views
 
         #endregion
 
-        #region Initializations
+        #region Initialization
 
-        public void Init(ILogger _log, IDatabaseManager _databaseManager, IDeviceCommunication _deviceCommunication, IDaliVirtualDeviceManager _daliVirtualDeviceManager, IDaliRealDeviceManager _daliRealDeviceManager, IDaliAssignmentManager _assignmentManager)
+        public void Init(
+            ILogger _log,
+            IDatabaseManager _databaseManager,
+            IDeviceCommunication _deviceCommunication,
+            IDaliVirtualDeviceManager _daliVirtualDeviceManager,
+            IDaliRealDeviceManager _daliRealDeviceManager,
+            IDaliAssignmentManager _assignmentManager)
         {
             if (_log == null) { throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", nameof(_log))); }
             if (_databaseManager == null) { throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", nameof(_databaseManager))); }
@@ -81,35 +97,29 @@ namespace Dratalix.CS.DaliGwDca.Views
             _log.Debug("Function '{0}.{1}(...)' Start", GetType().Name, new StackFrame().GetMethod().Name);
 
             m_log = _log;
+
+            m_databaseManager = _databaseManager;
             m_deviceCommunication = _deviceCommunication;
             m_daliVirtualDeviceManager = _daliVirtualDeviceManager;
             m_daliRealDeviceManager = _daliRealDeviceManager;
             m_assignmentManager = _assignmentManager;
-            m_settings = _databaseManager.DeviceParameters.GetDaliSystem(_daliRealDeviceManager.DaliSystem).Settings;
+            m_eDaliSystem = m_daliRealDeviceManager.DaliSystem;
 
-            ucRealDevicesView.Init(_log, _deviceCommunication, _daliRealDeviceManager);
-            ucVirtualDevicesView.Init(_log, _daliVirtualDeviceManager, _assignmentManager, new DeAssignRealFromVirtualCommand(_assignmentManager));
-            ucRealDevicesSearchProgressView.Init(_log, null);
-            ucCommissionDaliDevicesProgressView.Init(_log, null);
+            m_fDaliCommissioningRequired = m_daliRealDeviceManager.IsCommissioningRequired;
 
-            InitOptions();
+            m_actionDeAssignRealFromVirtual = new DeAssignRealFromVirtualAction(m_assignmentManager);
+
+            ucRealDevicesView.Init(m_log, m_deviceCommunication, m_daliRealDeviceManager);
+            ucVirtualDevicesView.Init(m_log, m_daliVirtualDeviceManager, m_assignmentManager, m_actionDeAssignRealFromVirtual);
+
             RegisterEventHandler();
 
             _log.Debug("Function '{0}.{1}(...)' End", GetType().Name, new StackFrame().GetMethod().Name);
         }
 
-        //! The options are the settings of the DALI system in the ETS project.
-        private void InitOptions()
-        {
-            cbCompatibilityMode.IsChecked = m_settings.FlagCompatibilityMode;
-            cbPartialCommissioning.IsChecked = m_settings.FlagPartialCommissioning;
-            cbBrightnessDeviceSearch.IsChecked = m_settings.FlagBrightnessDeviceSearch;
-            cbAllowMultiAssign.IsChecked = m_settings.FlagAllowMultiAssign;
-            cbUseProjectedName.IsChecked = m_settings.FlagUseProjectedName;
+        #endregion
 
-            ApplyAllowMultiAssign();
-            ApplyUseProjectedName();
-        }
+        #region Event handling
 
         private void RegisterEventHandler()
         {
@@ -118,31 +128,22 @@ namespace Dratalix.CS.DaliGwDca.Views
             btnSearchDevices.Click += OnBtnSearchDevices_Click;
             btnFinishCommissioning.Click += OnBtnFinishCommissioning_Click;
             cbBlinkSelectedDevices.Click += OnCbBlinkSelectedDevices_Click;
-            cbCompatibilityMode.Click += OnCbOption_Click;
-            cbPartialCommissioning.Click += OnCbOption_Click;
-            cbBrightnessDeviceSearch.Click += OnCbOption_Click;
-            cbAllowMultiAssign.Click += OnCbOption_Click;
-            cbUseProjectedName.Click += OnCbOption_Click;
 
             ucRealDevicesSearchProgressView.BtnCancelClick += OnRealDevicesSearchProgressView_BtnCancelClick;
             ucRealDevicesSearchProgressView.BtnCloseClick += OnProgressView_BtnCloseClick;
             ucCommissionDaliDevicesProgressView.BtnCancelClick += OnCommissionDaliDevicesProgressView_BtnCancelClick;
             ucCommissionDaliDevicesProgressView.BtnCloseClick += OnProgressView_BtnCloseClick;
 
-            ucRealDevicesView.DebugMessageEvent += OnDebugMessageEvent;
-            ucVirtualDevicesView.DebugMessageEvent += OnDebugMessageEvent;
+            m_actionDeAssignRealFromVirtual.CommandExecuted += OnActionDeAssignRealFromVirtual_CommandExecuted;
 
             m_daliRealDeviceManager.CommissioningRequiredChanged += OnDaliRealDeviceManager_CommissioningRequiredChanged;
+
             m_assignmentManager.LoadDaliDevicesCompleteEvent += OnAssignmentManager_LoadDaliDevicesCompleteEvent;
+            m_assignmentManager.AssignmentChanged += OnAssignmentManager_AssignmentChanged;
             m_assignmentManager.LoadDaliDevicesFromGatewayProgressChangedEvent += OnAssignmentManager_LoadDaliDevicesFromGatewayProgressChangedEvent;
             m_assignmentManager.LoadDaliDevicesFromGatewayCompleteEvent += OnAssignmentManager_LoadDaliDevicesFromGatewayCompleteEvent;
             m_assignmentManager.CommissionDaliDevicesProgressChangedEvent += OnAssignmentManager_CommissionDaliDevicesProgressChangedEvent;
             m_assignmentManager.CommissionDaliDevicesCompleteEvent += OnAssignmentManager_CommissionDaliDevicesCompleteEvent;
-
-            if (m_assignmentManager is ICanFireAssignmentChanged assignmentChanged)
-            {
-                assignmentChanged.AssignmentChanged += OnAssignmentManager_AssignmentChanged;
-            }
         }
 
         private void UnregisterEventHandler()
@@ -155,172 +156,35 @@ namespace Dratalix.CS.DaliGwDca.Views
             btnSearchDevices.Click -= OnBtnSearchDevices_Click;
             btnFinishCommissioning.Click -= OnBtnFinishCommissioning_Click;
             cbBlinkSelectedDevices.Click -= OnCbBlinkSelectedDevices_Click;
-            cbCompatibilityMode.Click -= OnCbOption_Click;
-            cbPartialCommissioning.Click -= OnCbOption_Click;
-            cbBrightnessDeviceSearch.Click -= OnCbOption_Click;
-            cbAllowMultiAssign.Click -= OnCbOption_Click;
-            cbUseProjectedName.Click -= OnCbOption_Click;
 
             ucRealDevicesSearchProgressView.BtnCancelClick -= OnRealDevicesSearchProgressView_BtnCancelClick;
             ucRealDevicesSearchProgressView.BtnCloseClick -= OnProgressView_BtnCloseClick;
             ucCommissionDaliDevicesProgressView.BtnCancelClick -= OnCommissionDaliDevicesProgressView_BtnCancelClick;
             ucCommissionDaliDevicesProgressView.BtnCloseClick -= OnProgressView_BtnCloseClick;
 
-            ucRealDevicesView.DebugMessageEvent -= OnDebugMessageEvent;
-            ucVirtualDevicesView.DebugMessageEvent -= OnDebugMessageEvent;
+            m_actionDeAssignRealFromVirtual.CommandExecuted -= OnActionDeAssignRealFromVirtual_CommandExecuted;
 
             m_daliRealDeviceManager.CommissioningRequiredChanged -= OnDaliRealDeviceManager_CommissioningRequiredChanged;
+
             m_assignmentManager.LoadDaliDevicesCompleteEvent -= OnAssignmentManager_LoadDaliDevicesCompleteEvent;
+            m_assignmentManager.AssignmentChanged -= OnAssignmentManager_AssignmentChanged;
             m_assignmentManager.LoadDaliDevicesFromGatewayProgressChangedEvent -= OnAssignmentManager_LoadDaliDevicesFromGatewayProgressChangedEvent;
             m_assignmentManager.LoadDaliDevicesFromGatewayCompleteEvent -= OnAssignmentManager_LoadDaliDevicesFromGatewayCompleteEvent;
             m_assignmentManager.CommissionDaliDevicesProgressChangedEvent -= OnAssignmentManager_CommissionDaliDevicesProgressChangedEvent;
             m_assignmentManager.CommissionDaliDevicesCompleteEvent -= OnAssignmentManager_CommissionDaliDevicesCompleteEvent;
-
-            if (m_assignmentManager is ICanFireAssignmentChanged assignmentChanged)
-            {
-                assignmentChanged.AssignmentChanged -= OnAssignmentManager_AssignmentChanged;
-            }
         }
 
         #endregion
 
-        #region Methods
+        #region Loading from the ETS project
 
-        //! Loads the virtual and real devices of the DALI system from the ETS project; the views follow when the assignment manager has joined them.
         public void Reload()
         {
-            EnableUiControls(false);
+            //! the managers take the names as the ETS parameter 'use projected name' says, before they load
+            UpdateUseProjectedName(GetSettings().FlagUseProjectedName);
 
             m_daliVirtualDeviceManager.DoLoadVirtualDaliDevicesFromEtsProject();
             m_daliRealDeviceManager.DoLoadRealDaliDevicesFromEtsProject();
-        }
-
-        public async Task DeactivateBlinkingOfSelectedDaliRealDevices()
-        {
-            cbBlinkSelectedDevices.IsChecked = false;
-
-            await ucRealDevicesView.SetBlinkSelectedAsync(false);
-        }
-
-        private void EnableUiControls(bool _fIsEnabled)
-        {
-            wpCommandsAndOptions.IsEnabled = _fIsEnabled;
-            ucRealDevicesView.Enabled(_fIsEnabled);
-            ucVirtualDevicesView.Enabled(_fIsEnabled);
-        }
-
-        private void ReloadDevicesViews()
-        {
-            ucRealDevicesView.ReloadDevicesView();
-            ucVirtualDevicesView.ReloadDevicesView();
-        }
-
-        private void ApplyAllowMultiAssign()
-        {
-            ucRealDevicesView.AllowMultiAssign = (cbAllowMultiAssign.IsChecked == true);
-        }
-
-        private void ApplyUseProjectedName()
-        {
-            bool fUseProjectedName = (cbUseProjectedName.IsChecked == true);
-
-            m_daliRealDeviceManager.UseProjectedName = fUseProjectedName;
-            m_daliVirtualDeviceManager.UseProjectedName = fUseProjectedName;
-            ucRealDevicesView.UseProjectedName = fUseProjectedName;
-            ucVirtualDevicesView.UseProjectedName = fUseProjectedName;
-        }
-
-        //! Shows a progress view over the devices while the gateway works.
-        private void ShowProgressView(UIElement _progressView)
-        {
-            EnableUiControls(false);
-            gridDevices.Visibility = Visibility.Hidden;
-            _progressView.Visibility = Visibility.Visible;
-        }
-
-        //! The hint of how the work of the gateway ended.
-        private string GetResultHint(RunWorkerCompletedEventArgs _e, string _sHintOk, string _sHintError, string _sHintCanceled)
-        {
-            if (_e.Error != null)
-            {
-                LogErrorMsg("{0} [{1}]", _sHintError, _e.Error.Message);
-                return _sHintError;
-            }
-
-            return _e.Cancelled ? _sHintCanceled : _sHintOk;
-        }
-
-        #endregion
-
-        #region EventHandler
-
-        private void OnBtnSearchDevices_Click(object sender, RoutedEventArgs e)
-        {
-            RealDevicesSearchProgressView view = ucRealDevicesSearchProgressView;
-            view.ClearProgressLabels();
-            view.SetImageProgressToProgress();
-            view.RotateImageProgress();
-            view.ShowInfoBlockDontClose();
-            view.ShowNumberOfDevicesControls();
-            view.EnableBtnCancel();
-            view.DisableBtnClose();
-            ShowProgressView(view);
-
-            m_assignmentManager.DoLoadDaliDevicesFromGateway(m_settings.FlagCompatibilityMode, m_settings.FlagPartialCommissioning, m_settings.FlagBrightnessDeviceSearch);
-        }
-
-        private void OnBtnFinishCommissioning_Click(object sender, RoutedEventArgs e)
-        {
-            CommissionDaliDevicesProgressView view = ucCommissionDaliDevicesProgressView;
-            view.ClearProgressLabels();
-            view.SetImageProgressToProgress();
-            view.RotateImageProgress();
-            view.ShowInfoBlockDontClose();
-            view.EnableBtnCancel();
-            view.DisableBtnClose();
-            ShowProgressView(view);
-
-            m_assignmentManager.DoCommissioning(m_deviceCommunication, m_settings.FlagCompatibilityMode, m_settings.FlagPartialCommissioning);
-        }
-
-        private async void OnCbBlinkSelectedDevices_Click(object sender, RoutedEventArgs e)
-        {
-            await ucRealDevicesView.SetBlinkSelectedAsync(cbBlinkSelectedDevices.IsChecked == true);
-        }
-
-        private void OnCbOption_Click(object sender, RoutedEventArgs e)
-        {
-            m_settings.FlagCompatibilityMode = (cbCompatibilityMode.IsChecked == true);
-            m_settings.FlagPartialCommissioning = (cbPartialCommissioning.IsChecked == true);
-            m_settings.FlagBrightnessDeviceSearch = (cbBrightnessDeviceSearch.IsChecked == true);
-            m_settings.FlagAllowMultiAssign = (cbAllowMultiAssign.IsChecked == true);
-
-            ApplyAllowMultiAssign();
-
-            if (sender == cbUseProjectedName)
-            {
-                m_settings.FlagUseProjectedName = (cbUseProjectedName.IsChecked == true);
-                ApplyUseProjectedName();
-                ReloadDevicesViews();
-                UseProjectedNameChanged?.Invoke(this, new UseProjectedNameChangedEventArgs(m_daliRealDeviceManager.DaliSystem, m_settings.FlagUseProjectedName));
-            }
-        }
-
-        private void OnRealDevicesSearchProgressView_BtnCancelClick(object sender, RoutedEventArgs e)
-        {
-            m_assignmentManager.DoCancelLoadDaliDevicesFromGateway();
-        }
-
-        private void OnCommissionDaliDevicesProgressView_BtnCancelClick(object sender, RoutedEventArgs e)
-        {
-            m_assignmentManager.DoCancelCommissionDaliDevices();
-        }
-
-        private void OnProgressView_BtnCloseClick(object sender, RoutedEventArgs e)
-        {
-            (sender as UIElement).Visibility = Visibility.Hidden;
-            gridDevices.Visibility = Visibility.Visible;
-            EnableUiControls(true);
         }
 
         private void OnAssignmentManager_LoadDaliDevicesCompleteEvent(object sender, LoadDaliDevicesFromEtsProjectCompleteEventArgs e)
@@ -331,10 +195,33 @@ namespace Dratalix.CS.DaliGwDca.Views
                 return;
             }
 
-            ReloadDevicesViews();
-            EnableUiControls(true);
-            CommissioningRequiredChanged?.Invoke(this, new CommissioningRequiredChangedEventArgs(m_daliRealDeviceManager.DaliSystem, DaliCommissioningRequired));
+            //! setting 'AllowMultiAssign' reloads the real devices view
+            ucRealDevicesView.AllowMultiAssign = GetSettings().FlagAllowMultiAssign;
+            ucVirtualDevicesView.ReloadDevicesView();
         }
+
+        private IDeviceParameterSettings GetSettings()
+        {
+            return m_databaseManager.DeviceParameters.GetDaliSystem(m_eDaliSystem).Settings;
+        }
+
+        private void UpdateUseProjectedName(bool _fUseProjectedName)
+        {
+            ucRealDevicesView.UseProjectedName = _fUseProjectedName;
+            ucVirtualDevicesView.UseProjectedName = _fUseProjectedName;
+
+            if (_fUseProjectedName == m_fUseProjectedName)
+            {
+                return;
+            }
+
+            m_fUseProjectedName = _fUseProjectedName;
+            UseProjectedNameChanged?.Invoke(this, new UseProjectedNameChangedEventArgs(m_eDaliSystem, _fUseProjectedName));
+        }
+
+        #endregion
+
+        #region Assignments
 
         private void OnAssignmentManager_AssignmentChanged(object sender, AssignmentChangedEventArgs e)
         {
@@ -347,6 +234,98 @@ namespace Dratalix.CS.DaliGwDca.Views
             ReloadDevicesViews();
         }
 
+        private void OnActionDeAssignRealFromVirtual_CommandExecuted(object sender, EventArgs e)
+        {
+            ReloadDevicesViews();
+        }
+
+        private void ReloadDevicesViews()
+        {
+            ucRealDevicesView.ReloadDevicesView();
+            ucVirtualDevicesView.ReloadDevicesView();
+        }
+
+        #endregion
+
+        #region Commissioning required
+
+        private void OnDaliRealDeviceManager_CommissioningRequiredChanged(object sender, CommissioningRequiredChangedEventArgs e)
+        {
+            if (!Dispatcher.CheckAccess())
+            {
+                Dispatcher.Invoke(new Action<object, CommissioningRequiredChangedEventArgs>(OnDaliRealDeviceManager_CommissioningRequiredChanged), sender, e);
+                return;
+            }
+
+            m_fDaliCommissioningRequired = e.IsCommissioningRequired;
+
+            CommissioningRequiredChanged?.Invoke(this, e);
+        }
+
+        #endregion
+
+        #region Blinking
+
+        private void OnCbBlinkSelectedDevices_Click(object sender, RoutedEventArgs e)
+        {
+            ucRealDevicesView.BlinkSelected = (cbBlinkSelectedDevices.IsChecked == true);
+        }
+
+        public async Task DeactivateBlinkingOfSelectedDaliRealDevices()
+        {
+            cbBlinkSelectedDevices.IsChecked = false;
+
+            await ucRealDevicesView.SetBlinkSelectedAsync(false);
+        }
+
+        #endregion
+
+        #region Progress views
+
+        //! while a progress view is shown, the devices views are hidden and the buttons disabled
+        private void EnableDevicesViews(bool _fIsEnabled)
+        {
+            spCommissioningButtons.IsEnabled = _fIsEnabled;
+            gridDevicesViews.Visibility = _fIsEnabled ? Visibility.Visible : Visibility.Hidden;
+        }
+
+        private void OnProgressView_BtnCloseClick(object sender, RoutedEventArgs e)
+        {
+            ucRealDevicesSearchProgressView.Hide();
+            ucCommissionDaliDevicesProgressView.Hide();
+
+            EnableDevicesViews(true);
+        }
+
+        #endregion
+
+        #region Searching the DALI devices
+
+        private async void OnBtnSearchDevices_Click(object sender, RoutedEventArgs e)
+        {
+            await DeactivateBlinkingOfSelectedDaliRealDevices();
+
+            IDeviceParameterSettings settings = GetSettings();
+
+            EnableDevicesViews(false);
+
+            ucRealDevicesSearchProgressView.ClearProgressLabels();
+            ucRealDevicesSearchProgressView.HideNumberOfDevicesControls();
+            ucRealDevicesSearchProgressView.SetImageProgressToProgress();
+            ucRealDevicesSearchProgressView.RotateImageProgress();
+            ucRealDevicesSearchProgressView.ShowInfoBlockDontClose();
+            ucRealDevicesSearchProgressView.EnableBtnCancel();
+            ucRealDevicesSearchProgressView.DisableBtnClose();
+            ucRealDevicesSearchProgressView.Show();
+
+            m_assignmentManager.DoLoadDaliDevicesFromGateway(settings.FlagCompatibilityMode, settings.FlagPartialCommissioning, settings.FlagBrightnessDeviceSearch);
+        }
+
+        private void OnRealDevicesSearchProgressView_BtnCancelClick(object sender, RoutedEventArgs e)
+        {
+            m_assignmentManager.DoCancelLoadDaliDevicesFromGateway();
+        }
+
         private void OnAssignmentManager_LoadDaliDevicesFromGatewayProgressChangedEvent(object sender, ProgressChangedEventArgs e)
         {
             if (!Dispatcher.CheckAccess())
@@ -355,10 +334,17 @@ namespace Dratalix.CS.DaliGwDca.Views
                 return;
             }
 
-            if (e.UserState is LoadDaliDevicesFromGatewayProgressEventArgs progress)
+            LoadDaliDevicesFromGatewayProgressEventArgs progress = e.UserState as LoadDaliDevicesFromGatewayProgressEventArgs;
+            if (progress == null)
             {
-                ucRealDevicesSearchProgressView.UpdateProgressLabels(progress.State, (progress.NumberOfAllDevices - progress.NumberOfNewDevices).ToString(), progress.NumberOfNewDevices.ToString());
+                return;
             }
+
+            string sNumberOfOldDevices = string.Format("{0} {1}", Properties.Resources.sFoundExistingDaliDevices, progress.NumberOfAllDevices - progress.NumberOfNewDevices);
+            string sNumberOfNewDevices = string.Format("{0} {1}", Properties.Resources.sFoundNewDaliDevices, progress.NumberOfNewDevices);
+
+            ucRealDevicesSearchProgressView.UpdateProgressLabels(progress.State, sNumberOfOldDevices, sNumberOfNewDevices);
+            ucRealDevicesSearchProgressView.ShowNumberOfDevicesControls();
         }
 
         private void OnAssignmentManager_LoadDaliDevicesFromGatewayCompleteEvent(object sender, RunWorkerCompletedEventArgs e)
@@ -369,18 +355,58 @@ namespace Dratalix.CS.DaliGwDca.Views
                 return;
             }
 
-            RealDevicesSearchProgressView view = ucRealDevicesSearchProgressView;
-            view.FreezeImageProgress();
-            view.HideInfoBlockDontClose();
-            view.DisableBtnCancel();
-            view.EnableBtnClose();
-            view.SetHintText(GetResultHint(e, Properties.Resources.sHintSearchDevicesFinishedOk, Properties.Resources.sHintSearchDevicesFinishedError, Properties.Resources.sHintSearchDevicesCanceled));
+            ucRealDevicesSearchProgressView.FreezeImageProgress();
+            ucRealDevicesSearchProgressView.HideInfoBlockDontClose();
+            ucRealDevicesSearchProgressView.DisableBtnCancel();
+            ucRealDevicesSearchProgressView.EnableBtnClose();
 
-            if (e.Error != null) { view.SetImageProgressToError(); }
-            else if (e.Cancelled) { view.SetImageProgressToWarning(); }
-            else { view.SetImageProgressToReady(); }
+            if (e.Error != null)
+            {
+                ucRealDevicesSearchProgressView.SetImageProgressToError();
+                ucRealDevicesSearchProgressView.SetHintText((e.Error.GetBaseException() is InvalidProjectDeviceIdException)
+                    ? Properties.Resources.sHintSearchDevicesFinishedErrorInvalidProjectDeviceId
+                    : Properties.Resources.sHintSearchDevicesFinishedError);
+            }
+            else if (e.Cancelled)
+            {
+                ucRealDevicesSearchProgressView.SetImageProgressToWarning();
+                ucRealDevicesSearchProgressView.SetHintText(Properties.Resources.sHintSearchDevicesCanceled);
+            }
+            else
+            {
+                ucRealDevicesSearchProgressView.SetImageProgressToReady();
+                ucRealDevicesSearchProgressView.SetHintText(Properties.Resources.sHintSearchDevicesFinishedOk);
+            }
 
             ReloadDevicesViews();
+        }
+
+        #endregion
+
+        #region Commissioning the DALI devices
+
+        private async void OnBtnFinishCommissioning_Click(object sender, RoutedEventArgs e)
+        {
+            await DeactivateBlinkingOfSelectedDaliRealDevices();
+
+            IDeviceParameterSettings settings = GetSettings();
+
+            EnableDevicesViews(false);
+
+            ucCommissionDaliDevicesProgressView.ClearProgressLabels();
+            ucCommissionDaliDevicesProgressView.SetImageProgressToProgress();
+            ucCommissionDaliDevicesProgressView.RotateImageProgress();
+            ucCommissionDaliDevicesProgressView.ShowInfoBlockDontClose();
+            ucCommissionDaliDevicesProgressView.EnableBtnCancel();
+            ucCommissionDaliDevicesProgressView.DisableBtnClose();
+            ucCommissionDaliDevicesProgressView.Show();
+
+            m_assignmentManager.DoCommissioning(m_deviceCommunication, settings.FlagCompatibilityMode, settings.FlagPartialCommissioning);
+        }
+
+        private void OnCommissionDaliDevicesProgressView_BtnCancelClick(object sender, RoutedEventArgs e)
+        {
+            m_assignmentManager.DoCancelCommissionDaliDevices();
         }
 
         private void OnAssignmentManager_CommissionDaliDevicesProgressChangedEvent(object sender, ProgressChangedEventArgs e)
@@ -391,9 +417,10 @@ namespace Dratalix.CS.DaliGwDca.Views
                 return;
             }
 
-            if (e.UserState is CommissionDaliDevicesProgressEventArgs progress)
+            CommissionDaliDevicesProgressEventArgs progress = e.UserState as CommissionDaliDevicesProgressEventArgs;
+            if (progress != null)
             {
-                ucCommissionDaliDevicesProgressView.UpdateProgressLabels(progress.State, progress.EvgNumber.ToString());
+                ucCommissionDaliDevicesProgressView.UpdateProgressLabels(progress.State, Convert.ToString(progress.EvgNumber));
             }
         }
 
@@ -405,38 +432,28 @@ namespace Dratalix.CS.DaliGwDca.Views
                 return;
             }
 
-            CommissionDaliDevicesProgressView view = ucCommissionDaliDevicesProgressView;
-            view.FreezeImageProgress();
-            view.HideInfoBlockDontClose();
-            view.DisableBtnCancel();
-            view.EnableBtnClose();
-            view.SetHintText(GetResultHint(e, Properties.Resources.sHintCommissionDaliDevicesOk, Properties.Resources.sHintCommissionDaliDevicesFinishedError, Properties.Resources.sHintCommissionDaliDevicesCanceled));
+            ucCommissionDaliDevicesProgressView.FreezeImageProgress();
+            ucCommissionDaliDevicesProgressView.HideInfoBlockDontClose();
+            ucCommissionDaliDevicesProgressView.DisableBtnCancel();
+            ucCommissionDaliDevicesProgressView.EnableBtnClose();
 
-            if (e.Error != null) { view.SetImageProgressToError(); }
-            else if (e.Cancelled) { view.SetImageProgressToWarning(); }
-            else { view.SetImageProgressToReady(); }
+            if (e.Error != null)
+            {
+                ucCommissionDaliDevicesProgressView.SetImageProgressToError();
+                ucCommissionDaliDevicesProgressView.SetHintText(Properties.Resources.sHintCommissionDaliDevicesFinishedError);
+            }
+            else if (e.Cancelled)
+            {
+                ucCommissionDaliDevicesProgressView.SetImageProgressToWarning();
+                ucCommissionDaliDevicesProgressView.SetHintText(Properties.Resources.sHintCommissionDaliDevicesCanceled);
+            }
+            else
+            {
+                ucCommissionDaliDevicesProgressView.SetImageProgressToReady();
+                ucCommissionDaliDevicesProgressView.SetHintText(Properties.Resources.sHintCommissionDaliDevicesOk);
+            }
 
             ReloadDevicesViews();
-        }
-
-        private void OnDaliRealDeviceManager_CommissioningRequiredChanged(object sender, CommissioningRequiredChangedEventArgs e)
-        {
-            CommissioningRequiredChanged?.Invoke(this, e);
-        }
-
-        #endregion
-
-        #region DebugMessageHandling
-
-        private void LogErrorMsg(string _sFormat, params object[] _obj)
-        {
-            m_log.Error(_sFormat, _obj);
-            DebugMessageEvent?.Invoke(this, new DebugMessageEventArgs(_sFormat, _obj));
-        }
-
-        private void OnDebugMessageEvent(object sender, DebugMessageEventArgs e)
-        {
-            DebugMessageEvent?.Invoke(sender, e);
         }
 
         #endregion
