@@ -59,10 +59,10 @@ namespace Knx.Ets.Sdk.Simulation
                     97010, Raw(256), new byte[256], 97011, Raw(256), new byte[256], 100080, s_ptUInt8, (byte)0,
                     300000, Raw(6), new byte[6], 500000, s_ptUInt8, (byte)0, 500080, s_ptUInt8, (byte)0));
                 for (uint n = 1; n <= nGROUPS; n++)
-                    application.Modules.Add(Channel(Module("Group", nSystem, n, 100101, Restriction("PT-GroupType", 5), 0u, 100102, s_ptText, ""), 0u, n));
+                    application.Modules.Add(Channel(Module("Group", nSystem, n, 100101, Restriction("PT-GroupType", 5), 0u, 100102, s_ptText, ""), nSystem, 0u, n));
                 for (uint n = 1; n <= nDEVICES; n++)
                     application.Modules.Add(Channel(Module("SingleDevice", nSystem, n, 90101, s_ptUInt8, (byte)0xFF, 90102, s_ptUInt8, (byte)0,
-                        90103, s_ptUInt8, (byte)0, 90104, s_ptText, "", 90105, s_ptUInt8, (byte)0, 90106, s_ptUInt8, (byte)0), 1u, n));
+                        90103, s_ptUInt8, (byte)0, 90104, s_ptText, "", 90105, s_ptUInt8, (byte)0, 90106, s_ptUInt8, (byte)0), nSystem, 1u, n));
                 for (uint n = 1; n <= nDEVICES; n++)
                     application.Modules.Add(Module("RealDevice", nSystem, n, 90111, s_ptUInt8, (byte)0xFF, 90112, Raw(10), new byte[10],
                         90113, Raw(10), new byte[10], 90114, s_ptText, "", 90115, s_ptUInt32, 0u, 90116, s_ptUInt8, (byte)0,
@@ -93,11 +93,13 @@ namespace Knx.Ets.Sdk.Simulation
             return module;
         }
 
-        //! A DALI channel (a group: type 0, or a single device: type 1): its type and number, one tag for every channel.
-        private static ModuleDefinition Channel(ModuleDefinition _module, uint _nChannelType, uint _nNumber)
+        //! A DALI channel (a group: type 0, or a single device: type 1): its type and number, one tag for every channel of a
+        //! DALI system ("9xx10" in system 1, "12xx10" in system 2: the DCA reads 'xx' as '00').
+        private static ModuleDefinition Channel(ModuleDefinition _module, uint _nSystem, uint _nChannelType, uint _nNumber)
         {
-            _module.ParameterRefs.Add(new ParameterRef(_module.Id + "_R-90010", new Parameter("M-008E_A-01CF_P-90010", "ChannelType", Restriction("PT-ChannelType", 2)), "9xx10", _nChannelType));
-            _module.ParameterRefs.Add(new ParameterRef(_module.Id + "_R-90011", new Parameter("M-008E_A-01CF_P-90011", "Number", s_ptUInt8), "9xx11", (byte)_nNumber));
+            string sPrefix = (9 + 3 * (_nSystem - 1)).ToString();
+            _module.ParameterRefs.Add(new ParameterRef(_module.Id + "_R-90010", new Parameter("M-008E_A-01CF_P-90010", "ChannelType", Restriction("PT-ChannelType", 2)), sPrefix + "xx10", _nChannelType));
+            _module.ParameterRefs.Add(new ParameterRef(_module.Id + "_R-90011", new Parameter("M-008E_A-01CF_P-90011", "Number", s_ptUInt8), sPrefix + "xx11", (byte)_nNumber));
             return _module;
         }
 
