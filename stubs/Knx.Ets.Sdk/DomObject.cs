@@ -40,6 +40,10 @@ namespace Knx.Ets.Sdk
     //! An object that belongs to a project and its installation.
     public abstract class ProjectRelatedObject : DomObject
     {
+        protected ProjectRelatedObject(string _sId = null) : base(_sId)
+        {
+        }
+
         public abstract Project.Installation ParentInstallation { get; }
 
         public virtual Project.Project ParentProject => ParentInstallation?.Parent;
@@ -49,6 +53,10 @@ namespace Knx.Ets.Sdk
     public abstract class ProjectRelatedObjectWithPuid : ProjectRelatedObject
     {
         private static int s_nLastPuid;
+
+        protected ProjectRelatedObjectWithPuid(string _sId = null) : base(_sId)
+        {
+        }
 
         public int Puid { get; } = Interlocked.Increment(ref s_nLastPuid);
     }

@@ -156,7 +156,7 @@ namespace Knx.Ets.Sdk.Product
         {
             Parameter = _parameter;
             Tag = _sTag;
-            DefaultValue = _defaultValue;
+            DefaultValue = _parameter.ParameterType.ToValue(_defaultValue);
         }
 
         public Parameter Parameter { get; }
@@ -198,6 +198,9 @@ namespace Knx.Ets.Sdk.Product
         protected ParameterType(string _sId) : base(_sId) { }
 
         public string Name => Id;
+
+        //! A value in the form ETS holds it for this type.
+        internal virtual object ToValue(object _value) => _value;
     }
 
     public class ParameterTypeNone : ParameterType
@@ -219,6 +222,9 @@ namespace Knx.Ets.Sdk.Product
         public long SizeInBit { get; }
         public long MinInclusive { get; }
         public long MaxInclusive { get; }
+
+        //! ETS holds a number as a long, whatever integer type it is given.
+        internal override object ToValue(object _value) => _value == null ? null : (object)System.Convert.ToInt64(_value);
     }
 
     public class ParameterTypeText : ParameterType

@@ -206,6 +206,7 @@ namespace Knx.Ets.Sdk.Project
     public class ModuleInstance : ProjectRelatedObjectWithPuid
     {
         public ModuleInstance(Device _device, ModuleInstanceCollection _parentCollection, ModuleDefinition _module)
+            : base(CreateId(_device, _parentCollection, _module))
         {
             Parent = _device;
             ParentCollection = _parentCollection;
@@ -227,6 +228,14 @@ namespace Knx.Ets.Sdk.Project
         public override Installation ParentInstallation => Parent.Parent;
 
         public override string ToString() => ModuleId;
+
+        //! The id as ETS gives it: project, device, module and the number of the module's instance in the device
+        //! (e.g. P-0000-0_DI-7_M-008E_A-01CF-10-0001_MD-Group_M-2_MI-3).
+        private static string CreateId(Device _device, ModuleInstanceCollection _parentCollection, ModuleDefinition _module)
+        {
+            int nInstance = _parentCollection.Count(m => m.ModuleId == _module.Id) + 1;
+            return string.Format("P-{0:X4}-0_DI-{1}_{2}_MI-{3}", _device.Parent.Parent.ProjectId, _device.Puid, _module.Id, nInstance);
+        }
     }
 
     public class ModuleInstanceCollection : DomCollection<ModuleInstance>
@@ -261,7 +270,7 @@ namespace Knx.Ets.Sdk.Project
             get => m_value;
             set
             {
-                Set(ref m_value, value);
+                Set(ref m_value, ParameterRef.Parameter.ParameterType.ToValue(value));
                 Parent.LastModified = DateTime.Now;
             }
         }

@@ -7,6 +7,10 @@
 // (DbConst.nPARA_ID_OFFSET). The device holds the global parameters and one module instance for each DALI
 // system, group, single device, real device and scene; the channel parameters of the group and single device
 // modules carry "xx" in their tag (the same tag in every module instance).
+//
+// Ids as ETS gives them: every parameter and parameter ref id starts with the application id (M-008E_A-01CF-10-0001,
+// with number, version and fingerprint); a module is "<application>_MD-<kind>_M-<DALI system>" and ETS numbers its
+// instances in the device (MI-n: group, device or scene n).
 using System;
 using Knx.Ets.Common.Types.Enums;
 using Knx.Ets.Sdk.MasterData;
@@ -21,6 +25,7 @@ namespace Knx.Ets.Sdk.Simulation
         public const uint nGROUPS = 32;
         public const uint nDEVICES = 64;
         public const uint nSCENES = 16;
+        private const string sAPPLICATION_ID = "M-008E_A-01CF-10-0001";
 
         //! The hardware type the gateway answers at object 0 / property 78.
         public static readonly byte[] HardwareType = { 0x00, 0x00, 0x00, 0x8E, 0x01, 0xCF };
@@ -33,7 +38,7 @@ namespace Knx.Ets.Sdk.Simulation
         public static Product.Product Create()
         {
             Manufacturer manufacturer = new Manufacturer("M-008E", "DALNORIO", nMANUFACTURER_ID);
-            ApplicationProgram application = new ApplicationProgram("M-008E_A-01CF-10-0001", manufacturer, new MaskVersion("MV-07B0", "System 7 (BIM M 112)", 0x07B0))
+            ApplicationProgram application = new ApplicationProgram(sAPPLICATION_ID, manufacturer, new MaskVersion("MV-07B0", "System 7 (BIM M 112)", 0x07B0))
             {
                 ApplicationNumber = 0x01CF,
                 ApplicationVersion = 0x10,
@@ -43,12 +48,12 @@ namespace Knx.Ets.Sdk.Simulation
 
             ParameterTypeRestriction ptHardwareType = new ParameterTypeRestriction("PT-HardwareType", BaseTypes.BinaryValue, 8);
             ptHardwareType.Enumerations.Add(new TypeRestrictionEnumeration(ptHardwareType, 0, "DALI-2 gateway", HardwareType));
-            application.ParameterRefs.Add(new ParameterRef("M-008E_A-01CF_PR-HardwareType",
-                new PropertyParameter("M-008E_A-01CF_P-HardwareType", "HardwareType", ptHardwareType, 0, 78), null, 0u));
+            application.ParameterRefs.Add(new ParameterRef(sAPPLICATION_ID + "_P-HardwareType_R-HardwareType",
+                new PropertyParameter(sAPPLICATION_ID + "_P-HardwareType", "HardwareType", ptHardwareType, 0, 78), null, 0u));
 
-            Add(application.ParameterRefs, 200001, Restriction("PT-SystemConfiguration", 2), 0u);
+            Add(application.ParameterRefs, sAPPLICATION_ID, 200001, Restriction("PT-SystemConfiguration", 2), 0u);
             for (uint nId = 200002; nId <= 200004; nId++)
-                Add(application.ParameterRefs, nId, s_ptUInt8, (byte)0);
+                Add(application.ParameterRefs, sAPPLICATION_ID, nId, s_ptUInt8, (byte)0);
 
             for (uint nSystem = 1; nSystem <= nDALI_SYSTEMS; nSystem++)
             {
@@ -79,17 +84,19 @@ namespace Knx.Ets.Sdk.Simulation
             };
         }
 
-        private static void Add(System.Collections.Generic.List<ParameterRef> _liParameterRefs, uint _nId, ParameterType _type, object _defaultValue)
+        //! A parameter (id: the application's or module's id, then P-<parameter id>) and its ref (then R-<parameter id>).
+        private static void Add(System.Collections.Generic.List<ParameterRef> _liParameterRefs, string _sPrefix, uint _nId, ParameterType _type, object _defaultValue)
         {
-            _liParameterRefs.Add(new ParameterRef("M-008E_A-01CF_R-" + _nId, new Parameter("M-008E_A-01CF_P-" + _nId, "P" + _nId, _type), _nId.ToString(), _defaultValue));
+            string sParameterId = _sPrefix + "_P-" + _nId;
+            _liParameterRefs.Add(new ParameterRef(sParameterId + "_R-" + _nId, new Parameter(sParameterId, "P" + _nId, _type), _nId.ToString(), _defaultValue));
         }
 
         //! A module instance's definition: (id of the first instance, type, default) triples, moved to system and instance.
         private static ModuleDefinition Module(string _sKind, uint _nSystem, uint _nNumber, params object[] _parameters)
         {
-            ModuleDefinition module = new ModuleDefinition(string.Format("M-008E_A-01CF_MD-{0}_S-{1}_M-{2}", _sKind, _nSystem, _nNumber));
+            ModuleDefinition module = new ModuleDefinition(string.Format("{0}_MD-{1}_M-{2}", sAPPLICATION_ID, _sKind, _nSystem));
             for (int i = 0; i < _parameters.Length; i += 3)
-                Add(module.ParameterRefs, Convert.ToUInt32(_parameters[i]) + (_nSystem - 1) * 30000 + (_nNumber - 1) * 100, (ParameterType)_parameters[i + 1], _parameters[i + 2]);
+                Add(module.ParameterRefs, module.Id, Convert.ToUInt32(_parameters[i]) + (_nSystem - 1) * 30000 + (_nNumber - 1) * 100, (ParameterType)_parameters[i + 1], _parameters[i + 2]);
             return module;
         }
 
@@ -98,8 +105,8 @@ namespace Knx.Ets.Sdk.Simulation
         private static ModuleDefinition Channel(ModuleDefinition _module, uint _nSystem, uint _nChannelType, uint _nNumber)
         {
             string sPrefix = (9 + 3 * (_nSystem - 1)).ToString();
-            _module.ParameterRefs.Add(new ParameterRef(_module.Id + "_R-90010", new Parameter("M-008E_A-01CF_P-90010", "ChannelType", Restriction("PT-ChannelType", 2)), sPrefix + "xx10", _nChannelType));
-            _module.ParameterRefs.Add(new ParameterRef(_module.Id + "_R-90011", new Parameter("M-008E_A-01CF_P-90011", "Number", s_ptUInt8), sPrefix + "xx11", (byte)_nNumber));
+            _module.ParameterRefs.Add(new ParameterRef(_module.Id + "_P-90010_R-90010", new Parameter(_module.Id + "_P-90010", "ChannelType", Restriction("PT-ChannelType", 2)), sPrefix + "xx10", _nChannelType));
+            _module.ParameterRefs.Add(new ParameterRef(_module.Id + "_P-90011_R-90011", new Parameter(_module.Id + "_P-90011", "Number", s_ptUInt8), sPrefix + "xx11", (byte)_nNumber));
             return _module;
         }
 
