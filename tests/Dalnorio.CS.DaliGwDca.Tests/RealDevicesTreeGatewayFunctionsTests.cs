@@ -18,6 +18,7 @@ namespace Dalnorio.CS.DaliGwDca.Tests
             DaliGatewayTestBed bed = new DaliGatewayTestBed().Addressed();
             await bed.Functions.BlinkSelectedDaliRealDevices(new List<IDaliRealDevice> { DaliGatewayTestBed.RealDevice(2) }, EnumBlink.Start);
             Assert.Equal(1, bed.BlinkState());
+            await GatewayFunctionsDaliSystemTests.WaitUntil(() => bed.Functions.FunctionSequence?.IsPollingActive == true);
 
             CallGatewayFunctionErrors stopped = await bed.Functions.BlinkSelectedDaliRealDevices(null, EnumBlink.Stop);
 
