@@ -35,7 +35,11 @@ namespace Dalnorio.CS.DaliGwDca.Tests
             IParameterTypeRestriction type = Assert.IsAssignableFrom<IParameterTypeRestriction>(addressing.ParameterRef.Parameter.ParameterType);
             Assert.Equal(BaseTypes.Value, type.BaseType);
             Assert.Equal(0u, addressing.Value);
+            //! ETS tells the device's subscribers (the DCA's DatabaseManager) that a parameter was written.
+            System.Collections.Generic.List<string> liChanged = new System.Collections.Generic.List<string>();
+            device.PropertyChanged += (_sender, _e) => liChanged.Add(_e.PropertyName);
             addressing.Value = 4u;
+            Assert.Contains(nameof(IDevice.LastModified), liChanged);
             FindByParameterId(device, "130302").Value = "Corridor";
 
             IDevice readBack = new ProjectAdapter(project).DefaultInstallation.Areas[(ushort)1].Lines.First().Devices[(ushort)0x100A];

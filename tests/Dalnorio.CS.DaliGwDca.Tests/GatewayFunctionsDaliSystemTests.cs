@@ -206,11 +206,30 @@ namespace Dalnorio.CS.DaliGwDca.Tests
             Assert.Equal(2700, Assert.IsType<ChannelColourTempData>(result.Response).ColourTemp);
         }
 
+        //! The group and single-device views set brightness on the KNX scale: 255 = 100 % = the DALI level 254.
+        [Fact]
+        public async Task FullBrightnessOfAGroupLightsItsMembersFullyAndReadsBackAsFull()
+        {
+            DaliGatewayTestBed bed = new DaliGatewayTestBed().Addressed();
+            bed[DaliGatewayTestBed.nLONG_ADDRESS_TW].Groups = 0x4;
+            IDaliGroup group3 = new DaliGroup("Group 3", false, 3, EnumDaliGroupType.Brightness, EnumDaliDeviceState.dsAssigned, EnumDaliDeviceCommissioningState.dcsCommissioned, false);
+            await bed.Functions.SwitchAllDaliRealDevices(EnumSwitch.Off);
+
+            CallGatewayFunctionErrors errors = await bed.Functions.SetDaliGroupBrightness(group3, 255);
+            CallGatewayFunctionResult result = await bed.Functions.ReadDaliGroupBrightness(group3);
+
+            Assert.False(errors.HasError);
+            Assert.Equal(SimulatedDaliDevice.bLEVEL_MAX, bed[DaliGatewayTestBed.nLONG_ADDRESS_TW].Level);
+            Assert.Equal(0, bed[DaliGatewayTestBed.nLONG_ADDRESS_LED].Level);
+            Assert.Equal(255, Assert.IsType<ChannelBrightnessData>(result.Response).Brightness);
+        }
+
         [Fact]
         public async Task ColourOfASingleDeviceIsSetAndReadBack()
         {
             DaliGatewayTestBed bed = new DaliGatewayTestBed().Addressed();
-            bed.Line.AssignSingleDeviceChannel(7, 3);
+            //! Single device 7 drives EVG 3: its short-address parameter, as the ETS download gives it to the gateway.
+            DaliGatewayProduct.GetParameter(bed.EtsDevice, DbConst.nPARA_ID_SINGLEDEVICE_SHORT_ADDRESS + 6 * DbConst.nPARA_ID_OFFSET).Value = 3;
             IDaliSingleDevice singleDevice = new DaliSingleDevice("Spot", false, 7, 3, EnumDaliDeviceType.DT8_ColourControlGear, (byte)EnumDaliColourType.Rgbw,
                 EnumDaliDeviceState.dsAssigned, EnumDaliDeviceCommissioningState.dcsCommissioned, false);
 

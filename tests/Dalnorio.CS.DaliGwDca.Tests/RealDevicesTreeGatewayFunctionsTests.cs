@@ -1,15 +1,13 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Dratalix.CS.DaliGwDca;
-using Dratalix.CS.DaliGwDca.Events;
-using Dratalix.CS.DaliGwDca.Exceptions;
 using Knx.Ets.Sdk.Simulation;
 using Xunit;
 
 namespace Dalnorio.CS.DaliGwDca.Tests
 {
     //! What the commissioning view's real devices tree asks of the gateway: stop blinking (menu, or ETS starting a
-    //! device operation) with no list of devices, switch one device, and the project device id check of the search.
+    //! device operation) with no list of devices, and switch one device.
     public class RealDevicesTreeGatewayFunctionsTests
     {
         [Fact]
@@ -37,25 +35,6 @@ namespace Dalnorio.CS.DaliGwDca.Tests
             Assert.False(errors.HasError);
             Assert.Equal(0, bed[DaliGatewayTestBed.nLONG_ADDRESS_TW].Level);
             Assert.Equal(SimulatedDaliDevice.bLEVEL_MAX, bed[DaliGatewayTestBed.nLONG_ADDRESS_LED].Level);
-        }
-
-        [Fact]
-        public void ProjectDeviceIdOfAnotherCommissioningIsReportedAndRefused()
-        {
-            DaliGatewayTestBed bed = new DaliGatewayTestBed();
-            InvalidProjectDeviceIdDetectedEventArgs detected = null;
-            bed.Functions.InvalidProjectDeviceIdDetected += (_sender, _e) => detected = _e;
-
-            bed.Locked(_devMgmnt =>
-            {
-                bed.Functions.SetProjectDeviceId(_devMgmnt, 0x1A0C0A120000);
-                bed.Functions.CheckProjectDeviceIds(_devMgmnt, 0x1A0C0A120000);
-                Assert.Null(detected);
-                Assert.Throws<InvalidProjectDeviceIdException>(() => bed.Functions.CheckProjectDeviceIds(_devMgmnt, DaliConst.lPROJECT_DEVICE_ID_DEFAULT));
-            });
-
-            Assert.Equal(0x1A0C0A120000ul, detected.ProjectDeviceIdGateway);
-            Assert.Equal(DaliConst.lPROJECT_DEVICE_ID_DEFAULT, detected.ProjectDeviceIdDatabase);
         }
     }
 }

@@ -14,6 +14,13 @@ namespace Knx.Ets.Sdk.Project
         private string m_sComment;
         private string m_sDescription;
         private ushort? m_nnAddress;
+        //! ETS tells its subscribers when these change (the programming flags and the last change of a parameter).
+        private bool m_fApplicationProgramLoaded;
+        private bool m_fCommunicationPartLoaded;
+        private bool m_fIndividualAddressLoaded;
+        private bool m_fMediumConfigLoaded;
+        private bool m_fParametersLoaded;
+        private DateTime m_dtLastModified;
 
         internal Device(Installation _installation, Line _line, Product.Product _product)
         {
@@ -37,7 +44,7 @@ namespace Knx.Ets.Sdk.Project
                 foreach (ModuleDefinition module in application.Modules)
                     ModuleInstances.AddItem(new ModuleInstance(this, ModuleInstances, module));
                 if (application.HardwareType != null)
-                    Gateway = new SimulatedGateway(application.HardwareType);
+                    Gateway = new SimulatedGateway(application.HardwareType, this);
             }
             LastModified = DateTime.Now;
         }
@@ -49,10 +56,10 @@ namespace Knx.Ets.Sdk.Project
         public RefParameterInstanceRefCollection ActiveParameterInstanceRefs { get; }
         public AdditionalDeviceAddressInfoCollection AdditionalAddressInfos { get; }
         public AdditionalDeviceAddressCollection AdditionalAddresses { get; }
-        public bool ApplicationProgramLoaded { get; set; }
+        public bool ApplicationProgramLoaded { get => m_fApplicationProgramLoaded; set => Set(ref m_fApplicationProgramLoaded, value); }
         public bool Broken { get; set; }
         public string Comment { get => m_sComment; set => Set(ref m_sComment, value); }
-        public bool CommunicationPartLoaded { get; set; }
+        public bool CommunicationPartLoaded { get => m_fCommunicationPartLoaded; set => Set(ref m_fCommunicationPartLoaded, value); }
         public string Description { get => m_sDescription; set => Set(ref m_sDescription, value); }
         public string DeviceAuthenticationCode { get; set; }
         public byte[] DeviceAuthenticationCodeHash { get; set; }
@@ -70,7 +77,7 @@ namespace Knx.Ets.Sdk.Project
         public bool HasPropertyPages { get; set; }
         public bool HasTransferParametersImplementation { get; set; }
         public ushort? IndividualAddress => (Address == null || Line == null) ? (ushort?)null : (ushort)((Line.Area.Address << 12) | (Line.Address << 8) | (Address.Value & 0xFF));
-        public bool IndividualAddressLoaded { get; set; }
+        public bool IndividualAddressLoaded { get => m_fIndividualAddressLoaded; set => Set(ref m_fIndividualAddressLoaded, value); }
         public string IndividualAddressString => (Line == null || Address == null) ? null : Line.AddressString + "." + Address;
         public string InstallationHints { get; set; }
         public bool IsBrokenForEditing { get; set; }
@@ -81,7 +88,7 @@ namespace Knx.Ets.Sdk.Project
         public bool IsSecurityUsed { get; set; }
         public bool IsToolKeyLoaded { get; set; }
         public DateTime LastDownload { get; set; }
-        public DateTime LastModified { get; set; }
+        public DateTime LastModified { get => m_dtLastModified; set => Set(ref m_dtLastModified, value); }
         public ushort LastUsedApduLength { get; set; }
         public Line Line { get; set; }
         public bool LockedForEditing { get; set; }
@@ -92,11 +99,11 @@ namespace Knx.Ets.Sdk.Project
         public uint MaxAddresses { get; set; } = 255;
         public uint MaxAssociations { get; set; } = 255;
         public ushort MaxRoutingApduLength { get; set; } = 15;
-        public bool MediumConfigLoaded { get; set; }
+        public bool MediumConfigLoaded { get => m_fMediumConfigLoaded; set => Set(ref m_fMediumConfigLoaded, value); }
         public ModuleInstanceCollection ModuleInstances { get; }
         public string Name { get => m_sName; set => Set(ref m_sName, value); }
         public ParameterInstanceRefCollection ParameterInstanceRefs { get; }
-        public bool ParametersLoaded { get; set; }
+        public bool ParametersLoaded { get => m_fParametersLoaded; set => Set(ref m_fParametersLoaded, value); }
         public Installation Parent { get; }
         public DeviceCollection ParentCollection => Parent.AllDevices;
         public Guid PersistedUniqueIdentifier { get; } = Guid.NewGuid();

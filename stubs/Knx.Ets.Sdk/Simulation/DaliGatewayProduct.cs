@@ -6,15 +6,17 @@
 // or scene; system s adds (s - 1) * 30000 (DbConst.nPARA_ID_SYSTEM_OFFSET), instance n adds (n - 1) * 100
 // (DbConst.nPARA_ID_OFFSET). The device holds the global parameters and one module instance for each DALI
 // system, group, single device, real device and scene; the channel parameters of the group and single device
-// modules carry "xx" in their tag (the same tag in every module instance).
+// modules carry "xx" in their tag (the same tag in every module instance). Single device n drives EVG n by default.
 //
 // Ids as ETS gives them: every parameter and parameter ref id starts with the application id (M-008E_A-01CF-10-0001,
 // with number, version and fingerprint); a module is "<application>_MD-<kind>_M-<DALI system>" and ETS numbers its
 // instances in the device (MI-n: group, device or scene n).
 using System;
+using System.Linq;
 using Knx.Ets.Common.Types.Enums;
 using Knx.Ets.Sdk.MasterData;
 using Knx.Ets.Sdk.Product;
+using Knx.Ets.Sdk.Project;
 
 namespace Knx.Ets.Sdk.Simulation
 {
@@ -66,8 +68,8 @@ namespace Knx.Ets.Sdk.Simulation
                 for (uint n = 1; n <= nGROUPS; n++)
                     application.Modules.Add(Channel(Module("Group", nSystem, n, 100101, Restriction("PT-GroupType", 5), 0u, 100102, s_ptText, ""), nSystem, 0u, n));
                 for (uint n = 1; n <= nDEVICES; n++)
-                    application.Modules.Add(Channel(Module("SingleDevice", nSystem, n, 90101, s_ptUInt8, (byte)0xFF, 90102, s_ptUInt8, (byte)0,
-                        90103, s_ptUInt8, (byte)0, 90104, s_ptText, "", 90105, s_ptUInt8, (byte)0, 90106, s_ptUInt8, (byte)0), nSystem, 1u, n));
+                    application.Modules.Add(Channel(Module("SingleDevice", nSystem, n, 90101, s_ptUInt8, (byte)n, 90102, s_ptUInt8, (byte)0,
+                        90103, s_ptUInt8, (byte)0xFF, 90104, s_ptText, "", 90105, s_ptUInt8, (byte)0, 90106, s_ptUInt8, (byte)0), nSystem, 1u, n));
                 for (uint n = 1; n <= nDEVICES; n++)
                     application.Modules.Add(Module("RealDevice", nSystem, n, 90111, s_ptUInt8, (byte)0xFF, 90112, Raw(10), new byte[10],
                         90113, Raw(10), new byte[10], 90114, s_ptText, "", 90115, s_ptUInt32, 0u, 90116, s_ptUInt8, (byte)0,
@@ -82,6 +84,23 @@ namespace Knx.Ets.Sdk.Simulation
                 Text = "KNX DALI-2 Gateway secure",
                 OrderNumber = "DALI2GW"
             };
+        }
+
+        //! The parameter of a device made from this product that has the DCA's parameter id _nId (its ParameterRef's tag).
+        public static ParameterInstanceRef GetParameter(Device _device, uint _nId)
+        {
+            return _device.ActiveParameterInstanceRefs.First(_parameter => _parameter.ParameterRef.Tag == _nId.ToString());
+        }
+
+        //! The EVG number that single device _bNumber of DALI system _nSystem drives: its short-address parameter,
+        //! which the ETS download hands to the gateway. No such single device: 0 (no EVG).
+        public static byte GetSingleDeviceEvg(Device _device, uint _nSystem, byte _bNumber)
+        {
+            if (_bNumber < 1 || _bNumber > nDEVICES)
+            {
+                return 0;
+            }
+            return Convert.ToByte(GetParameter(_device, 90101 + (_nSystem - 1) * 30000 + (_bNumber - 1u) * 100).Value);
         }
 
         //! A parameter (id: the application's or module's id, then P-<parameter id>) and its ref (then R-<parameter id>).

@@ -55,9 +55,19 @@ namespace Knx.Ets.Sdk.Simulation
         private readonly byte[] m_baSubInfos = Enumerable.Repeat((byte)0xFF, nEVGS_MAX * nSIZE_DEVICE_TYPES).ToArray();
         private readonly byte[] m_baGroupTables = new byte[nGROUPS_MAX * nSIZE_GROUP_TABLE];
         private readonly byte[] m_baProjectDeviceId = new byte[nSIZE_PROJECT_DEVICE_ID];
-        private readonly Dictionary<byte, byte> m_dicSingleDeviceChannels = new Dictionary<byte, byte>();
+        //! KNX single-device channel 1..64 -> EVG number 1..64 (the ETS download configures this).
+        private readonly Func<byte, byte> m_fnSingleDeviceEvg;
         private byte[] m_baCommissioning = new byte[4];
         private bool m_fLocked;
+
+        #endregion
+
+        #region Construction
+
+        internal SimulatedDaliSystem(Func<byte, byte> _fnSingleDeviceEvg)
+        {
+            m_fnSingleDeviceEvg = _fnSingleDeviceEvg;
+        }
 
         #endregion
 
@@ -83,12 +93,6 @@ namespace Knx.Ets.Sdk.Simulation
             var device = new SimulatedDaliDevice(_nLongAddress, _bDeviceType, _bSubInfo);
             m_liDevices.Add(device);
             return device;
-        }
-
-        //! KNX single-device channel 1..64 -> EVG number 1..64 (the ETS application download configures this).
-        public void AssignSingleDeviceChannel(byte _bChannel, byte _bEvgNumber)
-        {
-            m_dicSingleDeviceChannels[_bChannel] = _bEvgNumber;
         }
 
         #endregion

@@ -94,7 +94,7 @@ namespace Knx.Ets.Sdk.Simulation
                     SetLevel(GetChannelDevices(_baData[1], _baData[2]), _baData[3] == 0 ? (byte)0 : SimulatedDaliDevice.bLEVEL_MAX);
                     break;
                 case bFUNC_SET_CHANNEL_BRIGHTNESS:
-                    SetLevel(GetChannelDevices(_baData[1], _baData[2]), _baData[3]);
+                    SetLevel(GetChannelDevices(_baData[1], _baData[2]), KnxToDaliLevel(_baData[3]));
                     break;
                 case bFUNC_SET_CHANNEL_COLOUR_TEMP:
                     SetColourTemp(GetChannelDevices(_baData[1], _baData[2]), _baData, 3);
@@ -104,7 +104,7 @@ namespace Knx.Ets.Sdk.Simulation
                     break;
                 case bFUNC_READ_CHANNEL_BRIGHTNESS:
                     device = GetChannelDevices(_baData[1], _baData[2]).FirstOrDefault();
-                    m_baTestResult = Result(device != null, _baData[1], _baData[2], device?.Level ?? 0);
+                    m_baTestResult = Result(device != null, _baData[1], _baData[2], DaliLevelToKnx(device?.Level ?? 0));
                     break;
                 case bFUNC_READ_CHANNEL_COLOUR_TEMP:
                     device = GetChannelDevices(_baData[1], _baData[2]).FirstOrDefault(_device => _device.SupportsColourTemp);
@@ -149,19 +149,29 @@ namespace Knx.Ets.Sdk.Simulation
             return device == null ? new List<SimulatedDaliDevice>() : new List<SimulatedDaliDevice> { device };
         }
 
-        //! Group channel 1..32: the members of the group (a read answers with the first member that can); single-device channel 1..64: the EVG assigned to it.
+        //! Group channel 1..32: the members of the group (a read answers with the first member that can); single-device channel 1..64: the EVG it drives.
         private List<SimulatedDaliDevice> GetChannelDevices(byte _bChannelType, byte _bChannel)
         {
-            byte bEvgNumber;
             if (_bChannelType == bCHANNEL_TYPE_DALI_GROUP && _bChannel >= 1 && _bChannel <= nGROUPS_MAX)
             {
                 return m_liDevices.Where(_device => (_device.Groups >> (_bChannel - 1) & 1) != 0).OrderBy(_device => _device.ShortAddress).ToList();
             }
-            if (_bChannelType == bCHANNEL_TYPE_DALI_SINGLE_DEVICE && m_dicSingleDeviceChannels.TryGetValue(_bChannel, out bEvgNumber))
+            if (_bChannelType == bCHANNEL_TYPE_DALI_SINGLE_DEVICE && m_fnSingleDeviceEvg != null)
             {
-                return GetEvgDevices(bEvgNumber);
+                return GetEvgDevices(m_fnSingleDeviceEvg(_bChannel));
             }
             return new List<SimulatedDaliDevice>();
+        }
+
+        //! Channel brightness is on the KNX scale 0..255 (255 = 100 %), EVG brightness on the DALI scale 0..254.
+        private static byte KnxToDaliLevel(byte _bKnxValue)
+        {
+            return (byte)((_bKnxValue * SimulatedDaliDevice.bLEVEL_MAX + 127) / 255);
+        }
+
+        private static byte DaliLevelToKnx(byte _bLevel)
+        {
+            return (byte)((_bLevel * 255 + SimulatedDaliDevice.bLEVEL_MAX / 2) / SimulatedDaliDevice.bLEVEL_MAX);
         }
 
         private static void SetLevel(List<SimulatedDaliDevice> _liDevices, byte _bLevel)

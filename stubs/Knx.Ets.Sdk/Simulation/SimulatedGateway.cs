@@ -25,17 +25,22 @@ namespace Knx.Ets.Sdk.Simulation
         #region Member
 
         private readonly byte[] m_baHardwareType;
+        private readonly Project.Device m_device;
         private readonly object m_lock = new object();
-        private readonly SimulatedDaliSystem m_daliSystem1 = new SimulatedDaliSystem();
+        private readonly SimulatedDaliSystem m_daliSystem1;
         private SimulatedDaliSystem m_daliSystem2;
 
         #endregion
 
         #region Construction
 
-        public SimulatedGateway(byte[] _baHardwareType)
+        //! _device: the ETS device whose downloaded parameters configure the gateway (which EVG each single-device
+        //! channel drives); 'null': no single-device channel drives an EVG.
+        public SimulatedGateway(byte[] _baHardwareType, Project.Device _device = null)
         {
             m_baHardwareType = _baHardwareType ?? new byte[6];
+            m_device = _device;
+            m_daliSystem1 = CreateDaliSystem(1);
         }
 
         #endregion
@@ -65,7 +70,7 @@ namespace Knx.Ets.Sdk.Simulation
             {
                 if (m_daliSystem2 == null)
                 {
-                    m_daliSystem2 = new SimulatedDaliSystem();
+                    m_daliSystem2 = CreateDaliSystem(2);
                 }
                 return m_daliSystem2;
             }
@@ -130,6 +135,11 @@ namespace Knx.Ets.Sdk.Simulation
         #endregion
 
         #region Implementation
+
+        private SimulatedDaliSystem CreateDaliSystem(uint _nSystem)
+        {
+            return new SimulatedDaliSystem(m_device == null ? (Func<byte, byte>)null : _bChannel => DaliGatewayProduct.GetSingleDeviceEvg(m_device, _nSystem, _bChannel));
+        }
 
         private SimulatedDaliSystem FindDaliSystem(byte _bObjectIndex)
         {

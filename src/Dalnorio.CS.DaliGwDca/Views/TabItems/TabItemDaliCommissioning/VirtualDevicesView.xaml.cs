@@ -1500,7 +1500,7 @@ namespace Dratalix.CS.DaliGwDca.Views
             {
                 if (e.OldValue != null)
                 {
-                    if (e.NewValue is TreeListViewItem _tvi)
+                    if (e.OldValue is TreeListViewItem _tvi)
                     {
                         SetIsSelectedOfCorrespondigDevice(_tvi);
                     }
