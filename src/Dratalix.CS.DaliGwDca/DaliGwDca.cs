@@ -216,6 +216,9 @@ namespace Dratalix.CS.DaliGwDca
                 if (m_dcaInfoUI == null)
                 {
                     m_dcaInfoUI = new DcaInfoUI();
+                    m_dcaInfoUI.Init(m_log, Properties.Resources.sDcaInfoMultipleDevicesSelected1 + Environment.NewLine + Properties.Resources.sDcaInfoMultipleDevicesSelected2, string.Empty);
+                    m_dcaInfoUI.SetImageToInfo();
+                    m_dcaInfoUI.HideBtnInfoAction();
                 }
                 return m_dcaInfoUI;
             }
