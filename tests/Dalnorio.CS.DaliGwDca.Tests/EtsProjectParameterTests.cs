@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Dratalix.Knx.Ets.Common.Types.Enumerations;
 using Dratalix.Knx.Ets.Sdk.Product;
@@ -36,7 +37,7 @@ namespace Dalnorio.CS.DaliGwDca.Tests
             Assert.Equal(BaseTypes.Value, type.BaseType);
             Assert.Equal(0u, addressing.Value);
             //! ETS tells the device's subscribers (the DCA's DatabaseManager) that a parameter was written.
-            System.Collections.Generic.List<string> liChanged = new System.Collections.Generic.List<string>();
+            List<string> liChanged = new List<string>();
             device.PropertyChanged += (_sender, _e) => liChanged.Add(_e.PropertyName);
             addressing.Value = 4u;
             Assert.Contains(nameof(IDevice.LastModified), liChanged);

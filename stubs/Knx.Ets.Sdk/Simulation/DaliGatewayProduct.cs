@@ -100,7 +100,7 @@ namespace Knx.Ets.Sdk.Simulation
             {
                 return 0;
             }
-            return Convert.ToByte(GetParameter(_device, 90101 + (_nSystem - 1) * 30000 + (_bNumber - 1u) * 100).Value);
+            return Convert.ToByte(GetParameter(_device, ParameterId(90101, _nSystem, _bNumber)).Value);
         }
 
         //! A parameter (id: the application's or module's id, then P-<parameter id>) and its ref (then R-<parameter id>).
@@ -115,9 +115,12 @@ namespace Knx.Ets.Sdk.Simulation
         {
             ModuleDefinition module = new ModuleDefinition(string.Format("{0}_MD-{1}_M-{2}", sAPPLICATION_ID, _sKind, _nSystem));
             for (int i = 0; i < _parameters.Length; i += 3)
-                Add(module.ParameterRefs, module.Id, Convert.ToUInt32(_parameters[i]) + (_nSystem - 1) * 30000 + (_nNumber - 1) * 100, (ParameterType)_parameters[i + 1], _parameters[i + 2]);
+                Add(module.ParameterRefs, module.Id, ParameterId(Convert.ToUInt32(_parameters[i]), _nSystem, _nNumber), (ParameterType)_parameters[i + 1], _parameters[i + 2]);
             return module;
         }
+
+        //! The id of parameter _nId (the DCA's id of DALI system 1, instance 1) in system _nSystem, instance _nNumber.
+        private static uint ParameterId(uint _nId, uint _nSystem, uint _nNumber) => _nId + (_nSystem - 1) * 30000 + (_nNumber - 1) * 100;
 
         //! A DALI channel (a group: type 0, or a single device: type 1): its type and number, one tag for every channel of a
         //! DALI system ("9xx10" in system 1, "12xx10" in system 2: the DCA reads 'xx' as '00').
