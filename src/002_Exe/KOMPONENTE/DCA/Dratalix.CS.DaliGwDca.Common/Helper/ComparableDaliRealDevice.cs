@@ -79,7 +79,7 @@ namespace Dratalix.CS.DaliGwDca.Helper
                 }
                 else
                 {
-                    nCompareResult = -1;
+                    nCompareResult = 0;
                 }
             }
 
@@ -108,7 +108,7 @@ namespace Dratalix.CS.DaliGwDca.Helper
                 }
                 else
                 {
-                    nCompareResult = -1;
+                    nCompareResult = 0;
                 }
             }
 
@@ -128,6 +128,10 @@ namespace Dratalix.CS.DaliGwDca.Helper
                 {
                     nCompareResult = sName.CompareTo(sCompName);
                     if (nCompareResult == 0) { nCompareResult = CompareByShortAddressTo(_compDaliDevice); }
+                }
+                else if (String.IsNullOrEmpty(sCompName))
+                {
+                    nCompareResult = CompareByShortAddressTo(_compDaliDevice);
                 }
             }
 
