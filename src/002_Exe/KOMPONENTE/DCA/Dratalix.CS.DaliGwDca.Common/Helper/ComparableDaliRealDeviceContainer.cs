@@ -73,7 +73,7 @@ namespace Dratalix.CS.DaliGwDca.Helper
                 }
                 else
                 {
-                    nCompareResult = -1;
+                    nCompareResult = 0;
                 }
             }
 
@@ -93,6 +93,10 @@ namespace Dratalix.CS.DaliGwDca.Helper
                 {
                     nCompareResult = sName.CompareTo(sCompName);
                     if (nCompareResult == 0) { nCompareResult = CompareByShortAddressTo(_compDaliRealDeviceContainer); }
+                }
+                else if (String.IsNullOrEmpty(sCompName))
+                {
+                    nCompareResult = CompareByShortAddressTo(_compDaliRealDeviceContainer);
                 }
             }
 
