@@ -71,7 +71,7 @@ namespace Dratalix.CS.DaliGwDca.Helper
                 }
                 else
                 {
-                    nCompareResult = -1;
+                    nCompareResult = 0;
                 }
             }
 
@@ -91,6 +91,10 @@ namespace Dratalix.CS.DaliGwDca.Helper
                 {
                     nCompareResult = sName.CompareTo(sCompName);
                     if (nCompareResult == 0) { nCompareResult = CompareByShortAddressTo(_compDaliDevice); }
+                }
+                else if (String.IsNullOrEmpty(sCompName))
+                {
+                    nCompareResult = CompareByShortAddressTo(_compDaliDevice);
                 }
             }
 
