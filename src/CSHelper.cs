@@ -573,7 +573,7 @@ namespace Dratalix.CS.DaliGwDca
         public static bool ConvertToEnum<T>(byte _value, out T _conversionResult)
         {
             _conversionResult = default(T);
-            bool flag = Enum.IsDefined(typeof(T), (object)_value);
+            bool flag = Enum.IsDefined(typeof(T), Convert.ChangeType((object)_value, Enum.GetUnderlyingType(typeof(T))));
             if (flag)
                 _conversionResult = (T)Enum.ToObject(typeof(T), (object)_value);
             return flag;
