@@ -356,7 +356,7 @@ namespace Dratalix.CS.DaliGwDca
                 DeAssignRealDeviceFromContainer(_realDeviceContainer);
                 SaveGroupAssignmentsToDatabase();
 
-                fIsAssigned = true;
+                fIsAssigned = false;
             }
 
             if (daliGroup.RemoveRealDeviceContainer(_realDeviceContainer))
