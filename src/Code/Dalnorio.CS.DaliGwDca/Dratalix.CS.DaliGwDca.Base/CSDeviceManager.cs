@@ -901,6 +901,7 @@ namespace Dratalix.CS.DaliGwDca
 
 
             IDeviceCollection _filteredDeviceCollection = CSDeviceManager.GetAllDevicesFromEtsProject(_project);
+            if (_filteredDeviceCollection != null)
             foreach (IDevice f in _filteredDeviceCollection)
             {
                 if (!f.IsCoupler)
