@@ -1246,7 +1246,7 @@ namespace Dratalix.CS.DaliGwDca
                                 }
 
                                 // get addresses only from found devices (in functional mode also get from partly commissioned devices)
-                                if ((nNumberOfDevices > 0) || fPartialCommissioning)
+                                if (((nNumberOfDevices > 0) || fPartialCommissioning) && !fError)
                                 {
                                     // for possible long addresses lists
                                     Dictionary<int, uint> dicLongAddressesWithEvgNumber = null;
