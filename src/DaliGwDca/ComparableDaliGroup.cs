@@ -95,8 +95,8 @@ namespace Dratalix.CS.DaliGwDca.Helper
                 }
                 else
                 {
-                    // not available greater
-                    iResult = -1;
+                    // both not available, same position
+                    iResult = 0;
                 }
             }
 
@@ -125,6 +125,10 @@ namespace Dratalix.CS.DaliGwDca.Helper
                     {
                         iResult = CompareByInstanceNumberTo(_compDaliGroup);
                     }
+                }
+                else if (String.IsNullOrEmpty(sName_B))
+                {
+                    iResult = CompareByInstanceNumberTo(_compDaliGroup);
                 }
             }
 
