@@ -203,6 +203,7 @@ namespace Dratalix.CS.DaliGwDca.Controls.StateControls
         {
             m_model.DaliSystem = _eDaliSystem;
             FunctionState = _eFunctionState;
+            UpdateStateImageAndText(m_model.FunctionState);
         }
 
         private void UpdateStateImageAndText(EnumDaliSystemFunctionState _eFunctionState)
