@@ -98,8 +98,11 @@ namespace Dratalix.CS.DaliGwDca.ViewModels
                 if (m_selectedDaliDeviceItem != value)
                 {
                     m_selectedDaliDeviceItem = value;
-                    IDaliRealDevice daliDevice = value.Content as IDaliRealDevice;
-                    UpdateTestDaliRealDeviceViewModel(daliDevice, m_fUseProjectedName);
+                    if (value != null)
+                    {
+                        IDaliRealDevice daliDevice = value.Content as IDaliRealDevice;
+                        UpdateTestDaliRealDeviceViewModel(daliDevice, m_fUseProjectedName);
+                    }
                     RaisePropertyChanged("SelectedDaliDeviceItem");
                 }
             }
