@@ -72,7 +72,7 @@ namespace Dratalix.CS.DaliGwDca
             using (MemoryStream memoryStream = SaveToMemoryStream())
             {
                 memoryStream.Position = 0;
-                return _encoding.GetString(memoryStream.ToArray());
+                return Encoding.UTF8.GetString(memoryStream.ToArray());
             }
         }
         public void SaveTofile(String _sFileNameWithPath)
@@ -118,7 +118,7 @@ namespace Dratalix.CS.DaliGwDca
         private static MemoryStream CreateMemoryStreamFromFile(String _sFileNameWithPath)
         {
             MemoryStream memoryStream = new MemoryStream();
-            using (FileStream fileStream = File.Open(_sFileNameWithPath, FileMode.Open))
+            using (FileStream fileStream = File.Open(_sFileNameWithPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             {
                 fileStream.CopyTo(memoryStream);
                 return memoryStream;
