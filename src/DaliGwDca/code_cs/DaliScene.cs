@@ -100,7 +100,7 @@ namespace Dratalix.CS.DaliGwDca
 
         public override int GetHashCode()
         {
-            return base.GetHashCode ();
+            return ID.GetHashCode ();
         }
         #endregion object
 
