@@ -1578,6 +1578,8 @@ namespace Dratalix.CS.DaliGwDca
                     catch (Exception ex)
                     {
                         _log.Warning(ex.Message);
+                        // keep the position so that sub information stays paired by index
+                        _lstDeviceTypes.Add(EnumDaliDeviceType.Unused);
                     }
                 }
 
