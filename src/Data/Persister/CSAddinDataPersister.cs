@@ -107,6 +107,10 @@ namespace Dratalix.CS.DaliGwDca.Data.Persister
             {
                 m_project.AddinData.Delete(ad);
             }
+            else if (ad != null)
+            {
+                return ad;
+            }
 
             return m_project.AddinData.Add(_dataEntry.Name, _dataEntry.Data);
         }
