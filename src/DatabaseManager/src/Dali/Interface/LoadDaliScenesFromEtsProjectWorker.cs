@@ -116,6 +116,8 @@ namespace Dratalix.CS.DaliGwDca
                 databaseManager.AccessMutex.WaitOne();
             }
 
+            try {
+
             if (!this.CancellationPending) {
                 LogDebugMsg(sPref + "Do work");
 
@@ -161,9 +163,11 @@ namespace Dratalix.CS.DaliGwDca
 
                 e.Result = new LoadDaliScenesFromEtsProjectWorkerResult(eDaliSystem, fSuccess, liDaliScenes, sLastError);
             }
-
+            }
+            finally {
             if (databaseManager.AccessMutex != null) {
                 databaseManager.AccessMutex.ReleaseMutex();
+            }
             }
 
             if (this.CancellationPending == true) {
