@@ -113,7 +113,8 @@ namespace Dratalix.CS.DaliGwDca
 
 			m_daliGroup = _daliRealDeviceContainer.DaliGroup;
 
-			AssignRealDevice(_daliRealDeviceContainer.DaliRealDevice);
+			if (_daliRealDeviceContainer.DaliRealDevice != null)
+				AssignRealDevice(_daliRealDeviceContainer.DaliRealDevice);
 		}
 
 		#endregion
@@ -131,6 +132,8 @@ namespace Dratalix.CS.DaliGwDca
 
 			BeginUpdate();
 
+			m_daliRealDevice = _daliRealDevice; //Container part
+
 			Name = _daliRealDevice.Name;
 			AssignedName = _daliRealDevice.AssignedName;
 
@@ -141,8 +144,6 @@ namespace Dratalix.CS.DaliGwDca
 			IsSelected = false;
 
 			UpdateCommissioningStateWhenAssigned(_daliRealDevice);
-
-			m_daliRealDevice = _daliRealDevice; //Container part
 
 			UpdateStateAssigned(); //Set state to assigned
 
