@@ -251,6 +251,13 @@ namespace Dratalix.CS.DaliGwDca
         //! Creates the DCA gui and the managers of the DALI systems for the given device.
         private DaliGwDcaUI CreateDcaUi(IDevice _device)
         {
+            m_DocumentManager?.Dispose();
+            m_assignmentManager1?.Dispose();
+            m_assignmentManager2?.Dispose();
+            m_assignmentManager2 = null;
+            m_deviceCommunication?.Dispose();
+            m_deviceManager?.Dispose();
+
             m_deviceManager = new CSDeviceManager(m_log, m_project, null);
             m_deviceManager.Devices = m_devices;
 
