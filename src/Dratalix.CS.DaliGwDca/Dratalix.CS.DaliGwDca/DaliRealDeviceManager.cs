@@ -943,7 +943,7 @@ namespace Dratalix.CS.DaliGwDca
             }
             else if (e.PropertyName == nameof(IDaliRealDevice.CommissioningState))
             {
-                bool fIsCommissioningRequired = realDevice.CommissioningState == EnumDaliDeviceCommissioningState.dcsCommissioningRequired;
+                bool fIsCommissioningRequired = realDevice.CommissioningState == EnumDaliDeviceCommissioningState.dcsCommissioningRequired || CheckAllDaliRealDevicesForRequiredCommissioning();
                 SetIsCommissioningRequired(fIsCommissioningRequired);
             }
 
