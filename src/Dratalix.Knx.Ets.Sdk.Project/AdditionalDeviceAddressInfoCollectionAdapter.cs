@@ -109,7 +109,7 @@ namespace Dratalix.Knx.Ets.Sdk.Project
         /// </returns>
         IEnumerator IEnumerable.GetEnumerator()
         {
-            return m_additionalDeviceAddressInfoCollection.GetEnumerator();
+            return GetEnumerator();
         }
     }
 }
