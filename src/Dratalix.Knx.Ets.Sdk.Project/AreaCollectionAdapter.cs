@@ -96,7 +96,7 @@ namespace Dratalix.Knx.Ets.Sdk.Project
         /// </returns>
         IEnumerator IEnumerable.GetEnumerator()
         {
-            return m_areaCollection.GetEnumerator();
+            return GetEnumerator();
         }
     }
 }
