@@ -177,7 +177,7 @@ namespace Dratalix.Knx.Ets.Sdk.Project
             }
             set
             {
-                m_buildingPart.CurrentLine = ((LineAdapter)value).RawObject;
+                m_buildingPart.CurrentLine = ((LineAdapter)value)?.RawObject;
             }
         }
 
