@@ -101,7 +101,7 @@ namespace Dratalix.Knx.Ets.Sdk.Project
         /// </returns>
         IEnumerator IEnumerable.GetEnumerator()
         {
-            return m_buildingPartCollection.GetEnumerator();
+            return GetEnumerator();
         }
     }
 }
