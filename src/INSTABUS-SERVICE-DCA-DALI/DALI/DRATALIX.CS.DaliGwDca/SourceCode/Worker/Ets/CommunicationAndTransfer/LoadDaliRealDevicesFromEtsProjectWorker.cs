@@ -101,6 +101,8 @@ namespace Dratalix.CS.DaliGwDca
         databaseManager.AccessMutex.WaitOne();
       }
 
+      try
+      {
       if (CancellationPending == false)
       {
         Boolean fSuccess = false;
@@ -120,11 +122,14 @@ namespace Dratalix.CS.DaliGwDca
         // Build result
         e.Result = new LoadDaliRealDevicesFromEtsProjectWorkerResult(eDaliSystem, fSuccess, liAllDaliRealDevices, sLastError);
       }
-
+      }
+      finally
+      {
       // Release access to the database manager (shared resource) exclusive for the main task
       if (databaseManager.AccessMutex != null)
       {
         databaseManager.AccessMutex.ReleaseMutex();
+      }
       }
 
       if (CancellationPending == true)
@@ -251,9 +256,10 @@ namespace Dratalix.CS.DaliGwDca
             _liDaliRealDevices.Add(daliRealDevice);
           }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
           fResult = false;
+          _liErrors.Add(ex.Message);
         }
       }
 
