@@ -125,6 +125,11 @@ namespace Dratalix.CS.DaliGwDca
       // We always search for DALI devices in normal way
       GetFoundDaliDevicesFromGateway(worker, e, ref liAllDaliRealDevices, ref countedDevices);
 
+      if (e.Cancel == true || e.Result != null)
+      {
+        return;
+      }
+
       LogDebugMsg(sDaliSystemPrefix + "Result after searching DALI devices:");
       LogDebugMsg(sDaliSystemPrefix + "Partial commissioning active            : {0}", fPartialCommissioning.ToString());
       LogDebugMsg(sDaliSystemPrefix + "Number of all EVG(s) in list            : {0}", liAllDaliRealDevices.Count);
@@ -260,6 +265,10 @@ namespace Dratalix.CS.DaliGwDca
       if (fDoSearchResult == true)
       {
         nCountDevices = _liDaliDevices.Count;
+      }
+      else
+      {
+        _eventArgs.Result = new LoadDaliRealDevicesFromGatewayWorkerResult();
       }
 
 
