@@ -969,7 +969,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             bool fResult = false;
 
-            if ((_pir != null) && CheckParameterTypeTime(_pir.ParameterRef.Parameter.ParameterType, TimeUnits.Hours, 8))
+            if ((_pir != null) && CheckParameterTypeTime(_pir.ParameterRef.Parameter.ParameterType, TimeUnits.Hours, 32))
             {
                 _pir.Value = Convert.ToInt32(_tsValue.TotalHours);
                 fResult = true;
@@ -1011,7 +1011,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             bool fResult = false;
 
-            if ((_pir != null) && CheckParameterTypeTime(_pir.ParameterRef.Parameter.ParameterType, TimeUnits.Minutes, 8))
+            if ((_pir != null) && CheckParameterTypeTime(_pir.ParameterRef.Parameter.ParameterType, TimeUnits.Minutes, 32))
             {
                 _pir.Value = Convert.ToInt32(_tsValue.TotalMinutes);
                 fResult = true;
@@ -1053,7 +1053,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             bool fResult = false;
 
-            if ((_pir != null) && CheckParameterTypeTime(_pir.ParameterRef.Parameter.ParameterType, TimeUnits.Seconds, 8))
+            if ((_pir != null) && CheckParameterTypeTime(_pir.ParameterRef.Parameter.ParameterType, TimeUnits.Seconds, 32))
             {
                 _pir.Value = Convert.ToInt32(_tsValue.TotalSeconds);
                 fResult = true;
@@ -1095,7 +1095,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             bool fResult = false;
 
-            if ((_pir != null) && CheckParameterTypeTime(_pir.ParameterRef.Parameter.ParameterType, TimeUnits.Milliseconds, 8))
+            if ((_pir != null) && CheckParameterTypeTime(_pir.ParameterRef.Parameter.ParameterType, TimeUnits.Milliseconds, 32))
             {
                 _pir.Value = Convert.ToInt32(_tsValue.TotalMilliseconds);
                 fResult = true;
