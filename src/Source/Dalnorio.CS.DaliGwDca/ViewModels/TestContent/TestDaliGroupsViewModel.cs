@@ -61,8 +61,11 @@ namespace Dratalix.CS.DaliGwDca.ViewModels
                 {
                     m_selectedDaliGroupItem = value;
 
-                    IDaliGroup daliGroup = value.Content as IDaliGroup;
-                    UpdateTestDaliGroupViewModel(daliGroup);
+                    if (value != null)
+                    {
+                        IDaliGroup daliGroup = value.Content as IDaliGroup;
+                        UpdateTestDaliGroupViewModel(daliGroup);
+                    }
 
                     RaisePropertyChanged("SelectedDaliGroupItem");
                 }
