@@ -79,6 +79,9 @@ namespace Dratalix.CS.DaliGwDca
 				dbMng.AccessMutex.WaitOne();
 			}
 
+			try
+			{
+
 			if (CancellationPending == false)
 			{
 				LogDebugMsg(sFormatInfo + "Do work");
@@ -151,9 +154,13 @@ namespace Dratalix.CS.DaliGwDca
 																				sLastError);
 			}
 
-			if (dbMng.AccessMutex != null)
+			}
+			finally
 			{
-				dbMng.AccessMutex.ReleaseMutex();
+				if (dbMng.AccessMutex != null)
+				{
+					dbMng.AccessMutex.ReleaseMutex();
+				}
 			}
 
 
