@@ -540,7 +540,7 @@ namespace Dratalix.CS.DaliGwDca.Views
 
         private void EnableConnectionStateDependendControls(EnumConnectionState _eConnectionState)
         {
-            var fIsEnabled = (_eConnectionState != EnumConnectionState.ConnectionPending);
+            var fIsEnabled = (_eConnectionState != EnumConnectionState.ConnectionPending) && (m_eErrorState == EnumErrorState.NoError);
             EnableTabControl(fIsEnabled);
         }
 
