@@ -161,6 +161,10 @@ namespace Dratalix.CS.Controls
         /// <param name="_nIndexOfResizeableColumn"></param>
         private static void ResizeGridViewColumnsWidths(TreeListView _treeListView, int _nIndexOfResizeableColumn = 0)
         {
+            if (_treeListView.Columns.Count == 0)
+            {
+                return;
+            }
             if (_nIndexOfResizeableColumn < 0 || _nIndexOfResizeableColumn >= _treeListView.Columns.Count)
             {
                 throw new ArgumentOutOfRangeException($"Argument is out of range. ['{nameof(_nIndexOfResizeableColumn)}' must be valid]");
