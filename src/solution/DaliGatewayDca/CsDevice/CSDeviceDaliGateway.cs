@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 
 using Dratalix.Knx.Ets.Sdk.Project;
 
@@ -21,7 +22,7 @@ namespace Dratalix.CS.DaliGwDca
         /// Initializes a new instance of the <see cref="CSDeviceDaliGateway"/> class.
         /// </summary>
         /// <param name="_device">The device.</param>
-        public CSDeviceDaliGateway(IDevice _device) : this(_device, _deviceInfo: new CSDeviceInfoDaliGateway()) { }
+        public CSDeviceDaliGateway(IDevice _device) : this(_device, _deviceInfo: _device == null ? new CSDeviceInfoDaliGateway() : new CSDeviceInfoDaliGateway() { HardwareType = CSDeviceManager.GetHardwareTypeArray(_device) }) { }
 
         /// <summary>
         /// Initializes a new instance of the <see cref="CSDeviceDaliGateway"/> class.
@@ -40,7 +41,7 @@ namespace Dratalix.CS.DaliGwDca
         /// <param name="_eDaliSystem"></param>
         /// <param name="_databaseManager">The database manager.</param>
         /// <param name="_deviceCommunication">The device communication.</param>
-        public static async void CreateAndWriteProjectDeviceIdToGatewayAndDatabase(EnumDaliSystem _eDaliSystem, IDatabaseManager _databaseManager, IDeviceCommunication _deviceCommunication)
+        public static async Task CreateAndWriteProjectDeviceIdToGatewayAndDatabase(EnumDaliSystem _eDaliSystem, IDatabaseManager _databaseManager, IDeviceCommunication _deviceCommunication)
         {
             // Generate the project device id
             //
@@ -96,7 +97,7 @@ namespace Dratalix.CS.DaliGwDca
         /// <param name="_eDaliSystem"></param>
         /// <param name="_databaseManager">The database manager.</param>
         /// <param name="_deviceCommunication">The device communication.</param>
-        public static async void GetAndCheckProjectDeviceIdFromDatabaseAndGateway(EnumDaliSystem _eDaliSystem, IDatabaseManager _databaseManager, IDeviceCommunication _deviceCommunication)
+        public static async Task GetAndCheckProjectDeviceIdFromDatabaseAndGateway(EnumDaliSystem _eDaliSystem, IDatabaseManager _databaseManager, IDeviceCommunication _deviceCommunication)
         {
             // Read the project device id from the database
             //
