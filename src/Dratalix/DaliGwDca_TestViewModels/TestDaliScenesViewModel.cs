@@ -47,8 +47,11 @@ namespace Dratalix.CS.DaliGwDca.ViewModels
                 if (m_selectedDaliSceneItem != value)
                 {
                     m_selectedDaliSceneItem = value;
-                    var daliScene = value.Content as IDaliScene;
-                    UpdateTestDaliSceneViewModel(daliScene);                    
+                    if (value != null)
+                    {
+                        var daliScene = value.Content as IDaliScene;
+                        UpdateTestDaliSceneViewModel(daliScene);
+                    }
                     this.RaisePropertyChanged(nameof(SelectedDaliSceneItem));
                 };                
             }

@@ -48,8 +48,11 @@ namespace Dratalix.CS.DaliGwDca.ViewModels
                 if (m_selectedDaliSingleDeviceItem != value)
                 {
                     m_selectedDaliSingleDeviceItem = value;
-                    var daliSingleDevice = value.Content as IDaliSingleDevice;
-                    UpdateTestDaliSingleDeviceViewModel(daliSingleDevice);
+                    if (value != null)
+                    {
+                        var daliSingleDevice = value.Content as IDaliSingleDevice;
+                        UpdateTestDaliSingleDeviceViewModel(daliSingleDevice);
+                    }
                     this.RaisePropertyChanged(nameof(SelectedDaliSingleDeviceItem));
                 };                
             }
