@@ -140,7 +140,7 @@ namespace Dratalix.Knx.Ets.Sdk.Project
         /// </returns>
         IEnumerator IEnumerable.GetEnumerator()
         {
-            return m_deviceCollection.GetEnumerator();
+            return GetEnumerator();
         }
     }
 }

@@ -49,7 +49,7 @@ namespace Dratalix.Knx.Ets.Sdk.Project
         /// </returns>
         IEnumerator IEnumerable.GetEnumerator()
         {
-            return m_devices.GetEnumerator();
+            return GetEnumerator();
         }
     }
 }

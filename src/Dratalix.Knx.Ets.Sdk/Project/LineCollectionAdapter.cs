@@ -138,7 +138,7 @@ namespace Dratalix.Knx.Ets.Sdk.Project
         
         IEnumerator IEnumerable.GetEnumerator()
         {
-            return this.m_lineCollection.GetEnumerator();
+            return this.GetEnumerator();
         }
 
         #endregion

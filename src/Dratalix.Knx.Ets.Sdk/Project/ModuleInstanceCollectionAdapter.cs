@@ -51,7 +51,7 @@ namespace Dratalix.Knx.Ets.Sdk.Project
         
         IEnumerator IEnumerable.GetEnumerator()
         {            
-            return this.m_moduleInstanceCollection.GetEnumerator();
+            return ((IEnumerable<IModuleInstance>)this).GetEnumerator();
         }
         
         #endregion

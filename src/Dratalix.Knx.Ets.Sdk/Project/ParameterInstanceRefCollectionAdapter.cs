@@ -51,7 +51,7 @@ namespace Dratalix.Knx.Ets.Sdk.Project
         
         IEnumerator IEnumerable.GetEnumerator()
         {            
-            return this.m_parameterInstanceRefCollection.GetEnumerator();
+            return ((IEnumerable<IParameterInstanceRef>)this).GetEnumerator();
         }
         
         #endregion

@@ -71,7 +71,7 @@ namespace Dratalix.Knx.Ets.Sdk.Project
         
         IEnumerator IEnumerable.GetEnumerator()
         {
-            return this.m_refChannelInstanceCollection.GetEnumerator();
+            return this.GetEnumerator();
         }
         #endregion
     }

@@ -70,7 +70,7 @@ namespace Dratalix.Knx.Ets.Sdk.Project
         
         IEnumerator IEnumerable.GetEnumerator()
         {
-            return this.m_refDeviceCollection.GetEnumerator();
+            return this.GetEnumerator();
         }
         #endregion
     }

@@ -71,7 +71,7 @@ namespace Dratalix.Knx.Ets.Sdk.Project
         
         IEnumerator IEnumerable.GetEnumerator()
         {
-            return this.m_refParameterInstanceRefCollection.GetEnumerator();
+            return this.GetEnumerator();
         }
         #endregion
     }
