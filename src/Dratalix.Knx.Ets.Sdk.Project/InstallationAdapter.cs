@@ -117,7 +117,7 @@ namespace Dratalix.Knx.Ets.Sdk.Project
             }
             set
             {
-                m_installation.CurrentLine = ((LineAdapter)value).RawObject;
+                m_installation.CurrentLine = ((LineAdapter)value)?.RawObject;
             }
         }
 
