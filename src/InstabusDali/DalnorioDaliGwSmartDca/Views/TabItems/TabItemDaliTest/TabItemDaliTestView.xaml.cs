@@ -320,7 +320,7 @@ namespace Dratalix.CS.DaliGwDca.Views {
             if (fConnectionOK && FunctionSequenceIsActive)
                 return;
 
-            EnableTabControl(fConnectionOK);
+            EnableTabControl(fConnectionOK && (m_eErrorState == EnumErrorState.NoError));
         }
 
         private void EnableErrorStateDependendControls(EnumErrorState _eErrorState) {
