@@ -98,27 +98,36 @@ namespace Dalnorio.CS.DaliGwDca.Tests
     //! The jobs of the commissioning and test tabs, from the gateway functions to the simulated gateway.
     public class GatewayFunctionsDaliSystemTests
     {
-        [Fact]
-        public void SearchFindsTheThreeDevicesWithTheirTypes()
+        //! The search as DeviceCommunication.DoSearchForDaliDevices runs it: addressing, then long addresses, device types and sub information.
+        private static List<IDaliRealDevice> Search(DaliGatewayTestBed _bed, out CSCountOfDaliDevices _count)
         {
-            DaliGatewayTestBed bed = new DaliGatewayTestBed();
             MethodInfo searchDaliEvgs = typeof(DeviceCommunication).GetMethod("SearchDaliEvgs", BindingFlags.Instance | BindingFlags.NonPublic);
             List<IDaliRealDevice> liFound = new List<IDaliRealDevice>();
             CSCountOfDaliDevices count = null;
 
-            bed.Locked(_devMgmnt =>
+            _bed.Locked(_devMgmnt =>
             {
-                bed.Functions.CheckProjectDeviceIds(_devMgmnt, DaliConst.lPROJECT_DEVICE_ID_DEFAULT);
-                count = (CSCountOfDaliDevices)searchDaliEvgs.Invoke(bed.Communication, new object[] { new BackgroundWorker { WorkerReportsProgress = true }, _devMgmnt, EnumDaliSystem.Dali1, false, false, false });
-                Dictionary<int, uint> dicLongAddresses = CSPropertyAccessDaliSystem.GetLongAdressesOfDaliDevices(bed.Log, _devMgmnt, EnumIntObjectDaliSystem.Dali1);
-                var dicTypes = CSPropertyAccessDaliSystem.GetDeviceTypesOfDaliDevices(bed.Log, _devMgmnt, EnumIntObjectDaliSystem.Dali1, dicLongAddresses);
-                var dicSubInfos = CSPropertyAccessDaliSystem.GetDeviceSubInfoOfDaliDevices(bed.Log, _devMgmnt, EnumIntObjectDaliSystem.Dali1, dicTypes);
+                _bed.Functions.CheckProjectDeviceIds(_devMgmnt, DaliConst.lPROJECT_DEVICE_ID_DEFAULT);
+                count = (CSCountOfDaliDevices)searchDaliEvgs.Invoke(_bed.Communication, new object[] { new BackgroundWorker { WorkerReportsProgress = true }, _devMgmnt, EnumDaliSystem.Dali1, false, false, false });
+                Dictionary<int, uint> dicLongAddresses = CSPropertyAccessDaliSystem.GetLongAdressesOfDaliDevices(_bed.Log, _devMgmnt, EnumIntObjectDaliSystem.Dali1);
+                var dicTypes = CSPropertyAccessDaliSystem.GetDeviceTypesOfDaliDevices(_bed.Log, _devMgmnt, EnumIntObjectDaliSystem.Dali1, dicLongAddresses);
+                var dicSubInfos = CSPropertyAccessDaliSystem.GetDeviceSubInfoOfDaliDevices(_bed.Log, _devMgmnt, EnumIntObjectDaliSystem.Dali1, dicTypes);
                 foreach (var entry in dicLongAddresses)
                 {
                     liFound.Add(new DaliRealDevice(string.Empty, uint.MaxValue, (byte)entry.Key, entry.Value, EnumDaliDeviceCommissioningState.dcsNotCommissioned,
                         string.Empty, 0, DaliRealDevice.CreateListDaliDeviceTypeAndSubInfos(dicTypes[entry.Key], dicSubInfos[entry.Key])));
                 }
             });
+
+            _count = count;
+            return liFound;
+        }
+
+        [Fact]
+        public void SearchFindsTheThreeDevicesWithTheirTypes()
+        {
+            DaliGatewayTestBed bed = new DaliGatewayTestBed();
+            List<IDaliRealDevice> liFound = Search(bed, out CSCountOfDaliDevices count);
 
             Assert.Equal(3, count.AllDevices);
             Assert.Equal(3, count.NewDevices);
@@ -130,6 +139,21 @@ namespace Dalnorio.CS.DaliGwDca.Tests
             Assert.True(subInfoTw.Supports_ColourTemperature);
             Assert.True(subInfoRgbw.Supports_RGB);
             Assert.False(bed.Line.IsLocked);
+        }
+
+        [Fact]
+        public void ADeviceTypeTheDcaDoesNotKnowLeavesTheSearchAndTheOtherTypesIntact()
+        {
+            DaliGatewayTestBed bed = new DaliGatewayTestBed();
+            //! Device type 51 (DALI-2 energy reporting) has no EnumDaliDeviceType value.
+            bed.Line.AddDevice(0x100004, 51);
+
+            List<IDaliRealDevice> liFound = Search(bed, out CSCountOfDaliDevices count);
+
+            Assert.Equal(4, count.AllDevices);
+            Assert.Empty(liFound[3].DaliDeviceTypeAndSubInfos);
+            Assert.True(liFound[0].HasDaliDeviceType(EnumDaliDeviceType.DT6_LED_LampControlGear));
+            Assert.True(new SubInformationOfDaliDeviceType8(liFound[2].GetDaliSubInfoForDaliDeviceType(EnumDaliDeviceType.DT8_ColourControlGear).RawValue).Supports_RGB);
         }
 
         [Fact]
