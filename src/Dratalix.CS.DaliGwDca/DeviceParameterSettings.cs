@@ -18,7 +18,7 @@ namespace Dratalix.CS.DaliGwDca
         /// <param name="_nSystemNumber">The system number to create the parameter id with. This could be <c>DALI 1</c> or <c>DALI 2</c>.</param>
         /// <exception cref="System.ArgumentNullException">Thrown when <paramref name="_parameterManager"/> is null.</exception>
         public DeviceParameterSettings(IParameterManager _parameterManager, UInt32 _nSystemNumber)
-            : base(_parameterManager, _nSystemNumber, 30000)
+            : base(_parameterManager, _nSystemNumber, DbConst.nPARA_ID_SYSTEM_OFFSET)
         {
         }
 
@@ -132,7 +132,7 @@ namespace Dratalix.CS.DaliGwDca
         private bool GetFlagAllowMultiAssign()
         {
             // Get the parameter id and read the parameter value from the database
-            UInt32 nId = GetParameterId(90025);
+            UInt32 nId = GetParameterId(DbConst.nPARA_ID_SETTING_FLAG_ALLOW_MULTI_ASSIGN);
             Byte? u8Value = Parameters.GetParameterValueUInt08(nId);
             if (u8Value == null)
             {
@@ -149,7 +149,7 @@ namespace Dratalix.CS.DaliGwDca
         private void SetFlagAllowMultiAssign(bool _fFlag)
         {
             // Get the parameter id and write the parameter value into the database
-            UInt32 nId = GetParameterId(90025);
+            UInt32 nId = GetParameterId(DbConst.nPARA_ID_SETTING_FLAG_ALLOW_MULTI_ASSIGN);
             Byte u8Value = Convert.ToByte(_fFlag);
             if (!Parameters.SetParameterValueUInt08(u8Value, nId))
             {
@@ -164,7 +164,7 @@ namespace Dratalix.CS.DaliGwDca
         private bool GetFlagBrightnessDeviceSearch()
         {
             // Get the parameter id and read the parameter value from the database
-            UInt32 nId = GetParameterId(90023);
+            UInt32 nId = GetParameterId(DbConst.nPARA_ID_SETTING_FLAG_BRIGHTNESS_DEVICE_SEARCH);
             Byte? u8Value = Parameters.GetParameterValueUInt08(nId);
             if (u8Value == null)
             {
@@ -181,7 +181,7 @@ namespace Dratalix.CS.DaliGwDca
         private void SetFlagBrightnessDeviceSearch(bool _fFlag)
         {
             // Get the parameter id and write the parameter value into the database
-            UInt32 nId = GetParameterId(90023); 
+            UInt32 nId = GetParameterId(DbConst.nPARA_ID_SETTING_FLAG_BRIGHTNESS_DEVICE_SEARCH); 
             Byte u8Value = Convert.ToByte(_fFlag);
             if (!Parameters.SetParameterValueUInt08(u8Value, nId))
             {
@@ -196,7 +196,7 @@ namespace Dratalix.CS.DaliGwDca
         private bool GetFlagCompatiblityMode()
         {
             // Get the parameter id and read the parameter value from the database
-            UInt32 nId = GetParameterId(90021);
+            UInt32 nId = GetParameterId(DbConst.nPARA_ID_SETTING_FLAG_COMPATIBILITY_MODE);
             Byte? u8Value = Parameters.GetParameterValueUInt08(nId);
             if (u8Value == null)
             {
@@ -213,7 +213,7 @@ namespace Dratalix.CS.DaliGwDca
         private void SetFlagCompatiblityMode(bool _fFlag)
         {
             // Get the parameter id and write the parameter value into the database
-            UInt32 nId = GetParameterId(90021); 
+            UInt32 nId = GetParameterId(DbConst.nPARA_ID_SETTING_FLAG_COMPATIBILITY_MODE); 
             Byte u8Value = Convert.ToByte(_fFlag);
             if (!Parameters.SetParameterValueUInt08(u8Value, nId))
             {
@@ -228,7 +228,7 @@ namespace Dratalix.CS.DaliGwDca
         private bool GetFlagPartialCommissioning()
         {
             // Get the parameter id and read the parameter value from the database
-            UInt32 nId = GetParameterId(90022);
+            UInt32 nId = GetParameterId(DbConst.nPARA_ID_SETTING_FLAG_PARTIAL_COMMISSIONING);
             Byte? u8Value = Parameters.GetParameterValueUInt08(nId);
             if (u8Value == null)
             {
@@ -245,7 +245,7 @@ namespace Dratalix.CS.DaliGwDca
         private void SetFlagPartialCommissioning(bool _fFlag)
         {
             // Get the parameter id and write the parameter value into the database
-            UInt32 nId = GetParameterId(90022); 
+            UInt32 nId = GetParameterId(DbConst.nPARA_ID_SETTING_FLAG_PARTIAL_COMMISSIONING); 
             Byte u8Value = Convert.ToByte(_fFlag);
             if (!Parameters.SetParameterValueUInt08(u8Value, nId))
             {
@@ -260,7 +260,7 @@ namespace Dratalix.CS.DaliGwDca
         private bool GetFlagUseProjectedName()
         {
             // Get the parameter id and read the parameter value from the database
-            UInt32 nId = GetParameterId(90024);
+            UInt32 nId = GetParameterId(DbConst.nPARA_ID_SETTING_FLAG_USE_PROJECTED_NAME);
             Byte? u8Value = Parameters.GetParameterValueUInt08(nId);
             if (u8Value == null)
             {
@@ -277,7 +277,7 @@ namespace Dratalix.CS.DaliGwDca
         private void SetFlagUseProjectedName(bool _fFlag)
         {
             // Get the parameter id and write the parameter value into the database
-            UInt32 nId = GetParameterId(90024); 
+            UInt32 nId = GetParameterId(DbConst.nPARA_ID_SETTING_FLAG_USE_PROJECTED_NAME); 
             Byte u8Value = Convert.ToByte(_fFlag);
             if (!Parameters.SetParameterValueUInt08(u8Value, nId))
             {
@@ -307,7 +307,7 @@ namespace Dratalix.CS.DaliGwDca
         public void SetFlagAllowMultiAssignToDefault()
         {
             // Get the parameter id and write the default parameter value into the database
-            UInt32 nId = GetParameterId(90025);
+            UInt32 nId = GetParameterId(DbConst.nPARA_ID_SETTING_FLAG_ALLOW_MULTI_ASSIGN);
             if (!Parameters.SetParameterDefaultValue(nId))
             {
                 throw new EtsDatabaseParameterExcpetion(nId);
@@ -320,7 +320,7 @@ namespace Dratalix.CS.DaliGwDca
         public void SetFlagBrightnessDeviceSearchToDefault()
         {
             // Get the parameter id and write the default parameter value into the database
-            UInt32 nId = GetParameterId(90023);
+            UInt32 nId = GetParameterId(DbConst.nPARA_ID_SETTING_FLAG_BRIGHTNESS_DEVICE_SEARCH);
             if (!Parameters.SetParameterDefaultValue(nId))
             {
                 throw new EtsDatabaseParameterExcpetion(nId);
@@ -333,7 +333,7 @@ namespace Dratalix.CS.DaliGwDca
         public void SetFlagCompatibilityModeToDefault()
         {
             // Get the parameter id and write the default parameter value into the database
-            UInt32 nId = GetParameterId(90021);
+            UInt32 nId = GetParameterId(DbConst.nPARA_ID_SETTING_FLAG_COMPATIBILITY_MODE);
             if (!Parameters.SetParameterDefaultValue(nId))
             {
                 throw new EtsDatabaseParameterExcpetion(nId);
@@ -346,7 +346,7 @@ namespace Dratalix.CS.DaliGwDca
         public void SetFlagPartialCommissioningToDefault()
         {
             // Get the parameter id and write the default parameter value into the database
-            UInt32 nId = GetParameterId(90022);
+            UInt32 nId = GetParameterId(DbConst.nPARA_ID_SETTING_FLAG_PARTIAL_COMMISSIONING);
             if (!Parameters.SetParameterDefaultValue(nId))
             {
                 throw new EtsDatabaseParameterExcpetion(nId);
@@ -359,7 +359,7 @@ namespace Dratalix.CS.DaliGwDca
         public void SetFlagUseProjectedNameToDefault()
         {
             // Get the parameter id and write the default parameter value into the database
-            UInt32 nId = GetParameterId(90024);
+            UInt32 nId = GetParameterId(DbConst.nPARA_ID_SETTING_FLAG_USE_PROJECTED_NAME);
             if (!Parameters.SetParameterDefaultValue(nId))
             {
                 throw new EtsDatabaseParameterExcpetion(nId);
