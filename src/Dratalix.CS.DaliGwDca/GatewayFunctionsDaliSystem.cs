@@ -1566,7 +1566,7 @@ namespace Dratalix.CS.DaliGwDca
             {
                 throw new ArgumentNullException(string.Format(ConstsExcept.sFORMAT_ARGUMENT_NULL_EXCEPTION, "_daliRealDevice"));
             }
-            if (_wColourTemp > 10000)
+            if (_wColourTemp > DaliConst.wCOLOUR_TEMP_K_MAX)
             {
                 throw new ArgumentOutOfRangeException(string.Format(ConstsExcept.sFORMAT_ARGUMENT_OUT_OF_RANGE_EXCEPTION, "_wColourTemp", _wColourTemp));
             }
@@ -2079,7 +2079,7 @@ namespace Dratalix.CS.DaliGwDca
                 liSubInfosOfDaliDeviceTypesEmpty.Add(new SubInformationOfDaliDeviceType());
             }
 
-            for (int nGlobalEvgNumber = 1; nGlobalEvgNumber <= 64; nGlobalEvgNumber++)
+            for (int nGlobalEvgNumber = DaliConst.bEVG_NO_MIN; nGlobalEvgNumber <= DaliConst.bEVG_NO_MAX; nGlobalEvgNumber++)
             {
                 var liSubInfoOfDaliDeviceTypes = liSubInfosOfDaliDeviceTypesEmpty;
                 if (_dicSubInfosOfDaliDeviceTypesWithEvgNumber.ContainsKey(nGlobalEvgNumber))
@@ -2118,7 +2118,7 @@ namespace Dratalix.CS.DaliGwDca
                 liDaliDeviceTypesEmpty.Add(EnumDaliDeviceType.Free);
             }
 
-            for (int nGlobalEvgNumber = 1; nGlobalEvgNumber <= 64; nGlobalEvgNumber++)
+            for (int nGlobalEvgNumber = DaliConst.bEVG_NO_MIN; nGlobalEvgNumber <= DaliConst.bEVG_NO_MAX; nGlobalEvgNumber++)
             {
                 var liDaliDeviceTypes = liDaliDeviceTypesEmpty;
                 if (_dicDaliDeviceTypesWithEvgNumber.ContainsKey(nGlobalEvgNumber))
@@ -2151,7 +2151,7 @@ namespace Dratalix.CS.DaliGwDca
 
             EnumIntObjectDaliSystem eIntObjectDaliSystem = CSInterfaceObjectDaliSystem.GetIntObjectIdFromDaliSystemNo(DaliSystem);
 
-            for (int nGlobalGroupNumber = 1; nGlobalGroupNumber <= 32; nGlobalGroupNumber++)
+            for (int nGlobalGroupNumber = DaliConst.bGROUP_NO_MIN; nGlobalGroupNumber <= DaliConst.bGROUP_NO_MAX; nGlobalGroupNumber++)
             {
                 var groupAssignment = new GroupAssignmentTable(0ul);
                 if (nGlobalGroupNumber <= _liGroupAssignments.Count)
@@ -2192,9 +2192,9 @@ namespace Dratalix.CS.DaliGwDca
 
             EnumIntObjectDaliSystem eIntObjectDaliSystem = CSInterfaceObjectDaliSystem.GetIntObjectIdFromDaliSystemNo(DaliSystem);
 
-            for (int nGlobalEvgNumber = 1; nGlobalEvgNumber <= 64; nGlobalEvgNumber++)
+            for (int nGlobalEvgNumber = DaliConst.bEVG_NO_MIN; nGlobalEvgNumber <= DaliConst.bEVG_NO_MAX; nGlobalEvgNumber++)
             {
-                uint nLongAddress = 0xFFFFFF;
+                uint nLongAddress = DaliConst.nLONG_ADDRESS_INVALID;
                 if (_dicLongAddressesWithEvgNumber.ContainsKey(nGlobalEvgNumber))
                 {
                     _dicLongAddressesWithEvgNumber.TryGetValue(nGlobalEvgNumber, out nLongAddress);
