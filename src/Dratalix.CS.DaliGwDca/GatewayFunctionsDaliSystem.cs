@@ -2526,7 +2526,7 @@ namespace Dratalix.CS.DaliGwDca
         {
         }
 
-        private void ShowDebugMsgByteArrayData(byte[] _baData, int nNumberOfOctetsPerRow)
+        private void ShowDebugMsgByteArrayData(byte[] _baData, int _nNumberOfOctetsPerRow)
         {
         }
         #endregion
