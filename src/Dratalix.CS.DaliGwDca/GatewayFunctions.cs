@@ -138,10 +138,10 @@ namespace Dratalix.CS.DaliGwDca
         /// </summary>
         public async Task<CallGatewayFunctionErrors> TryToConnectGateway()
         {
-            int nIdMethodCall = 1;
-            int functionId = 1;
-            bool fRefreshConfig = true;
-            BeginFunctionCall(nIdMethodCall, functionId, fRefreshConfig);
+            int nFunctionType = 1;
+            int nFunctionId = 1;
+            bool fFireEvent = true;
+            BeginFunctionCall(nFunctionType, nFunctionId, fFireEvent);
 
             // Zur Zeit ist es ausreichend, irgendeine Aktion am Gateway auszuführen
 
