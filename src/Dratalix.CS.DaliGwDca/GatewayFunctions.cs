@@ -138,8 +138,8 @@ namespace Dratalix.CS.DaliGwDca
         /// </summary>
         public async Task<CallGatewayFunctionErrors> TryToConnectGateway()
         {
-            int nFunctionType = 1;
-            int nFunctionId = 1;
+            int nFunctionType = (int)EnumGatewayFunctionType.Global;
+            int nFunctionId = (int)EnumGlobalFunctionId.TryToConnectGateway;
             bool fFireEvent = true;
             BeginFunctionCall(nFunctionType, nFunctionId, fFireEvent);
 
