@@ -1167,7 +1167,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             string result = _sName;
 
-            long lMaxLength = 40; /* Maximum allowed name length 40 Byte */
+            long lMaxLength = DbConst.nMAX_TEXT_BYTES_LENGTH; /* Maximum allowed name length 40 Byte */
             if (CSHelper.GetUtf8ByteLengthFromString(_sName) > lMaxLength)
             {
                 result = CSHelper.ShortenTextToUtf8ByteLength(_sName, (int)lMaxLength);
