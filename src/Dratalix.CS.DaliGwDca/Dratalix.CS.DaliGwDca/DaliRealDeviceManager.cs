@@ -875,11 +875,11 @@ namespace Dratalix.CS.DaliGwDca
             List<uint> sortedInstanceNumbers = GetSortedUsedInstanceNumbers();
 
             // Check: Is there an overflow of DALI EVGs?
-            if (sortedInstanceNumbers.Count + _nCount <= 64L)
+            if (sortedInstanceNumbers.Count + _nCount <= DaliConst.nDALI_EVGS_MAX)
             {
                 // Search for free instance numbers
                 // ETS starts with 1
-                for (uint nInstanceNumber = 1; nInstanceNumber <= 64u; nInstanceNumber++)
+                for (uint nInstanceNumber = DaliConst.nINSTANCE_NUMBER_MIN; nInstanceNumber <= DaliConst.nINSTANCE_NUMBER_MAX; nInstanceNumber++)
                 {
                     bool fInstanceNumberFound = sortedInstanceNumbers.Contains(nInstanceNumber);
 
