@@ -1020,10 +1020,10 @@ namespace Dratalix.CS.DaliGwDca
 
             bool fDaliRealDeviceReplaced = false;
 
-            byte nShortAddress = _daliRealDeviceToCheck.ShortAddress;
+            byte bShortAddress = _daliRealDeviceToCheck.ShortAddress;
 
             // Get real DALI device with same short address
-            IDaliRealDevice realDeviceBase = GetDaliRealDeviceFromShortAddress(nShortAddress);
+            IDaliRealDevice realDeviceBase = GetDaliRealDeviceFromShortAddress(bShortAddress);
 
             // Replacement of device (with same short address), dependent on device type?
             // (Note: ShortAddress can't be used alone, because its possible, that a device with same short address length was replaced (gw import))
@@ -1039,7 +1039,7 @@ namespace Dratalix.CS.DaliGwDca
                     // Overwrite new device
                     realDeviceBase.LongAddress = nLongAdress;
 
-                    s = string.Format("Correct replaced real DALI device (SA: 0x{0:X2}, LA: 0x{1:X6} replaced by 0x{2:X6})", nShortAddress, nOldLongAdress, nLongAdress);
+                    s = string.Format("Correct replaced real DALI device (SA: 0x{0:X2}, LA: 0x{1:X6} replaced by 0x{2:X6})", bShortAddress, nOldLongAdress, nLongAdress);
                     LogInfoMsg(s);
 
                     SaveDaliRealDevice(realDeviceBase);
