@@ -65,7 +65,7 @@ namespace Dratalix.CS.DaliGwDca
 		}
 
 		public DaliRealDeviceContainer(string _sName, byte _bShortAddress, IDaliGroup _daliGroup)
-			: this(_sName, false, UInt32.MaxValue, _bShortAddress, (1 << 24) - 1, EnumDaliDeviceState.dsNotAssigned, EnumDaliDeviceCommissioningState.dcsNotCommissioned, false, _daliGroup, null)
+			: this(_sName, false, DaliConst.nINSTANCE_NUMBER_INVALID, _bShortAddress, DaliConst.nLONG_ADDRESS_INVALID, EnumDaliDeviceState.dsNotAssigned, EnumDaliDeviceCommissioningState.dcsNotCommissioned, false, _daliGroup, null)
 		{
 		}
 
