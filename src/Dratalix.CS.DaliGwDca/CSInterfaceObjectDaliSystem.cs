@@ -88,7 +88,7 @@ namespace Dratalix.CS.DaliGwDca
         /// Create instance of the interface object 'DALI System 1'.
         /// </summary>
         public CSInterfaceObjectDaliSystem()
-        : this(CSInterfaceObjectDaliSystem.bINTERFACE_OBJECT_INDEX_DALI_SYSTEM_1, EnumDaliSystem.Dali1, null, ulong.MaxValue)
+        : this(CSInterfaceObjectDaliSystem.bINTERFACE_OBJECT_INDEX_DALI_SYSTEM_1, EnumDaliSystem.Dali1, null, DaliConst.lPROJECT_DEVICE_ID_UNKNOWN)
         {
         }
 
