@@ -472,9 +472,9 @@ namespace Dratalix.CS.DaliGwDca
                                                               "_baProjectDeviceId"));
             }
 
-            int wCountExepcted = PropType.PDT_GENERIC_06.GetByteCountForReadAccess();
+            int nCountExpected = PropType.PDT_GENERIC_06.GetByteCountForReadAccess();
 
-            if (_baProjectDeviceId.Length != wCountExepcted)
+            if (_baProjectDeviceId.Length != nCountExpected)
             {
                 throw new ArgumentOutOfRangeException(string.Format("Argument is out of range. [{0} = {1}]",
                                                                     "Length",
@@ -559,13 +559,13 @@ namespace Dratalix.CS.DaliGwDca
 
             byte[] baProjectDeviceId = CSPropertyAccessDaliSystem.ReadPropertyProjectDeviceId(_devMgmnt, bObjectIndex);
 
-            int wCountExepcted = PropType.PDT_GENERIC_06.GetByteCountForReadAccess();
+            int nCountExpected = PropType.PDT_GENERIC_06.GetByteCountForReadAccess();
 
-            if (baProjectDeviceId.Length > wCountExepcted)
+            if (baProjectDeviceId.Length > nCountExpected)
             {
-                byte[] baTemp = new byte[wCountExepcted];
+                byte[] baTemp = new byte[nCountExpected];
 
-                Array.Copy(baProjectDeviceId, 0, baTemp, 0, wCountExepcted);
+                Array.Copy(baProjectDeviceId, 0, baTemp, 0, nCountExpected);
 
                 baProjectDeviceId = baTemp;
             }
