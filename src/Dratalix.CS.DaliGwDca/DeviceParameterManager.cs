@@ -206,7 +206,7 @@ namespace Dratalix.CS.DaliGwDca
             DeviceParameterDaliSystem dpds = new DeviceParameterDaliSystem(this.m_parameterManager, (uint)_eDaliSystem);
 
             // Register event handler
-            ((ICanFireDebugMsgEvent)dpds).DebugMessageEvent += OnDebugMessageEvent;
+            dpds.DebugMessageEvent += OnDebugMessageEvent;
 
             return dpds;
         }
