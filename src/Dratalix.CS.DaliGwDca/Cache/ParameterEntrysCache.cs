@@ -412,8 +412,8 @@ namespace Dratalix.CS.DaliGwDca
 		private string GetParameterIdShort(ParameterEntryBase _parameterEntry)
 		{
 			string sParameterId = _parameterEntry.ParameterId;
-			string paraemterIdShort = GetParameterIdShort(sParameterId);
-			return paraemterIdShort;
+			string sParameterIdShort = GetParameterIdShort(sParameterId);
+			return sParameterIdShort;
 		}
 
 		public string GetParameterIdShort(string _sParameterId)
