@@ -63,17 +63,17 @@ namespace Dratalix.CS.DaliGwDca.Helper
 
             if ((m_daliDevice != null) && (_compDaliDevice != null))
             {
-                UInt32 anInstanceNumber = m_daliDevice.InstanceNumber;
+                UInt32 nInstanceNumber = m_daliDevice.InstanceNumber;
 
-                if ((anInstanceNumber != DaliConst.nINSTANCE_NUMBER_INVALID) && (_compDaliDevice.DaliDevice.InstanceNumber != DaliConst.nINSTANCE_NUMBER_INVALID))
+                if ((nInstanceNumber != DaliConst.nINSTANCE_NUMBER_INVALID) && (_compDaliDevice.DaliDevice.InstanceNumber != DaliConst.nINSTANCE_NUMBER_INVALID))
                 {
-                    nCompareResult = anInstanceNumber.CompareTo(_compDaliDevice.DaliDevice.InstanceNumber);
+                    nCompareResult = nInstanceNumber.CompareTo(_compDaliDevice.DaliDevice.InstanceNumber);
                 }
-                else if ((anInstanceNumber != DaliConst.nINSTANCE_NUMBER_INVALID) && (_compDaliDevice.DaliDevice.InstanceNumber == DaliConst.nINSTANCE_NUMBER_INVALID))
+                else if ((nInstanceNumber != DaliConst.nINSTANCE_NUMBER_INVALID) && (_compDaliDevice.DaliDevice.InstanceNumber == DaliConst.nINSTANCE_NUMBER_INVALID))
                 {
                     nCompareResult = -1;
                 }
-                else if ((anInstanceNumber == DaliConst.nINSTANCE_NUMBER_INVALID) && (_compDaliDevice.DaliDevice.InstanceNumber != DaliConst.nINSTANCE_NUMBER_INVALID))
+                else if ((nInstanceNumber == DaliConst.nINSTANCE_NUMBER_INVALID) && (_compDaliDevice.DaliDevice.InstanceNumber != DaliConst.nINSTANCE_NUMBER_INVALID))
                 {
                     nCompareResult = 1;
                 }
