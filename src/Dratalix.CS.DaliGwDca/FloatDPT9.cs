@@ -84,36 +84,36 @@ namespace Dratalix.CS.DaliGwDca
         /// Calculates an IEEE float (32 Bit) value from the provided 16 Bit EIS5 (DPT 9) value.
         /// 0000.0mmm.mmme.eeee -> +/-(0,01*m)*2^e.
         /// </summary>
-        /// <param name="u16_Eis5Wert">The u16 eis5 wert.</param>
+        /// <param name="_u16Eis5Value">The 2 byte DPT9 value to convert as <see cref="UInt16"/>.</param>
         /// <returns>Returns the calculated IEEE value.</returns>
-        private float DPT9_Decode(UInt16 u16_Eis5Wert)
+        private float DPT9_Decode(UInt16 _u16Eis5Value)
         {
-            return DPT9_Decode(u16_Eis5Wert, false);
+            return DPT9_Decode(_u16Eis5Value, false);
         }
 
         /// <summary>
         /// Calculates an IEEE float (32 Bit) value from the provided 16 Bit EIS5 (DPT 9) value.
         /// 0000.0mmm.mmme.eeee -> +/-(0,01*m)*2^e.
         /// </summary>
-        /// <param name="u16_Eis5Wert">The 2 byte DPT9 value to convert as <see cref="UInt16"/>.</param>
-        /// <param name="_bLimit">if set to <c>true</c> the method DPT9_Decode limited the results to the (maximum) borders of the given DbValue for DALI.</param>
+        /// <param name="_u16Eis5Value">The 2 byte DPT9 value to convert as <see cref="UInt16"/>.</param>
+        /// <param name="_fLimit">if set to <c>true</c> the method DPT9_Decode limited the results to the (maximum) borders of the given DbValue for DALI.</param>
         /// <returns>Returns the calculated IEEE value as <see cref="float"/>.</returns>
-        private float DPT9_Decode(UInt16 u16_Eis5Wert, bool _bLimit)
+        private float DPT9_Decode(UInt16 _u16Eis5Value, bool _fLimit)
         {
             double floatValue = 0;
 
-            if ((u16_Eis5Wert & 0x8000) == 0x0000)
+            if ((_u16Eis5Value & 0x8000) == 0x0000)
             {
-                floatValue = (u16_Eis5Wert & 0x07FF);
+                floatValue = (_u16Eis5Value & 0x07FF);
             }
             else
             {
-                floatValue = -2048 + (u16_Eis5Wert & 0x07FF);
+                floatValue = -2048 + (_u16Eis5Value & 0x07FF);
             }
 
-            floatValue = (float)(floatValue * 0.01) * Math.Pow(2, ((u16_Eis5Wert >> 11) & 0x0f));
+            floatValue = (float)(floatValue * 0.01) * Math.Pow(2, ((_u16Eis5Value >> 11) & 0x0f));
 
-            if (_bLimit)
+            if (_fLimit)
             {
                 if (floatValue < -99.9)
                 {
