@@ -58,9 +58,8 @@ namespace Dratalix.CS.DaliGwDca
             if (ShowMessageBoxWarning() == MessageBoxResult.Yes)
             {
                 bool fDoReset = true;
-                IDatabaseManager databaseManager = m_databaseManager;
 
-                IDeviceParameterDaliSystem parameterDaliSystem = databaseManager.DeviceParameters.GetDaliSystem(GatewayFunctionsDaliSystem.DaliSystem);
+                IDeviceParameterDaliSystem parameterDaliSystem = m_databaseManager.DeviceParameters.GetDaliSystem(GatewayFunctionsDaliSystem.DaliSystem);
                 UInt64 lProjectDeviceId = parameterDaliSystem.ProjectDeviceId;
 
                 bool fConnectionError = false;
