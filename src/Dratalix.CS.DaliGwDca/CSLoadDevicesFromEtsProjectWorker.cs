@@ -59,10 +59,10 @@ namespace Dratalix.CS.DaliGwDca
 
         public void DoLoadDevicesFromEtsProjectAsync(CSDevicesCache _devicesCache, IEnumerable<IDevice> _liDevices, System.Nullable<bool> _fnCheckIndividualAddress, HashSet<ushort> _hsSupportedManufacturerIds = null, Dictionary<ushort, HashSet<ulong>> _dicSupportedHWTypesForManufacturer = null)
         {
-            CSLoadDevicesFromEtsProjectWorkerArgs    eventArgs    = new CSLoadDevicesFromEtsProjectWorkerArgs(
+            CSLoadDevicesFromEtsProjectWorkerArgs    workerArgs   = new CSLoadDevicesFromEtsProjectWorkerArgs(
                   _devicesCache, _liDevices, _fnCheckIndividualAddress, _hsSupportedManufacturerIds, _dicSupportedHWTypesForManufacturer);
 
-            RunWorkerAsyncOrDoCancelAndRunWorkerAsyncIfBusy(eventArgs);
+            RunWorkerAsyncOrDoCancelAndRunWorkerAsyncIfBusy(workerArgs);
         }
 
         private void OnDoWork(object sender, DoWorkEventArgs e)
