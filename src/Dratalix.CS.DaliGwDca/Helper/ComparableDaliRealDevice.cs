@@ -24,10 +24,10 @@ namespace Dratalix.CS.DaliGwDca.Helper
         public Int32 CompareTo(Object _obj)
         {
             if (_obj == null) { return -1; }
-            ComparableDaliRealDevice comparableDaliDeviceWithName = _obj as ComparableDaliRealDevice;
-            if (comparableDaliDeviceWithName != null)
+            ComparableDaliRealDevice comparableDaliRealDevice = _obj as ComparableDaliRealDevice;
+            if (comparableDaliRealDevice != null)
             {
-                return CompareTo(comparableDaliDeviceWithName, EnumCompareBy.InstanceNumber);
+                return CompareTo(comparableDaliRealDevice, EnumCompareBy.InstanceNumber);
             }
             else
             {

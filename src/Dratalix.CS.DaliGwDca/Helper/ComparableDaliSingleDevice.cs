@@ -20,10 +20,10 @@ namespace Dratalix.CS.DaliGwDca.Helper
         public Int32 CompareTo(Object _obj)
         {
             if (_obj == null) { return -1; }
-            ComparableDaliSingleDevice comparableDaliDeviceWithName = _obj as ComparableDaliSingleDevice;
-            if (comparableDaliDeviceWithName != null)
+            ComparableDaliSingleDevice comparableDaliSingleDevice = _obj as ComparableDaliSingleDevice;
+            if (comparableDaliSingleDevice != null)
             {
-                return CompareTo(comparableDaliDeviceWithName, EnumCompareBy.ShortAddress);
+                return CompareTo(comparableDaliSingleDevice, EnumCompareBy.ShortAddress);
             }
             else
             {
