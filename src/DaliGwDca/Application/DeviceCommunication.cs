@@ -239,8 +239,8 @@ namespace Dratalix.CS.DaliGwDca
                 LogErrorMsg("Invalid hardware type: Database [{0}], Device [{1}]", sHWTypeDB, sHWTypeDev);
             }
 
-            string _sEqualOrNotEqual = fRet ? String.Empty : "NOT ";
-            LogDebugMsg("Hardware type (Device) is {0}equal to the hardware type (DB)", _sEqualOrNotEqual);
+            string sEqualOrNotEqual = fRet ? String.Empty : "NOT ";
+            LogDebugMsg("Hardware type (Device) is {0}equal to the hardware type (DB)", sEqualOrNotEqual);
 
             m_log.Debug("Function '{0}.{1}(...)' End; Return value: {2}", GetType().Name, new StackFrame().GetMethod().Name, fRet);
 
@@ -291,8 +291,8 @@ namespace Dratalix.CS.DaliGwDca
                     LogErrorMsg("Invalid mask version id: Database [{0}], Device [{1}]", sMaskVersionIdDB, sMaskVersionIdDev);
                 }
 
-                string _sEqualOrNotEqual = fRet ? String.Empty : "NOT ";
-                this.LogDebugMsg("Mask version id (Device) is {0}equal to the mask version id (DB)", _sEqualOrNotEqual);
+                string sEqualOrNotEqual = fRet ? String.Empty : "NOT ";
+                this.LogDebugMsg("Mask version id (Device) is {0}equal to the mask version id (DB)", sEqualOrNotEqual);
             }
             catch (Exception exc)
             {
@@ -333,8 +333,8 @@ namespace Dratalix.CS.DaliGwDca
                 LogErrorMsg("Invalid manufacturer id: Database [{0}], Device [{1}]", wManufacturerIdDB2, wManufacturerIdDev);
             }
 
-            string _sEqualOrNotEqual = fRet ? String.Empty : "NOT ";
-            this.LogDebugMsg("Manufacturer id (Device) is {0}equal to the manufacturer id (DB)", _sEqualOrNotEqual);
+            string sEqualOrNotEqual = fRet ? String.Empty : "NOT ";
+            this.LogDebugMsg("Manufacturer id (Device) is {0}equal to the manufacturer id (DB)", sEqualOrNotEqual);
 
             m_log.Debug("Function '{0}.{1}(...)' End; Return value: {2}", GetType().Name, new StackFrame().GetMethod().Name, fRet);
 
