@@ -1312,13 +1312,13 @@ namespace Dratalix.CS.DaliGwDca
                                             bool isValidEvgNumber = false;
                                             List<IDaliDeviceTypeAndSubInfo> liDaliDeviceTypesAndSubInfos = null;
 
-                                            List<EnumDaliDeviceType> _liDaliDeviceTypes;
-                                            List<SubInformationOfDaliDeviceType> _liSubInfosOfDaliDeviceTypes;
+                                            List<EnumDaliDeviceType> liDaliDeviceTypes;
+                                            List<SubInformationOfDaliDeviceType> liSubInfosOfDaliDeviceTypes;
 
-                                            if (dicDaliDeviceTypesNumberEvgIndex.TryGetValue(nEvgNumber, out _liDaliDeviceTypes) &&
-                                                dicSubInfosOfDaliDeviceTypesWithEvgNumber.TryGetValue(nEvgNumber, out _liSubInfosOfDaliDeviceTypes))
+                                            if (dicDaliDeviceTypesNumberEvgIndex.TryGetValue(nEvgNumber, out liDaliDeviceTypes) &&
+                                                dicSubInfosOfDaliDeviceTypesWithEvgNumber.TryGetValue(nEvgNumber, out liSubInfosOfDaliDeviceTypes))
                                             {
-                                                liDaliDeviceTypesAndSubInfos = DaliRealDevice.CreateListDaliDeviceTypeAndSubInfos(_liDaliDeviceTypes, _liSubInfosOfDaliDeviceTypes);
+                                                liDaliDeviceTypesAndSubInfos = DaliRealDevice.CreateListDaliDeviceTypeAndSubInfos(liDaliDeviceTypes, liSubInfosOfDaliDeviceTypes);
                                                 // check if any combination of device type and subinfo is not valid, the device cannot be mapped to any valid combination of device type and subinfo
                                                 if (liDaliDeviceTypesAndSubInfos != null)
                                                 {
@@ -1457,10 +1457,10 @@ namespace Dratalix.CS.DaliGwDca
             {
                 _devMgmnt.MaxUsedApduLength = _nMaxUsableApduLengthApp;
             }
-            catch (Exception _exc)
+            catch (Exception exc)
             {
                 _devMgmnt.MaxUsedApduLength = _devMgmnt.MaxApduLength;
-                _sError = _exc.Message;
+                _sError = exc.Message;
                 fResult = false;
             }
 
