@@ -528,7 +528,7 @@ namespace Dratalix.CS.DaliGwDca
 
             EnumFunctionState eState = EnumFunctionState.Unknown;
             SearchDaliEvgsData sdResponse;
-            SearchDaliEvgsData sdResponse2 = null;
+            SearchDaliEvgsData sdResponsePrevious = null;
             int nNumberOfAllDevices = 0;
             int nNumberOfNewDevices = 0;
             int nMaxNumberOfSameDataPackagesReceived = nMAX_NUMBER_OF_SAME_DATA_PACKAGES_SEARCH_EVGS;
@@ -554,7 +554,7 @@ namespace Dratalix.CS.DaliGwDca
 
                 ReportProgressForGateway(_worker, EnumSearchDaliEvgsState.SearchDaliEvgs, nNumberOfAllDevices, nNumberOfNewDevices);
 
-                if (sdResponse != sdResponse2)
+                if (sdResponse != sdResponsePrevious)
                 {
                     nNumberOfSameDataPackagesReceived = 0;
                 }
@@ -562,7 +562,7 @@ namespace Dratalix.CS.DaliGwDca
                 {
                     nNumberOfSameDataPackagesReceived++;
                 }
-                sdResponse2 = sdResponse;
+                sdResponsePrevious = sdResponse;
                 ++nResponseCount;
             } while ((eState == EnumFunctionState.Busy) && (nNumberOfSameDataPackagesReceived <= nMaxNumberOfSameDataPackagesReceived));
 
