@@ -78,10 +78,10 @@ namespace Dratalix.CS.DaliGwDca
         #region Private methods
         private void AddDeviceObjectInfoToDevice(ICSDevice _csDevice, IDeviceManagement _devMgmnt)
         {
-            IDevice eDevice = _csDevice.Device;
+            IDevice device = _csDevice.Device;
 
             this.LogDebugMsg("-------------------------------------------------");
-            this.LogDebugMsg("Device               : {0} {1} {2}", eDevice.IndividualAddressString, eDevice.Description, eDevice.Name);
+            this.LogDebugMsg("Device               : {0} {1} {2}", device.IndividualAddressString, device.Description, device.Name);
             this.LogDebugMsg("-------------------------------------------------");
 
             int nDeviceObjectInstance = 0;
@@ -116,10 +116,10 @@ namespace Dratalix.CS.DaliGwDca
 
         private void AddDaliSystemObjectInfoToDevice(ICSDeviceDaliGateway _csDevice, IDeviceManagement _devMgmnt, EnumDaliSystem _eDaliSystem)
         {
-            IDevice eDevice = _csDevice.Device;
+            IDevice device = _csDevice.Device;
 
             this.LogDebugMsg("-------------------------------------------------");
-            this.LogDebugMsg("Device               : {0} {1} {2}", eDevice.IndividualAddressString, eDevice.Description, eDevice.Name);
+            this.LogDebugMsg("Device               : {0} {1} {2}", device.IndividualAddressString, device.Description, device.Name);
             this.LogDebugMsg("-------------------------------------------------");
 
             EnumIntObjectDaliSystem eDaliSystemInstance = CSInterfaceObjectDaliSystem.GetIntObjectIdFromDaliSystemNo(_eDaliSystem);
