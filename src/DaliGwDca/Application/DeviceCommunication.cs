@@ -592,9 +592,9 @@ namespace Dratalix.CS.DaliGwDca
                 sFormat = GetFormatStringWithDaliSystemPrefix(" - Error occurred while searching for DALI EVGs", _eDaliSystem);
                 LogErrorMsg(sFormat);
 
-                int nErrorCode = 209;
-                int nLevel = 1;
-                throw new GatewayFunctionReportsErrorException(nErrorCode, nLevel, sFormat);
+                int nFunctionType = (int)EnumGatewayFunctionType.DaliSystemDaliCommissioning;
+                int nFunctionId = (int)EnumDaliSystemFunctionIdDaliCommissioning.SearchDaliRealDevices;
+                throw new GatewayFunctionReportsErrorException(nFunctionType, nFunctionId, sFormat);
             }
 
             return countOfDaliDevices;
