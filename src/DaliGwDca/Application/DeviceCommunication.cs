@@ -860,7 +860,7 @@ namespace Dratalix.CS.DaliGwDca
                                 else
                                 {
                                     // broadcast
-                                    byte bBroadcast = 255;
+                                    byte bBroadcast = DaliConst.bALL_EVGS;
                                     ReportProgressForGateway(_worker, EnumCommissionDaliEvgsState.UpdateEvgShortAddressAssignments, bBroadcast);
 
                                     EnumFunctionState eState = this.GatewayFunctions.
@@ -1061,7 +1061,7 @@ namespace Dratalix.CS.DaliGwDca
                                 else
                                 {
                                     // broadcast
-                                    byte bBroadcast = 255;
+                                    byte bBroadcast = DaliConst.bALL_EVGS;
                                     ReportProgressForGateway(_worker, EnumCommissionDaliEvgsState.UpdateEvgGroupAssignments, bBroadcast);
 
                                     EnumFunctionState eState = this.GatewayFunctions.
