@@ -650,18 +650,18 @@ namespace Dratalix.CS.DaliGwDca
             bool fRet = this.CheckDeviceProperties(_devMgmnt, strName);
 
             // Check hardware type - always with start of communication
-            bool fRetTemp = this.CheckHardwareType(_devMgmnt);
+            bool fHardwareTypeValid = this.CheckHardwareType(_devMgmnt);
 
             // Handle and log result of device properties
             if (fRet && _fVerifyHardwareType)
             {
-                if(fRetTemp == false)
+                if(fHardwareTypeValid == false)
                 {
                     fRet = false;
                     LogErrorMsg("Device property not valid - device {0} - {1}", strName, "Invalid hardware type");
                 }
             }
-            else if ((fRet == true) && (_fVerifyHardwareType == false) && (fRetTemp == false))
+            else if ((fRet == true) && (_fVerifyHardwareType == false) && (fHardwareTypeValid == false))
             {
                 LogWarningMsg("Device property not valid - device {0} - {1}", strName, "Invalid hardware type ignored");
             }
