@@ -108,10 +108,10 @@ namespace Dratalix.CS.DaliGwDca
             string sSchemaVersionHex = String.Format(sFORMAT_2_OCTET_HEX, wSchemaVersion);
             this.LogDebugMsg("Schema version       : {0} ({1})", sSchemaVersionHex, wSchemaVersion);
 
-            IInterfaceObjectDevice dc = new CSInterfaceObjectDevice(wVersion, wManufacturerId,
+            IInterfaceObjectDevice interfaceObjectDevice = new CSInterfaceObjectDevice(wVersion, wManufacturerId,
                 baHardwareType, baSerialNumber, baSwVersion, wSchemaVersion);
 
-            _csDevice.Info.AddInterfaceObjectDevice(dc);
+            _csDevice.Info.AddInterfaceObjectDevice(interfaceObjectDevice);
         }
 
         private void AddDaliSystemObjectInfoToDevice(ICSDeviceDaliGateway _csDevice, IDeviceManagement _devMgmnt, EnumDaliSystem _eDaliSystem)
@@ -131,10 +131,10 @@ namespace Dratalix.CS.DaliGwDca
             ulong uiPropertyProjectDeviceId = CSInterfaceObjectDaliSystem.ReadProjectDeviceIdOfDaliSystem(_devMgmnt, eDaliSystemInstance);
             this.LogDebugMsg("Project device id         : {0} ({1})", uiPropertyProjectDeviceId, CSInterfaceObjectDaliSystem.ConvertProjectDeviceIdToString(uiPropertyProjectDeviceId));
 
-            IInterfaceObjectDaliSystem dc = new CSInterfaceObjectDaliSystem((byte)eDaliSystemInstance, _eDaliSystem,
+            IInterfaceObjectDaliSystem interfaceObjectDaliSystem = new CSInterfaceObjectDaliSystem((byte)eDaliSystemInstance, _eDaliSystem,
                 sDsVariableSearchDaliEvgs, uiPropertyProjectDeviceId);
 
-            _csDevice.Info.AddInterfaceObjectDaliSystem(dc);
+            _csDevice.Info.AddInterfaceObjectDaliSystem(interfaceObjectDaliSystem);
         }
 
         private void CalculateAndShowPerformanceInfoDeviceSearch(EnumDaliSystem _eDaliSystem, DateTime dtSearchBegin,
