@@ -76,19 +76,19 @@ namespace Dratalix.CS.DaliGwDca.Helper
 
             if ((m_daliGroup != null) && (_compDaliGroup != null))
             {
-                uint uinumber = m_daliGroup.InstanceNumber;
+                uint nInstanceNumber = m_daliGroup.InstanceNumber;
 
-                if ((uinumber != UInt32.MaxValue) && (_compDaliGroup.DaliGroup.InstanceNumber != UInt32.MaxValue))
+                if ((nInstanceNumber != UInt32.MaxValue) && (_compDaliGroup.DaliGroup.InstanceNumber != UInt32.MaxValue))
                 {
                     // General compare Check
-                    iResult = uinumber.CompareTo(_compDaliGroup.DaliGroup.InstanceNumber);
+                    iResult = nInstanceNumber.CompareTo(_compDaliGroup.DaliGroup.InstanceNumber);
                 }
-                else if ((uinumber != UInt32.MaxValue) && (_compDaliGroup.DaliGroup.InstanceNumber == UInt32.MaxValue))
+                else if ((nInstanceNumber != UInt32.MaxValue) && (_compDaliGroup.DaliGroup.InstanceNumber == UInt32.MaxValue))
                 {
                     // natural number are greater
                     iResult = -1;
                 }
-                else if ((uinumber == UInt32.MaxValue) && (_compDaliGroup.DaliGroup.InstanceNumber != UInt32.MaxValue))
+                else if ((nInstanceNumber == UInt32.MaxValue) && (_compDaliGroup.DaliGroup.InstanceNumber != UInt32.MaxValue))
                 {
                     // natural number are greater
                     iResult = 1;
