@@ -226,8 +226,8 @@ namespace Dratalix.CS.DaliGwDca
                 throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", "_devMgmnt"));
             }
 
-            byte bDevObjInstance = 0x00;
-            byte bPropId = 71;
+            byte bDevObjInstance = CSInterfaceObjectDevice.bINTERFACE_OBJECT_INDEX_DEVICE;
+            byte bPropId = CSPropertyAccessDevice.bPID_IO_LIST;
 
             var pd = CSPropertyAccess.ReadPropertyDescriptorById(_devMgmnt, bDevObjInstance, bPropId);
 
