@@ -200,7 +200,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             string s = string.Empty;
 
-            s = CSHelper.MakeVersionStringFromArray( GetStackVersionFromSwVersion(_baSwVersion), 10 );
+            s = CSHelper.MakeVersionStringFromArray( GetStackVersionFromSwVersion(_baSwVersion), CSHelper.nBASE_DEFAULT );
 
             return s;
         }
@@ -209,7 +209,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             string s = string.Empty;
 
-            s = CSHelper.MakeVersionStringFromArray( GetAppVersionFromSwVersion(_baSwVersion), 10 );
+            s = CSHelper.MakeVersionStringFromArray( GetAppVersionFromSwVersion(_baSwVersion), CSHelper.nBASE_DEFAULT );
 
             return s;
         }
