@@ -734,11 +734,11 @@ namespace Dratalix.CS.DaliGwDca.ViewModels
             _colItemsBrightnessValues = new ObservableCollection<IComboBoxImageItemObject>();
             var imgSourceSelectedElement = HelperViews.GetImageForSelectedElement();
 
-            double nBrighnessValue = 0.0;
+            double dBrightnessValue = 0.0;
             // 'Brightness' is a value between '0' and '255'.
             for (int i = 0; i <= Byte.MaxValue; i++)
             {
-                String sText = String.Format("{0:F1} %", nBrighnessValue);
+                String sText = String.Format("{0:F1} %", dBrightnessValue);
                 Byte byValue = Convert.ToByte(i);
                 IComboBoxImageItemObject brightnessItem = new ComboBoxImageItemObject(-1,
                                                                                       imgSourceSelectedElement,
@@ -746,7 +746,7 @@ namespace Dratalix.CS.DaliGwDca.ViewModels
                                                                                       sText,
                                                                                       byValue);
                 _colItemsBrightnessValues.Add(brightnessItem);
-                nBrighnessValue += (100.0 / Byte.MaxValue);
+                dBrightnessValue += (100.0 / Byte.MaxValue);
             }
         }
 
