@@ -588,16 +588,16 @@ namespace Dratalix.CS.DaliGwDca.ViewModels
       _colItemsBrightnessValues = new ObservableCollection<IComboBoxImageItemObject>();
 
       ImageSource imageObject = HelperViews.GetImageForSelectedElement();
-      double fValuePercentBrightness = 0.00;
+      double dValuePercentBrightness = 0.00;
       for (int nValue = 0; nValue <= byte.MaxValue; nValue++)
       {
-        string sDisplayedValue = string.Format("{0:F1} %", fValuePercentBrightness);
+        string sDisplayedValue = string.Format("{0:F1} %", dValuePercentBrightness);
         byte bValue = Convert.ToByte(nValue);
         IComboBoxImageItemObject itemImage = new ComboBoxImageItemObject(-1, imageObject, null,
                                                                                sDisplayedValue, bValue);
         _colItemsBrightnessValues.Add(itemImage);
 
-        fValuePercentBrightness += 100.0 / 255.0;
+        dValuePercentBrightness += 100.0 / 255.0;
       }
     }
 
