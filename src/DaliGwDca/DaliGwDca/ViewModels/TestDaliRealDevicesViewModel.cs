@@ -216,16 +216,16 @@ namespace Dratalix.CS.DaliGwDca.ViewModels
             // Preset.
             ImageSource imgSourceSelectedElement = HelperViews.GetImageForSelectedElement();
             var enumDaliRealDevices = _daliRealDeviceManager.GetEnumerableOfDaliRealDevices();
-            foreach (var item in enumDaliRealDevices)
+            foreach (var daliRealDevice in enumDaliRealDevices)
             {
-                UInt32 nId = item.InstanceNumber;
-                ImageSource imgSourcePreview = HelperViews.GetImageForDaliRealDevice(item);
-                String sText = ComparableDaliRealDevice.CreateDisplayName(item, _fUseProjectedName);
+                UInt32 nId = daliRealDevice.InstanceNumber;
+                ImageSource imgSourcePreview = HelperViews.GetImageForDaliRealDevice(daliRealDevice);
+                String sText = ComparableDaliRealDevice.CreateDisplayName(daliRealDevice, _fUseProjectedName);
                 IComboBoxImageItemObject daliDeviceItem = new ComboBoxImageItemObject((Int32)nId,
                                                                                       imgSourceSelectedElement,
                                                                                       imgSourcePreview,
                                                                                       sText,
-                                                                                      item);
+                                                                                      daliRealDevice);
                 _colItemsDaliDevices.Add(daliDeviceItem);
             }
 
