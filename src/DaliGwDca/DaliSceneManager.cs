@@ -276,8 +276,7 @@ namespace Dratalix.CS.DaliGwDca
         ////////////////////////////////////////////////////////////////////////////////
         public List<IDaliScene> GetListOfDaliScenes()
         {
-            List<IDaliScene> liDaliScenes = m_daliScenesCache.GetListOfDaliScenes();
-            return liDaliScenes;
+            return m_daliScenesCache.GetListOfDaliScenes();
         }
 
         ////////////////////////////////////////////////////////////////////////////////
@@ -285,8 +284,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             if (null == m_daliScenesCache) return null;
 
-            var vDaliScene = m_daliScenesCache.GetDaliScene(_gId);
-            return vDaliScene;
+            return m_daliScenesCache.GetDaliScene(_gId);
         }
 
         ////////////////////////////////////////////////////////////////////////////////
@@ -294,8 +292,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             if (null == m_daliScenesCache) return new Dictionary<Guid, IDaliScene>().Values;
 
-            var vDaliScene = m_daliScenesCache.GetDaliScenes();
-            return vDaliScene;
+            return m_daliScenesCache.GetDaliScenes();
         }
 
         ////////////////////////////////////////////////////////////////////////////////
@@ -352,8 +349,7 @@ namespace Dratalix.CS.DaliGwDca
         ////////////////////////////////////////////////////////////////////////////////
         public bool HasDaliScene()
         {
-            var vbHasDaliScene = m_daliScenesCache.HasDaliScene();
-            return vbHasDaliScene;
+            return m_daliScenesCache.HasDaliScene();
         }
 
         ////////////////////////////////////////////////////////////////////////////////
