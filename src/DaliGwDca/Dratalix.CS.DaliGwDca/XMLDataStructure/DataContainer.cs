@@ -210,15 +210,15 @@ namespace Dratalix.CS.DaliGwDca
         private static UInt32 GetDataVersionFromXmlAttributes(XmlAttributeCollection _xmlAttributes)
         {
             UInt32 nDataVersion = 0;
-            bool bFound = false;
+            bool fFound = false;
             foreach (XmlAttribute xmlAttribute in _xmlAttributes)
             {
                 if (xmlAttribute.LocalName == "DataVersion")
                 {
                     nDataVersion = Convert.ToUInt32(xmlAttribute.Value);
-                    bFound = true;
+                    fFound = true;
                 }
-                if (bFound)
+                if (fFound)
                 {
                     break;
                 }
