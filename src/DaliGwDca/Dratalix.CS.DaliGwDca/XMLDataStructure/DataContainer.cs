@@ -139,10 +139,10 @@ namespace Dratalix.CS.DaliGwDca
                 {
                     _msData = null;
                     XmlSerializer XMLSerializer = new XmlSerializer(typeof(DataContainer));
-                    DataContainer dataContainerTmp = (DataContainer)XMLSerializer.Deserialize(XmlReader);
-                    if (dataContainerTmp != null)
+                    DataContainer deserializedDataContainer = (DataContainer)XMLSerializer.Deserialize(XmlReader);
+                    if (deserializedDataContainer != null)
                     {
-                        dataContainer = dataContainerTmp;
+                        dataContainer = deserializedDataContainer;
                     }
                 }
             }
