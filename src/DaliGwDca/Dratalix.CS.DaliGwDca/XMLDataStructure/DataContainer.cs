@@ -129,17 +129,17 @@ namespace Dratalix.CS.DaliGwDca
             DataContainer dataContainer = null;
             try
             {
-                XmlReaderSettings XMLSettings = new XmlReaderSettings();
-                XMLSettings.ValidationType = ValidationType.Schema;
-                XMLSettings.ValidationEventHandler += new ValidationEventHandler(OnSettings_ValidationEventHandler);
-                XMLSettings.Schemas.Add(CSHelper.GetXmlSchemaFromResources("ParameterExport.xsd"));
+                XmlReaderSettings xmlSettings = new XmlReaderSettings();
+                xmlSettings.ValidationType = ValidationType.Schema;
+                xmlSettings.ValidationEventHandler += new ValidationEventHandler(OnSettings_ValidationEventHandler);
+                xmlSettings.Schemas.Add(CSHelper.GetXmlSchemaFromResources("ParameterExport.xsd"));
 
                 _msData.Position = 0;
-                using (XmlReader XmlReader = XmlReader.Create(_msData, XMLSettings))
+                using (XmlReader xmlReader = XmlReader.Create(_msData, xmlSettings))
                 {
                     _msData = null;
-                    XmlSerializer XMLSerializer = new XmlSerializer(typeof(DataContainer));
-                    DataContainer deserializedDataContainer = (DataContainer)XMLSerializer.Deserialize(XmlReader);
+                    XmlSerializer xmlSerializer = new XmlSerializer(typeof(DataContainer));
+                    DataContainer deserializedDataContainer = (DataContainer)xmlSerializer.Deserialize(xmlReader);
                     if (deserializedDataContainer != null)
                     {
                         dataContainer = deserializedDataContainer;
@@ -164,14 +164,14 @@ namespace Dratalix.CS.DaliGwDca
             UInt32 nDataVersion = 0;
             try
             {
-                XmlReaderSettings XMLSettings = new XmlReaderSettings();
-                XMLSettings.ValidationType = ValidationType.None;
+                XmlReaderSettings xmlSettings = new XmlReaderSettings();
+                xmlSettings.ValidationType = ValidationType.None;
                 _msData.Position = 0;
 
-                using (XmlReader XmlReader = XmlReader.Create(_msData, XMLSettings))
+                using (XmlReader xmlReader = XmlReader.Create(_msData, xmlSettings))
                 {
                     _msData = null;
-                    nDataVersion = GetDataVersionFromXmlReader(XmlReader);
+                    nDataVersion = GetDataVersionFromXmlReader(xmlReader);
                 }
             }
             catch (Exception ex)
@@ -227,12 +227,12 @@ namespace Dratalix.CS.DaliGwDca
         }
         private static XmlSchema GetXmlSchemaFromFile(String _sFileName_Schema)
         {
-            XmlSchema XmlSchema;
+            XmlSchema xmlSchema;
             using (FileStream fsParse = new FileStream(_sFileName_Schema, FileMode.Open))
             {
-                XmlSchema = XmlSchema.Read(fsParse, null);
+                xmlSchema = XmlSchema.Read(fsParse, null);
             }
-            return XmlSchema;
+            return xmlSchema;
         }
         private static void OnSettings_ValidationEventHandler(object sender, ValidationEventArgs e)
         {
@@ -244,10 +244,10 @@ namespace Dratalix.CS.DaliGwDca
             MemoryStream memoryStream = null;
             try
             {
-                XmlSerializer XMLSerializer = new XmlSerializer(typeof(DataContainer));
+                XmlSerializer xmlSerializer = new XmlSerializer(typeof(DataContainer));
                 MemoryStream msUnformatted = new MemoryStream();
                 TextWriter tw = new StreamWriter(msUnformatted);
-                XMLSerializer.Serialize(tw, _dataContainer);
+                xmlSerializer.Serialize(tw, _dataContainer);
 
                 memoryStream = new MemoryStream();
                 msUnformatted.Position = 0;
