@@ -147,16 +147,16 @@ namespace Dratalix.CS.DaliGwDca
             m_log.Debug("Function '{0}.{1}(...)' Start", this.GetType().Name, new StackFrame().GetMethod().Name);
 
             LogDebugMsg("Get data version from import file");
-            uint wFileData = DataContainer.GetDataVersionFromFile(_sFileNameWithPath);
+            uint nFileDataVersion = DataContainer.GetDataVersionFromFile(_sFileNameWithPath);
 
-            uint wExpectedData = 0;
+            uint nExpectedDataVersion = 0;
 
             LogDebugMsg("Check data version");
-            if (wFileData > wExpectedData)
+            if (nFileDataVersion > nExpectedDataVersion)
             {
-                LogErrorMsg("Loaded data has different data version! [Expected: {0}; Actual: {1}]", wExpectedData, wFileData);
+                LogErrorMsg("Loaded data has different data version! [Expected: {0}; Actual: {1}]", nExpectedDataVersion, nFileDataVersion);
 
-                throw new InvalidImportDataException(wFileData);
+                throw new InvalidImportDataException(nFileDataVersion);
             }
 
             m_log.Debug("Function '{0}.{1}(...)' End", this.GetType().Name, new StackFrame().GetMethod().Name);
