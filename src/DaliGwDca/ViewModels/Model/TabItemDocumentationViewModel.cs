@@ -133,9 +133,9 @@ namespace Dratalix.CS.DaliGwDca.ViewModels
       pdfFileDialog.DefaultExt = ".pdf";
       pdfFileDialog.Filter = m_documentMamager.GetFileFilter();
 
-      bool? bResult = pdfFileDialog.ShowDialog();
+      bool? fResult = pdfFileDialog.ShowDialog();
 
-      if (bResult == true)
+      if (fResult == true)
       {
         string filename = pdfFileDialog.FileName;
         m_documentMamager.CreateAndSaveDocument(filename);
