@@ -200,7 +200,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             string s = string.Empty;
 
-            s = CSHelper.MakeVersionStringFromArray( GetStackVersionFromSwVersion(_baSwVersion), 10 );
+            s = CSHelper.MakeVersionStringFromArray( GetStackVersionFromSwVersion(_baSwVersion), CSHelper.nBASE_DEFAULT );
 
             return s;
         }
@@ -209,7 +209,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             string s = string.Empty;
 
-            s = CSHelper.MakeVersionStringFromArray( GetAppVersionFromSwVersion(_baSwVersion), 10 );
+            s = CSHelper.MakeVersionStringFromArray( GetAppVersionFromSwVersion(_baSwVersion), CSHelper.nBASE_DEFAULT );
 
             return s;
         }
@@ -226,8 +226,8 @@ namespace Dratalix.CS.DaliGwDca
                 throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", "_devMgmnt"));
             }
 
-            byte bDevObjInstance = 0x00;
-            byte bPropId = 71;
+            byte bDevObjInstance = CSInterfaceObjectDevice.bINTERFACE_OBJECT_INDEX_DEVICE;
+            byte bPropId = CSPropertyAccessDevice.bPID_IO_LIST;
 
             var pd = CSPropertyAccess.ReadPropertyDescriptorById(_devMgmnt, bDevObjInstance, bPropId);
 

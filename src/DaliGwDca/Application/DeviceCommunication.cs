@@ -78,10 +78,10 @@ namespace Dratalix.CS.DaliGwDca
         #region Private methods
         private void AddDeviceObjectInfoToDevice(ICSDevice _csDevice, IDeviceManagement _devMgmnt)
         {
-            IDevice eDevice = _csDevice.Device;
+            IDevice device = _csDevice.Device;
 
             this.LogDebugMsg("-------------------------------------------------");
-            this.LogDebugMsg("Device               : {0} {1} {2}", eDevice.IndividualAddressString, eDevice.Description, eDevice.Name);
+            this.LogDebugMsg("Device               : {0} {1} {2}", device.IndividualAddressString, device.Description, device.Name);
             this.LogDebugMsg("-------------------------------------------------");
 
             int nDeviceObjectInstance = 0;
@@ -108,18 +108,18 @@ namespace Dratalix.CS.DaliGwDca
             string sSchemaVersionHex = String.Format(sFORMAT_2_OCTET_HEX, wSchemaVersion);
             this.LogDebugMsg("Schema version       : {0} ({1})", sSchemaVersionHex, wSchemaVersion);
 
-            IInterfaceObjectDevice dc = new CSInterfaceObjectDevice(wVersion, wManufacturerId,
+            IInterfaceObjectDevice interfaceObjectDevice = new CSInterfaceObjectDevice(wVersion, wManufacturerId,
                 baHardwareType, baSerialNumber, baSwVersion, wSchemaVersion);
 
-            _csDevice.Info.AddInterfaceObjectDevice(dc);
+            _csDevice.Info.AddInterfaceObjectDevice(interfaceObjectDevice);
         }
 
         private void AddDaliSystemObjectInfoToDevice(ICSDeviceDaliGateway _csDevice, IDeviceManagement _devMgmnt, EnumDaliSystem _eDaliSystem)
         {
-            IDevice eDevice = _csDevice.Device;
+            IDevice device = _csDevice.Device;
 
             this.LogDebugMsg("-------------------------------------------------");
-            this.LogDebugMsg("Device               : {0} {1} {2}", eDevice.IndividualAddressString, eDevice.Description, eDevice.Name);
+            this.LogDebugMsg("Device               : {0} {1} {2}", device.IndividualAddressString, device.Description, device.Name);
             this.LogDebugMsg("-------------------------------------------------");
 
             EnumIntObjectDaliSystem eDaliSystemInstance = CSInterfaceObjectDaliSystem.GetIntObjectIdFromDaliSystemNo(_eDaliSystem);
@@ -131,10 +131,10 @@ namespace Dratalix.CS.DaliGwDca
             ulong uiPropertyProjectDeviceId = CSInterfaceObjectDaliSystem.ReadProjectDeviceIdOfDaliSystem(_devMgmnt, eDaliSystemInstance);
             this.LogDebugMsg("Project device id         : {0} ({1})", uiPropertyProjectDeviceId, CSInterfaceObjectDaliSystem.ConvertProjectDeviceIdToString(uiPropertyProjectDeviceId));
 
-            IInterfaceObjectDaliSystem dc = new CSInterfaceObjectDaliSystem((byte)eDaliSystemInstance, _eDaliSystem,
+            IInterfaceObjectDaliSystem interfaceObjectDaliSystem = new CSInterfaceObjectDaliSystem((byte)eDaliSystemInstance, _eDaliSystem,
                 sDsVariableSearchDaliEvgs, uiPropertyProjectDeviceId);
 
-            _csDevice.Info.AddInterfaceObjectDaliSystem(dc);
+            _csDevice.Info.AddInterfaceObjectDaliSystem(interfaceObjectDaliSystem);
         }
 
         private void CalculateAndShowPerformanceInfoDeviceSearch(EnumDaliSystem _eDaliSystem, DateTime dtSearchBegin,
@@ -239,8 +239,8 @@ namespace Dratalix.CS.DaliGwDca
                 LogErrorMsg("Invalid hardware type: Database [{0}], Device [{1}]", sHWTypeDB, sHWTypeDev);
             }
 
-            string _sEqualOrNotEqual = fRet ? String.Empty : "NOT ";
-            LogDebugMsg("Hardware type (Device) is {0}equal to the hardware type (DB)", _sEqualOrNotEqual);
+            string sEqualOrNotEqual = fRet ? String.Empty : "NOT ";
+            LogDebugMsg("Hardware type (Device) is {0}equal to the hardware type (DB)", sEqualOrNotEqual);
 
             m_log.Debug("Function '{0}.{1}(...)' End; Return value: {2}", GetType().Name, new StackFrame().GetMethod().Name, fRet);
 
@@ -291,8 +291,8 @@ namespace Dratalix.CS.DaliGwDca
                     LogErrorMsg("Invalid mask version id: Database [{0}], Device [{1}]", sMaskVersionIdDB, sMaskVersionIdDev);
                 }
 
-                string _sEqualOrNotEqual = fRet ? String.Empty : "NOT ";
-                this.LogDebugMsg("Mask version id (Device) is {0}equal to the mask version id (DB)", _sEqualOrNotEqual);
+                string sEqualOrNotEqual = fRet ? String.Empty : "NOT ";
+                this.LogDebugMsg("Mask version id (Device) is {0}equal to the mask version id (DB)", sEqualOrNotEqual);
             }
             catch (Exception exc)
             {
@@ -333,8 +333,8 @@ namespace Dratalix.CS.DaliGwDca
                 LogErrorMsg("Invalid manufacturer id: Database [{0}], Device [{1}]", wManufacturerIdDB2, wManufacturerIdDev);
             }
 
-            string _sEqualOrNotEqual = fRet ? String.Empty : "NOT ";
-            this.LogDebugMsg("Manufacturer id (Device) is {0}equal to the manufacturer id (DB)", _sEqualOrNotEqual);
+            string sEqualOrNotEqual = fRet ? String.Empty : "NOT ";
+            this.LogDebugMsg("Manufacturer id (Device) is {0}equal to the manufacturer id (DB)", sEqualOrNotEqual);
 
             m_log.Debug("Function '{0}.{1}(...)' End; Return value: {2}", GetType().Name, new StackFrame().GetMethod().Name, fRet);
 
@@ -528,7 +528,7 @@ namespace Dratalix.CS.DaliGwDca
 
             EnumFunctionState eState = EnumFunctionState.Unknown;
             SearchDaliEvgsData sdResponse;
-            SearchDaliEvgsData sdResponse2 = null;
+            SearchDaliEvgsData sdResponsePrevious = null;
             int nNumberOfAllDevices = 0;
             int nNumberOfNewDevices = 0;
             int nMaxNumberOfSameDataPackagesReceived = nMAX_NUMBER_OF_SAME_DATA_PACKAGES_SEARCH_EVGS;
@@ -554,7 +554,7 @@ namespace Dratalix.CS.DaliGwDca
 
                 ReportProgressForGateway(_worker, EnumSearchDaliEvgsState.SearchDaliEvgs, nNumberOfAllDevices, nNumberOfNewDevices);
 
-                if (sdResponse != sdResponse2)
+                if (sdResponse != sdResponsePrevious)
                 {
                     nNumberOfSameDataPackagesReceived = 0;
                 }
@@ -562,7 +562,7 @@ namespace Dratalix.CS.DaliGwDca
                 {
                     nNumberOfSameDataPackagesReceived++;
                 }
-                sdResponse2 = sdResponse;
+                sdResponsePrevious = sdResponse;
                 ++nResponseCount;
             } while ((eState == EnumFunctionState.Busy) && (nNumberOfSameDataPackagesReceived <= nMaxNumberOfSameDataPackagesReceived));
 
@@ -592,9 +592,9 @@ namespace Dratalix.CS.DaliGwDca
                 sFormat = GetFormatStringWithDaliSystemPrefix(" - Error occurred while searching for DALI EVGs", _eDaliSystem);
                 LogErrorMsg(sFormat);
 
-                int nErrorCode = 209;
-                int nLevel = 1;
-                throw new GatewayFunctionReportsErrorException(nErrorCode, nLevel, sFormat);
+                int nFunctionType = (int)EnumGatewayFunctionType.DaliSystemDaliCommissioning;
+                int nFunctionId = (int)EnumDaliSystemFunctionIdDaliCommissioning.SearchDaliRealDevices;
+                throw new GatewayFunctionReportsErrorException(nFunctionType, nFunctionId, sFormat);
             }
 
             return countOfDaliDevices;
@@ -650,18 +650,18 @@ namespace Dratalix.CS.DaliGwDca
             bool fRet = this.CheckDeviceProperties(_devMgmnt, strName);
 
             // Check hardware type - always with start of communication
-            bool fRetTemp = this.CheckHardwareType(_devMgmnt);
+            bool fHardwareTypeValid = this.CheckHardwareType(_devMgmnt);
 
             // Handle and log result of device properties
             if (fRet && _fVerifyHardwareType)
             {
-                if(fRetTemp == false)
+                if(fHardwareTypeValid == false)
                 {
                     fRet = false;
                     LogErrorMsg("Device property not valid - device {0} - {1}", strName, "Invalid hardware type");
                 }
             }
-            else if ((fRet == true) && (_fVerifyHardwareType == false) && (fRetTemp == false))
+            else if ((fRet == true) && (_fVerifyHardwareType == false) && (fHardwareTypeValid == false))
             {
                 LogWarningMsg("Device property not valid - device {0} - {1}", strName, "Invalid hardware type ignored");
             }
@@ -860,7 +860,7 @@ namespace Dratalix.CS.DaliGwDca
                                 else
                                 {
                                     // broadcast
-                                    byte bBroadcast = 255;
+                                    byte bBroadcast = DaliConst.bALL_EVGS;
                                     ReportProgressForGateway(_worker, EnumCommissionDaliEvgsState.UpdateEvgShortAddressAssignments, bBroadcast);
 
                                     EnumFunctionState eState = this.GatewayFunctions.
@@ -1061,7 +1061,7 @@ namespace Dratalix.CS.DaliGwDca
                                 else
                                 {
                                     // broadcast
-                                    byte bBroadcast = 255;
+                                    byte bBroadcast = DaliConst.bALL_EVGS;
                                     ReportProgressForGateway(_worker, EnumCommissionDaliEvgsState.UpdateEvgGroupAssignments, bBroadcast);
 
                                     EnumFunctionState eState = this.GatewayFunctions.
@@ -1312,13 +1312,13 @@ namespace Dratalix.CS.DaliGwDca
                                             bool isValidEvgNumber = false;
                                             List<IDaliDeviceTypeAndSubInfo> liDaliDeviceTypesAndSubInfos = null;
 
-                                            List<EnumDaliDeviceType> _liDaliDeviceTypes;
-                                            List<SubInformationOfDaliDeviceType> _liSubInfosOfDaliDeviceTypes;
+                                            List<EnumDaliDeviceType> liDaliDeviceTypes;
+                                            List<SubInformationOfDaliDeviceType> liSubInfosOfDaliDeviceTypes;
 
-                                            if (dicDaliDeviceTypesNumberEvgIndex.TryGetValue(nEvgNumber, out _liDaliDeviceTypes) &&
-                                                dicSubInfosOfDaliDeviceTypesWithEvgNumber.TryGetValue(nEvgNumber, out _liSubInfosOfDaliDeviceTypes))
+                                            if (dicDaliDeviceTypesNumberEvgIndex.TryGetValue(nEvgNumber, out liDaliDeviceTypes) &&
+                                                dicSubInfosOfDaliDeviceTypesWithEvgNumber.TryGetValue(nEvgNumber, out liSubInfosOfDaliDeviceTypes))
                                             {
-                                                liDaliDeviceTypesAndSubInfos = DaliRealDevice.CreateListDaliDeviceTypeAndSubInfos(_liDaliDeviceTypes, _liSubInfosOfDaliDeviceTypes);
+                                                liDaliDeviceTypesAndSubInfos = DaliRealDevice.CreateListDaliDeviceTypeAndSubInfos(liDaliDeviceTypes, liSubInfosOfDaliDeviceTypes);
                                                 // check if any combination of device type and subinfo is not valid, the device cannot be mapped to any valid combination of device type and subinfo
                                                 if (liDaliDeviceTypesAndSubInfos != null)
                                                 {
@@ -1457,10 +1457,10 @@ namespace Dratalix.CS.DaliGwDca
             {
                 _devMgmnt.MaxUsedApduLength = _nMaxUsableApduLengthApp;
             }
-            catch (Exception _exc)
+            catch (Exception exc)
             {
                 _devMgmnt.MaxUsedApduLength = _devMgmnt.MaxApduLength;
-                _sError = _exc.Message;
+                _sError = exc.Message;
                 fResult = false;
             }
 
