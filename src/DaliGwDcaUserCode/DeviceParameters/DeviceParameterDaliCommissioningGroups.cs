@@ -47,7 +47,7 @@ namespace Dratalix.CS.DaliGwDca {
 		private List<GroupAssignmentTable> GetGroupAssignments() {
 			List<GroupAssignmentTable> liGroupAssignments = new List<GroupAssignmentTable>();
 			uint nParameterId = this.GetParameterId(DbConst.nPARA_ID_COMMISSIONIG_REALDEVICE_GROUPASSIGNMENT);
-			byte[] baGroupAssignments = this.Parameters.GetParameterValueRaw(256u, nParameterId, null);
+			byte[] baGroupAssignments = this.Parameters.GetParameterValueRaw(DbConst.nSIZEOF_GROUPASSIGNMENT_TABLES, nParameterId, null);
 			if(baGroupAssignments == null) {
 				throw new EtsDatabaseParameterExcpetion(nParameterId);
 			}
