@@ -415,8 +415,8 @@ namespace Dratalix.CS.DaliGwDca {
 				// Handle each element.
 				for(uint nIndexOffset = 0; nIndexOffset < nElementSize; nIndexOffset++) {
 					// Create the DALI device type and add it to the list.
-					SubInformationOfDaliDeviceType eSubInfosOfDaliDevTypes = new SubInformationOfDaliDeviceType(baElement[nIndexOffset]);
-					liSubInfosOfDaliDevTypesForOneElement.Add(eSubInfosOfDaliDevTypes);
+					SubInformationOfDaliDeviceType subInfo = new SubInformationOfDaliDeviceType(baElement[nIndexOffset]);
+					liSubInfosOfDaliDevTypesForOneElement.Add(subInfo);
 				} // for (uint nIndexOffset = 0 ; nIndexOffset < nElementSize ; nIndexOffset++)
 				// Add the list of DALI device types to the list.
 				liDaliRealDevSubInfos.Add(liSubInfosOfDaliDevTypesForOneElement);
@@ -484,8 +484,8 @@ namespace Dratalix.CS.DaliGwDca {
 			int nIndex = 0;
 
 			// Handle each element of the list.
-			foreach(SubInformationOfDaliDeviceType eSubInformationOfDaliDeviceType in _liDaliRealDeviceSubInfos) {
-				byte bValue = eSubInformationOfDaliDeviceType.RawValue;
+			foreach(SubInformationOfDaliDeviceType subInformationOfDaliDeviceType in _liDaliRealDeviceSubInfos) {
+				byte bValue = subInformationOfDaliDeviceType.RawValue;
 
 				// Convert device type to byte and copy to array.
 				baValue[nIndex] = bValue;
