@@ -98,7 +98,7 @@ namespace Dratalix.CS.DaliGwDca {
 		/// <returns>The raw value.</returns>
 		private byte[] GetParameterValueRawOfFoundRealDevicesSubInfos() {
 			uint nParameterId = this.GetParameterId(DbConst.nPARA_ID_COMMISSIONIG_REALDEVICE_SUB_INFOS);
-			byte[] baValue = this.Parameters.GetParameterValueRaw(DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_DEVICE_TYPES, nParameterId, null);
+			byte[] baValue = this.Parameters.GetParameterValueRaw(DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_SUB_INFOS, nParameterId, null);
 			if(baValue == null) {
 				throw new EtsDatabaseParameterExcpetion(nParameterId);
 			}
@@ -392,7 +392,7 @@ namespace Dratalix.CS.DaliGwDca {
 		/// <param name="_baValue">A byte array with the setting for DALI real device sub infos.</param>
 		/// <returns>A list with the DALI real device sub infos.</returns>
 		public static List<List<SubInformationOfDaliDeviceType>> CreateListFromRealDevicesSubInfos(byte[] _baValue) {
-			uint nLength = DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_DEVICE_TYPES;
+			uint nLength = DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_SUB_INFOS;
 			// Check arguments.
 			if(_baValue == null) {
 				throw new ArgumentNullException("Argument is not valid. ['_baValue' must not be 'null']");
@@ -402,7 +402,7 @@ namespace Dratalix.CS.DaliGwDca {
 			}
 
 			List<List<SubInformationOfDaliDeviceType>> liDaliRealDevSubInfos = new List<List<SubInformationOfDaliDeviceType>>();
-			uint nElementSize = DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_DEVICE_TYPE;
+			uint nElementSize = DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_SUB_INFO;
 
 			// Create the group.
 			uint nIndex = 0;
@@ -444,7 +444,7 @@ namespace Dratalix.CS.DaliGwDca {
 			if(_dicSubInfosOfDaliDeviceTypesWithEvgNumber == null) {
 				throw new ArgumentNullException("Argument is not valid. ['_dicSubInfosOfDaliDeviceTypesWithEvgNumber' must not be 'null']");
 			}
-			byte[] baValue = CSHelper.CreateAndInitByteArrayWith0xFF((int)DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_DEVICE_TYPES);
+			byte[] baValue = CSHelper.CreateAndInitByteArrayWith0xFF((int)DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_SUB_INFOS);
 
 			// Handle each key in dictionary.
 			foreach(KeyValuePair<int, List<SubInformationOfDaliDeviceType>> item in _dicSubInfosOfDaliDeviceTypesWithEvgNumber) {
@@ -477,10 +477,10 @@ namespace Dratalix.CS.DaliGwDca {
 			if(_liDaliRealDeviceSubInfos == null) {
 				throw new ArgumentNullException("Argument is not valid. ['_liDaliRealDeviceSubInfos' must not be 'null']");
 			}
-			if(_liDaliRealDeviceSubInfos.Count > (int)DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_DEVICE_TYPE) {
+			if(_liDaliRealDeviceSubInfos.Count > (int)DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_SUB_INFO) {
 				throw new ArgumentOutOfRangeException("Argument is out of range. [" + "Count" + " = " + _liDaliRealDeviceSubInfos.Count + "]");
 			}
-			byte[] baValue = CSHelper.CreateAndInitByteArray((int)DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_DEVICE_TYPE, 255);
+			byte[] baValue = CSHelper.CreateAndInitByteArray((int)DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_SUB_INFO, 255);
 			int nIndex = 0;
 
 			// Handle each element of the list.
