@@ -64,10 +64,10 @@ namespace Dratalix.CS.DaliGwDca {
 			EnumDaliChannelType eDaliChannelType = EnumDaliChannelType.DaliGroup;
 			uint nParameterId = this.GetParameterId(DbConst.nMODULE_PARA_ID_CHANNEL_TYPE);
 			// Check value.
-			uint? eDaliChannelType_ = this.Parameters.GetParameterValueRestriction(nParameterId, this.m_moduleInstance);
+			uint? nnDaliChannelType = this.Parameters.GetParameterValueRestriction(nParameterId, this.m_moduleInstance);
 
-			if(eDaliChannelType_ != null) {
-				eDaliChannelType = eDaliChannelType_.Value.ToEnumDaliChannelType();
+			if(nnDaliChannelType != null) {
+				eDaliChannelType = nnDaliChannelType.Value.ToEnumDaliChannelType();
 			}
 			else {
 				throw new EtsDatabaseParameterExcpetion(nParameterId, this.m_moduleInstance);
