@@ -165,12 +165,12 @@ namespace Dratalix.CS.DaliGwDca
                 throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", "_devMgmnt"));
             }
 
-            byte bPropertyIdObjectType = CSPropertyAccess.bPID_OBJECT_NAME;
+            byte bPropertyIdObjectName = CSPropertyAccess.bPID_OBJECT_NAME;
             PropType ePropType = PropType.PDT_UNSIGNED_CHAR;
             UInt16 wStartElement = 1;
             UInt16 wCount = 13;
 
-            return ReadProperty(_devMgmnt, _bObjectIndex, bPropertyIdObjectType,
+            return ReadProperty(_devMgmnt, _bObjectIndex, bPropertyIdObjectName,
                                 ePropType, wStartElement, wCount).ConvertByteArrayWithAsciiDataToString(false);
         }
     }
