@@ -90,9 +90,7 @@ namespace Dratalix.CS.DaliGwDca.Controls.StateControls
         }
         private Viewbox GetViewboxFromImageResources(string _sImageResourceKey)
         {
-            object imageResource = FindResource(m_element, _sImageResourceKey);
-            Viewbox image = imageResource as Viewbox;
-            return image;
+            return FindResource(m_element, _sImageResourceKey) as Viewbox;
         }
 
         private void InitModel()
@@ -123,14 +121,12 @@ namespace Dratalix.CS.DaliGwDca.Controls.StateControls
 
         private Viewbox SetImageErrorStateToNoError()
         {
-            Viewbox img = GetViewboxFromImageResources("ImgOK");
-            return img;
+            return GetViewboxFromImageResources("ImgOK");
         }
 
         private Viewbox SetImageErrorStateToError()
         {
-            Viewbox img = GetViewboxFromImageResources("ImgWarningRed");
-            return img;
+            return GetViewboxFromImageResources("ImgWarningRed");
         }
 
         private void UpdateStateImageAndText(EnumErrorState _eErrorState, Exception _ex = null)
