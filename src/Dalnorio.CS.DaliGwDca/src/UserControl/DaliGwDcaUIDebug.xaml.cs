@@ -211,7 +211,7 @@ namespace Dratalix.CS.DaliGwDca
 
         private void FireEventDebugControlBtnCloseClick(RoutedEventArgs _eventArgs)
         {
-            DebugControlBtnCloseClick?.Invoke(this, _eventArgs as RoutedEventArgs);
+            DebugControlBtnCloseClick?.Invoke(this, _eventArgs);
         }
 
         private void OnDebugControlBtnClose_Click(object sender, RoutedEventArgs e)
