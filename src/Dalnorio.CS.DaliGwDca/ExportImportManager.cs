@@ -575,32 +575,32 @@ namespace Dratalix.CS.DaliGwDca
 
             return sResetParas;
         }
-        private static int ResetToDefaultParameterValue(IParameterInstanceRef pir, bool _fForceReset, int nCountResettedParameters)
+        private static int ResetToDefaultParameterValue(IParameterInstanceRef _pir, bool _fForceReset, int _nCountResettedParameters)
         {
-            if (pir.ParameterRef.Parameter.ParameterType is IParameterTypeColor)
+            if (_pir.ParameterRef.Parameter.ParameterType is IParameterTypeColor)
             {
-                ParameterEntryColor parameterEntryDatabaseValue = new ParameterEntryColor(pir.ParameterRef.Id, pir.Value);
+                ParameterEntryColor parameterEntryDatabaseValue = new ParameterEntryColor(_pir.ParameterRef.Id, _pir.Value);
                 
                 ColorConverter colconv = new ColorConverter();
-                Color color = (Color)colconv.ConvertFromString(pir.ParameterRef.Value as string);
-                ParameterEntryColor parameterEntryDefaultValue = new ParameterEntryColor(pir.ParameterRef.Id, color);
+                Color color = (Color)colconv.ConvertFromString(_pir.ParameterRef.Value as string);
+                ParameterEntryColor parameterEntryDefaultValue = new ParameterEntryColor(_pir.ParameterRef.Id, color);
 
                 if (_fForceReset || (parameterEntryDatabaseValue.Value != parameterEntryDefaultValue.Value))
                 {
-                    pir.Value = parameterEntryDefaultValue.DatabaseValue;
-                    nCountResettedParameters++;
+                    _pir.Value = parameterEntryDefaultValue.DatabaseValue;
+                    _nCountResettedParameters++;
                 }
             }
             else
             {
                 // Force reset and/or parameter is not the same as the default value
-                if (_fForceReset || (pir.Value != pir.ParameterRef.DefaultValue))
+                if (_fForceReset || (_pir.Value != _pir.ParameterRef.DefaultValue))
                 {
-                    pir.Value = pir.ParameterRef.DefaultValue;
-                    nCountResettedParameters++;
+                    _pir.Value = _pir.ParameterRef.DefaultValue;
+                    _nCountResettedParameters++;
                 }
             }
-            return nCountResettedParameters;
+            return _nCountResettedParameters;
         }
         #endregion
 
