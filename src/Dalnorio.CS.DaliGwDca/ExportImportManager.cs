@@ -358,10 +358,10 @@ namespace Dratalix.CS.DaliGwDca
                     pb.ParameterBlockId = modI.Id;
                     data.DataBlock.ParameterBlock.ParameterBlocks.Add(pb);
 
-                    foreach (IParameterInstanceRef ee in modI.ParameterInstanceRefs)
+                    foreach (IParameterInstanceRef pir in modI.ParameterInstanceRefs)
                     {
                         // ..entries in the device's ParameterBlock below this individual ParameterBlock.
-                        ProcessParameterForExport(ee, ref pb, ref liDebugMessages);
+                        ProcessParameterForExport(pir, ref pb, ref liDebugMessages);
                     }                    
                 }
             }
@@ -628,9 +628,9 @@ namespace Dratalix.CS.DaliGwDca
         private void LogDebugMsgList(List<string> _liMessages)
         {
             // Must only be used to trace errors. Otherwise there may be too much entries in the logfile.
-            foreach (string sx in _liMessages)
+            foreach (string sMessage in _liMessages)
             {
-                LogDebugMsg(sx);
+                LogDebugMsg(sMessage);
             }
 
             // NOTE: LogDebugMsg() and thus ShowDebugMsg() prints the debug msg to the output window
