@@ -469,20 +469,20 @@ namespace Dratalix.CS.DaliGwDca
         {
             ModuleInstanceInfo MII = new ModuleInstanceInfo();
 
-            string sTemp        = string.Empty;
+            string sAppInfo     = string.Empty;
             string[] asSections  = _sID.Split('_');
             MII.sProjectInfo    = asSections.ElementAt(0);
             MII.sDeviceInfo     = asSections.ElementAt(1);
             MII.sManufacturer   = asSections.ElementAt(2);
-            sTemp               = asSections.ElementAt(3);
+            sAppInfo            = asSections.ElementAt(3);
             MII.sModuleDef      = asSections.ElementAt(4);
             MII.sModule         = asSections.ElementAt(5);
             MII.sModuleInstance = asSections.ElementAt(6);
 
-            string[] sAppInfo = sTemp.Split('-');
-            MII.sApplicationNumber = sAppInfo.ElementAt(1);
-            MII.sApplicationVersion = sAppInfo.ElementAt(2);
-            MII.sApplicationFingerprint = sAppInfo.ElementAt(3);
+            string[] asAppInfo = sAppInfo.Split('-');
+            MII.sApplicationNumber = asAppInfo.ElementAt(1);
+            MII.sApplicationVersion = asAppInfo.ElementAt(2);
+            MII.sApplicationFingerprint = asAppInfo.ElementAt(3);
 
             return MII;
         }
