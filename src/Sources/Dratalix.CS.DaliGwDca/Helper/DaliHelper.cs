@@ -27,7 +27,7 @@ namespace Dratalix.CS.DaliGwDca
 
 		public static double CalcLightOutputFromArcPowerLevel(byte _bArcPowerLevel)
 		{
-			if (_bArcPowerLevel > 254)
+			if (_bArcPowerLevel > DaliConst.bARC_POWER_LEVEL_MAX)
 				throw new ArgumentOutOfRangeException(string.Format("Argument is out of range. [{0} = {1}]", "_bArcPowerLevel", _bArcPowerLevel.ToString()));
 
 			double dResult = 0.0;
@@ -230,7 +230,7 @@ namespace Dratalix.CS.DaliGwDca
 		public static bool IsValidShortAddress(byte? _bShortAddress)
 		{
 			bool fResult = false;
-			if (_bShortAddress.HasValue && _bShortAddress.Value >= 1 && _bShortAddress.Value <= 64)
+			if (_bShortAddress.HasValue && _bShortAddress.Value >= DaliConst.bETS_SHORT_ADDRESS_MIN && _bShortAddress.Value <= DaliConst.bETS_SHORT_ADDRESS_MAX)
 			{
 				fResult = true;
 			}
