@@ -470,7 +470,7 @@ namespace Dratalix.CS.DaliGwDca
 					eResult = EnumDaliGroupType.BrightnessAndXyCoordinates;
 					break;
 				default:
-					throw new InvalidEnumArgumentException("_bGroupType", (int)_bGroupType, typeof(EnumDaliGroupType));
+					throw new InvalidEnumArgumentException("_bGroupType", _bGroupType, typeof(EnumDaliGroupType));
 			}
 
 			return eResult;
@@ -517,7 +517,7 @@ namespace Dratalix.CS.DaliGwDca
 				case 254: eResult = EnumDaliDeviceType.Universal; break;
 				case 255: eResult = EnumDaliDeviceType.Unused; break;
 				default:
-					throw new InvalidEnumArgumentException("_bDeviceType", (int)_bDeviceType, typeof(EnumDaliDeviceType));
+					throw new InvalidEnumArgumentException("_bDeviceType", _bDeviceType, typeof(EnumDaliDeviceType));
 			}
 
 			return eResult;
