@@ -261,12 +261,12 @@ namespace Dratalix.CS.DaliGwDca
 
 			int nItem = 0;
 			bool fIsEqual = false;
-			foreach (IDaliDeviceTypeAndSubInfo daliDeviceTypeAndSubInto_1 in _liDaliDeviceTypeAndSubInfos_1)
+			foreach (IDaliDeviceTypeAndSubInfo daliDeviceTypeAndSubInfo_1 in _liDaliDeviceTypeAndSubInfos_1)
 			{
-				IDaliDeviceTypeAndSubInfo daliDeviceTypeAndSubInto_2 = _liDaliDeviceTypeAndSubInfos_2.ElementAt(nItem);
+				IDaliDeviceTypeAndSubInfo daliDeviceTypeAndSubInfo_2 = _liDaliDeviceTypeAndSubInfos_2.ElementAt(nItem);
 
-				if ((daliDeviceTypeAndSubInto_1.DaliDeviceType == daliDeviceTypeAndSubInto_2.DaliDeviceType) &&
-						(daliDeviceTypeAndSubInto_1.SubInfo.RawValue == daliDeviceTypeAndSubInto_2.SubInfo.RawValue))
+				if ((daliDeviceTypeAndSubInfo_1.DaliDeviceType == daliDeviceTypeAndSubInfo_2.DaliDeviceType) &&
+						(daliDeviceTypeAndSubInfo_1.SubInfo.RawValue == daliDeviceTypeAndSubInfo_2.SubInfo.RawValue))
 				{
 					fIsEqual = true;
 				}
