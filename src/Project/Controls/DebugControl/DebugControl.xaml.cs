@@ -211,7 +211,7 @@ namespace Dratalix.CS.DaliGwDca.Controls
       TextBox tbSender = sender as TextBox;
 
       // save reference to actual focused element
-      IInputElement fOld = FocusManager.GetFocusedElement(this);
+      IInputElement oldFocusedElement = FocusManager.GetFocusedElement(this);
 
       // set focus to textbox containing messages
       tbSender.Focus();
@@ -221,7 +221,7 @@ namespace Dratalix.CS.DaliGwDca.Controls
       tbSender.ScrollToEnd();
 
       // set focus to old element
-      FocusManager.SetFocusedElement(this, fOld);
+      FocusManager.SetFocusedElement(this, oldFocusedElement);
     }
 
     private void OnCbAutoScrollEnabled_Checked(object sender, RoutedEventArgs e)
