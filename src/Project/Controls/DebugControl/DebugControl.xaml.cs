@@ -760,7 +760,7 @@ namespace Dratalix.CS.DaliGwDca.Controls
     private string GetDeviceStateString(EnumDeviceState _eDeviceState)
     {
       string sDeviceState = _eDeviceState.ToString();
-      byte byDeviceState = (byte)(UInt16)_eDeviceState;
+      byte byDeviceState = (byte)_eDeviceState;
 
       string sReturnValue = string.Format("{0} ({1:D2})", sDeviceState, byDeviceState);
 
