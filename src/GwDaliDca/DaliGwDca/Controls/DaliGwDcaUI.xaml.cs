@@ -916,9 +916,9 @@ namespace Dratalix.CS.DaliGwDca
         {
         }
 
-        private void LogInfoMsg(string _sFormat, params object[] obj)
+        private void LogInfoMsg(string _sFormat, params object[] _obj)
         {
-            m_log.Info(_sFormat, obj);
+            m_log.Info(_sFormat, _obj);
         }
 
         public void ShowDebugControls(bool _fIsVisible)
