@@ -191,37 +191,37 @@ namespace Dratalix.CS.DaliGwDca.Views
         {
             m_cmTviDevices = FindResource("cmTviVirtualDevices") as ContextMenu;
 
-            foreach (object _o in m_cmTviDevices.Items)
+            foreach (object oItem in m_cmTviDevices.Items)
             {
-                MenuItem _cmi = _o as MenuItem;
+                MenuItem cmi = oItem as MenuItem;
 
-                if (_cmi == null)
+                if (cmi == null)
                 {
                     continue;
                 }
 
-                if ("cmiItemEdit".Equals(_cmi.Name))
+                if ("cmiItemEdit".Equals(cmi.Name))
                 {
-                    m_cmiItemEdit = _cmi;
+                    m_cmiItemEdit = cmi;
                     m_cmiItemEdit.Click += OnMenuItemEdit_Click;
                 }
-                else if ("cmiItemDeAssign".Equals(_cmi.Name))
+                else if ("cmiItemDeAssign".Equals(cmi.Name))
                 {
-                    m_cmiItemDeAssign = _cmi;
+                    m_cmiItemDeAssign = cmi;
                 }
-                else if ("cmiItemDelete".Equals(_cmi.Name))
+                else if ("cmiItemDelete".Equals(cmi.Name))
                 {
-                    m_cmiItemDelete = _cmi;
+                    m_cmiItemDelete = cmi;
                     m_cmiItemDelete.Click += OnMenuItemDelete_Click;
                 }
-                else if ("cmiItemDeleteAllNotAssignedRealDeviceContainers".Equals(_cmi.Name))
+                else if ("cmiItemDeleteAllNotAssignedRealDeviceContainers".Equals(cmi.Name))
                 {
-                    m_cmiItemDeleteAllNotAssignedRealDeviceContainers = _cmi;
+                    m_cmiItemDeleteAllNotAssignedRealDeviceContainers = cmi;
                     m_cmiItemDeleteAllNotAssignedRealDeviceContainers.Click += OnMenuItemDeleteAllNotAssignedRealDeviceContainers_Click;
                 }
-                else if ("cmiItemSetShortAddress".Equals(_cmi.Name))
+                else if ("cmiItemSetShortAddress".Equals(cmi.Name))
                 {
-                    m_cmiItemShortAddress = _cmi;
+                    m_cmiItemShortAddress = cmi;
                     m_cmiItemShortAddress.Click += OnMenuItemShortAddress_Click;
                 }
                 else
@@ -615,13 +615,13 @@ namespace Dratalix.CS.DaliGwDca.Views
 
             if(IsTreeViewItemTypeOfDaliBaseDevice(_tvi))
             {
-                IDaliBaseDevice _device = ((_tvi.Tag as TreeElementTag)?.Device);
+                IDaliBaseDevice device = ((_tvi.Tag as TreeElementTag)?.Device);
 
-                if (_device != null)
+                if (device != null)
                 {
-                    if (m_daliVirtualDeviceManager.IsMatchDaliDevice(_device, _fnIsSelected, _enState, _enCommissioningState))
+                    if (m_daliVirtualDeviceManager.IsMatchDaliDevice(device, _fnIsSelected, _enState, _enCommissioningState))
                     {
-                        _liDaliBaseDevices.Add(_device);
+                        _liDaliBaseDevices.Add(device);
                         ++nFound;
                     }
                 }
@@ -702,11 +702,11 @@ namespace Dratalix.CS.DaliGwDca.Views
 
         private TreeListViewItem GetTreeViewItemFromDevice(ItemCollection _items, IDaliVirtualDevice _virtualDevice)
         {
-            TreeListViewItem _tviFound = null;
+            TreeListViewItem tviFound = null;
 
-            foreach (TreeListViewItem _tvi in _items)
+            foreach (TreeListViewItem tvi in _items)
             {
-                TreeElementTag tag = _tvi.Tag as TreeElementTag;
+                TreeElementTag tag = tvi.Tag as TreeElementTag;
 
                 if (tag != null)
                 {
@@ -714,20 +714,20 @@ namespace Dratalix.CS.DaliGwDca.Views
                     {
                         if (tag.Device.ID == _virtualDevice.ID)
                         {
-                            return _tvi;
+                            return tvi;
                         }
                     }
                 }
 
-                _tviFound = GetTreeViewItemFromDevice(_tvi.Items, _virtualDevice);
+                tviFound = GetTreeViewItemFromDevice(tvi.Items, _virtualDevice);
 
-                if (_tviFound != null)
+                if (tviFound != null)
                 {
                     break;
                 }
             }
 
-            return _tviFound;
+            return tviFound;
         }
 
         private bool GetIsSelectedFromCorrespondigDevice(TreeListViewItem _tvi)
@@ -801,22 +801,22 @@ namespace Dratalix.CS.DaliGwDca.Views
             // Search up the visual tree to find the first parent item that
             // is a TreeViewItem.
 
-            DependencyObject _do = _sender;
+            DependencyObject dependencyObject = _sender;
 
-            while (_do != null)
+            while (dependencyObject != null)
             {
-                if (_do is TreeViewItem)
+                if (dependencyObject is TreeViewItem)
                 {
                     break;
                 }
 
-                _do = VisualTreeHelper.GetParent(_do);
+                dependencyObject = VisualTreeHelper.GetParent(dependencyObject);
             }
 
             // Return the TreeViewItem that was found (or null, if none of 
             // sender's ancestors is a TreeViewItem).
             
-            return (_do as TreeListViewItem);
+            return (dependencyObject as TreeListViewItem);
         }
 
         private static bool IsTreeViewItemTypeOfDaliBaseDevice(TreeListViewItem _tvi)
@@ -835,11 +835,11 @@ namespace Dratalix.CS.DaliGwDca.Views
         {
             bool fIsTreeViewItemTypeOfDaliGroup = false;
 
-            IDaliBaseDevice _device = GetDeviceFromTreeViewItem(_tvi);
+            IDaliBaseDevice device = GetDeviceFromTreeViewItem(_tvi);
 
-            if (_device != null)
+            if (device != null)
             {
-                fIsTreeViewItemTypeOfDaliGroup = (_device is IDaliGroup);
+                fIsTreeViewItemTypeOfDaliGroup = (device is IDaliGroup);
             }
 
             return fIsTreeViewItemTypeOfDaliGroup;
@@ -859,11 +859,11 @@ namespace Dratalix.CS.DaliGwDca.Views
         {
             bool fIsTreeViewItemTypeOfDaliRealDeviceContainer = false;
 
-            IDaliBaseDevice _device = GetDeviceFromTreeViewItem(_tvi);
+            IDaliBaseDevice device = GetDeviceFromTreeViewItem(_tvi);
 
-            if (_device != null)
+            if (device != null)
             {
-                fIsTreeViewItemTypeOfDaliRealDeviceContainer = (_device is IDaliRealDeviceContainer);
+                fIsTreeViewItemTypeOfDaliRealDeviceContainer = (device is IDaliRealDeviceContainer);
             }
 
             return fIsTreeViewItemTypeOfDaliRealDeviceContainer;
@@ -873,11 +873,11 @@ namespace Dratalix.CS.DaliGwDca.Views
         {
             bool fIsTreeViewItemTypeOfDaliSingleDevice = false;
 
-            IDaliBaseDevice _device = GetDeviceFromTreeViewItem(_tvi);
+            IDaliBaseDevice device = GetDeviceFromTreeViewItem(_tvi);
 
-            if (_device != null)
+            if (device != null)
             {
-                fIsTreeViewItemTypeOfDaliSingleDevice = (_device is IDaliSingleDevice);
+                fIsTreeViewItemTypeOfDaliSingleDevice = (device is IDaliSingleDevice);
             }
 
             return fIsTreeViewItemTypeOfDaliSingleDevice;
@@ -1057,11 +1057,11 @@ namespace Dratalix.CS.DaliGwDca.Views
 
         private void DoReadAllItems(TreeListView _tvVirtualDevices)
         {
-            bool _fResetFlagIsSelected = false;
+            bool fResetFlagIsSelected = false;
 
-            DoReadGroups(_tvVirtualDevices, _fResetFlagIsSelected);
-            DoReadSingleDevices(_tvVirtualDevices, _fResetFlagIsSelected);
-            DoReadSensors(_tvVirtualDevices, _fResetFlagIsSelected);
+            DoReadGroups(_tvVirtualDevices, fResetFlagIsSelected);
+            DoReadSingleDevices(_tvVirtualDevices, fResetFlagIsSelected);
+            DoReadSensors(_tvVirtualDevices, fResetFlagIsSelected);
         }
 
         //##################################################################
@@ -1168,9 +1168,9 @@ namespace Dratalix.CS.DaliGwDca.Views
 
             if(_virtualDevice is IDaliRealDeviceContainer)
             {
-                IDaliRealDeviceContainer _realDeviceContainier = _virtualDevice as IDaliRealDeviceContainer;
+                IDaliRealDeviceContainer realDeviceContainer = _virtualDevice as IDaliRealDeviceContainer;
 
-                strDisplayName = CreateDisplayNameForContainer(_realDeviceContainier);
+                strDisplayName = CreateDisplayNameForContainer(realDeviceContainer);
             }
 
             return strDisplayName;
@@ -1201,9 +1201,9 @@ namespace Dratalix.CS.DaliGwDca.Views
         {
             string strGroupTypeToolTip = String.Empty;
 
-            EnumDaliGroupType _type = _daliGroup.GroupType;
+            EnumDaliGroupType eGroupType = _daliGroup.GroupType;
 
-            switch (_type)
+            switch (eGroupType)
             {
                 case EnumDaliGroupType.Brightness:
                     strGroupTypeToolTip = Properties.Resources.sToolTipGroupTypeBrightness;
@@ -1221,7 +1221,7 @@ namespace Dratalix.CS.DaliGwDca.Views
                     strGroupTypeToolTip = Properties.Resources.sToolTipGroupTypeBrightnessAndXyCoordinates;
                     break;
                 default:
-                    throw new InvalidEnumArgumentException("eDaliGroupType", (int)_type, typeof(EnumDaliGroupType));
+                    throw new InvalidEnumArgumentException("eDaliGroupType", (int)eGroupType, typeof(EnumDaliGroupType));
             }
 
             return strGroupTypeToolTip;
@@ -1500,17 +1500,17 @@ namespace Dratalix.CS.DaliGwDca.Views
             {
                 if (e.OldValue != null)
                 {
-                    if (e.OldValue is TreeListViewItem _tvi)
+                    if (e.OldValue is TreeListViewItem tvi)
                     {
-                        SetIsSelectedOfCorrespondigDevice(_tvi);
+                        SetIsSelectedOfCorrespondigDevice(tvi);
                     }
                 }
 
                 if (e.NewValue != null)
                 {
-                    if (e.NewValue is TreeListViewItem _tvi)
+                    if (e.NewValue is TreeListViewItem tvi)
                     {
-                        SetIsSelectedOfCorrespondigDevice(_tvi);
+                        SetIsSelectedOfCorrespondigDevice(tvi);
                     }
                 }
             }
@@ -1520,9 +1520,9 @@ namespace Dratalix.CS.DaliGwDca.Views
         {
             if (sender is TreeListView)
             {
-                if (e.NewValue is TreeListViewItem _tvi)
+                if (e.NewValue is TreeListViewItem tvi)
                 {
-                    FireEventSelectedTreeViewItemChanged(_tvi);
+                    FireEventSelectedTreeViewItemChanged(tvi);
                 }
             }
         }
@@ -1603,11 +1603,11 @@ namespace Dratalix.CS.DaliGwDca.Views
 
             if (fIsDaliRealDeviceContainer)
             {
-                IDaliBaseDevice _tmpDevice = GetDeviceFromTreeViewItem(tvi);
+                IDaliBaseDevice device = GetDeviceFromTreeViewItem(tvi);
 
-                if (_tmpDevice is IDaliRealDeviceContainer)
+                if (device is IDaliRealDeviceContainer)
                 {
-                    fIsDaliRealDeviceContainerAndNotAssigned = ((_tmpDevice as IDaliRealDeviceContainer).IsAssigned == false);
+                    fIsDaliRealDeviceContainerAndNotAssigned = ((device as IDaliRealDeviceContainer).IsAssigned == false);
                 }
             }
 
@@ -1653,11 +1653,11 @@ namespace Dratalix.CS.DaliGwDca.Views
 
             if (fIsDaliGroup)
             {
-                IDaliBaseDevice _device = GetDeviceFromTreeViewItem(_tvi);
+                IDaliBaseDevice device = GetDeviceFromTreeViewItem(_tvi);
 
-                if (_device is IDaliGroup)
+                if (device is IDaliGroup)
                 {
-                    fHasNotAssignedRealDeviceContainer = (_device as IDaliGroup).HasNotAssignedRealDeviceContainer;
+                    fHasNotAssignedRealDeviceContainer = (device as IDaliGroup).HasNotAssignedRealDeviceContainer;
                 }
             }
             else if(fIsDaliGroups)
