@@ -427,11 +427,11 @@ namespace Dratalix.CS.DaliGwDca.Views
                 {
                     String sNewNodeText = oCustomTreeViewItemObject.NodeText;
 
-                    String x = m_daliVirtualDeviceManager.RenameDaliVirtualDevice(device, sNewNodeText);
+                    String sNewName = m_daliVirtualDeviceManager.RenameDaliVirtualDevice(device, sNewNodeText);
 
-                    if(x != sNewNodeText)
+                    if(sNewName != sNewNodeText)
                     {
-                        oCustomTreeViewItemObject.NodeText = x;
+                        oCustomTreeViewItemObject.NodeText = sNewName;
                     }
                 }
             }
@@ -918,11 +918,11 @@ namespace Dratalix.CS.DaliGwDca.Views
             {
                 if (tag.TreeElementType == EnumTreeElementType.tetFolder)
                 {
-                    IComparableCustomTreeViewItemObject oIcctvio = _tvi.Header as IComparableCustomTreeViewItemObject;
+                    IComparableCustomTreeViewItemObject oItem = _tvi.Header as IComparableCustomTreeViewItemObject;
 
-                    if (oIcctvio != null)
+                    if (oItem != null)
                     {
-                        if (oIcctvio.NodeText == _sFolderName)
+                        if (oItem.NodeText == _sFolderName)
                         {
                             fIsFolder = true;
                         }
@@ -1446,9 +1446,9 @@ namespace Dratalix.CS.DaliGwDca.Views
                 return;
             }
 
-            foreach (object tmp in _grid.Children)
+            foreach (object oChild in _grid.Children)
             {
-                UIElement uiElem = tmp as UIElement;
+                UIElement uiElem = oChild as UIElement;
 
                 if (!uiElem.GetType().Equals(typeof(CheckBox)) || !uiElem.GetType().Equals(typeof(Image)))
                 {
