@@ -349,13 +349,13 @@ namespace Dratalix.CS.DaliGwDca.Views
 
             tviDevice.Tag = oTag;
 
-            bool fOptionalViewboxDoRotate = false;
+            bool fNodeImageDoBlink = false;
             bool fDoRotate = false;
             Viewbox viewbox = HelperViews.GetViewboxFromDeviceStates(this, _virtualDevice.State, _virtualDevice.CommissioningState, out fDoRotate);
             bool fIsEditableNodeText = true;
-            string sOptionalNodeText = String.Empty;
+            string sOptionalNumber = String.Empty;
 
-            var oItem = CreateCustomTreeViewItemObject(image, CreateDisplayName(_virtualDevice), fIsEditableNodeText, _sOptionalNodeText: null, _fNodeImageDoBlink: fOptionalViewboxDoRotate, sShortAddressAsString, strDisplayType, strDisplayTypeToolTip, viewbox, fDoRotate, sOptionalNodeText, comparableObject, _virtualDevice);
+            var oItem = CreateCustomTreeViewItemObject(image, CreateDisplayName(_virtualDevice), fIsEditableNodeText, _sOptionalNodeText: null, _fNodeImageDoBlink: fNodeImageDoBlink, sShortAddressAsString, strDisplayType, strDisplayTypeToolTip, viewbox, fDoRotate, sOptionalNumber, comparableObject, _virtualDevice);
             oItem.PropertyChanged += OnCustomTreeViewItemObject_PropertyChanged;
 
             tviDevice.Header = oItem;
@@ -1317,10 +1317,10 @@ namespace Dratalix.CS.DaliGwDca.Views
             EnumDaliDeviceState deviceState = daliBaseDevice?.State ?? EnumDaliDeviceState.Unknown;
             EnumDaliDeviceCommissioningState deviceCommissioningState = daliBaseDevice?.CommissioningState ?? EnumDaliDeviceCommissioningState.Standby;
 
-            bool fScale = false;
-            Viewbox vb = HelperViews.GetViewboxFromDeviceStates(this, deviceState, deviceCommissioningState, out fScale);
+            bool fDoRotate = false;
+            Viewbox vb = HelperViews.GetViewboxFromDeviceStates(this, deviceState, deviceCommissioningState, out fDoRotate);
                 
-            ChangeStateImageOfTreeViewItem(_tvi, vb, fScale);
+            ChangeStateImageOfTreeViewItem(_tvi, vb, fDoRotate);
         }
 
         private void ChangeStateImageOfTreeViewItem(TreeListViewItem _tvi, Viewbox _vbNewState, bool _fDoRotate = false)
