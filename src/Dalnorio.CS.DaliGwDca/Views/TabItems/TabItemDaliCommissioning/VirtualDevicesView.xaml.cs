@@ -340,7 +340,7 @@ namespace Dratalix.CS.DaliGwDca.Views
                 strDisplayType = CreateDisplayDeviceType(device);
                 strDisplayTypeToolTip = CreateDisplayDeviceTypeToolTip(device);
                 image = HelperViews.GetImageForDaliSingleDevice(device);
-                comparableObject = new ComparableDaliSingleDevice(_virtualDevice as IDaliSingleDevice);
+                comparableObject = new ComparableDaliSingleDevice(device);
 
                 tviDevice.AllowDrop = true;
                 tviDevice.Drop += OnTviDevice_Drop;
