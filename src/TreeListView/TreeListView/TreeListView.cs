@@ -128,17 +128,17 @@ namespace Dratalix.CS.Controls
         /// <returns></returns>
         private bool ActivateEditModeOfFirstSelectedItem()
         {
-            bool bResult = false;
+            bool fResult = false;
             if (SelectedTreeViewItems.Count == 1)
             {
-                MultiSelectCheckableTreeViewItem o = SelectedTreeViewItems.ElementAt(0);
-                if (o != null)
+                MultiSelectCheckableTreeViewItem tvi = SelectedTreeViewItems.ElementAt(0);
+                if (tvi != null)
                 {
-                    (o.Header as ICustomTreeViewItemObject).IsEditModeActiveNodeText = true;
-                    bResult = true;
+                    (tvi.Header as ICustomTreeViewItemObject).IsEditModeActiveNodeText = true;
+                    fResult = true;
                 }
             }
-            return bResult;
+            return fResult;
         }
 
         private static bool IsF2Key(Key _key)
