@@ -174,15 +174,15 @@ namespace Dratalix.CS.Controls
                 return;
             }
 
-            double fCutoff = _treeListView.Padding.Left + _treeListView.Padding.Right;
-            double fCutoffScroll = _treeListView.ScrollViewer.Padding.Left + _treeListView.ScrollViewer.Padding.Right;
+            double dCutoff = _treeListView.Padding.Left + _treeListView.Padding.Right;
+            double dCutoffScroll = _treeListView.ScrollViewer.Padding.Left + _treeListView.ScrollViewer.Padding.Right;
 
-            double fAvailable = _treeListView.ActualWidth - fCutoff - fCutoffScroll;
+            double dAvailable = _treeListView.ActualWidth - dCutoff - dCutoffScroll;
 
             if (IsVerticalScrollBarVisible(_treeListView))
             {
-                double fWidth = GetVerticalScrollBarWidth(_treeListView.ScrollViewer);
-                fAvailable -= fWidth;
+                double dWidth = GetVerticalScrollBarWidth(_treeListView.ScrollViewer);
+                dAvailable -= dWidth;
             }
 
             // ignore the column to resize
@@ -191,19 +191,19 @@ namespace Dratalix.CS.Controls
             {
                 if (i != nIndexOfColumnToResize)
                 {
-                    GridViewColumn Column = _treeListView.Columns[i];
+                    GridViewColumn column = _treeListView.Columns[i];
 
-                    fAvailable -= Column.ActualWidth;
+                    dAvailable -= column.ActualWidth;
 
-                    if (fAvailable < _treeListView.MinWidth)
+                    if (dAvailable < _treeListView.MinWidth)
                     {
-                        fAvailable = _treeListView.MinWidth;
+                        dAvailable = _treeListView.MinWidth;
                         break;
                     }
                 }
             }
 
-            _treeListView.Columns[nIndexOfColumnToResize].Width = fAvailable;
+            _treeListView.Columns[nIndexOfColumnToResize].Width = dAvailable;
         }
 
         /// <summary>
@@ -255,13 +255,13 @@ namespace Dratalix.CS.Controls
         /// <returns></returns>
         private static double GetVerticalScrollBarWidth(ScrollViewer _scrollViewer)
         {
-            double fWidth = SystemParameters.VerticalScrollBarWidth;
+            double dWidth = SystemParameters.VerticalScrollBarWidth;
             ScrollBar scrollBar = _scrollViewer.Template.FindName("PART_VerticalScrollBar", _scrollViewer) as ScrollBar;
             if (scrollBar != null)
             {
-                fWidth = scrollBar.ActualWidth;
+                dWidth = scrollBar.ActualWidth;
             }
-            return fWidth;
+            return dWidth;
         }
 
         /// <summary>
