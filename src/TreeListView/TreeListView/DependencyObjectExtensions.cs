@@ -11,8 +11,7 @@ namespace Dratalix.CS.Controls
             var nCount = VisualTreeHelper.GetChildrenCount(_parent);
             for (int nIndex = 0; nIndex < nCount; nIndex++)
             {
-                var d = VisualTreeHelper.GetChild(_parent, nIndex);
-                yield return d;
+                yield return VisualTreeHelper.GetChild(_parent, nIndex);
             } 
         }
 
