@@ -140,16 +140,16 @@ namespace Dratalix.CS.DaliGwDca
             nRgbwColour = (UInt32)B;
 
             // Byte2
-            UInt32 tmp = ((UInt32)G << nBIT_OFFSET_GREEN);
-            nRgbwColour = nRgbwColour | tmp;
+            UInt32 nShiftedColour = ((UInt32)G << nBIT_OFFSET_GREEN);
+            nRgbwColour = nRgbwColour | nShiftedColour;
 
             // Byte3
-            tmp = ((UInt32)R << nBIT_OFFSET_RED);
-            nRgbwColour = nRgbwColour | tmp;
+            nShiftedColour = ((UInt32)R << nBIT_OFFSET_RED);
+            nRgbwColour = nRgbwColour | nShiftedColour;
 
             // MSB Byte4
-            tmp = ((UInt32)W << nBIT_OFFSET_WHITE);
-            nRgbwColour = nRgbwColour | tmp;
+            nShiftedColour = ((UInt32)W << nBIT_OFFSET_WHITE);
+            nRgbwColour = nRgbwColour | nShiftedColour;
 
             return nRgbwColour;
         }
