@@ -137,7 +137,7 @@ namespace Dratalix.CS.DaliGwDca
             UInt32 nRgbwColour = 0;
 
             // LSB Byte1
-            nRgbwColour = (UInt32)B;
+            nRgbwColour = B;
 
             // Byte2
             UInt32 nShiftedColour = ((UInt32)G << nBIT_OFFSET_GREEN);
