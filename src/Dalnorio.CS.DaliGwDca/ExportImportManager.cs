@@ -358,10 +358,10 @@ namespace Dratalix.CS.DaliGwDca
                     pb.ParameterBlockId = modI.Id;
                     data.DataBlock.ParameterBlock.ParameterBlocks.Add(pb);
 
-                    foreach (IParameterInstanceRef ee in modI.ParameterInstanceRefs)
+                    foreach (IParameterInstanceRef pir in modI.ParameterInstanceRefs)
                     {
                         // ..entries in the device's ParameterBlock below this individual ParameterBlock.
-                        ProcessParameterForExport(ee, ref pb, ref liDebugMessages);
+                        ProcessParameterForExport(pir, ref pb, ref liDebugMessages);
                     }                    
                 }
             }
@@ -469,20 +469,20 @@ namespace Dratalix.CS.DaliGwDca
         {
             ModuleInstanceInfo MII = new ModuleInstanceInfo();
 
-            string sTemp        = string.Empty;
+            string sAppInfo     = string.Empty;
             string[] asSections  = _sID.Split('_');
             MII.sProjectInfo    = asSections.ElementAt(0);
             MII.sDeviceInfo     = asSections.ElementAt(1);
             MII.sManufacturer   = asSections.ElementAt(2);
-            sTemp               = asSections.ElementAt(3);
+            sAppInfo            = asSections.ElementAt(3);
             MII.sModuleDef      = asSections.ElementAt(4);
             MII.sModule         = asSections.ElementAt(5);
             MII.sModuleInstance = asSections.ElementAt(6);
 
-            string[] sAppInfo = sTemp.Split('-');
-            MII.sApplicationNumber = sAppInfo.ElementAt(1);
-            MII.sApplicationVersion = sAppInfo.ElementAt(2);
-            MII.sApplicationFingerprint = sAppInfo.ElementAt(3);
+            string[] asAppInfo = sAppInfo.Split('-');
+            MII.sApplicationNumber = asAppInfo.ElementAt(1);
+            MII.sApplicationVersion = asAppInfo.ElementAt(2);
+            MII.sApplicationFingerprint = asAppInfo.ElementAt(3);
 
             return MII;
         }
@@ -575,32 +575,32 @@ namespace Dratalix.CS.DaliGwDca
 
             return sResetParas;
         }
-        private static int ResetToDefaultParameterValue(IParameterInstanceRef pir, bool _fForceReset, int nCountResettedParameters)
+        private static int ResetToDefaultParameterValue(IParameterInstanceRef _pir, bool _fForceReset, int _nCountResettedParameters)
         {
-            if (pir.ParameterRef.Parameter.ParameterType is IParameterTypeColor)
+            if (_pir.ParameterRef.Parameter.ParameterType is IParameterTypeColor)
             {
-                ParameterEntryColor parameterEntryDatabaseValue = new ParameterEntryColor(pir.ParameterRef.Id, pir.Value);
+                ParameterEntryColor parameterEntryDatabaseValue = new ParameterEntryColor(_pir.ParameterRef.Id, _pir.Value);
                 
                 ColorConverter colconv = new ColorConverter();
-                Color color = (Color)colconv.ConvertFromString(pir.ParameterRef.Value as string);
-                ParameterEntryColor parameterEntryDefaultValue = new ParameterEntryColor(pir.ParameterRef.Id, color);
+                Color color = (Color)colconv.ConvertFromString(_pir.ParameterRef.Value as string);
+                ParameterEntryColor parameterEntryDefaultValue = new ParameterEntryColor(_pir.ParameterRef.Id, color);
 
                 if (_fForceReset || (parameterEntryDatabaseValue.Value != parameterEntryDefaultValue.Value))
                 {
-                    pir.Value = parameterEntryDefaultValue.DatabaseValue;
-                    nCountResettedParameters++;
+                    _pir.Value = parameterEntryDefaultValue.DatabaseValue;
+                    _nCountResettedParameters++;
                 }
             }
             else
             {
                 // Force reset and/or parameter is not the same as the default value
-                if (_fForceReset || (pir.Value != pir.ParameterRef.DefaultValue))
+                if (_fForceReset || (_pir.Value != _pir.ParameterRef.DefaultValue))
                 {
-                    pir.Value = pir.ParameterRef.DefaultValue;
-                    nCountResettedParameters++;
+                    _pir.Value = _pir.ParameterRef.DefaultValue;
+                    _nCountResettedParameters++;
                 }
             }
-            return nCountResettedParameters;
+            return _nCountResettedParameters;
         }
         #endregion
 
@@ -628,9 +628,9 @@ namespace Dratalix.CS.DaliGwDca
         private void LogDebugMsgList(List<string> _liMessages)
         {
             // Must only be used to trace errors. Otherwise there may be too much entries in the logfile.
-            foreach (string sx in _liMessages)
+            foreach (string sMessage in _liMessages)
             {
-                LogDebugMsg(sx);
+                LogDebugMsg(sMessage);
             }
 
             // NOTE: LogDebugMsg() and thus ShowDebugMsg() prints the debug msg to the output window

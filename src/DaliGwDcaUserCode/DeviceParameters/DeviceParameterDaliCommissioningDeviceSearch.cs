@@ -98,7 +98,7 @@ namespace Dratalix.CS.DaliGwDca {
 		/// <returns>The raw value.</returns>
 		private byte[] GetParameterValueRawOfFoundRealDevicesSubInfos() {
 			uint nParameterId = this.GetParameterId(DbConst.nPARA_ID_COMMISSIONIG_REALDEVICE_SUB_INFOS);
-			byte[] baValue = this.Parameters.GetParameterValueRaw(DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_DEVICE_TYPES, nParameterId, null);
+			byte[] baValue = this.Parameters.GetParameterValueRaw(DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_SUB_INFOS, nParameterId, null);
 			if(baValue == null) {
 				throw new EtsDatabaseParameterExcpetion(nParameterId);
 			}
@@ -392,7 +392,7 @@ namespace Dratalix.CS.DaliGwDca {
 		/// <param name="_baValue">A byte array with the setting for DALI real device sub infos.</param>
 		/// <returns>A list with the DALI real device sub infos.</returns>
 		public static List<List<SubInformationOfDaliDeviceType>> CreateListFromRealDevicesSubInfos(byte[] _baValue) {
-			uint nLength = DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_DEVICE_TYPES;
+			uint nLength = DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_SUB_INFOS;
 			// Check arguments.
 			if(_baValue == null) {
 				throw new ArgumentNullException("Argument is not valid. ['_baValue' must not be 'null']");
@@ -402,7 +402,7 @@ namespace Dratalix.CS.DaliGwDca {
 			}
 
 			List<List<SubInformationOfDaliDeviceType>> liDaliRealDevSubInfos = new List<List<SubInformationOfDaliDeviceType>>();
-			uint nElementSize = DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_DEVICE_TYPE;
+			uint nElementSize = DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_SUB_INFO;
 
 			// Create the group.
 			uint nIndex = 0;
@@ -415,8 +415,8 @@ namespace Dratalix.CS.DaliGwDca {
 				// Handle each element.
 				for(uint nIndexOffset = 0; nIndexOffset < nElementSize; nIndexOffset++) {
 					// Create the DALI device type and add it to the list.
-					SubInformationOfDaliDeviceType eSubInfosOfDaliDevTypes = new SubInformationOfDaliDeviceType(baElement[nIndexOffset]);
-					liSubInfosOfDaliDevTypesForOneElement.Add(eSubInfosOfDaliDevTypes);
+					SubInformationOfDaliDeviceType subInfo = new SubInformationOfDaliDeviceType(baElement[nIndexOffset]);
+					liSubInfosOfDaliDevTypesForOneElement.Add(subInfo);
 				} // for (uint nIndexOffset = 0 ; nIndexOffset < nElementSize ; nIndexOffset++)
 				// Add the list of DALI device types to the list.
 				liDaliRealDevSubInfos.Add(liSubInfosOfDaliDevTypesForOneElement);
@@ -444,7 +444,7 @@ namespace Dratalix.CS.DaliGwDca {
 			if(_dicSubInfosOfDaliDeviceTypesWithEvgNumber == null) {
 				throw new ArgumentNullException("Argument is not valid. ['_dicSubInfosOfDaliDeviceTypesWithEvgNumber' must not be 'null']");
 			}
-			byte[] baValue = CSHelper.CreateAndInitByteArrayWith0xFF((int)DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_DEVICE_TYPES);
+			byte[] baValue = CSHelper.CreateAndInitByteArrayWith0xFF((int)DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_SUB_INFOS);
 
 			// Handle each key in dictionary.
 			foreach(KeyValuePair<int, List<SubInformationOfDaliDeviceType>> item in _dicSubInfosOfDaliDeviceTypesWithEvgNumber) {
@@ -477,15 +477,15 @@ namespace Dratalix.CS.DaliGwDca {
 			if(_liDaliRealDeviceSubInfos == null) {
 				throw new ArgumentNullException("Argument is not valid. ['_liDaliRealDeviceSubInfos' must not be 'null']");
 			}
-			if(_liDaliRealDeviceSubInfos.Count > (int)DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_DEVICE_TYPE) {
+			if(_liDaliRealDeviceSubInfos.Count > (int)DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_SUB_INFO) {
 				throw new ArgumentOutOfRangeException("Argument is out of range. [" + "Count" + " = " + _liDaliRealDeviceSubInfos.Count + "]");
 			}
-			byte[] baValue = CSHelper.CreateAndInitByteArray((int)DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_DEVICE_TYPE, 255);
+			byte[] baValue = CSHelper.CreateAndInitByteArray((int)DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_SUB_INFO, 255);
 			int nIndex = 0;
 
 			// Handle each element of the list.
-			foreach(SubInformationOfDaliDeviceType eSubInformationOfDaliDeviceType in _liDaliRealDeviceSubInfos) {
-				byte bValue = eSubInformationOfDaliDeviceType.RawValue;
+			foreach(SubInformationOfDaliDeviceType subInformationOfDaliDeviceType in _liDaliRealDeviceSubInfos) {
+				byte bValue = subInformationOfDaliDeviceType.RawValue;
 
 				// Convert device type to byte and copy to array.
 				baValue[nIndex] = bValue;

@@ -211,7 +211,7 @@ namespace Dratalix.CS.DaliGwDca.Controls
       TextBox tbSender = sender as TextBox;
 
       // save reference to actual focused element
-      IInputElement fOld = FocusManager.GetFocusedElement(this);
+      IInputElement oldFocusedElement = FocusManager.GetFocusedElement(this);
 
       // set focus to textbox containing messages
       tbSender.Focus();
@@ -221,7 +221,7 @@ namespace Dratalix.CS.DaliGwDca.Controls
       tbSender.ScrollToEnd();
 
       // set focus to old element
-      FocusManager.SetFocusedElement(this, fOld);
+      FocusManager.SetFocusedElement(this, oldFocusedElement);
     }
 
     private void OnCbAutoScrollEnabled_Checked(object sender, RoutedEventArgs e)
@@ -760,7 +760,7 @@ namespace Dratalix.CS.DaliGwDca.Controls
     private string GetDeviceStateString(EnumDeviceState _eDeviceState)
     {
       string sDeviceState = _eDeviceState.ToString();
-      byte byDeviceState = (byte)(UInt16)_eDeviceState;
+      byte byDeviceState = (byte)_eDeviceState;
 
       string sReturnValue = string.Format("{0} ({1:D2})", sDeviceState, byDeviceState);
 

@@ -27,7 +27,7 @@ namespace Dratalix.CS.DaliGwDca
 
 		public static double CalcLightOutputFromArcPowerLevel(byte _bArcPowerLevel)
 		{
-			if (_bArcPowerLevel > 254)
+			if (_bArcPowerLevel > DaliConst.bARC_POWER_LEVEL_MAX)
 				throw new ArgumentOutOfRangeException(string.Format("Argument is out of range. [{0} = {1}]", "_bArcPowerLevel", _bArcPowerLevel.ToString()));
 
 			double dResult = 0.0;
@@ -230,7 +230,7 @@ namespace Dratalix.CS.DaliGwDca
 		public static bool IsValidShortAddress(byte? _bShortAddress)
 		{
 			bool fResult = false;
-			if (_bShortAddress.HasValue && _bShortAddress.Value >= 1 && _bShortAddress.Value <= 64)
+			if (_bShortAddress.HasValue && _bShortAddress.Value >= DaliConst.bETS_SHORT_ADDRESS_MIN && _bShortAddress.Value <= DaliConst.bETS_SHORT_ADDRESS_MAX)
 			{
 				fResult = true;
 			}
@@ -261,12 +261,12 @@ namespace Dratalix.CS.DaliGwDca
 
 			int nItem = 0;
 			bool fIsEqual = false;
-			foreach (IDaliDeviceTypeAndSubInfo daliDeviceTypeAndSubInto_1 in _liDaliDeviceTypeAndSubInfos_1)
+			foreach (IDaliDeviceTypeAndSubInfo daliDeviceTypeAndSubInfo_1 in _liDaliDeviceTypeAndSubInfos_1)
 			{
-				IDaliDeviceTypeAndSubInfo daliDeviceTypeAndSubInto_2 = _liDaliDeviceTypeAndSubInfos_2.ElementAt(nItem);
+				IDaliDeviceTypeAndSubInfo daliDeviceTypeAndSubInfo_2 = _liDaliDeviceTypeAndSubInfos_2.ElementAt(nItem);
 
-				if ((daliDeviceTypeAndSubInto_1.DaliDeviceType == daliDeviceTypeAndSubInto_2.DaliDeviceType) &&
-						(daliDeviceTypeAndSubInto_1.SubInfo.RawValue == daliDeviceTypeAndSubInto_2.SubInfo.RawValue))
+				if ((daliDeviceTypeAndSubInfo_1.DaliDeviceType == daliDeviceTypeAndSubInfo_2.DaliDeviceType) &&
+						(daliDeviceTypeAndSubInfo_1.SubInfo.RawValue == daliDeviceTypeAndSubInfo_2.SubInfo.RawValue))
 				{
 					fIsEqual = true;
 				}
@@ -470,7 +470,7 @@ namespace Dratalix.CS.DaliGwDca
 					eResult = EnumDaliGroupType.BrightnessAndXyCoordinates;
 					break;
 				default:
-					throw new InvalidEnumArgumentException("_bGroupType", (int)_bGroupType, typeof(EnumDaliGroupType));
+					throw new InvalidEnumArgumentException("_bGroupType", _bGroupType, typeof(EnumDaliGroupType));
 			}
 
 			return eResult;
@@ -517,7 +517,7 @@ namespace Dratalix.CS.DaliGwDca
 				case 254: eResult = EnumDaliDeviceType.Universal; break;
 				case 255: eResult = EnumDaliDeviceType.Unused; break;
 				default:
-					throw new InvalidEnumArgumentException("_bDeviceType", (int)_bDeviceType, typeof(EnumDaliDeviceType));
+					throw new InvalidEnumArgumentException("_bDeviceType", _bDeviceType, typeof(EnumDaliDeviceType));
 			}
 
 			return eResult;
