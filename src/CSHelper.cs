@@ -77,9 +77,9 @@ namespace Dratalix.CS.DaliGwDca
         public static bool ArraysEqual(this byte[] _ba1, byte[] _ba2, bool _fUseLengthOfSecondArray = false)
         {
             if (_ba1 == null)
-                throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", (object)nameof(_ba1)));
+                throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", nameof(_ba1)));
             if (_ba2 == null)
-                throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", (object)nameof(_ba2)));
+                throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", nameof(_ba2)));
             bool flag = true;
             if (!_fUseLengthOfSecondArray && _ba1.Length != _ba2.Length)
                 flag = false;
@@ -94,7 +94,7 @@ namespace Dratalix.CS.DaliGwDca
                     num = _ba1.Length - _ba2.Length;
                 for (int index = 0; index < _ba2.Length; ++index)
                 {
-                    if ((int)_ba1.ElementAt<byte>(num + index) != (int)_ba2.ElementAt<byte>(index))
+                    if (_ba1.ElementAt<byte>(num + index) != _ba2.ElementAt<byte>(index))
                     {
                         flag = false;
                         break;
@@ -107,11 +107,11 @@ namespace Dratalix.CS.DaliGwDca
         public static byte[] FillUpArray(byte[] _abData, int _nLength, byte _bInitItem = 0)
         {
             if (_abData == null)
-                throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", (object)nameof(_abData)));
+                throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", nameof(_abData)));
             if (_nLength <= 0)
-                throw new ArgumentException(string.Format("Argument is not valid. ['{0}' must not be '{1}']", (object)nameof(_nLength), (object)0));
+                throw new ArgumentException(string.Format("Argument is not valid. ['{0}' must not be '{1}']", nameof(_nLength), 0));
             if (_abData.Length > _nLength)
-                throw new ArgumentException(string.Format("Argument is not valid. [Invalid '{0}' must not be greater than '{1}']", (object)"_abData.Length", (object)_nLength));
+                throw new ArgumentException(string.Format("Argument is not valid. [Invalid '{0}' must not be greater than '{1}']", "_abData.Length", _nLength));
             byte[] numArray = new byte[_nLength];
             for (int index = 0; index < _nLength; ++index)
             {
@@ -126,11 +126,11 @@ namespace Dratalix.CS.DaliGwDca
         public static byte[] FillUpArrayFromBeginning(byte[] _abData, int _nLength, byte _bInitItem = 0)
         {
             if (_abData == null)
-                throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", (object)nameof(_abData)));
+                throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", nameof(_abData)));
             if (_nLength <= 0)
-                throw new ArgumentException(string.Format("Argument is not valid. ['{0}' must not be '{1}']", (object)nameof(_nLength), (object)0));
+                throw new ArgumentException(string.Format("Argument is not valid. ['{0}' must not be '{1}']", nameof(_nLength), 0));
             if (_abData.Length > _nLength)
-                throw new ArgumentException(string.Format("Argument is not valid. [Invalid '{0}' must not be greater than '{1}']", (object)"_abData.Length", (object)_nLength));
+                throw new ArgumentException(string.Format("Argument is not valid. [Invalid '{0}' must not be greater than '{1}']", "_abData.Length", _nLength));
             byte[] numArray = new byte[_nLength];
             int num1 = numArray.Length - _abData.Length;
             for (int index = numArray.Length - 1; index >= 0; --index)
@@ -144,14 +144,14 @@ namespace Dratalix.CS.DaliGwDca
             return numArray;
         }
 
-        public static byte[] CreateAndInitByteArrayWithZero(int _nSizeOfByteArray) => CSHelper.CreateAndInitByteArray(_nSizeOfByteArray, (byte)0);
+        public static byte[] CreateAndInitByteArrayWithZero(int _nSizeOfByteArray) => CSHelper.CreateAndInitByteArray(_nSizeOfByteArray, 0);
 
         public static byte[] CreateAndInitByteArrayWith0xFF(int _nSizeOfByteArray) => CSHelper.CreateAndInitByteArray(_nSizeOfByteArray, byte.MaxValue);
 
         public static byte[] CreateAndInitByteArray(int _nSizeOfByteArray, byte _bInitItem)
         {
             if (_nSizeOfByteArray <= 0)
-                throw new ArgumentException(string.Format("Argument is not valid. ['{0}' must not be '{1}']", (object)nameof(_nSizeOfByteArray), (object)0));
+                throw new ArgumentException(string.Format("Argument is not valid. ['{0}' must not be '{1}']", nameof(_nSizeOfByteArray), 0));
             byte[] numArray = new byte[_nSizeOfByteArray];
             CSHelper.InitByteArray(numArray, _bInitItem);
             return numArray;
@@ -160,9 +160,9 @@ namespace Dratalix.CS.DaliGwDca
         public static void InitByteArray(byte[] _abToInit, byte _bInitItem)
         {
             if (_abToInit == null)
-                throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", (object)nameof(_abToInit)));
+                throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", nameof(_abToInit)));
             if (_abToInit.Length == 0)
-                throw new ArgumentException(string.Format("Argument is not valid. ['{0}' must not be empty]", (object)nameof(_abToInit)));
+                throw new ArgumentException(string.Format("Argument is not valid. ['{0}' must not be empty]", nameof(_abToInit)));
             for (int index = 0; index < _abToInit.Length; ++index)
                 _abToInit[index] = _bInitItem;
         }
@@ -170,9 +170,9 @@ namespace Dratalix.CS.DaliGwDca
         public static byte[] CreateAndInitByteArrayWithItems(int _nNumberOfItems, byte[] _abInitItem)
         {
             if (_abInitItem == null)
-                throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", (object)nameof(_abInitItem)));
+                throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", nameof(_abInitItem)));
             if (_nNumberOfItems <= 0)
-                throw new ArgumentException(string.Format("Argument is not valid. ['{0}' must not be '{1}']", (object)nameof(_nNumberOfItems), (object)0));
+                throw new ArgumentException(string.Format("Argument is not valid. ['{0}' must not be '{1}']", nameof(_nNumberOfItems), 0));
             byte[] numArray = new byte[_nNumberOfItems * _abInitItem.Length];
             CSHelper.InitByteArrayWithItems(numArray, _abInitItem);
             return numArray;
@@ -181,26 +181,26 @@ namespace Dratalix.CS.DaliGwDca
         private static void InitByteArrayWithItems(byte[] _abToInit, byte[] _abInitItem)
         {
             if (_abToInit == null)
-                throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", (object)nameof(_abToInit)));
+                throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", nameof(_abToInit)));
             if (_abToInit.Length == 0)
-                throw new ArgumentException(string.Format("Argument is not valid. ['{0}' must not be empty]", (object)nameof(_abToInit)));
+                throw new ArgumentException(string.Format("Argument is not valid. ['{0}' must not be empty]", nameof(_abToInit)));
             if (_abInitItem == null)
-                throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", (object)nameof(_abInitItem)));
+                throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", nameof(_abInitItem)));
             if (_abInitItem.Length == 0)
-                throw new ArgumentException(string.Format("Argument is not valid. ['{0}' must not be empty]", (object)nameof(_abInitItem)));
+                throw new ArgumentException(string.Format("Argument is not valid. ['{0}' must not be empty]", nameof(_abInitItem)));
             if (_abToInit.Length < _abInitItem.Length)
-                throw new ArgumentOutOfRangeException(string.Format("Argument is out of range. [{0} = {1}]", (object)"Length", (object)_abToInit.Length));
+                throw new ArgumentOutOfRangeException(string.Format("Argument is out of range. [{0} = {1}]", "Length", _abToInit.Length));
             int length1 = _abToInit.Length;
             int length2 = _abInitItem.Length;
             int num = length2;
             for (int index = 0; index < length1; index += num)
-                Array.Copy((Array)_abInitItem, 0, (Array)_abToInit, index, length2);
+                Array.Copy(_abInitItem, 0, _abToInit, index, length2);
         }
 
         public static byte[] Swap(byte[] _baData)
         {
             if (_baData == null)
-                throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", (object)nameof(_baData)));
+                throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", nameof(_baData)));
             byte[] numArray = new byte[_baData.Length];
             for (int index = 0; index < _baData.Length; ++index)
                 numArray[_baData.Length - 1 - index] = _baData[index];
@@ -250,7 +250,7 @@ namespace Dratalix.CS.DaliGwDca
             for (int index = 0; index < _baData.Length; ++index)
             {
                 byte num = _baData[index];
-                string str = string.Format(_sFormatOctet, (object)num);
+                string str = string.Format(_sFormatOctet, num);
                 stringBuilder.Append(str);
                 bool flag = false;
                 if (_nNumberOfOctetsPerRow > 0)
@@ -269,7 +269,7 @@ namespace Dratalix.CS.DaliGwDca
             bool _fIgnoreZeroTermination = false)
         {
             if (_baAsciiData == null)
-                throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", (object)nameof(_baAsciiData)));
+                throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", nameof(_baAsciiData)));
             ASCIIEncoding asciiEncoding = new ASCIIEncoding();
             int length = _baAsciiData.Length;
             if (!_fIgnoreZeroTermination)
@@ -284,23 +284,23 @@ namespace Dratalix.CS.DaliGwDca
         public static uint ToUInt32(byte[] _abData, bool _fLittleEndian = false)
         {
             if (_abData == null)
-                throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", (object)nameof(_abData)));
+                throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", nameof(_abData)));
             if (_abData.Length == 0)
-                throw new ArgumentException(string.Format("Argument is not valid. ['{0}' must not be empty]", (object)nameof(_abData)));
+                throw new ArgumentException(string.Format("Argument is not valid. ['{0}' must not be empty]", nameof(_abData)));
             if (_abData.Length > 4)
-                throw new ArgumentOutOfRangeException(string.Format("Argument is out of range. [{0} = {1}]", (object)"Length", (object)_abData.Length));
+                throw new ArgumentOutOfRangeException(string.Format("Argument is out of range. [{0} = {1}]", "Length", _abData.Length));
             uint num;
             byte[] abData = new byte[_abData.Length];
-            Array.Copy((Array)_abData, (Array)abData, _abData.Length);
+            Array.Copy(_abData, abData, _abData.Length);
             try
             {
                 if (BitConverter.IsLittleEndian && !_fLittleEndian)
-                    Array.Reverse((Array)abData);
+                    Array.Reverse(abData);
                 num = BitConverter.ToUInt32(CSHelper.FillUpArray(abData, 4), 0);
             }
             catch (Exception ex)
             {
-                throw new ArgumentException(string.Format("Can't convert byte array [{0}] to UInt32", (object)CSHelper.ConvertByteArrayToString(abData)), ex);
+                throw new ArgumentException(string.Format("Can't convert byte array [{0}] to UInt32", CSHelper.ConvertByteArrayToString(abData)), ex);
             }
             return num;
         }
@@ -308,23 +308,23 @@ namespace Dratalix.CS.DaliGwDca
         public static ulong ToUInt64(byte[] _abData, bool _fLittleEndian = false)
         {
             if (_abData == null)
-                throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", (object)nameof(_abData)));
+                throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", nameof(_abData)));
             if (_abData.Length == 0)
-                throw new ArgumentException(string.Format("Argument is not valid. ['{0}' must not be empty]", (object)nameof(_abData)));
+                throw new ArgumentException(string.Format("Argument is not valid. ['{0}' must not be empty]", nameof(_abData)));
             if (_abData.Length > 8)
-                throw new ArgumentOutOfRangeException(string.Format("Argument is out of range. [{0} = {1}]", (object)"Length", (object)_abData.Length));
+                throw new ArgumentOutOfRangeException(string.Format("Argument is out of range. [{0} = {1}]", "Length", _abData.Length));
             ulong num;
             byte[] abData = new byte[_abData.Length];
-            Array.Copy((Array)_abData, (Array)abData, _abData.Length);
+            Array.Copy(_abData, abData, _abData.Length);
             try
             {
                 if (BitConverter.IsLittleEndian && !_fLittleEndian)
-                    Array.Reverse((Array)abData);
+                    Array.Reverse(abData);
                 num = BitConverter.ToUInt64(CSHelper.FillUpArray(abData, 8), 0);
             }
             catch (Exception ex)
             {
-                throw new ArgumentException(string.Format("Can't convert byte array [{0}] to UInt32", (object)CSHelper.ConvertByteArrayToString(abData)), ex);
+                throw new ArgumentException(string.Format("Can't convert byte array [{0}] to UInt32", CSHelper.ConvertByteArrayToString(abData)), ex);
             }
             return num;
         }
@@ -332,26 +332,26 @@ namespace Dratalix.CS.DaliGwDca
         public static byte[] To3ByteArray(uint _nValue, bool _fLittleEndian = false)
         {
             if (_nValue > 16777215U)
-                throw new ArgumentException(string.Format("The value '{0}' is to big for the {1} byte array", (object)_nValue, (object)3));
+                throw new ArgumentException(string.Format("The value '{0}' is to big for the {1} byte array", _nValue, 3));
             byte[] numArray1 = CSHelper.ToByteArray(_nValue, _fLittleEndian);
             byte[] numArray2 = new byte[3];
             int sourceIndex = 0;
             if (!_fLittleEndian)
                 sourceIndex = 1;
-            Array.Copy((Array)numArray1, sourceIndex, (Array)numArray2, 0, numArray2.Length);
+            Array.Copy(numArray1, sourceIndex, numArray2, 0, numArray2.Length);
             return numArray2;
         }
 
         public static byte[] To6ByteArray(ulong _lValue, bool _fLittleEndian = false)
         {
             if (_lValue > 281474976710655UL)
-                throw new ArgumentException(string.Format("The value '{0}' is to big for the {1} byte array", (object)_lValue, (object)6));
+                throw new ArgumentException(string.Format("The value '{0}' is to big for the {1} byte array", _lValue, 6));
             byte[] numArray1 = CSHelper.ToByteArray(_lValue, _fLittleEndian);
             byte[] numArray2 = new byte[6];
             int sourceIndex = 0;
             if (!_fLittleEndian)
                 sourceIndex = 2;
-            Array.Copy((Array)numArray1, sourceIndex, (Array)numArray2, 0, numArray2.Length);
+            Array.Copy(numArray1, sourceIndex, numArray2, 0, numArray2.Length);
             return numArray2;
         }
 
@@ -359,9 +359,9 @@ namespace Dratalix.CS.DaliGwDca
         {
             byte[] bytes = BitConverter.GetBytes(_nValue);
             if (BitConverter.IsLittleEndian && !_fLittleEndian)
-                Array.Reverse((Array)bytes);
+                Array.Reverse(bytes);
             byte[] numArray = new byte[4];
-            Array.Copy((Array)bytes, (Array)numArray, numArray.Length);
+            Array.Copy(bytes, numArray, numArray.Length);
             return bytes;
         }
 
@@ -369,18 +369,18 @@ namespace Dratalix.CS.DaliGwDca
         {
             byte[] bytes = BitConverter.GetBytes(_lValue);
             if (BitConverter.IsLittleEndian && !_fLittleEndian)
-                Array.Reverse((Array)bytes);
+                Array.Reverse(bytes);
             byte[] numArray = new byte[8];
-            Array.Copy((Array)bytes, (Array)numArray, numArray.Length);
+            Array.Copy(bytes, numArray, numArray.Length);
             return bytes;
         }
 
         public static bool ArraysEqual(BitArray _fa1, BitArray _fa2)
         {
             if (_fa1 == null)
-                throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", (object)nameof(_fa1)));
+                throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", nameof(_fa1)));
             if (_fa2 == null)
-                throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", (object)nameof(_fa2)));
+                throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", nameof(_fa2)));
             bool flag = true;
             if (_fa1.Length != _fa2.Length)
             {
@@ -403,9 +403,9 @@ namespace Dratalix.CS.DaliGwDca
         public static ushort GetWordFromByteArray(this byte[] _abData, uint _dwIndex = 0)
         {
             if (_abData == null)
-                throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", (object)nameof(_abData)));
+                throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", nameof(_abData)));
             if ((ulong)_dwIndex + 2UL > (ulong)_abData.Length)
-                throw new ArgumentOutOfRangeException(string.Format("Argument is out of range. [{0} = {1}]", (object)nameof(_dwIndex), (object)_dwIndex.ToString()));
+                throw new ArgumentOutOfRangeException(string.Format("Argument is out of range. [{0} = {1}]", nameof(_dwIndex), _dwIndex.ToString()));
             byte num1 = _abData[(int)_dwIndex];
             ushort num2 = _abData[(int)_dwIndex + 1];
             return (ushort)(((int)num1 << 8) | (int)num2);
@@ -414,9 +414,9 @@ namespace Dratalix.CS.DaliGwDca
         public static uint GetDwordFromByteArray(byte[] _abData, uint _dwIndex = 0)
         {
             if (_abData == null)
-                throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", (object)nameof(_abData)));
+                throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", nameof(_abData)));
             if ((ulong)_dwIndex + 4UL > (ulong)_abData.Length)
-                throw new ArgumentOutOfRangeException(string.Format("Argument is out of range. [{0} = {1}]", (object)nameof(_dwIndex), (object)_dwIndex.ToString()));
+                throw new ArgumentOutOfRangeException(string.Format("Argument is out of range. [{0} = {1}]", nameof(_dwIndex), _dwIndex.ToString()));
             ushort wordFromByteArray1 = CSHelper.GetWordFromByteArray(_abData, _dwIndex);
             ushort wordFromByteArray2 = CSHelper.GetWordFromByteArray(_abData, _dwIndex + 2U);
             return (uint)((int)wordFromByteArray1 << 16 | (int)wordFromByteArray2);
@@ -426,7 +426,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             ulong num = 0;
             if (_abData == null)
-                throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", (object)nameof(_abData)));
+                throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", nameof(_abData)));
             if (_abData.Length < 8)
                 num = CSHelper.GetLongFromByteArray(CSHelper.FillUpArrayFromBeginning(_abData, 8));
             else
@@ -437,9 +437,9 @@ namespace Dratalix.CS.DaliGwDca
         public static ulong GetLongFromByteArray(byte[] _abData, uint _dwIndex = 0)
         {
             if (_abData == null)
-                throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", (object)nameof(_abData)));
+                throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", nameof(_abData)));
             if ((ulong)_dwIndex + 8UL > (ulong)_abData.Length)
-                throw new ArgumentOutOfRangeException(string.Format("Argument is out of range. [{0} = {1}]", (object)nameof(_dwIndex), (object)_dwIndex.ToString()));
+                throw new ArgumentOutOfRangeException(string.Format("Argument is out of range. [{0} = {1}]", nameof(_dwIndex), _dwIndex.ToString()));
             uint dwordFromByteArray1 = CSHelper.GetDwordFromByteArray(_abData, _dwIndex);
             uint dwordFromByteArray2 = CSHelper.GetDwordFromByteArray(_abData, _dwIndex + 4U);
             return (ulong)dwordFromByteArray1 << 32 | (ulong)dwordFromByteArray2;
@@ -472,7 +472,7 @@ namespace Dratalix.CS.DaliGwDca
                 if (_fMinorOnly)
                     empty1 = empty2;
                 else
-                    empty1 = empty1 + (object)_cSeparator + empty2;
+                    empty1 = empty1 + _cSeparator + empty2;
             }
             return empty1;
         }
@@ -480,14 +480,14 @@ namespace Dratalix.CS.DaliGwDca
         public static string ConvertWhitespaceToSpaces(string _sValue)
         {
             if (_sValue == null)
-                return (string)null;
+                return null;
             return string.Empty == _sValue ? string.Empty : Regex.Replace(_sValue, "[\n\r\t]", " ");
         }
 
         public static string ConvertNewlinesToSingleSpaces(string _sValue)
         {
             if (_sValue == null)
-                return (string)null;
+                return null;
             if (string.Empty == _sValue)
                 return string.Empty;
             string str = _sValue.Replace("\r\n", " ");
@@ -497,14 +497,14 @@ namespace Dratalix.CS.DaliGwDca
         public static int GetUtf8ByteLengthFromString(this string _sText)
         {
             if (_sText == null)
-                throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", (object)nameof(_sText)));
+                throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", nameof(_sText)));
             return Encoding.UTF8.GetBytes(_sText).Length;
         }
 
         public static string ShortenTextToUtf8ByteLength(this string _sText, int _nNewUtf8ByteLength)
         {
             if (_sText == null)
-                throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", (object)nameof(_sText)));
+                throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", nameof(_sText)));
             if (_nNewUtf8ByteLength < 0)
                 return string.Empty;
             if (CSHelper.GetUtf8ByteLengthFromString(_sText) <= _nNewUtf8ByteLength)
@@ -527,7 +527,7 @@ namespace Dratalix.CS.DaliGwDca
                 return string.Empty;
             if (_baVersion.Length < 3)
                 return string.Empty;
-            string str = string.Format("{0}{3}{1}{3}{2}", (object)Convert.ToString(_baVersion.ElementAt<byte>(0), _nToBase), (object)Convert.ToString(_baVersion.ElementAt<byte>(1), _nToBase), (object)Convert.ToString(_baVersion.ElementAt<byte>(2), _nToBase), (object)_sSeperator);
+            string str = string.Format("{0}{3}{1}{3}{2}", Convert.ToString(_baVersion.ElementAt<byte>(0), _nToBase), Convert.ToString(_baVersion.ElementAt<byte>(1), _nToBase), Convert.ToString(_baVersion.ElementAt<byte>(2), _nToBase), _sSeperator);
             if (_nToBase == 16)
                 str = str.ToUpper();
             return str;
@@ -548,11 +548,11 @@ namespace Dratalix.CS.DaliGwDca
         public static bool IsDirectoryEmpty(string _sDirectory)
         {
             if (_sDirectory == null)
-                throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", (object)nameof(_sDirectory)));
+                throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", nameof(_sDirectory)));
             if (_sDirectory == string.Empty)
-                throw new ArgumentException(string.Format("Argument is not valid. ['{0}' must not be empty]", (object)nameof(_sDirectory)));
+                throw new ArgumentException(string.Format("Argument is not valid. ['{0}' must not be empty]", nameof(_sDirectory)));
             if (!Directory.Exists(_sDirectory))
-                throw new ArgumentException(string.Format("Argument is not valid. [Directory '{0}' not exists]", (object)nameof(_sDirectory)));
+                throw new ArgumentException(string.Format("Argument is not valid. [Directory '{0}' not exists]", nameof(_sDirectory)));
             using (IEnumerator<string> enumerator = Directory.EnumerateFileSystemEntries(_sDirectory).GetEnumerator())
                 return !enumerator.MoveNext();
         }
@@ -564,7 +564,7 @@ namespace Dratalix.CS.DaliGwDca
         public static bool ConvertToEnum<T>(int _value, out T _conversionResult)
         {
             _conversionResult = default(T);
-            bool flag = Enum.IsDefined(typeof(T), (object)_value);
+            bool flag = Enum.IsDefined(typeof(T), _value);
             if (flag)
                 _conversionResult = (T)Enum.ToObject(typeof(T), _value);
             return flag;
@@ -573,7 +573,7 @@ namespace Dratalix.CS.DaliGwDca
         public static bool ConvertToEnum<T>(byte _value, out T _conversionResult)
         {
             _conversionResult = default(T);
-            bool flag = Enum.IsDefined(typeof(T), Convert.ChangeType((object)_value, Enum.GetUnderlyingType(typeof(T))));
+            bool flag = Enum.IsDefined(typeof(T), Convert.ChangeType(_value, Enum.GetUnderlyingType(typeof(T))));
             if (flag)
                 _conversionResult = (T)Enum.ToObject(typeof(T), (object)_value);
             return flag;
@@ -607,8 +607,8 @@ namespace Dratalix.CS.DaliGwDca
 
         public static uint CalculatePercentValue(uint _nCount, uint _nCountAll)
         {
-            if ((int)_nCountAll == 0)
-                throw new ArgumentOutOfRangeException(string.Format("The value of {0} [{1}] must not be 0!", (object)nameof(_nCountAll), (object)_nCountAll));
+            if (_nCountAll == 0)
+                throw new ArgumentOutOfRangeException(string.Format("The value of {0} [{1}] must not be 0!", nameof(_nCountAll), _nCountAll));
             return (uint)((double)_nCount / (double)_nCountAll * 100.0);
         }
 
@@ -677,13 +677,13 @@ namespace Dratalix.CS.DaliGwDca
             }
         }
 
-        public static void CopyTextToClipboard(string _sText) => CSHelper.CopyTextToClipboard((IClipboard)new CSClipboardWrapper(), _sText);
+        public static void CopyTextToClipboard(string _sText) => CSHelper.CopyTextToClipboard(new CSClipboardWrapper(), _sText);
 
         public static System.Xml.Schema.XmlSchema GetXmlSchemaFromResources(string _sFileNameXmlSchema)
         {
-            System.Xml.Schema.XmlSchema xmlSchema = (System.Xml.Schema.XmlSchema)null;
+            System.Xml.Schema.XmlSchema xmlSchema = null;
             using (Stream manifestResourceStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("Dratalix.CS.DaliGwDca.Schemes." + _sFileNameXmlSchema))
-                xmlSchema = System.Xml.Schema.XmlSchema.Read(manifestResourceStream, (System.Xml.Schema.ValidationEventHandler)null);
+                xmlSchema = System.Xml.Schema.XmlSchema.Read(manifestResourceStream, null);
             return xmlSchema;
         }
 
@@ -691,7 +691,7 @@ namespace Dratalix.CS.DaliGwDca
           string _sResourcePath,
           string _sFileNameXmlDocument)
         {
-            System.Xml.XmlDocument xmlDocument = (System.Xml.XmlDocument)null;
+            System.Xml.XmlDocument xmlDocument = null;
             using (Stream manifestResourceStream = Assembly.GetExecutingAssembly().GetManifestResourceStream(_sResourcePath + CSHelper.cRECOURCE_PATH_SEPARATOR_DEFAULT.ToString() + _sFileNameXmlDocument))
             {
                 if (manifestResourceStream != null && manifestResourceStream.Length > 0L)
@@ -773,35 +773,35 @@ namespace Dratalix.CS.DaliGwDca
         public static byte SetBit(byte _bData, int _nBitIndex, bool _fValue)
         {
             if (_nBitIndex < 0 || _nBitIndex > 7)
-                throw new ArgumentOutOfRangeException(string.Format("The value of {0} [{1}] is out of range! (Range: 0-7)", (object)nameof(_nBitIndex), (object)_nBitIndex));
+                throw new ArgumentOutOfRangeException(string.Format("The value of {0} [{1}] is out of range! (Range: 0-7)", nameof(_nBitIndex), _nBitIndex));
             return _fValue ? CSHelper.SetBit(_bData, _nBitIndex) : CSHelper.ClearBit(_bData, _nBitIndex);
         }
 
         public static byte SetBit(byte _b, int _nBitIndex)
         {
             if (_nBitIndex < 0 || _nBitIndex > 7)
-                throw new ArgumentOutOfRangeException(string.Format("The value of {0} [{1}] is out of range! (Range: 0-7)", (object)nameof(_nBitIndex), (object)_nBitIndex));
+                throw new ArgumentOutOfRangeException(string.Format("The value of {0} [{1}] is out of range! (Range: 0-7)", nameof(_nBitIndex), _nBitIndex));
             return (byte)((uint)_b | (uint)(byte)(1 << _nBitIndex));
         }
 
         public static byte ClearBit(byte _b, int _nBitIndex)
         {
             if (_nBitIndex < 0 || _nBitIndex > 7)
-                throw new ArgumentOutOfRangeException(string.Format("The value of {0} [{1}] is out of range! (Range: 0-7)", (object)nameof(_nBitIndex), (object)_nBitIndex));
+                throw new ArgumentOutOfRangeException(string.Format("The value of {0} [{1}] is out of range! (Range: 0-7)", nameof(_nBitIndex), _nBitIndex));
             return (byte)((uint)_b & ~(uint)(byte)(1 << _nBitIndex));
         }
 
         public static bool GetBit(byte _b, int _nBitIndex)
         {
             if (_nBitIndex < 0 || _nBitIndex > 7)
-                throw new ArgumentOutOfRangeException(string.Format("The value of {0} [{1}] is out of range! (Range: 0-7)", (object)nameof(_nBitIndex), (object)_nBitIndex));
+                throw new ArgumentOutOfRangeException(string.Format("The value of {0} [{1}] is out of range! (Range: 0-7)", nameof(_nBitIndex), _nBitIndex));
             return ((uint)(byte)((uint)_b >> _nBitIndex) & 1U) == 1U;
         }
 
         public static byte ConvertToTwoDigitYear(int _nYear)
         {
             if (_nYear < 0)
-                throw new ArgumentOutOfRangeException(string.Format("The value of {0} [{1}] is out of range! (Should be not negative!)", (object)nameof(_nYear), (object)_nYear));
+                throw new ArgumentOutOfRangeException(string.Format("The value of {0} [{1}] is out of range! (Should be not negative!)", nameof(_nYear), _nYear));
             return (byte)(_nYear % 100);
         }
     }
