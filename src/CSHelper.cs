@@ -231,21 +231,21 @@ namespace Dratalix.CS.DaliGwDca
         public static string GetTitleWithRawDataString(
             string _sTitle,
             byte[] _baData,
-            int _nNumberOfOctetsPerRow = 16)
+            int _nNumberOfOctetsPerRow = nDEFAULT_NUMBER_OF_OCTETS_PER_ROW)
         {
-            return _sTitle + CSHelper.ConvertByteArrayToString(_baData, _nNumberOfOctetsPerRow, "{0:X2}", " ");
+            return _sTitle + CSHelper.ConvertByteArrayToString(_baData, _nNumberOfOctetsPerRow, sDEFAULT_FORMAT_OCTET, sDEFAULT_OCTET_SEPARATOR);
         }
 
         public static string ConvertByteArrayToString(
             byte[] _baData,
-            int _nNumberOfOctetsPerRow = 16,
-            string _sFormatOctet = "{0:X2}",
-            string _sOctetSeparator = " ")
+            int _nNumberOfOctetsPerRow = nDEFAULT_NUMBER_OF_OCTETS_PER_ROW,
+            string _sFormatOctet = sDEFAULT_FORMAT_OCTET,
+            string _sOctetSeparator = sDEFAULT_OCTET_SEPARATOR)
         {
             if (_baData == null)
                 return string.Empty;
             if (string.IsNullOrEmpty(_sFormatOctet))
-                _sFormatOctet = "{0:X2}";
+                _sFormatOctet = sDEFAULT_FORMAT_OCTET;
             StringBuilder stringBuilder = new StringBuilder();
             for (int index = 0; index < _baData.Length; ++index)
             {
@@ -490,7 +490,7 @@ namespace Dratalix.CS.DaliGwDca
                 return null;
             if (string.Empty == _sValue)
                 return string.Empty;
-            string str = _sValue.Replace("\r\n", " ");
+            string str = _sValue.Replace(sNEW_LINE, " ");
             return str.Replace('\n', ' ');
         }
 
@@ -516,7 +516,7 @@ namespace Dratalix.CS.DaliGwDca
             return str;
         }
 
-        public static string MakeVersionStringFromArray(byte[] _baVersion, int _nToBase = 10) => CSHelper.MakeVersionStringFromArray(_baVersion, _nToBase, CSHelper.cSEPARATOR_VERSION_DEFAULT.ToString());
+        public static string MakeVersionStringFromArray(byte[] _baVersion, int _nToBase = nBASE_DEFAULT) => CSHelper.MakeVersionStringFromArray(_baVersion, _nToBase, CSHelper.cSEPARATOR_VERSION_DEFAULT.ToString());
 
         public static string MakeVersionStringFromArray(
           byte[] _baVersion,
@@ -585,7 +585,7 @@ namespace Dratalix.CS.DaliGwDca
             foreach (string exception in CSHelper.GetListOfAllMessagesOfException(_ex))
             {
                 str += exception;
-                str += "\r\n";
+                str += sNEW_LINE;
             }
             return str;
         }
