@@ -192,8 +192,7 @@ namespace Dratalix.CS.DaliGwDca
                 throw new ArgumentOutOfRangeException(string.Format("Argument is out of range. [{0} = {1}]", "Length", _abToInit.Length));
             int length1 = _abToInit.Length;
             int length2 = _abInitItem.Length;
-            int num = length2;
-            for (int index = 0; index < length1; index += num)
+            for (int index = 0; index < length1; index += length2)
                 Array.Copy(_abInitItem, 0, _abToInit, index, length2);
         }
 
@@ -217,8 +216,7 @@ namespace Dratalix.CS.DaliGwDca
             {
                 for (int index = 0; index < length; ++index)
                 {
-                    byte num = Convert.ToByte(_sHexString.Substring(2 * index, 2), 16);
-                    numArray[index] = num;
+                    numArray[index] = Convert.ToByte(_sHexString.Substring(2 * index, 2), 16);
                 }
             }
             catch (Exception)
@@ -250,8 +248,7 @@ namespace Dratalix.CS.DaliGwDca
             for (int index = 0; index < _baData.Length; ++index)
             {
                 byte num = _baData[index];
-                string str = string.Format(_sFormatOctet, num);
-                stringBuilder.Append(str);
+                stringBuilder.Append(string.Format(_sFormatOctet, num));
                 bool flag = false;
                 if (_nNumberOfOctetsPerRow > 0)
                     flag = (index + 1) % _nNumberOfOctetsPerRow == 0;
@@ -490,8 +487,7 @@ namespace Dratalix.CS.DaliGwDca
                 return null;
             if (string.Empty == _sValue)
                 return string.Empty;
-            string str = _sValue.Replace(sNEW_LINE, " ");
-            return str.Replace('\n', ' ');
+            return _sValue.Replace(sNEW_LINE, " ").Replace('\n', ' ');
         }
 
         public static int GetUtf8ByteLengthFromString(this string _sText)
