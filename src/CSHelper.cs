@@ -30,13 +30,13 @@ namespace Dratalix.CS.DaliGwDca
 
         public static string GetVersionFromAssembly(Assembly _assembly, bool _fRemoveDots = false)
         {
-            string str = string.Empty;
+            string sVersion = string.Empty;
             if (_assembly == null)
-                return str;
-            str = _assembly.GetName().Version.ToString();
+                return sVersion;
+            sVersion = _assembly.GetName().Version.ToString();
             if (_fRemoveDots)
-                str = str.Replace(CSHelper.cSEPARATOR_VERSION_DEFAULT.ToString(), string.Empty);
-            return str;
+                sVersion = sVersion.Replace(CSHelper.cSEPARATOR_VERSION_DEFAULT.ToString(), string.Empty);
+            return sVersion;
         }
 
         public static void GetCustomAttributesFromAssembly(
@@ -80,28 +80,28 @@ namespace Dratalix.CS.DaliGwDca
                 throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", nameof(_ba1)));
             if (_ba2 == null)
                 throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", nameof(_ba2)));
-            bool flag = true;
+            bool fEqual = true;
             if (!_fUseLengthOfSecondArray && _ba1.Length != _ba2.Length)
-                flag = false;
+                fEqual = false;
             else if (_fUseLengthOfSecondArray && _ba1.Length < _ba2.Length)
             {
-                flag = false;
+                fEqual = false;
             }
             else
             {
-                int num = 0;
+                int nOffset = 0;
                 if (_fUseLengthOfSecondArray && _ba1.Length >= _ba2.Length)
-                    num = _ba1.Length - _ba2.Length;
+                    nOffset = _ba1.Length - _ba2.Length;
                 for (int index = 0; index < _ba2.Length; ++index)
                 {
-                    if (_ba1.ElementAt<byte>(num + index) != _ba2.ElementAt<byte>(index))
+                    if (_ba1.ElementAt<byte>(nOffset + index) != _ba2.ElementAt<byte>(index))
                     {
-                        flag = false;
+                        fEqual = false;
                         break;
                     }
                 }
             }
-            return flag;
+            return fEqual;
         }
 
         public static byte[] FillUpArray(byte[] _abData, int _nLength, byte _bInitItem = 0)
@@ -112,15 +112,15 @@ namespace Dratalix.CS.DaliGwDca
                 throw new ArgumentException(string.Format("Argument is not valid. ['{0}' must not be '{1}']", nameof(_nLength), 0));
             if (_abData.Length > _nLength)
                 throw new ArgumentException(string.Format("Argument is not valid. [Invalid '{0}' must not be greater than '{1}']", "_abData.Length", _nLength));
-            byte[] numArray = new byte[_nLength];
+            byte[] abResult = new byte[_nLength];
             for (int index = 0; index < _nLength; ++index)
             {
-                byte num = _bInitItem;
+                byte bItem = _bInitItem;
                 if (index < _abData.Length)
-                    num = _abData[index];
-                numArray[index] = num;
+                    bItem = _abData[index];
+                abResult[index] = bItem;
             }
-            return numArray;
+            return abResult;
         }
 
         public static byte[] FillUpArrayFromBeginning(byte[] _abData, int _nLength, byte _bInitItem = 0)
@@ -131,17 +131,17 @@ namespace Dratalix.CS.DaliGwDca
                 throw new ArgumentException(string.Format("Argument is not valid. ['{0}' must not be '{1}']", nameof(_nLength), 0));
             if (_abData.Length > _nLength)
                 throw new ArgumentException(string.Format("Argument is not valid. [Invalid '{0}' must not be greater than '{1}']", "_abData.Length", _nLength));
-            byte[] numArray = new byte[_nLength];
-            int num1 = numArray.Length - _abData.Length;
-            for (int index = numArray.Length - 1; index >= 0; --index)
+            byte[] abResult = new byte[_nLength];
+            int nOffset = abResult.Length - _abData.Length;
+            for (int index = abResult.Length - 1; index >= 0; --index)
             {
-                byte num2 = _bInitItem;
-                int num3 = index - num1;
-                if (num3 >= 0 && num3 < _abData.Length)
-                    num2 = _abData[num3];
-                numArray[index] = num2;
+                byte bItem = _bInitItem;
+                int nIndexData = index - nOffset;
+                if (nIndexData >= 0 && nIndexData < _abData.Length)
+                    bItem = _abData[nIndexData];
+                abResult[index] = bItem;
             }
-            return numArray;
+            return abResult;
         }
 
         public static byte[] CreateAndInitByteArrayWithZero(int _nSizeOfByteArray) => CSHelper.CreateAndInitByteArray(_nSizeOfByteArray, 0);
@@ -152,9 +152,9 @@ namespace Dratalix.CS.DaliGwDca
         {
             if (_nSizeOfByteArray <= 0)
                 throw new ArgumentException(string.Format("Argument is not valid. ['{0}' must not be '{1}']", nameof(_nSizeOfByteArray), 0));
-            byte[] numArray = new byte[_nSizeOfByteArray];
-            CSHelper.InitByteArray(numArray, _bInitItem);
-            return numArray;
+            byte[] abResult = new byte[_nSizeOfByteArray];
+            CSHelper.InitByteArray(abResult, _bInitItem);
+            return abResult;
         }
 
         public static void InitByteArray(byte[] _abToInit, byte _bInitItem)
@@ -173,9 +173,9 @@ namespace Dratalix.CS.DaliGwDca
                 throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", nameof(_abInitItem)));
             if (_nNumberOfItems <= 0)
                 throw new ArgumentException(string.Format("Argument is not valid. ['{0}' must not be '{1}']", nameof(_nNumberOfItems), 0));
-            byte[] numArray = new byte[_nNumberOfItems * _abInitItem.Length];
-            CSHelper.InitByteArrayWithItems(numArray, _abInitItem);
-            return numArray;
+            byte[] abResult = new byte[_nNumberOfItems * _abInitItem.Length];
+            CSHelper.InitByteArrayWithItems(abResult, _abInitItem);
+            return abResult;
         }
 
         private static void InitByteArrayWithItems(byte[] _abToInit, byte[] _abInitItem)
@@ -200,10 +200,10 @@ namespace Dratalix.CS.DaliGwDca
         {
             if (_baData == null)
                 throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", nameof(_baData)));
-            byte[] numArray = new byte[_baData.Length];
+            byte[] abResult = new byte[_baData.Length];
             for (int index = 0; index < _baData.Length; ++index)
-                numArray[_baData.Length - 1 - index] = _baData[index];
-            return numArray;
+                abResult[_baData.Length - 1 - index] = _baData[index];
+            return abResult;
         }
 
         public static string ConvertByteArrayToHexString(byte[] _baArray) => CSHelper.ConvertByteArrayToString(_baArray, -1, null, null);
@@ -211,19 +211,19 @@ namespace Dratalix.CS.DaliGwDca
         public static byte[] ConvertStringToByteArray(string _sHexString)
         {
             int length = _sHexString.Length / 2;
-            byte[] numArray = new byte[length];
+            byte[] abResult = new byte[length];
             try
             {
                 for (int index = 0; index < length; ++index)
                 {
-                    numArray[index] = Convert.ToByte(_sHexString.Substring(2 * index, 2), 16);
+                    abResult[index] = Convert.ToByte(_sHexString.Substring(2 * index, 2), 16);
                 }
             }
             catch (Exception)
             {
-                numArray = new byte[0];
+                abResult = new byte[0];
             }
-            return numArray;
+            return abResult;
         }
 
         public static string GetTitleWithRawDataString(
@@ -247,13 +247,13 @@ namespace Dratalix.CS.DaliGwDca
             StringBuilder stringBuilder = new StringBuilder();
             for (int index = 0; index < _baData.Length; ++index)
             {
-                byte num = _baData[index];
-                stringBuilder.Append(string.Format(_sFormatOctet, num));
-                bool flag = false;
+                byte bOctet = _baData[index];
+                stringBuilder.Append(string.Format(_sFormatOctet, bOctet));
+                bool fEndOfRow = false;
                 if (_nNumberOfOctetsPerRow > 0)
-                    flag = (index + 1) % _nNumberOfOctetsPerRow == 0;
+                    fEndOfRow = (index + 1) % _nNumberOfOctetsPerRow == 0;
                 bool fLastByte = index == _baData.Length - 1;
-                if (flag && !fLastByte)
+                if (fEndOfRow && !fLastByte)
                     stringBuilder.Append(Environment.NewLine);
                 else if (!fLastByte)
                     stringBuilder.Append(_sOctetSeparator);
@@ -271,9 +271,9 @@ namespace Dratalix.CS.DaliGwDca
             int length = _baAsciiData.Length;
             if (!_fIgnoreZeroTermination)
             {
-                int num = Array.IndexOf<byte>(_baAsciiData, (byte)0);
-                if (num > -1)
-                    length = num;
+                int nIndexOfZero = Array.IndexOf<byte>(_baAsciiData, (byte)0);
+                if (nIndexOfZero > -1)
+                    length = nIndexOfZero;
             }
             return asciiEncoding.GetString(_baAsciiData, 0, length);
         }
@@ -286,20 +286,20 @@ namespace Dratalix.CS.DaliGwDca
                 throw new ArgumentException(string.Format("Argument is not valid. ['{0}' must not be empty]", nameof(_abData)));
             if (_abData.Length > 4)
                 throw new ArgumentOutOfRangeException(string.Format("Argument is out of range. [{0} = {1}]", "Length", _abData.Length));
-            uint num;
+            uint nValue;
             byte[] abData = new byte[_abData.Length];
             Array.Copy(_abData, abData, _abData.Length);
             try
             {
                 if (BitConverter.IsLittleEndian && !_fLittleEndian)
                     Array.Reverse(abData);
-                num = BitConverter.ToUInt32(CSHelper.FillUpArray(abData, 4), 0);
+                nValue = BitConverter.ToUInt32(CSHelper.FillUpArray(abData, 4), 0);
             }
             catch (Exception ex)
             {
                 throw new ArgumentException(string.Format("Can't convert byte array [{0}] to UInt32", CSHelper.ConvertByteArrayToString(abData)), ex);
             }
-            return num;
+            return nValue;
         }
 
         public static ulong ToUInt64(byte[] _abData, bool _fLittleEndian = false)
@@ -310,46 +310,46 @@ namespace Dratalix.CS.DaliGwDca
                 throw new ArgumentException(string.Format("Argument is not valid. ['{0}' must not be empty]", nameof(_abData)));
             if (_abData.Length > 8)
                 throw new ArgumentOutOfRangeException(string.Format("Argument is out of range. [{0} = {1}]", "Length", _abData.Length));
-            ulong num;
+            ulong lValue;
             byte[] abData = new byte[_abData.Length];
             Array.Copy(_abData, abData, _abData.Length);
             try
             {
                 if (BitConverter.IsLittleEndian && !_fLittleEndian)
                     Array.Reverse(abData);
-                num = BitConverter.ToUInt64(CSHelper.FillUpArray(abData, 8), 0);
+                lValue = BitConverter.ToUInt64(CSHelper.FillUpArray(abData, 8), 0);
             }
             catch (Exception ex)
             {
                 throw new ArgumentException(string.Format("Can't convert byte array [{0}] to UInt32", CSHelper.ConvertByteArrayToString(abData)), ex);
             }
-            return num;
+            return lValue;
         }
 
         public static byte[] To3ByteArray(uint _nValue, bool _fLittleEndian = false)
         {
             if (_nValue > 16777215U)
                 throw new ArgumentException(string.Format("The value '{0}' is to big for the {1} byte array", _nValue, 3));
-            byte[] numArray1 = CSHelper.ToByteArray(_nValue, _fLittleEndian);
-            byte[] numArray2 = new byte[3];
+            byte[] abValue = CSHelper.ToByteArray(_nValue, _fLittleEndian);
+            byte[] abResult = new byte[3];
             int sourceIndex = 0;
             if (!_fLittleEndian)
                 sourceIndex = 1;
-            Array.Copy(numArray1, sourceIndex, numArray2, 0, numArray2.Length);
-            return numArray2;
+            Array.Copy(abValue, sourceIndex, abResult, 0, abResult.Length);
+            return abResult;
         }
 
         public static byte[] To6ByteArray(ulong _lValue, bool _fLittleEndian = false)
         {
             if (_lValue > 281474976710655UL)
                 throw new ArgumentException(string.Format("The value '{0}' is to big for the {1} byte array", _lValue, 6));
-            byte[] numArray1 = CSHelper.ToByteArray(_lValue, _fLittleEndian);
-            byte[] numArray2 = new byte[6];
+            byte[] abValue = CSHelper.ToByteArray(_lValue, _fLittleEndian);
+            byte[] abResult = new byte[6];
             int sourceIndex = 0;
             if (!_fLittleEndian)
                 sourceIndex = 2;
-            Array.Copy(numArray1, sourceIndex, numArray2, 0, numArray2.Length);
-            return numArray2;
+            Array.Copy(abValue, sourceIndex, abResult, 0, abResult.Length);
+            return abResult;
         }
 
         public static byte[] ToByteArray(uint _nValue, bool _fLittleEndian = false)
@@ -378,10 +378,10 @@ namespace Dratalix.CS.DaliGwDca
                 throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", nameof(_fa1)));
             if (_fa2 == null)
                 throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", nameof(_fa2)));
-            bool flag = true;
+            bool fEqual = true;
             if (_fa1.Length != _fa2.Length)
             {
-                flag = false;
+                fEqual = false;
             }
             else
             {
@@ -389,12 +389,12 @@ namespace Dratalix.CS.DaliGwDca
                 {
                     if (_fa1.Get(index) != _fa2.Get(index))
                     {
-                        flag = false;
+                        fEqual = false;
                         break;
                     }
                 }
             }
-            return flag;
+            return fEqual;
         }
 
         public static ushort GetWordFromByteArray(this byte[] _abData, uint _dwIndex = 0)
@@ -421,14 +421,14 @@ namespace Dratalix.CS.DaliGwDca
 
         public static ulong GetLongFromSmallerByteArray(byte[] _abData)
         {
-            ulong num = 0;
+            ulong lValue = 0;
             if (_abData == null)
                 throw new ArgumentNullException(string.Format("Argument is not valid. ['{0}' must not be 'null']", nameof(_abData)));
             if (_abData.Length < 8)
-                num = CSHelper.GetLongFromByteArray(CSHelper.FillUpArrayFromBeginning(_abData, 8));
+                lValue = CSHelper.GetLongFromByteArray(CSHelper.FillUpArrayFromBeginning(_abData, 8));
             else
-                num = CSHelper.GetLongFromByteArray(_abData);
-            return num;
+                lValue = CSHelper.GetLongFromByteArray(_abData);
+            return lValue;
         }
 
         public static ulong GetLongFromByteArray(byte[] _abData, uint _dwIndex = 0)
@@ -455,23 +455,23 @@ namespace Dratalix.CS.DaliGwDca
                 return string.Empty;
             if (_baVersion.Length < 2)
                 return string.Empty;
-            string empty1 = string.Empty;
+            string sVersion = string.Empty;
             ushort num1 = _baVersion[0];
             ushort num2 = (ushort)((uint)num1 << 8);
             ushort num3 = (ushort)((uint)num2 + (uint)_baVersion[1]);
-            empty1 = num3.ToString();
+            sVersion = num3.ToString();
             if (_baVersion.Length >= 4)
             {
                 ushort num4 = _baVersion[2];
                 ushort num5 = (ushort)((uint)num4 << 8);
                 ushort num6 = (ushort)((uint)num5 + (uint)_baVersion[3]);
-                string empty2 = num6.ToString();
+                string sMinorVersion = num6.ToString();
                 if (_fMinorOnly)
-                    empty1 = empty2;
+                    sVersion = sMinorVersion;
                 else
-                    empty1 = empty1 + _cSeparator + empty2;
+                    sVersion = sVersion + _cSeparator + sMinorVersion;
             }
-            return empty1;
+            return sVersion;
         }
 
         public static string ConvertWhitespaceToSpaces(string _sValue)
@@ -505,11 +505,11 @@ namespace Dratalix.CS.DaliGwDca
                 return string.Empty;
             if (CSHelper.GetUtf8ByteLengthFromString(_sText) <= _nNewUtf8ByteLength)
                 return _sText;
-            string str = _sText;
-            for (; CSHelper.GetUtf8ByteLengthFromString(str) > _nNewUtf8ByteLength; str = str.Remove(str.Length - 1))
+            string sShortText = _sText;
+            for (; CSHelper.GetUtf8ByteLengthFromString(sShortText) > _nNewUtf8ByteLength; sShortText = sShortText.Remove(sShortText.Length - 1))
             {
             }
-            return str;
+            return sShortText;
         }
 
         public static string MakeVersionStringFromArray(byte[] _baVersion, int _nToBase = nBASE_DEFAULT) => CSHelper.MakeVersionStringFromArray(_baVersion, _nToBase, CSHelper.cSEPARATOR_VERSION_DEFAULT.ToString());
@@ -523,10 +523,10 @@ namespace Dratalix.CS.DaliGwDca
                 return string.Empty;
             if (_baVersion.Length < 3)
                 return string.Empty;
-            string str = string.Format("{0}{3}{1}{3}{2}", Convert.ToString(_baVersion.ElementAt<byte>(0), _nToBase), Convert.ToString(_baVersion.ElementAt<byte>(1), _nToBase), Convert.ToString(_baVersion.ElementAt<byte>(2), _nToBase), _sSeperator);
+            string sVersion = string.Format("{0}{3}{1}{3}{2}", Convert.ToString(_baVersion.ElementAt<byte>(0), _nToBase), Convert.ToString(_baVersion.ElementAt<byte>(1), _nToBase), Convert.ToString(_baVersion.ElementAt<byte>(2), _nToBase), _sSeperator);
             if (_nToBase == 16)
-                str = str.ToUpper();
-            return str;
+                sVersion = sVersion.ToUpper();
+            return sVersion;
         }
 
         public static void ClearDirectory(string _sDirectoryWithPath)
@@ -560,45 +560,45 @@ namespace Dratalix.CS.DaliGwDca
         public static bool ConvertToEnum<T>(int _value, out T _conversionResult)
         {
             _conversionResult = default(T);
-            bool flag = Enum.IsDefined(typeof(T), _value);
-            if (flag)
+            bool fIsDefined = Enum.IsDefined(typeof(T), _value);
+            if (fIsDefined)
                 _conversionResult = (T)Enum.ToObject(typeof(T), _value);
-            return flag;
+            return fIsDefined;
         }
 
         public static bool ConvertToEnum<T>(byte _value, out T _conversionResult)
         {
             _conversionResult = default(T);
-            bool flag = Enum.IsDefined(typeof(T), Convert.ChangeType(_value, Enum.GetUnderlyingType(typeof(T))));
-            if (flag)
+            bool fIsDefined = Enum.IsDefined(typeof(T), Convert.ChangeType(_value, Enum.GetUnderlyingType(typeof(T))));
+            if (fIsDefined)
                 _conversionResult = (T)Enum.ToObject(typeof(T), (object)_value);
-            return flag;
+            return fIsDefined;
         }
 
         public static string GetAllMessagesOfException(Exception _ex)
         {
-            string str = string.Empty;
-            foreach (string exception in CSHelper.GetListOfAllMessagesOfException(_ex))
+            string sMessages = string.Empty;
+            foreach (string sMessage in CSHelper.GetListOfAllMessagesOfException(_ex))
             {
-                str += exception;
-                str += sNEW_LINE;
+                sMessages += sMessage;
+                sMessages += sNEW_LINE;
             }
-            return str;
+            return sMessages;
         }
 
         public static List<string> GetListOfAllMessagesOfException(Exception _ex)
         {
-            List<string> stringList = new List<string>();
+            List<string> liMessages = new List<string>();
             if (_ex == null)
-                return stringList;
+                return liMessages;
             Exception exception = _ex;
             do
             {
-                stringList.Add(exception.Message);
+                liMessages.Add(exception.Message);
                 exception = exception.InnerException;
             }
             while (exception != null);
-            return stringList;
+            return liMessages;
         }
 
         public static uint CalculatePercentValue(uint _nCount, uint _nCountAll)
@@ -610,7 +610,7 @@ namespace Dratalix.CS.DaliGwDca
 
         public static int Min(int[] arr)
         {
-            int num;
+            int nMin;
             switch (arr.Length)
             {
                 case 0:
@@ -620,19 +620,19 @@ namespace Dratalix.CS.DaliGwDca
                 case 2:
                     return Math.Min(arr[0], arr[1]);
                 default:
-                    num = arr[0];
+                    nMin = arr[0];
                     for (int index = 1; index < arr.Length; ++index)
                     {
-                        if (arr[index] < num)
-                            num = arr[index];
+                        if (arr[index] < nMin)
+                            nMin = arr[index];
                     }
-                    return num;
+                    return nMin;
             }
         }
 
         public static int Min(List<int> _li)
         {
-            int num;
+            int nMin;
             switch (_li.Count)
             {
                 case 0:
@@ -642,21 +642,21 @@ namespace Dratalix.CS.DaliGwDca
                 case 2:
                     return Math.Min(_li[0], _li[1]);
                 default:
-                    num = _li[0];
+                    nMin = _li[0];
                     for (int index = 1; index < _li.Count; ++index)
                     {
-                        if (_li[index] < num)
-                            num = _li[index];
+                        if (_li[index] < nMin)
+                            nMin = _li[index];
                     }
-                    return num;
+                    return nMin;
             }
         }
 
         public static void CopyTextToClipboard(IClipboard _clpbrd, string _sText)
         {
-            int num1 = 10;
-            int num2 = 100;
-            for (int index = 0; index < num1; ++index)
+            int nNumberOfTries = 10;
+            int nDelayBetweenTriesMs = 100;
+            for (int index = 0; index < nNumberOfTries; ++index)
             {
                 try
                 {
@@ -665,8 +665,8 @@ namespace Dratalix.CS.DaliGwDca
                 }
                 catch (System.Runtime.InteropServices.ExternalException)
                 {
-                    if (index < num1 - 1)
-                        System.Threading.Thread.Sleep(num2);
+                    if (index < nNumberOfTries - 1)
+                        System.Threading.Thread.Sleep(nDelayBetweenTriesMs);
                     else
                         throw;
                 }
@@ -701,40 +701,40 @@ namespace Dratalix.CS.DaliGwDca
 
         public static int CalculateProgressPercentage(int _nCountAll, int _nCountProcessed)
         {
-            int num = -1;
+            int nPercentage = -1;
             if (_nCountAll > 0)
-                num = Convert.ToInt32((double)_nCountProcessed / (double)_nCountAll * 100.0);
-            return num;
+                nPercentage = Convert.ToInt32((double)_nCountProcessed / (double)_nCountAll * 100.0);
+            return nPercentage;
         }
 
         public static int GetNumberOfElementsFromEnumerable<T>(IEnumerable<T> _enumerable)
         {
-            int num = 0;
+            int nCount = 0;
             switch (_enumerable)
             {
                 case ICollection<T> objs:
-                    num = objs.Count;
+                    nCount = objs.Count;
                     break;
                 default:
                     using (IEnumerator<T> enumerator = _enumerable.GetEnumerator())
                     {
                         while (enumerator.MoveNext())
-                            ++num;
+                            ++nCount;
                     }
                     break;
             }
-            return num;
+            return nCount;
         }
 
         public static bool ExistsElementsInEnumerable<T>(IEnumerable<T> _enumerable)
         {
-            bool flag = false;
+            bool fExists = false;
             foreach (T obj in _enumerable)
             {
-                flag = true;
+                fExists = true;
                 break;
             }
-            return flag;
+            return fExists;
         }
 
         public static char ConvertAsciiCodeToChar(byte _bAsciiCode) => new ASCIIEncoding().GetString(new byte[1]
