@@ -28,7 +28,7 @@ namespace Dratalix.CS.Controls.SliderBox
             set => SetValue(ValueProperty, value);
         }
 
-        private static readonly DependencyProperty ValueProperty = DependencyProperty.Register(nameof(Value), typeof(double), typeof(SliderBox), new FrameworkPropertyMetadata(0d, OnValueChanged));
+        private static readonly DependencyProperty ValueProperty = DependencyProperty.Register(nameof(Value), typeof(double), typeof(SliderBox), new FrameworkPropertyMetadata(SliderBoxModel.dDEFAULT_VALUE, OnValueChanged));
 
         private static void OnValueChanged(DependencyObject o, DependencyPropertyChangedEventArgs e)
         {
@@ -55,7 +55,7 @@ namespace Dratalix.CS.Controls.SliderBox
             set => SetValue(MinValueProperty, value);
         }
 
-        private static readonly DependencyProperty MinValueProperty = DependencyProperty.Register(nameof(MinValue), typeof(double), typeof(SliderBox), new FrameworkPropertyMetadata(0d, OnMinValueChanged));
+        private static readonly DependencyProperty MinValueProperty = DependencyProperty.Register(nameof(MinValue), typeof(double), typeof(SliderBox), new FrameworkPropertyMetadata(SliderBoxModel.dDEFAULT_MIN_VALUE, OnMinValueChanged));
 
         private static void OnMinValueChanged(DependencyObject o, DependencyPropertyChangedEventArgs e)
         {
@@ -70,7 +70,7 @@ namespace Dratalix.CS.Controls.SliderBox
             set => SetValue(MaxValueProperty, value);
         }
 
-        private static readonly DependencyProperty MaxValueProperty = DependencyProperty.Register(nameof(MaxValue), typeof(double), typeof(SliderBox), new FrameworkPropertyMetadata(100d, OnMaxValueChanged));
+        private static readonly DependencyProperty MaxValueProperty = DependencyProperty.Register(nameof(MaxValue), typeof(double), typeof(SliderBox), new FrameworkPropertyMetadata(SliderBoxModel.dDEFAULT_MAX_VALUE, OnMaxValueChanged));
 
         private static void OnMaxValueChanged(DependencyObject o, DependencyPropertyChangedEventArgs e)
         {
@@ -85,7 +85,7 @@ namespace Dratalix.CS.Controls.SliderBox
             set => SetValue(TextBoxWidthProperty, value);
         }
 
-        private static readonly DependencyProperty TextBoxWidthProperty = DependencyProperty.Register(nameof(TextBoxWidth), typeof(double), typeof(SliderBox), new FrameworkPropertyMetadata(30d, OnTextBoxWidthChanged));
+        private static readonly DependencyProperty TextBoxWidthProperty = DependencyProperty.Register(nameof(TextBoxWidth), typeof(double), typeof(SliderBox), new FrameworkPropertyMetadata(Dratalix.CS.Controls.SliderBox.ViewModels.SliderBoxViewModel.dDEFAULT_TEXT_BOX_WIDTH, OnTextBoxWidthChanged));
 
         private static void OnTextBoxWidthChanged(DependencyObject o, DependencyPropertyChangedEventArgs e)
         {
