@@ -188,12 +188,11 @@ namespace Dratalix.CS.Controls.SpinBox.ViewModels
 
         private int CheckAndRoundValueDownToNextValidStepWidth(int _nValue)
         {
-            int nValueOfStepWidth = m_nStepWidth;
             int nValue = _nValue;
 
             if (!ValueMatchStepWidth(Value))
             {
-                nValue = (_nValue / m_nStepWidth) * nValueOfStepWidth;
+                nValue = (_nValue / m_nStepWidth) * m_nStepWidth;
             }
 
             return nValue;
@@ -201,12 +200,11 @@ namespace Dratalix.CS.Controls.SpinBox.ViewModels
 
         private int CheckAndRoundValueUpToNextValidStepWidth(int _nValue)
         {
-            int nValueOfStepWidth = m_nStepWidth;
             int nValue = _nValue;
 
             if (!ValueMatchStepWidth(Value))
             {
-                nValue = ((_nValue / m_nStepWidth) + 1) * nValueOfStepWidth;
+                nValue = ((_nValue / m_nStepWidth) + 1) * m_nStepWidth;
             }
 
             return nValue;
