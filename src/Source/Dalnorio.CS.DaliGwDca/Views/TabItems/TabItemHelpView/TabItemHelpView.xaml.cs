@@ -67,7 +67,7 @@ namespace Dratalix.CS.DaliGwDca.Views
                                                                , _etsInfo);
             DataContext = vm;
 
-            if (CSVersion.GetMajorEtsVersion() < 6)
+            if (CSVersion.GetMajorEtsVersion() < CSEtsInfo.nMAJOR_ETS_VERSION_6)
             {
                 ShowHelpFrame();
 
