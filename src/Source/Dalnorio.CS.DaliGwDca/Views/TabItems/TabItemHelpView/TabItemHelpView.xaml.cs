@@ -39,9 +39,7 @@ namespace Dratalix.CS.DaliGwDca.Views
             ITabItemHelpViewModel vm = GetDataContext() as ITabItemHelpViewModel;
             if (vm == null)
             {
-                string sExceptionMessage = sEXCEPTION_MESSAGE_NO_DATA_CONTEXT;
-
-                throw new InvalidOperationException(sExceptionMessage);
+                throw new InvalidOperationException(sEXCEPTION_MESSAGE_NO_DATA_CONTEXT);
             }
             return (vm);
         }
