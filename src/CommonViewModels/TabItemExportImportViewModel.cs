@@ -151,7 +151,7 @@ namespace Dratalix.CS.DaliGwDca.ViewModels
 
                 SaveFileDialog dialog = new SaveFileDialog();
                 dialog.FileName = this.m_exportImportManager.GetDefaultFileName();
-                dialog.DefaultExt = ".dgwd";
+                dialog.DefaultExt = ExportImportConstants.sEXTENSION_PARAMETER_EXPORT;
                 dialog.Filter = this.m_exportImportManager.GetFileFilter();
                 bool? fResult = dialog.ShowDialog();
                 if (fResult == true)
@@ -168,7 +168,7 @@ namespace Dratalix.CS.DaliGwDca.ViewModels
                 this.ShowDebugMsg("Config import clicked!", new object[0]);
 
                 OpenFileDialog dialog = new OpenFileDialog();
-                dialog.DefaultExt = ".dgwd";
+                dialog.DefaultExt = ExportImportConstants.sEXTENSION_PARAMETER_EXPORT;
                 dialog.Filter = this.m_exportImportManager.GetFileFilter();
                 bool? fResult = dialog.ShowDialog();
                 if (fResult == true)
