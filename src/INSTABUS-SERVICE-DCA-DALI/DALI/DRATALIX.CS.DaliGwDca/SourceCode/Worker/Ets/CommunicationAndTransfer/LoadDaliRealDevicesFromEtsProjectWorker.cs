@@ -226,7 +226,7 @@ namespace Dratalix.CS.DaliGwDca
       Boolean fResult = true;  // Set to false in case of an exception
 
       //Device address 1 to 64
-      for (UInt32 i = 1; i <= 64; i++)
+      for (UInt32 i = DaliConst.bEVG_NO_MIN; i <= DaliConst.bEVG_NO_MAX; i++)
       {
         if (_worker.CancellationPending == true)
         {
