@@ -278,9 +278,7 @@ namespace Dratalix.CS.DaliGwDca
     {
       String sDaliSystemPrefix = GetDaliSystemPrefix(_eDaliSystem);
 
-      String result = sDaliSystemPrefix + _sFormat;
-
-      return result;
+      return sDaliSystemPrefix + _sFormat;
     }
 
     #endregion Private Methods

@@ -329,9 +329,7 @@ namespace Dratalix.CS.DaliGwDca
     {
       String sDaliSystemPrefix = GetDaliSystemPrefix(_eDaliSystem);
 
-      String result = sDaliSystemPrefix + _sFormat;
-
-      return result;
+      return sDaliSystemPrefix + _sFormat;
     }
 
     #endregion Private Methods
