@@ -97,15 +97,15 @@ namespace Dratalix.CS.DaliGwDca
       m_log.Debug("Function '{0}.{1}(...)' Start", GetType().Name, new StackFrame().GetMethod().Name);
 
       BackgroundWorker worker = sender as BackgroundWorker;
-      LoadDaliRealDevicesFromGatewayWorkerArgs _args = e.Argument as LoadDaliRealDevicesFromGatewayWorkerArgs;
+      LoadDaliRealDevicesFromGatewayWorkerArgs args = e.Argument as LoadDaliRealDevicesFromGatewayWorkerArgs;
 
-      IDevice device = _args.Device;
-      IDatabaseManager databaseManager = _args.DatabaseManager;
-      IDeviceCommunication deviceCommunication = _args.DeviceCommunication;
-      EnumDaliSystem eDaliSystem = _args.DaliSystem;
-      IDaliAssignmentManager daliAssignmentManager = _args.DaliAssignmentManager;
-      IDaliRealDeviceManager daliRealDeviceManager = _args.DaliRealDeviceManager;
-      Boolean fPartialCommissioning = _args.PartialCommissioning;
+      IDevice device = args.Device;
+      IDatabaseManager databaseManager = args.DatabaseManager;
+      IDeviceCommunication deviceCommunication = args.DeviceCommunication;
+      EnumDaliSystem eDaliSystem = args.DaliSystem;
+      IDaliAssignmentManager daliAssignmentManager = args.DaliAssignmentManager;
+      IDaliRealDeviceManager daliRealDeviceManager = args.DaliRealDeviceManager;
+      Boolean fPartialCommissioning = args.PartialCommissioning;
       String sDaliSystemPrefix = GetFormatStringWithDaliSystemPrefix("Reading real DALI devices from gateway - ", eDaliSystem);
 
       LogInfoMsg(sDaliSystemPrefix + "Started");
