@@ -70,8 +70,8 @@ namespace Dratalix.CS.DaliGwDca
         {
             m_dicDaliDevicesCache.Clear();
 
-            NotifyCollectionChangedEventArgs SimpleArgsClicked = new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset);        // Notify reset
-            FireDevicesCacheChangedEvent(SimpleArgsClicked);
+            NotifyCollectionChangedEventArgs args = new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset);        // Notify reset
+            FireDevicesCacheChangedEvent(args);
         }
 
         /// <summary>
@@ -100,8 +100,8 @@ namespace Dratalix.CS.DaliGwDca
 
             if (_fFireEvent)
             {
-                NotifyCollectionChangedEventArgs SimpleArgsClicked = new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, _baseDevice);    // Notify added device
-                FireDevicesCacheChangedEvent(SimpleArgsClicked);
+                NotifyCollectionChangedEventArgs args = new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, _baseDevice);    // Notify added device
+                FireDevicesCacheChangedEvent(args);
             }
         }
 
@@ -137,8 +137,8 @@ namespace Dratalix.CS.DaliGwDca
 
             if (fRemoved)       // Check, if Dali device removed
             {
-                NotifyCollectionChangedEventArgs SimpleArgsClicked = new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, baseDevice);    // Notify removed device
-                FireDevicesCacheChangedEvent(SimpleArgsClicked);
+                NotifyCollectionChangedEventArgs args = new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, baseDevice);    // Notify removed device
+                FireDevicesCacheChangedEvent(args);
             }
 
             return (fRemoved);
@@ -273,8 +273,8 @@ namespace Dratalix.CS.DaliGwDca
                 AddDaliDevice(realDevice.ID, realDevice, fFireEvent);             // Add Dali device to cache
             }
 
-            NotifyCollectionChangedEventArgs SimpleArgsClicked = new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, _liDaliRealDevices);    // Notify added list of devices
-            FireDevicesCacheChangedEvent(SimpleArgsClicked);
+            NotifyCollectionChangedEventArgs args = new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, _liDaliRealDevices);    // Notify added list of devices
+            FireDevicesCacheChangedEvent(args);
         }
 
         /// <summary>
@@ -291,8 +291,8 @@ namespace Dratalix.CS.DaliGwDca
                 AddDaliDevice(baseDevice.ID, baseDevice, fFireEvent);             // Add Dali device to cache
             }
 
-            NotifyCollectionChangedEventArgs SimpleArgsClicked = new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, _liDaliBaseDevices);    // Notify added list of devices
-            FireDevicesCacheChangedEvent(SimpleArgsClicked);
+            NotifyCollectionChangedEventArgs args = new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, _liDaliBaseDevices);    // Notify added list of devices
+            FireDevicesCacheChangedEvent(args);
         }
 
         /// <summary>
@@ -319,8 +319,8 @@ namespace Dratalix.CS.DaliGwDca
                 AddDaliDevice(virtualDevice.ID, virtualDevice, fFireEvent);             // Add Dali device to cache
             }
 
-            NotifyCollectionChangedEventArgs SimpleArgsClicked = new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, _liDaliVirtualDevices);    // Notify added list of devices
-            FireDevicesCacheChangedEvent(SimpleArgsClicked);
+            NotifyCollectionChangedEventArgs args = new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, _liDaliVirtualDevices);    // Notify added list of devices
+            FireDevicesCacheChangedEvent(args);
         }
         #endregion
 
