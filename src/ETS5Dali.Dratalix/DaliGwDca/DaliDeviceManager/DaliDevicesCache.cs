@@ -152,18 +152,18 @@ namespace Dratalix.CS.DaliGwDca
         public IDaliBaseDevice GetDaliBaseDevice(Guid _gId)
         {
             IDaliBaseDevice baseDevice = null;
-            bool fRes = false;
+            bool fNotFound = false;
 
             try
             {
-                fRes = (false == m_dicDaliDevicesCache.TryGetValue(_gId, out baseDevice));       // Try to get device from cache
+                fNotFound = (false == m_dicDaliDevicesCache.TryGetValue(_gId, out baseDevice));       // Try to get device from cache
             }
             catch
             {
-                fRes = true;
+                fNotFound = true;
             }
 
-            if (fRes)               // Device not found
+            if (fNotFound)               // Device not found
             {
                 baseDevice = null;
             }
