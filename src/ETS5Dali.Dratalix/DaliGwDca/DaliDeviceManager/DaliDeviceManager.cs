@@ -293,9 +293,9 @@ namespace Dratalix.CS.DaliGwDca
         {
             List<Guid> liDeviceIds = new List<Guid>();
 
-            foreach (IDaliBaseDevice DaliDevice in _liDevices)
+            foreach (IDaliBaseDevice daliDevice in _liDevices)
             {
-                liDeviceIds.Add(DaliDevice.ID);
+                liDeviceIds.Add(daliDevice.ID);
             }
 
             return (liDeviceIds);
