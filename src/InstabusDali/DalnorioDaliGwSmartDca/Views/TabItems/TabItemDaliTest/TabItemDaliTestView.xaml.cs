@@ -274,9 +274,9 @@ namespace Dratalix.CS.DaliGwDca.Views {
         private void UpdateEtsProgState(string _sFlagName, bool _fValue) {
             if (_sFlagName == "ParametersLoaded") {
                 HideEtsProgState();
-                bool fNotValue = !_fValue;
-                etsProgState.Update(fNotValue);
-                if (fNotValue) {
+                bool fIsRequired = !_fValue;
+                etsProgState.Update(fIsRequired);
+                if (fIsRequired) {
                     LogDebugMsg("{0}: ETS programming required!", this.GetType().Name);
                     ShowEtsProgState();
                 }
