@@ -528,8 +528,7 @@ namespace Dratalix.CS.DaliGwDca.Views {
 
         #region FireEvents
         private void FireDebugMessageEvent(DebugMessageEventArgs e) {
-            EventHandler<DebugMessageEventArgs> he = DebugMessageEvent;
-            he?.Invoke(this, e);
+            DebugMessageEvent?.Invoke(this, e);
         }
         #endregion FireEvents
 
