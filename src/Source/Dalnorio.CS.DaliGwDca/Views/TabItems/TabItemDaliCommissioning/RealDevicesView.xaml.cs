@@ -1408,10 +1408,10 @@ namespace Dratalix.CS.DaliGwDca.Views
 
             switch (e.FunctionType)
             {
-            case 213:
+            case (int)EnumGatewayFunctionType.DaliSystemDaliTest:
                 switch (e.FunctionId)
                 {
-                case 2:
+                case (int)EnumDaliSystemFunctionIdDaliTest.BlinkSelectedDaliRealDevices:
                     if (e.IsActive)
                         m_fBlinkingOfSelectedDaliRealDevicesIsActive = true;
                     break;
@@ -1440,10 +1440,10 @@ namespace Dratalix.CS.DaliGwDca.Views
 
             switch (e.FunctionType)
             {
-            case 213:
+            case (int)EnumGatewayFunctionType.DaliSystemDaliTest:
                 switch (e.FunctionId)
                 {
-                case 2:
+                case (int)EnumDaliSystemFunctionIdDaliTest.BlinkSelectedDaliRealDevices:
                     {
                         bool fIsActive = e.IsActive;
 
