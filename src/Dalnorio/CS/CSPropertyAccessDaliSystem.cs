@@ -111,14 +111,14 @@ namespace Dratalix.CS.DaliGwDca
                 case CSPropertyAccessDaliSystem.bERROR_INVALID_FUNCTION_CALL:
                     {
                         int lenRestData = _baReceivedData.Length - 1;
-                        byte[] _baRestData = new byte[lenRestData];
-                        Array.Copy(_baReceivedData, 1, _baRestData, 0, lenRestData);
+                        byte[] baRestData = new byte[lenRestData];
+                        Array.Copy(_baReceivedData, 1, baRestData, 0, lenRestData);
 
                         throw new InvalidGatewayFunctionCallException (
                             EnumGatewayFunctionType.DaliSystemDaliCommissioning, 
                             errorCode,
                             errorCode,
-                            _baRestData);
+                            baRestData);
                     }
             }
         }
@@ -158,7 +158,7 @@ namespace Dratalix.CS.DaliGwDca
             ushort wStartElement = 1;
             ushort wCount = 1;
 
-            byte[] _baReadPropertyDaliCommissioningReceviedData = CSPropertyAccess.ReadProperty(
+            byte[] baReadPropertyDaliCommissioningReceviedData = CSPropertyAccess.ReadProperty(
                 _devMgmnt,
                 _bObjectIndex,
                 bPropertyId,
@@ -166,9 +166,9 @@ namespace Dratalix.CS.DaliGwDca
                 wStartElement,
                 wCount);
 
-            CheckReadPropertyDaliCommissioningResult(ePropType, _baReadPropertyDaliCommissioningReceviedData);
+            CheckReadPropertyDaliCommissioningResult(ePropType, baReadPropertyDaliCommissioningReceviedData);
 
-            return _baReadPropertyDaliCommissioningReceviedData;
+            return baReadPropertyDaliCommissioningReceviedData;
         }
         #endregion
 
@@ -485,7 +485,7 @@ namespace Dratalix.CS.DaliGwDca
             byte bPropertyId = CSPropertyAccessDaliSystem.bPID_DALI_EVG_ADDRESSES;
             PropType ePropType = PropType.PDT_GENERIC_03;
 
-            byte[] _baReadLongAddressesReceviedData = CSPropertyAccess.ReadProperty(
+            byte[] baReadLongAddressesReceviedData = CSPropertyAccess.ReadProperty(
                 _devMgmnt,
                 _bObjectIndex,
                 bPropertyId,
@@ -493,7 +493,7 @@ namespace Dratalix.CS.DaliGwDca
                 _wStartElement,
                 _wCount);
 
-            return _baReadLongAddressesReceviedData;
+            return baReadLongAddressesReceviedData;
         }
 
         /// <summary>
@@ -561,11 +561,11 @@ namespace Dratalix.CS.DaliGwDca
                 // extract long addresses, skip unassigned elements (0xFFFFFF and above)
                 for (int i = 0; (i + BYTES_PERLONGADDRESS) <= baLongAddresses.Length; i += BYTES_PERLONGADDRESS)
                 {
-                    byte[] _baLongAdress = new byte[BYTES_PERLONGADDRESS];
+                    byte[] baLongAdress = new byte[BYTES_PERLONGADDRESS];
 
-                    Array.Copy(baLongAddresses, i, _baLongAdress, 0, BYTES_PERLONGADDRESS);
+                    Array.Copy(baLongAddresses, i, baLongAdress, 0, BYTES_PERLONGADDRESS);
 
-                    UInt32 nLongAdress = CSHelper.ToUInt32(_baLongAdress, false);
+                    UInt32 nLongAdress = CSHelper.ToUInt32(baLongAdress, false);
 
                     if (nLongAdress < 0xFFFFFF)
                     {
@@ -606,7 +606,7 @@ namespace Dratalix.CS.DaliGwDca
             byte bPropertyId = CSPropertyAccessDaliSystem.bPID_DALI_EVG_GROUPASSIGNMENTS;
             PropType ePropType = PropType.PDT_GENERIC_08;
 
-            byte[] _baReadGroupAssignmentsReceviedData = CSPropertyAccess.ReadProperty(
+            byte[] baReadGroupAssignmentsReceviedData = CSPropertyAccess.ReadProperty(
                 _devMgmnt,
                 _bObjectIndex,
                 bPropertyId,
@@ -614,7 +614,7 @@ namespace Dratalix.CS.DaliGwDca
                 _wStartElement,
                 _wCount);
 
-            return _baReadGroupAssignmentsReceviedData;
+            return baReadGroupAssignmentsReceviedData;
         }
         /// <summary>
         /// Write Property
@@ -677,7 +677,7 @@ namespace Dratalix.CS.DaliGwDca
             ushort wStartElement = 1;
             ushort wCount = 1;
 
-            byte[] _baReadProjectDeviceIdReceviedData = CSPropertyAccess.ReadProperty(
+            byte[] baReadProjectDeviceIdReceviedData = CSPropertyAccess.ReadProperty(
                 _devMgmnt,
                 _bObjectIndex,
                 bPropertyId,
@@ -685,7 +685,7 @@ namespace Dratalix.CS.DaliGwDca
                 wStartElement,
                 wCount);
 
-            return _baReadProjectDeviceIdReceviedData;
+            return baReadProjectDeviceIdReceviedData;
         }
         /// <summary>
         /// Write Property
@@ -809,26 +809,26 @@ namespace Dratalix.CS.DaliGwDca
             byte bPropertyId = CSPropertyAccessDaliSystem.bPID_DALI_TEST;
 
             byte bFuncYP = (byte)0x00;
-            byte[] _baYP = new byte[1]
+            byte[] baYP = new byte[1]
             {
                 bFuncYP,
             };
 
-            byte[] _baXP = new byte[0];
+            byte[] baXP = new byte[0];
 
             // Usage FUNCTION_PROPERTY_ACCESS
             byte bResult = _devMgmnt.ReadFunctionProperty(
                 _bObjectIndex,
                 bPropertyId,
-                _baYP,
-                ref _baXP);
+                baYP,
+                ref baXP);
 
-            // assumption: returned first byte equals _baYP[0]
-            byte bFirstDataByte = _baYP[0];
+            // assumption: returned first byte equals baYP[0]
+            byte bFirstDataByte = baYP[0];
 
-            CheckReadFunctionPropertyDaliTestResult(bResult, bFirstDataByte, _baXP);
+            CheckReadFunctionPropertyDaliTestResult(bResult, bFirstDataByte, baXP);
 
-            return _baXP;
+            return baXP;
         }
         [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods")]
         private static void InvokeFunctionPropertyDaliTest(
@@ -861,21 +861,21 @@ namespace Dratalix.CS.DaliGwDca
 
             byte bPropertyId = CSPropertyAccessDaliSystem.bPID_DALI_TEST;
 
-            byte[] _baYP = _baCommand;
+            byte[] baYP = _baCommand;
 
-            byte[] _baXP = new byte[0];
+            byte[] baXP = new byte[0];
 
             // Usage FUNCTION_PROPERTY_ACCESS
             byte bResult = _devMgmnt.InvokeFunctionProperty(
                 _bObjectIndex,
                 bPropertyId,
-                _baYP,
-                ref _baXP);
+                baYP,
+                ref baXP);
 
-            // assumption: returned first byte equals _baYP[0]
-            byte bFirstDataByte = _baYP[0];
+            // assumption: returned first byte equals baYP[0]
+            byte bFirstDataByte = baYP[0];
 
-            CheckInvokeFunctionPropertyDaliTestResult(bResult, bFirstDataByte, _baXP);
+            CheckInvokeFunctionPropertyDaliTestResult(bResult, bFirstDataByte, baXP);
         }
         #region Set/Reset bits
         /// <param name="_devMgmnt">Device management</param>
@@ -1488,7 +1488,7 @@ namespace Dratalix.CS.DaliGwDca
             byte bByteCountByElement = PropTypeExtension.GetByteCountForReadAccess(PropType.PDT_GENERIC_10);
             byte[] baReceviedDataNotAvailableReturn = new byte[bByteCountByElement * _wCount];
 
-            byte[] _baReadDeviceTypesReceviedData = CSPropertyAccess.ReadProperty(
+            byte[] baReadDeviceTypesReceviedData = CSPropertyAccess.ReadProperty(
                 _devMgmnt,
                 _bObjectIndex,
                 bPropertyId,
@@ -1496,13 +1496,13 @@ namespace Dratalix.CS.DaliGwDca
                 _wStartElement,
                 _wCount);
 
-            if (_baReadDeviceTypesReceviedData.Length != (bByteCountByElement * _wCount))
+            if (baReadDeviceTypesReceviedData.Length != (bByteCountByElement * _wCount))
             {
                 // no (useable) data available
                 return baReceviedDataNotAvailableReturn;
             }
 
-            return _baReadDeviceTypesReceviedData;
+            return baReadDeviceTypesReceviedData;
         }
         /// <summary>
         /// Write Property
@@ -1559,31 +1559,31 @@ namespace Dratalix.CS.DaliGwDca
         {
             Dictionary<int, List<EnumDaliDeviceType>> dicDeviceTypes = new Dictionary<int, List<EnumDaliDeviceType>>();
 
-            foreach (KeyValuePair<int, UInt32> _longAddressesWithEvgNumber in _dicLongAddressesWithEvgNumber)
+            foreach (KeyValuePair<int, UInt32> longAddressWithEvgNumber in _dicLongAddressesWithEvgNumber)
             {
-                int nEvgNumber = _longAddressesWithEvgNumber.Key;
+                int nEvgNumber = longAddressWithEvgNumber.Key;
                 ushort wEvgNumberStartEl = (ushort)nEvgNumber;
 
                 // 0x00 = None .. 0xFF (Unable to read, communication link is declared inactive)
                 byte[] baDeviceTypes = ReadPropertyDeviceTypes(_devMgmnt, (byte)_eIntObjectDaliSystem, wEvgNumberStartEl, _wCount: 1); 
 
-                List<EnumDaliDeviceType> _lstDeviceTypes = new List<EnumDaliDeviceType>();
+                List<EnumDaliDeviceType> lstDeviceTypes = new List<EnumDaliDeviceType>();
                 foreach (byte bDeviceType in baDeviceTypes)
                 {
                     try
                     {
                         EnumDaliDeviceType eDaliDeviceType = DaliHelper.ToEnumDaliDeviceType(bDeviceType);
-                        _lstDeviceTypes.Add(eDaliDeviceType);
+                        lstDeviceTypes.Add(eDaliDeviceType);
                     }
                     catch (Exception ex)
                     {
                         _log.Warning(ex.Message);
                         // keep the position so that sub information stays paired by index
-                        _lstDeviceTypes.Add(EnumDaliDeviceType.Unused);
+                        lstDeviceTypes.Add(EnumDaliDeviceType.Unused);
                     }
                 }
 
-                dicDeviceTypes.Add(nEvgNumber, _lstDeviceTypes);
+                dicDeviceTypes.Add(nEvgNumber, lstDeviceTypes);
 
                 Thread.Sleep(1);
             }
@@ -1612,7 +1612,7 @@ namespace Dratalix.CS.DaliGwDca
             byte bByteCountByElement = PropTypeExtension.GetByteCountForReadAccess(PropType.PDT_GENERIC_10);
             byte[] baReceviedDataNotAvailableReturn = new byte[bByteCountByElement];
 
-            byte[] _baReadSubInfoOfDeviceTypesReceviedData = CSPropertyAccess.ReadProperty(
+            byte[] baReadSubInfoOfDeviceTypesReceviedData = CSPropertyAccess.ReadProperty(
                 _devMgmnt,
                 _bObjectIndex,
                 bPropertyId,
@@ -1620,13 +1620,13 @@ namespace Dratalix.CS.DaliGwDca
                 _wStartElement,
                 _wCount);
 
-            if(_baReadSubInfoOfDeviceTypesReceviedData.Length != bByteCountByElement)
+            if(baReadSubInfoOfDeviceTypesReceviedData.Length != bByteCountByElement)
             {
                 // no (useable) data available
                 return baReceviedDataNotAvailableReturn;
             }
 
-            return _baReadSubInfoOfDeviceTypesReceviedData;
+            return baReadSubInfoOfDeviceTypesReceviedData;
         }
         /// <summary>
         /// Write Property
@@ -1680,10 +1680,10 @@ namespace Dratalix.CS.DaliGwDca
         {
             Dictionary<int, List<SubInformationOfDaliDeviceType>> sbInfoOfDeviceTypes = new Dictionary<int, List<SubInformationOfDaliDeviceType>>();
 
-            foreach (KeyValuePair<int, List<EnumDaliDeviceType>> _longAddressesWithEvgNumber in _dicDeviceTypesAllDevices)
+            foreach (KeyValuePair<int, List<EnumDaliDeviceType>> longAddressesWithEvgNumber in _dicDeviceTypesAllDevices)
             {
-                int nEvgNumber = _longAddressesWithEvgNumber.Key;
-                List<EnumDaliDeviceType> lstDeviceTypes = _longAddressesWithEvgNumber.Value;
+                int nEvgNumber = longAddressesWithEvgNumber.Key;
+                List<EnumDaliDeviceType> lstDeviceTypes = longAddressesWithEvgNumber.Value;
 
                 ushort wEvgNumberStartEl = (ushort)nEvgNumber;
 
@@ -1750,12 +1750,12 @@ namespace Dratalix.CS.DaliGwDca
                         "Argument is not valid. ['{0}' must not be 'null']",
                         "_devMgmnt"));
 
-            byte[] _baInvokeFunctionPropertyDataTwoByteFunction = CreateDataForTwoByteFunction(
+            byte[] baInvokeFunctionPropertyDataTwoByteFunction = CreateDataForTwoByteFunction(
                                             _bFunction, 
                                             _bValue2);
 
             CSPropertyAccessDaliSystem.InvokeFunctionPropertyDaliTest
-                (_devMgmnt, _bObjectIndex, _baInvokeFunctionPropertyDataTwoByteFunction);
+                (_devMgmnt, _bObjectIndex, baInvokeFunctionPropertyDataTwoByteFunction);
         }
         [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods")]
         private static void InvokeFunctionPropertyThreeByteFunction(
@@ -1772,7 +1772,7 @@ namespace Dratalix.CS.DaliGwDca
                         "Argument is not valid. ['{0}' must not be 'null']",
                         "_devMgmnt"));
 
-            byte[] _baInvokeFunctionPropertyDataThreeByteFunction = CreateDataForThreeByteFunction(
+            byte[] baInvokeFunctionPropertyDataThreeByteFunction = CreateDataForThreeByteFunction(
                                             _bFunction, 
                                             _bEvgNumber, 
                                             _bValue3);
@@ -1781,7 +1781,7 @@ namespace Dratalix.CS.DaliGwDca
                 (
                     _devMgmnt, 
                     _bObjectIndex, 
-                    _baInvokeFunctionPropertyDataThreeByteFunction);
+                    baInvokeFunctionPropertyDataThreeByteFunction);
         }
         [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods")]
         private static void InvokeFunctionPropertyFourByteFunction(   
@@ -1799,14 +1799,14 @@ namespace Dratalix.CS.DaliGwDca
                         "Argument is not valid. ['{0}' must not be 'null']",
                         "_devMgmnt"));
 
-            byte[] _baInvokeFunctionPropertyDataFourByteFunction = CreateDataForFourByteFunction(
+            byte[] baInvokeFunctionPropertyDataFourByteFunction = CreateDataForFourByteFunction(
                                             _bFunction, 
                                             _bEvgNumber, 
                                             _bValue3, 
                                             _bValue4);
 
             CSPropertyAccessDaliSystem.InvokeFunctionPropertyDaliTest
-                (_devMgmnt, _bObjectIndex, _baInvokeFunctionPropertyDataFourByteFunction);
+                (_devMgmnt, _bObjectIndex, baInvokeFunctionPropertyDataFourByteFunction);
         }
         [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods")]
         private static void InvokeFunctionPropertyFiveByteFunction(   
@@ -1825,7 +1825,7 @@ namespace Dratalix.CS.DaliGwDca
                         "Argument is not valid. ['{0}' must not be 'null']",
                         "_devMgmnt"));
 
-            byte[] _baInvokeFunctionPropertyDataFiveByteFunction = CreateDataForFiveByteFunction(
+            byte[] baInvokeFunctionPropertyDataFiveByteFunction = CreateDataForFiveByteFunction(
                                             _bFunction, 
                                             _bEvgNumber, 
                                             _bValue3, 
@@ -1833,7 +1833,7 @@ namespace Dratalix.CS.DaliGwDca
                                             _bValue5);
 
             CSPropertyAccessDaliSystem.InvokeFunctionPropertyDaliTest
-                (_devMgmnt, _bObjectIndex, _baInvokeFunctionPropertyDataFiveByteFunction);
+                (_devMgmnt, _bObjectIndex, baInvokeFunctionPropertyDataFiveByteFunction);
         }
         [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods")]
         private static void InvokeFunctionPropertySixByteFunction(   
@@ -1853,10 +1853,10 @@ namespace Dratalix.CS.DaliGwDca
                         "Argument is not valid. ['{0}' must not be 'null']",
                         "_devMgmnt"));
 
-            byte[] _baInvokeFunctionPropertyDataSixByteFunction = CreateDataForSixByteFunction(                                         _bFunction,                                         _bEvgNumber,                                         _bValue3,                                         _bValue4,                                         _bValue5,                                         _bValue6);
+            byte[] baInvokeFunctionPropertyDataSixByteFunction = CreateDataForSixByteFunction(                                         _bFunction,                                         _bEvgNumber,                                         _bValue3,                                         _bValue4,                                         _bValue5,                                         _bValue6);
 
             CSPropertyAccessDaliSystem.InvokeFunctionPropertyDaliTest
-                (_devMgmnt, _bObjectIndex, _baInvokeFunctionPropertyDataSixByteFunction);
+                (_devMgmnt, _bObjectIndex, baInvokeFunctionPropertyDataSixByteFunction);
         }
         [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods")]
         private static void InvokeFunctionPropertySevenByteFunction( 
@@ -1877,7 +1877,7 @@ namespace Dratalix.CS.DaliGwDca
                         "Argument is not valid. ['{0}' must not be 'null']",
                         "_devMgmnt"));
 
-            byte[] _baInvokeFunctionPropertyDataSevenByteFunction = CreateDataForSevenByteFunction(               
+            byte[] baInvokeFunctionPropertyDataSevenByteFunction = CreateDataForSevenByteFunction(               
                                             _bFunction, 
                                             _bEvgNumber, 
                                             _bValue3, 
@@ -1887,7 +1887,7 @@ namespace Dratalix.CS.DaliGwDca
                                             _bValue7);
 
             CSPropertyAccessDaliSystem.InvokeFunctionPropertyDaliTest
-                (_devMgmnt, _bObjectIndex, _baInvokeFunctionPropertyDataSevenByteFunction);
+                (_devMgmnt, _bObjectIndex, baInvokeFunctionPropertyDataSevenByteFunction);
         }
         [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods")]
         private static void InvokeFunctionPropertyEightByteFunction( 
@@ -1909,7 +1909,7 @@ namespace Dratalix.CS.DaliGwDca
                         "Argument is not valid. ['{0}' must not be 'null']",
                         "_devMgmnt"));
 
-            byte[] _baInvokeFunctionPropertyDataEightByteFunction = CreateDataForEightByteFunction(                
+            byte[] baInvokeFunctionPropertyDataEightByteFunction = CreateDataForEightByteFunction(                
                                             _bFunction, 
                                             _bEvgNumber, 
                                             _bValue3, 
@@ -1920,7 +1920,7 @@ namespace Dratalix.CS.DaliGwDca
                                             _bValue8);
 
             CSPropertyAccessDaliSystem.InvokeFunctionPropertyDaliTest
-                (_devMgmnt, _bObjectIndex, _baInvokeFunctionPropertyDataEightByteFunction);
+                (_devMgmnt, _bObjectIndex, baInvokeFunctionPropertyDataEightByteFunction);
         }
         [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods")]
         private static void InvokeFunctionPropertyNineByteFunction( 
@@ -1943,7 +1943,7 @@ namespace Dratalix.CS.DaliGwDca
                         "Argument is not valid. ['{0}' must not be 'null']",
                         "_devMgmnt"));
 
-            byte[] _baInvokeFunctionPropertyDataNineByteFunction = CreateDataForNineByteFunction(               
+            byte[] baInvokeFunctionPropertyDataNineByteFunction = CreateDataForNineByteFunction(               
                                             _bFunction, 
                                             _bEvgNumber, 
                                             _bValue3, 
@@ -1955,7 +1955,7 @@ namespace Dratalix.CS.DaliGwDca
                                             _bValue9);
 
             CSPropertyAccessDaliSystem.InvokeFunctionPropertyDaliTest
-                (_devMgmnt, _bObjectIndex, _baInvokeFunctionPropertyDataNineByteFunction);
+                (_devMgmnt, _bObjectIndex, baInvokeFunctionPropertyDataNineByteFunction);
         }
         [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods")]
         private static void InvokeFunctionPropertySelectedEvgsFunction(
@@ -1972,41 +1972,41 @@ namespace Dratalix.CS.DaliGwDca
                         "Argument is not valid. ['{0}' must not be 'null']",
                         "_devMgmnt"));
 
-            byte[] _baInvokeFunctionPropertyDataSelectedEvgsFunction = CreateDataForSelectedEvgsFunction(
+            byte[] baInvokeFunctionPropertyDataSelectedEvgsFunction = CreateDataForSelectedEvgsFunction(
                                             _bFunction,
                                             _bitArraySelectedEvgs, 
                                             _bValue);
 
             CSPropertyAccessDaliSystem.InvokeFunctionPropertyDaliTest
-                (_devMgmnt, _bObjectIndex, _baInvokeFunctionPropertyDataSelectedEvgsFunction);
+                (_devMgmnt, _bObjectIndex, baInvokeFunctionPropertyDataSelectedEvgsFunction);
         }
         #endregion
 
         #region CreateDataFunctionX
         public static byte[] CreateDataForTwoByteFunction(byte _bFunction, byte _bValue2)
         {
-            byte[] _baTwoByteFunctionData =
+            byte[] baTwoByteFunctionData =
                 {
                     _bFunction,
                     _bValue2
                 };
 
-            return _baTwoByteFunctionData;
+            return baTwoByteFunctionData;
         }
         public static byte[] CreateDataForThreeByteFunction(byte _bFunction, byte _bEvgNumber, byte _bValue3)
         {
-            byte[] _baThreeByteFunctionData =
+            byte[] baThreeByteFunctionData =
                 {
                     _bFunction,
                     _bEvgNumber,
                     _bValue3
                 };
 
-            return _baThreeByteFunctionData;
+            return baThreeByteFunctionData;
         }
         public static byte[] CreateDataForFourByteFunction(byte _bFunction, byte _bEvgNumber, byte _bValue3, byte _bValue4)
         {
-            byte[] _baFourByteFunctionData =
+            byte[] baFourByteFunctionData =
                 {
                     _bFunction,
                     _bEvgNumber,
@@ -2014,11 +2014,11 @@ namespace Dratalix.CS.DaliGwDca
                     _bValue4
                 };
 
-            return _baFourByteFunctionData;
+            return baFourByteFunctionData;
         }
         public static byte[] CreateDataForFiveByteFunction(byte _bFunction, byte _bEvgNumber, byte _bValue3, byte _bValue4, byte _bValue5)
         {
-            byte[] _baFiveByteFunctionData =
+            byte[] baFiveByteFunctionData =
                 {
                     _bFunction,
                     _bEvgNumber,
@@ -2027,11 +2027,11 @@ namespace Dratalix.CS.DaliGwDca
                     _bValue5
                 };
 
-            return _baFiveByteFunctionData;
+            return baFiveByteFunctionData;
         }
         public static byte[] CreateDataForSixByteFunction(byte _bFunction, byte _bEvgNumber, byte _bValue3, byte _bValue4, byte _bValue5, byte _bValue6)
         {
-            byte[] _baSixByteFunctionData =
+            byte[] baSixByteFunctionData =
                 {
                     _bFunction,
                     _bEvgNumber,
@@ -2041,11 +2041,11 @@ namespace Dratalix.CS.DaliGwDca
                     _bValue6
                 };
 
-            return _baSixByteFunctionData;
+            return baSixByteFunctionData;
         }
         public static byte[] CreateDataForSevenByteFunction(byte _bFunction, byte _bEvgNumber, byte _bValue3, byte _bValue4, byte _bValue5, byte _bValue6, byte _bValue7)
         {
-            byte[] _baSevenByteFunctionData =
+            byte[] baSevenByteFunctionData =
                 {
                     _bFunction,
                     _bEvgNumber,
@@ -2056,11 +2056,11 @@ namespace Dratalix.CS.DaliGwDca
                     _bValue7
                 };
 
-            return _baSevenByteFunctionData;
+            return baSevenByteFunctionData;
         }
         public static byte[] CreateDataForEightByteFunction(byte _bFunction, byte _bEvgNumber, byte _bValue3, byte _bValue4, byte _bValue5, byte _bValue6, byte _bValue7, byte _bValue8)
         {
-            byte[] _baEightByteFunctionData =
+            byte[] baEightByteFunctionData =
                 {
                     _bFunction,
                     _bEvgNumber,
@@ -2072,11 +2072,11 @@ namespace Dratalix.CS.DaliGwDca
                     _bValue8
                 };
 
-            return _baEightByteFunctionData;
+            return baEightByteFunctionData;
         }
         public static byte[] CreateDataForNineByteFunction(byte _bFunction, byte _bEvgNumber, byte _bValue3, byte _bValue4, byte _bValue5, byte _bValue6, byte _bValue7, byte _bValue8, byte _bValue9)
         {
-            byte[] _baNineByteFunctionData =
+            byte[] baNineByteFunctionData =
                 {
                     _bFunction,
                     _bEvgNumber,
@@ -2089,7 +2089,7 @@ namespace Dratalix.CS.DaliGwDca
                     _bValue9
                 };
 
-            return _baNineByteFunctionData;
+            return baNineByteFunctionData;
         }
         [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods")]
         public static byte[] CreateDataForSelectedEvgsFunction(byte _bFunction, BitArrayExtended _bitArraySelectedEvgs, byte _bValue)
@@ -2109,16 +2109,16 @@ namespace Dratalix.CS.DaliGwDca
                         "Length",
                         _bitArraySelectedEvgs.ByteArrayValue.Length));
 
-            byte[] _baEvgsRepresentationBigEndian = _bitArraySelectedEvgs.GetBigEndianArray();
+            byte[] baEvgsRepresentationBigEndian = _bitArraySelectedEvgs.GetBigEndianArray();
 
-            byte[] _baSelectedEvgsFunctionData = new byte[10];
-            _baSelectedEvgsFunctionData[0] = _bFunction;
+            byte[] baSelectedEvgsFunctionData = new byte[10];
+            baSelectedEvgsFunctionData[0] = _bFunction;
 
-            Array.Copy(_baEvgsRepresentationBigEndian, 0, _baSelectedEvgsFunctionData, 1, _baEvgsRepresentationBigEndian.Length);
+            Array.Copy(baEvgsRepresentationBigEndian, 0, baSelectedEvgsFunctionData, 1, baEvgsRepresentationBigEndian.Length);
 
-            _baSelectedEvgsFunctionData[9] = _bValue;
+            baSelectedEvgsFunctionData[9] = _bValue;
 
-            return _baSelectedEvgsFunctionData;
+            return baSelectedEvgsFunctionData;
         }
         #endregion
 
