@@ -1678,12 +1678,12 @@ namespace Dratalix.CS.DaliGwDca
             EnumIntObjectDaliSystem _eIntObjectDaliSystem, 
             Dictionary<int, List<EnumDaliDeviceType>> _dicDeviceTypesAllDevices)
         {
-            Dictionary<int, List<SubInformationOfDaliDeviceType>> sbInfoOfDeviceTypes = new Dictionary<int, List<SubInformationOfDaliDeviceType>>();
+            Dictionary<int, List<SubInformationOfDaliDeviceType>> dicSubInfoOfDeviceTypes = new Dictionary<int, List<SubInformationOfDaliDeviceType>>();
 
-            foreach (KeyValuePair<int, List<EnumDaliDeviceType>> longAddressesWithEvgNumber in _dicDeviceTypesAllDevices)
+            foreach (KeyValuePair<int, List<EnumDaliDeviceType>> deviceTypesWithEvgNumber in _dicDeviceTypesAllDevices)
             {
-                int nEvgNumber = longAddressesWithEvgNumber.Key;
-                List<EnumDaliDeviceType> lstDeviceTypes = longAddressesWithEvgNumber.Value;
+                int nEvgNumber = deviceTypesWithEvgNumber.Key;
+                List<EnumDaliDeviceType> lstDeviceTypes = deviceTypesWithEvgNumber.Value;
 
                 ushort wEvgNumberStartEl = (ushort)nEvgNumber;
 
@@ -1713,12 +1713,12 @@ namespace Dratalix.CS.DaliGwDca
                     index++;
                 }
 
-                sbInfoOfDeviceTypes.Add(nEvgNumber, listSubInfo);
+                dicSubInfoOfDeviceTypes.Add(nEvgNumber, listSubInfo);
 
                 Thread.Sleep(1);
             }
 
-            return sbInfoOfDeviceTypes;
+            return dicSubInfoOfDeviceTypes;
         }
         #endregion
 
