@@ -307,9 +307,9 @@ namespace Dratalix.CS.DaliGwDca
                         "Argument is not valid. ['{0}' must not be 'null']",
                         "_devMgmnt"));
 
-            if (_bEvgNumber != 0xff) // not all EVGs
+            if (_bEvgNumber != DaliConst.bALL_EVGS) // not all EVGs
             {
-                if ((_bEvgNumber < 1) || (_bEvgNumber > 64))
+                if ((_bEvgNumber < DaliConst.bEVG_NO_MIN) || (_bEvgNumber > DaliConst.bEVG_NO_MAX))
                     throw new ArgumentOutOfRangeException (
                         string.Format(
                             CultureInfo.CurrentCulture,
@@ -356,9 +356,9 @@ namespace Dratalix.CS.DaliGwDca
                         "Argument is not valid. ['{0}' must not be 'null']",
                         "_devMgmnt"));
 
-            if (_bEvgNumber != 0xff) // not all EVGs
+            if (_bEvgNumber != DaliConst.bALL_EVGS) // not all EVGs
             {
-                if ((_bEvgNumber < 1) || (_bEvgNumber > 64))
+                if ((_bEvgNumber < DaliConst.bEVG_NO_MIN) || (_bEvgNumber > DaliConst.bEVG_NO_MAX))
                     throw new ArgumentOutOfRangeException (
                         string.Format(
                             CultureInfo.CurrentCulture,
@@ -729,8 +729,8 @@ namespace Dratalix.CS.DaliGwDca
             switch (_eChannelType)
             {
                 case EnumChannelType.DaliGroup:
-                    if ((_bChannelNumber < 1) ||
-                        (_bChannelNumber > 32))
+                    if ((_bChannelNumber < DaliConst.bGROUP_NO_MIN) ||
+                        (_bChannelNumber > DaliConst.bGROUP_NO_MAX))
                         throw new ArgumentOutOfRangeException(
                             string.Format(
                                 CultureInfo.CurrentCulture,
@@ -739,8 +739,8 @@ namespace Dratalix.CS.DaliGwDca
                                 _bChannelNumber));
                     break;
                 case EnumChannelType.DaliSingleDevice:
-                    if ((_bChannelNumber < 1) ||
-                        (_bChannelNumber > 64))
+                    if ((_bChannelNumber < DaliConst.bSINGLE_DEVICE_NO_MIN) ||
+                        (_bChannelNumber > DaliConst.bSINGLE_DEVICE_NO_MAX))
                         throw new ArgumentOutOfRangeException(
                             string.Format(
                                 CultureInfo.CurrentCulture,
@@ -944,10 +944,10 @@ namespace Dratalix.CS.DaliGwDca
                     byte _bEvgNumber,
                     EnumSwitch _eSwitch)
         {
-            if (_bEvgNumber != 0xff) // not all EVGs
+            if (_bEvgNumber != DaliConst.bALL_EVGS) // not all EVGs
             {
-                if ((_bEvgNumber < 1) || 
-                    (_bEvgNumber > 64))
+                if ((_bEvgNumber < DaliConst.bEVG_NO_MIN) || 
+                    (_bEvgNumber > DaliConst.bEVG_NO_MAX))
                     throw new ArgumentOutOfRangeException (
                         string.Format(
                             CultureInfo.CurrentCulture,
@@ -975,8 +975,8 @@ namespace Dratalix.CS.DaliGwDca
                     byte _bEvgNumber,
                     byte _bBrightness)
         {
-            if ((_bEvgNumber < 1) || 
-                (_bEvgNumber > 64))
+            if ((_bEvgNumber < DaliConst.bEVG_NO_MIN) || 
+                (_bEvgNumber > DaliConst.bEVG_NO_MAX))
                 throw new ArgumentOutOfRangeException (
                     string.Format(
                         CultureInfo.CurrentCulture,
@@ -1002,8 +1002,8 @@ namespace Dratalix.CS.DaliGwDca
                     byte _bObjectIndex,
                     byte _bEvgNumber)
         {
-            if ((_bEvgNumber < 1) || 
-                (_bEvgNumber > 64))
+            if ((_bEvgNumber < DaliConst.bEVG_NO_MIN) || 
+                (_bEvgNumber > DaliConst.bEVG_NO_MAX))
                 throw new ArgumentOutOfRangeException (
                     string.Format(
                         CultureInfo.CurrentCulture,
@@ -1030,8 +1030,8 @@ namespace Dratalix.CS.DaliGwDca
                     byte _bObjectIndex,
                     byte _bEvgNumber)
         {
-            if ((_bEvgNumber < 1) || 
-                (_bEvgNumber > 64))
+            if ((_bEvgNumber < DaliConst.bEVG_NO_MIN) || 
+                (_bEvgNumber > DaliConst.bEVG_NO_MAX))
                 throw new ArgumentOutOfRangeException (
                     string.Format(
                         CultureInfo.CurrentCulture,
@@ -1060,8 +1060,8 @@ namespace Dratalix.CS.DaliGwDca
                     ushort _wColourTempInKelvin,
                     byte _bBrightness)
         {
-            if ((_bEvgNumber < 1) || 
-                (_bEvgNumber > 64))
+            if ((_bEvgNumber < DaliConst.bEVG_NO_MIN) || 
+                (_bEvgNumber > DaliConst.bEVG_NO_MAX))
                 throw new ArgumentOutOfRangeException (
                     string.Format(
                         CultureInfo.CurrentCulture,
@@ -1069,8 +1069,8 @@ namespace Dratalix.CS.DaliGwDca
                         "_bEvgNumber",
                         _bEvgNumber));
 
-            if ((_wColourTempInKelvin < 0) || 
-                (_wColourTempInKelvin > 10000))
+            if ((_wColourTempInKelvin < DaliConst.wCOLOUR_TEMP_K_MIN) || 
+                (_wColourTempInKelvin > DaliConst.wCOLOUR_TEMP_K_MAX))
                 throw new ArgumentOutOfRangeException (
                     string.Format(
                         CultureInfo.CurrentCulture,
@@ -1102,8 +1102,8 @@ namespace Dratalix.CS.DaliGwDca
                     byte _bObjectIndex,
                     byte _bEvgNumber)
         {
-            if ((_bEvgNumber < 1) || 
-                (_bEvgNumber > 64))
+            if ((_bEvgNumber < DaliConst.bEVG_NO_MIN) || 
+                (_bEvgNumber > DaliConst.bEVG_NO_MAX))
                 throw new ArgumentOutOfRangeException (
                     string.Format(
                         CultureInfo.CurrentCulture,
@@ -1137,8 +1137,8 @@ namespace Dratalix.CS.DaliGwDca
                     byte _bColourWhite,
                     byte _bBrightness)
         {
-            if ((_bEvgNumber < 1) || 
-                (_bEvgNumber > 64))
+            if ((_bEvgNumber < DaliConst.bEVG_NO_MIN) || 
+                (_bEvgNumber > DaliConst.bEVG_NO_MAX))
                 throw new ArgumentOutOfRangeException (
                     string.Format(
                         CultureInfo.CurrentCulture,
@@ -1170,8 +1170,8 @@ namespace Dratalix.CS.DaliGwDca
                     byte _bEvgNumber,
                     EnumColourType _eColourType)
         {
-            if ((_bEvgNumber < 1) || 
-                (_bEvgNumber > 64))
+            if ((_bEvgNumber < DaliConst.bEVG_NO_MIN) || 
+                (_bEvgNumber > DaliConst.bEVG_NO_MAX))
                 throw new ArgumentOutOfRangeException (
                     string.Format(
                         CultureInfo.CurrentCulture,
@@ -1303,8 +1303,8 @@ namespace Dratalix.CS.DaliGwDca
         {
             CheckChannelNumber(_eChannelType, _bChannelNumber);
 
-            if ((_wColourTempInKelvin < 0) || 
-                (_wColourTempInKelvin > 10000))
+            if ((_wColourTempInKelvin < DaliConst.wCOLOUR_TEMP_K_MIN) || 
+                (_wColourTempInKelvin > DaliConst.wCOLOUR_TEMP_K_MAX))
                 throw new ArgumentOutOfRangeException (
                     string.Format(
                         CultureInfo.CurrentCulture,
@@ -1419,8 +1419,8 @@ namespace Dratalix.CS.DaliGwDca
                     byte _bObjectIndex,
                     byte _bKnxSceneNumber)
         {
-            if ((_bKnxSceneNumber < 1) || 
-                (_bKnxSceneNumber > 64))
+            if ((_bKnxSceneNumber < DaliSceneConst.bKNX_SCENE_NUMBER_MIN) || 
+                (_bKnxSceneNumber > DaliSceneConst.bKNX_SCENE_NUMBER_MAX))
                 throw new ArgumentOutOfRangeException (
                     string.Format(
                         CultureInfo.CurrentCulture,
@@ -1449,8 +1449,8 @@ namespace Dratalix.CS.DaliGwDca
                     byte _bObjectIndex,
                     byte _bKnxSceneNumber)
         {
-            if ((_bKnxSceneNumber < 1) || 
-                (_bKnxSceneNumber > 64))
+            if ((_bKnxSceneNumber < DaliSceneConst.bKNX_SCENE_NUMBER_MIN) || 
+                (_bKnxSceneNumber > DaliSceneConst.bKNX_SCENE_NUMBER_MAX))
                 throw new ArgumentOutOfRangeException (
                     string.Format(
                         CultureInfo.CurrentCulture,
