@@ -554,7 +554,7 @@ namespace Dratalix.CS.DaliGwDca
             ushort wCount = CCOUNT;
 
             int nElement = CELM_START;
-            while (wStartEl + wCount - 1 <= 64)
+            while (wStartEl + wCount - 1 <= DaliConst.bEVG_NO_MAX)
             {
                 byte[] baLongAddresses = ReadPropertyLongAddresses(devMgmnt, (byte)_eIntObjectDaliSystem, wStartEl, wCount);
 
@@ -567,7 +567,7 @@ namespace Dratalix.CS.DaliGwDca
 
                     UInt32 nLongAdress = CSHelper.ToUInt32(baLongAdress, false);
 
-                    if (nLongAdress < 0xFFFFFF)
+                    if (nLongAdress < DaliConst.nLONG_ADDRESS_INVALID)
                     {
                         dicDaliDeviceLongAddress.Add(nElement, nLongAdress);
                     }
