@@ -808,7 +808,7 @@ namespace Dratalix.CS.DaliGwDca
 
             byte bPropertyId = CSPropertyAccessDaliSystem.bPID_DALI_TEST;
 
-            byte bFuncYP = (byte)0x00;
+            byte bFuncYP = 0x00;
             byte[] baYP = new byte[1]
             {
                 bFuncYP,
@@ -1727,7 +1727,7 @@ namespace Dratalix.CS.DaliGwDca
         [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods")]
         public static byte GetErrorCodeFromReturnedBytes(byte[] _baReturnedBytes, int _nIndexErrorCode)
         {
-            byte bErrorCode = (byte)(0x00);
+            byte bErrorCode = 0x00;
             if (_baReturnedBytes.Length > _nIndexErrorCode)
             {
                 bErrorCode = _baReturnedBytes[_nIndexErrorCode];
