@@ -406,7 +406,7 @@ namespace Dratalix.CS.DaliGwDca.Views
             ImageSource imgNodeImage = HelperViews.GetImageForDaliRealDevice(_realDaliDevice);
             bool fBlink = HasBlinkingOfRealDaliDeviceToBeActive(_realDaliDevice);
             string sNumber = Convert.ToString(_nNumber);
-            string sShortAddress = (_realDaliDevice.ShortAddress == 0)
+            string sShortAddress = (_realDaliDevice.ShortAddress == DaliConst.bETS_SHORT_ADDRESS_INVALID)
                 ? "----"
                 : _sShortAddress;            
             bool fDoRotate = false;
