@@ -536,11 +536,11 @@ namespace Dratalix.CS.DaliGwDca
         /// Get the long address for each element, key is the index (index is the number of the long address within the array)
         /// </summary>
         /// <param name="_log">Log</param>
-        /// <param name="devMgmnt">Device management</param>
+        /// <param name="_devMgmnt">Device management</param>
         /// <param name="_eIntObjectDaliSystem">Object number</param>
         /// <returns>Long addresses</returns>
         [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods")]
-        public static Dictionary<int, UInt32> GetLongAdressesOfDaliDevices(ILogger _log, IDeviceManagement devMgmnt, EnumIntObjectDaliSystem _eIntObjectDaliSystem)
+        public static Dictionary<int, UInt32> GetLongAdressesOfDaliDevices(ILogger _log, IDeviceManagement _devMgmnt, EnumIntObjectDaliSystem _eIntObjectDaliSystem)
         {
             Dictionary<int, UInt32> dicDaliDeviceLongAddress = new Dictionary<int, UInt32>();
 
@@ -556,7 +556,7 @@ namespace Dratalix.CS.DaliGwDca
             int nElement = CELM_START;
             while (wStartEl + wCount - 1 <= DaliConst.bEVG_NO_MAX)
             {
-                byte[] baLongAddresses = ReadPropertyLongAddresses(devMgmnt, (byte)_eIntObjectDaliSystem, wStartEl, wCount);
+                byte[] baLongAddresses = ReadPropertyLongAddresses(_devMgmnt, (byte)_eIntObjectDaliSystem, wStartEl, wCount);
 
                 // extract long addresses, skip unassigned elements (0xFFFFFF and above)
                 for (int i = 0; (i + BYTES_PERLONGADDRESS) <= baLongAddresses.Length; i += BYTES_PERLONGADDRESS)
@@ -1667,14 +1667,14 @@ namespace Dratalix.CS.DaliGwDca
         /// Get sub information of the device types of the DALI device, key of dicionary is the element number.
         /// </summary>
         /// <param name="_log">Log</param>
-        /// <param name="devMgmnt">Device management</param>
+        /// <param name="_devMgmnt">Device management</param>
         /// <param name="_eIntObjectDaliSystem">Object number</param>
         /// <param name="_dicDeviceTypesAllDevices">All device types of all DALI devices</param>
         /// <returns>Sub info of device types</returns>
         [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods")]
         public static Dictionary<int, List<SubInformationOfDaliDeviceType>> GetDeviceSubInfoOfDaliDevices(
             ILogger _log,
-            IDeviceManagement devMgmnt, 
+            IDeviceManagement _devMgmnt, 
             EnumIntObjectDaliSystem _eIntObjectDaliSystem, 
             Dictionary<int, List<EnumDaliDeviceType>> _dicDeviceTypesAllDevices)
         {
@@ -1688,7 +1688,7 @@ namespace Dratalix.CS.DaliGwDca
                 ushort wEvgNumberStartEl = (ushort)nEvgNumber;
 
                 // 0x00 .. 0xFF for each device type (because count = 1 for EVG number = write count = 1)
-                byte[] baDeviceSubInfo = ReadPropertySubInfoOfDeviceTypes(devMgmnt, (byte)_eIntObjectDaliSystem, wEvgNumberStartEl, _wCount: 1);
+                byte[] baDeviceSubInfo = ReadPropertySubInfoOfDeviceTypes(_devMgmnt, (byte)_eIntObjectDaliSystem, wEvgNumberStartEl, _wCount: 1);
 
                 List<SubInformationOfDaliDeviceType> listSubInfo = new List<SubInformationOfDaliDeviceType>();
 
