@@ -406,7 +406,7 @@ namespace Dratalix.CS.DaliGwDca.Views
             ImageSource imgNodeImage = HelperViews.GetImageForDaliRealDevice(_realDaliDevice);
             bool fBlink = HasBlinkingOfRealDaliDeviceToBeActive(_realDaliDevice);
             string sNumber = Convert.ToString(_nNumber);
-            string sShortAddress = (_realDaliDevice.ShortAddress == 0)
+            string sShortAddress = (_realDaliDevice.ShortAddress == DaliConst.bETS_SHORT_ADDRESS_INVALID)
                 ? "----"
                 : _sShortAddress;            
             bool fDoRotate = false;
@@ -1408,10 +1408,10 @@ namespace Dratalix.CS.DaliGwDca.Views
 
             switch (e.FunctionType)
             {
-            case 213:
+            case (int)EnumGatewayFunctionType.DaliSystemDaliTest:
                 switch (e.FunctionId)
                 {
-                case 2:
+                case (int)EnumDaliSystemFunctionIdDaliTest.BlinkSelectedDaliRealDevices:
                     if (e.IsActive)
                         m_fBlinkingOfSelectedDaliRealDevicesIsActive = true;
                     break;
@@ -1440,10 +1440,10 @@ namespace Dratalix.CS.DaliGwDca.Views
 
             switch (e.FunctionType)
             {
-            case 213:
+            case (int)EnumGatewayFunctionType.DaliSystemDaliTest:
                 switch (e.FunctionId)
                 {
-                case 2:
+                case (int)EnumDaliSystemFunctionIdDaliTest.BlinkSelectedDaliRealDevices:
                     {
                         bool fIsActive = e.IsActive;
 
