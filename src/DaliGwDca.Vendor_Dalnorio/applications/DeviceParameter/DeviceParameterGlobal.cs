@@ -29,7 +29,7 @@ namespace Dratalix.CS.DaliGwDca
 		EnumDaliSystemConfiguration GetDaliSystemConfiguration()
 		{
 			EnumDaliSystemConfiguration eDaliSystemConfiguration = EnumDaliSystemConfiguration.DaliSystem1;
-			UInt32 nParameterId = 200001;
+			UInt32 nParameterId = DbConst.nPARA_ID_GLOBAL_DALI_SYSTEM_CONFIGURATION;
 
 			Byte? bValue = (Byte?)Parameters.GetParameterValueRestriction(nParameterId);
 
@@ -47,7 +47,7 @@ namespace Dratalix.CS.DaliGwDca
 
 		Boolean GetErrorStateGlobal()
 		{
-			UInt32 nParameterId = 200002;
+			UInt32 nParameterId = DbConst.nPARA_ID_GLOBAL_GROUP_ERROR_STATE_GLOBAL;
 
 			Byte? bValue = Parameters.GetParameterValueUInt08(nParameterId);
 
@@ -61,7 +61,7 @@ namespace Dratalix.CS.DaliGwDca
 
 		Boolean GetErrorStateDaliSystem1()
 		{
-			UInt32 nParameterId = 200003;
+			UInt32 nParameterId = DbConst.nPARA_ID_GLOBAL_GROUP_ERROR_STATE_DALI_SYSTEM_1;
 
 			Byte? bValue = Parameters.GetParameterValueUInt08(nParameterId);
 
@@ -75,7 +75,7 @@ namespace Dratalix.CS.DaliGwDca
 
 		Boolean GetErrorStateDaliSystem2()
 		{
-			UInt32 nParameterId = 200004;
+			UInt32 nParameterId = DbConst.nPARA_ID_GLOBAL_GROUP_ERROR_STATE_DALI_SYSTEM_2;
 
 			Byte? bValue = Parameters.GetParameterValueUInt08(nParameterId);
 
