@@ -22,7 +22,7 @@ namespace Dratalix.CS.DaliGwDca
 
 
 		public DeviceParameterDaliCommissioning(IParameterManager _parameterManager, UInt32 _nSystemNumber)
-			: base(_parameterManager, _nSystemNumber, 30000)
+			: base(_parameterManager, _nSystemNumber, DbConst.nPARA_ID_SYSTEM_OFFSET)
 		{
 		}
 

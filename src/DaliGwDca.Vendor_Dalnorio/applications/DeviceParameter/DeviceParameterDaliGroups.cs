@@ -28,7 +28,7 @@ namespace Dratalix.CS.DaliGwDca
 
 
 		public DeviceParameterDaliGroups(IParameterManager _parameterManager, UInt32 _nSystemNumber)
-			: base(_parameterManager, _nSystemNumber, 30000)
+			: base(_parameterManager, _nSystemNumber, DbConst.nPARA_ID_SYSTEM_OFFSET)
 		{
 		}
 
@@ -36,7 +36,7 @@ namespace Dratalix.CS.DaliGwDca
 
 		Byte GetCount()
 		{
-			UInt32 nParameterId = GetParameterId(100080);
+			UInt32 nParameterId = GetParameterId(DbConst.nPARA_ID_CONFIG_GROUPS_COUNT);
 
 			Byte? bValue = Parameters.GetParameterValueUInt08(nParameterId);
 
@@ -51,7 +51,7 @@ namespace Dratalix.CS.DaliGwDca
 		List<EmptyContainerTable> GetEmptyContainers()
 		{
 			List<EmptyContainerTable> liEmptyContainers = new List<EmptyContainerTable>();
-            UInt32 nParameterId = GetParameterId(97010);
+            UInt32 nParameterId = GetParameterId(DbConst.nPARA_ID_EMPTY_CONTAINER);
             Byte[] baValue = m_parameterManager.GetParameterValueRaw(256, nParameterId);
 			if (baValue == null)
 			{
@@ -64,7 +64,7 @@ namespace Dratalix.CS.DaliGwDca
 
 		void SetEmptyContainers(List<EmptyContainerTable> _liEmptyContainers)
 		{
-			UInt32 nParameterId = GetParameterId(97010);
+			UInt32 nParameterId = GetParameterId(DbConst.nPARA_ID_EMPTY_CONTAINER);
 
             Byte[] baEmptyContainers = CreateByteArrayFromEmptyContainers(_liEmptyContainers);
 
@@ -77,7 +77,7 @@ namespace Dratalix.CS.DaliGwDca
 		List<GroupAssignmentTable> GetGroupAssignments()
 		{
             List<GroupAssignmentTable> liGroupAssignments = new List<GroupAssignmentTable>();
-            UInt32 nParameterId = GetParameterId(97011);
+            UInt32 nParameterId = GetParameterId(DbConst.nPARA_ID_GROUP_ASSIGNMENTS);
             Byte[] baValue = m_parameterManager.GetParameterValueRaw(256, nParameterId);
 			if (baValue == null)
 			{
@@ -90,7 +90,7 @@ namespace Dratalix.CS.DaliGwDca
 
 		void SetGroupAssignments(List<GroupAssignmentTable> _liGroupAssignments)
 		{
-			UInt32 nParameterId = GetParameterId(97011);
+			UInt32 nParameterId = GetParameterId(DbConst.nPARA_ID_GROUP_ASSIGNMENTS);
 
 			Byte[] baGroupAssignments = CreateByteArrayFromGroupAssignments(_liGroupAssignments);
 
@@ -228,7 +228,7 @@ namespace Dratalix.CS.DaliGwDca
 
 		public void SetEmptyContainerToDefault()
 		{
-			UInt32 nParameterId = GetParameterId(97010);
+			UInt32 nParameterId = GetParameterId(DbConst.nPARA_ID_EMPTY_CONTAINER);
 			if (Parameters.SetParameterDefaultValue(nParameterId) == false)
 			{
 				throw new EtsDatabaseParameterExcpetion(nParameterId);
@@ -237,7 +237,7 @@ namespace Dratalix.CS.DaliGwDca
 
 		public void SetGroupAssignmentsToDefault()
 		{
-			UInt32 nParameterId = GetParameterId(97011);
+			UInt32 nParameterId = GetParameterId(DbConst.nPARA_ID_GROUP_ASSIGNMENTS);
 			if (Parameters.SetParameterDefaultValue(nParameterId) == false)
 			{
 				throw new EtsDatabaseParameterExcpetion(nParameterId);

@@ -64,7 +64,7 @@ namespace Dratalix.CS.DaliGwDca
         #region Constructors
 
 		public DeviceParameterDaliRealDevice(IParameterManager _parameterManager, UInt32 _nSystemNumber, UInt32 _nNumber)
-			: base(_parameterManager, _nSystemNumber, _nNumber, 100)
+			: base(_parameterManager, _nSystemNumber, _nNumber, DbConst.nPARA_ID_OFFSET)
 		{
 		}
         #endregion
@@ -74,7 +74,7 @@ namespace Dratalix.CS.DaliGwDca
 
 		Byte GetShortAddress()
 		{
-			UInt32 nParameterId = GetParameterId(90111);
+			UInt32 nParameterId = GetParameterId(DbConst.nPARA_ID_REALDEVICE_SHORT_ADDRESS);
 
 			Byte? bValue = Parameters.GetParameterValueUInt08(nParameterId);
 
@@ -88,7 +88,7 @@ namespace Dratalix.CS.DaliGwDca
 
 		void SetShortAddress(Byte _bValue)
 		{
-			UInt32 nParameterId = GetParameterId(90111);
+			UInt32 nParameterId = GetParameterId(DbConst.nPARA_ID_REALDEVICE_SHORT_ADDRESS);
 
 			if (Parameters.SetParameterValueUInt08(_bValue, nParameterId) == false)
 			{
@@ -98,7 +98,7 @@ namespace Dratalix.CS.DaliGwDca
 
 		Byte GetAssignedShortAddress()
 		{
-			UInt32 nParameterId = GetParameterId(90117);
+			UInt32 nParameterId = GetParameterId(DbConst.nPARA_ID_REALDEVICE_ASSIGNED_SHORT_ADDRESS);
 
 			Byte? bValue = Parameters.GetParameterValueUInt08(nParameterId);
 
@@ -112,7 +112,7 @@ namespace Dratalix.CS.DaliGwDca
 
 		void SetAssignedShortAddress(Byte _bValue)
 		{
-			UInt32 nParameterId = GetParameterId(90117);
+			UInt32 nParameterId = GetParameterId(DbConst.nPARA_ID_REALDEVICE_ASSIGNED_SHORT_ADDRESS);
 
 			if (Parameters.SetParameterValueUInt08(_bValue, nParameterId) == false)
 			{
@@ -124,7 +124,7 @@ namespace Dratalix.CS.DaliGwDca
 		{
 			List<EnumDaliDeviceType> liDeviceTypes = new List<EnumDaliDeviceType>();
 
-			UInt32 nParameterId = GetParameterId(90112);
+			UInt32 nParameterId = GetParameterId(DbConst.nPARA_ID_REALDEVICE_DEVICE_TYPES);
 
 			Byte[] baData = Parameters.GetParameterValueRaw(10, nParameterId);
 
@@ -146,7 +146,7 @@ namespace Dratalix.CS.DaliGwDca
 
 		void SetDeviceTypes(List<EnumDaliDeviceType> _liDaliDeviceTypes)
 		{
-			UInt32 nParameterId = GetParameterId(90112);
+			UInt32 nParameterId = GetParameterId(DbConst.nPARA_ID_REALDEVICE_DEVICE_TYPES);
 
 			Byte[] baByteArray = CSHelper.CreateAndInitByteArray(10, (Byte)0xFF);
 
@@ -168,7 +168,7 @@ namespace Dratalix.CS.DaliGwDca
 		{
 			List<SubInformationOfDaliDeviceType> liSubInfos = new List<SubInformationOfDaliDeviceType>();
 
-			UInt32 nParameterId = GetParameterId(90113);
+			UInt32 nParameterId = GetParameterId(DbConst.nPARA_ID_REALDEVICE_SUB_INFOS);
 
 			Byte[] baData = Parameters.GetParameterValueRaw(10, nParameterId);
 
@@ -190,7 +190,7 @@ namespace Dratalix.CS.DaliGwDca
 
 		void SetSubInfos(List<SubInformationOfDaliDeviceType> _liDaliSubInfos)
 		{
-			UInt32 nParameterID = GetParameterId(90113);
+			UInt32 nParameterID = GetParameterId(DbConst.nPARA_ID_REALDEVICE_SUB_INFOS);
 
             SubInformationOfDaliDeviceType subInfo = new SubInformationOfDaliDeviceType();
 			Byte[] baByteArray = CSHelper.CreateAndInitByteArray(10, subInfo.RawValue);
@@ -211,13 +211,13 @@ namespace Dratalix.CS.DaliGwDca
 
 		String GetName()
 		{
-			UInt32 nParameterId = GetParameterId(90114);
+			UInt32 nParameterId = GetParameterId(DbConst.nPARA_ID_REALDEVICE_NAME);
 			return Parameters.GetParameterValueText(nParameterId);
 		}
 
 		public Int64 GetNameMaxSizeInByte()
 		{
-			UInt32 nParameterId = GetParameterId(90114);
+			UInt32 nParameterId = GetParameterId(DbConst.nPARA_ID_REALDEVICE_NAME);
 			return Parameters.GetParameterValueTextSizeInByte(nParameterId);
 		}
 
@@ -234,7 +234,7 @@ namespace Dratalix.CS.DaliGwDca
 			    _sName = CSHelper.ShortenTextToUtf8ByteLength(_sName, (Int32)lMaxLength);
 			}
 
-			UInt32 nParameterId = GetParameterId(90114);
+			UInt32 nParameterId = GetParameterId(DbConst.nPARA_ID_REALDEVICE_NAME);
 
 			if (Parameters.SetParameterValueText(_sName, nParameterId) == false)
 			{
@@ -244,7 +244,7 @@ namespace Dratalix.CS.DaliGwDca
 
 		String GetAssignedName()
 		{
-			UInt32 nParameterId = GetParameterId(90118);
+			UInt32 nParameterId = GetParameterId(DbConst.nPARA_ID_REALDEVICE_ASSIGNED_NAME);
 			return Parameters.GetParameterValueText(nParameterId);
 		}
 
@@ -261,7 +261,7 @@ namespace Dratalix.CS.DaliGwDca
 				_sName = CSHelper.ShortenTextToUtf8ByteLength(_sName, (Int32)lMaxLength);
 			}
 
-			UInt32 nParameterId = GetParameterId(90118);
+			UInt32 nParameterId = GetParameterId(DbConst.nPARA_ID_REALDEVICE_ASSIGNED_NAME);
 
 			if (Parameters.SetParameterValueText(_sName, nParameterId) == false)
 			{
@@ -271,7 +271,7 @@ namespace Dratalix.CS.DaliGwDca
 
 		UInt32 GetLongAddress()
 		{
-			UInt32 nParameterId = GetParameterId(90115);
+			UInt32 nParameterId = GetParameterId(DbConst.nPARA_ID_REALDEVICE_LONG_ADDRESS);
 
 			UInt32? nValue = Parameters.GetParameterValueUInt32(nParameterId);
 
@@ -285,7 +285,7 @@ namespace Dratalix.CS.DaliGwDca
 
 		void SetLongAddress(UInt32 _nValue)
 		{
-			UInt32 nParameterId = GetParameterId(90115);
+			UInt32 nParameterId = GetParameterId(DbConst.nPARA_ID_REALDEVICE_LONG_ADDRESS);
 
 			if (Parameters.SetParameterValueUInt32(_nValue, nParameterId) == false)
 			{
@@ -297,7 +297,7 @@ namespace Dratalix.CS.DaliGwDca
 		{
 			EnumDaliDeviceCommissioningState eState = EnumDaliDeviceCommissioningState.dcsNotCommissioned;
 
-			UInt32 nParameterId = GetParameterId(90116);
+			UInt32 nParameterId = GetParameterId(DbConst.nPARA_ID_REALDEVICE_COMMISSIONING_STATE);
 
 			Byte? bValue = Parameters.GetParameterValueUInt08(nParameterId);
 
@@ -315,7 +315,7 @@ namespace Dratalix.CS.DaliGwDca
 
 		void SetCommissioningState(EnumDaliDeviceCommissioningState _eState)
 		{
-			UInt32 nParameterId = GetParameterId(90116);
+			UInt32 nParameterId = GetParameterId(DbConst.nPARA_ID_REALDEVICE_COMMISSIONING_STATE);
 
 			if (Parameters.SetParameterValueUInt08(Convert.ToByte(_eState), nParameterId) == false)
 			{
@@ -325,7 +325,7 @@ namespace Dratalix.CS.DaliGwDca
 
 		public Int64 GetAssignedNameMaxSizeInByte()
 		{
-			UInt32 nParameterId = GetParameterId(90118);
+			UInt32 nParameterId = GetParameterId(DbConst.nPARA_ID_REALDEVICE_ASSIGNED_NAME);
 			return Parameters.GetParameterValueTextSizeInByte(nParameterId);
 		}
 
@@ -347,7 +347,7 @@ namespace Dratalix.CS.DaliGwDca
 
 		public void SetShortAddressToDefault()
 		{
-			UInt32 nParameterId = GetParameterId(90111);
+			UInt32 nParameterId = GetParameterId(DbConst.nPARA_ID_REALDEVICE_SHORT_ADDRESS);
 
 			if (Parameters.SetParameterDefaultValue(nParameterId) == false)
 			{
@@ -357,7 +357,7 @@ namespace Dratalix.CS.DaliGwDca
 
 		public void SetDeviceTypesToDefault()
 		{
-			UInt32 nParameterId = GetParameterId(90112);
+			UInt32 nParameterId = GetParameterId(DbConst.nPARA_ID_REALDEVICE_DEVICE_TYPES);
 
 			if (Parameters.SetParameterDefaultValue(nParameterId) == false)
 			{
@@ -367,7 +367,7 @@ namespace Dratalix.CS.DaliGwDca
 
 		public void SetSubInfosToDefault()
 		{
-			UInt32 nParameterId = GetParameterId(90113);
+			UInt32 nParameterId = GetParameterId(DbConst.nPARA_ID_REALDEVICE_SUB_INFOS);
 
 			if (Parameters.SetParameterDefaultValue(nParameterId) == false)
 			{
@@ -377,7 +377,7 @@ namespace Dratalix.CS.DaliGwDca
 
 		public void SetNameToDefault()
 		{
-			UInt32 nParameterId = GetParameterId(90114);
+			UInt32 nParameterId = GetParameterId(DbConst.nPARA_ID_REALDEVICE_NAME);
 
 			if (Parameters.SetParameterDefaultValue(nParameterId) == false)
 			{
@@ -387,7 +387,7 @@ namespace Dratalix.CS.DaliGwDca
 
 		public void SetLongAddressToDefault()
 		{
-			UInt32 nParameterId = GetParameterId(90115);
+			UInt32 nParameterId = GetParameterId(DbConst.nPARA_ID_REALDEVICE_LONG_ADDRESS);
 
 			if (Parameters.SetParameterDefaultValue(nParameterId) == false)
 			{
@@ -397,7 +397,7 @@ namespace Dratalix.CS.DaliGwDca
 
 		public void SetCommissioningStateToDefault()
 		{
-			UInt32 nParameterId = GetParameterId(90116);
+			UInt32 nParameterId = GetParameterId(DbConst.nPARA_ID_REALDEVICE_COMMISSIONING_STATE);
 
 			if (Parameters.SetParameterDefaultValue(nParameterId) == false)
 			{
@@ -407,7 +407,7 @@ namespace Dratalix.CS.DaliGwDca
 
 		public void SetAssignedNameToDefault()
 		{
-			UInt32 nParameterId = GetParameterId(90118);
+			UInt32 nParameterId = GetParameterId(DbConst.nPARA_ID_REALDEVICE_ASSIGNED_NAME);
 
 			if (Parameters.SetParameterDefaultValue(nParameterId) == false)
 			{
@@ -417,7 +417,7 @@ namespace Dratalix.CS.DaliGwDca
 
 		public void SetAssignedShortAddressToDefault()
 		{
-			UInt32 nParameterId = GetParameterId(90117);
+			UInt32 nParameterId = GetParameterId(DbConst.nPARA_ID_REALDEVICE_ASSIGNED_SHORT_ADDRESS);
 
 			if (Parameters.SetParameterDefaultValue(nParameterId) == false)
 			{

@@ -15,7 +15,7 @@ namespace Dratalix.CS.DaliGwDca
 
 
 		public DeviceParameterDaliSingleDevices(IParameterManager _parameterManager, UInt32 _nSystemNumber)
-			: base(_parameterManager, _nSystemNumber, 30000)
+			: base(_parameterManager, _nSystemNumber, DbConst.nPARA_ID_SYSTEM_OFFSET)
 		{
 		}
 
@@ -23,7 +23,7 @@ namespace Dratalix.CS.DaliGwDca
 
 		Byte GetCount()
 		{
-			UInt32 nParameterId = GetParameterId(90080);
+			UInt32 nParameterId = GetParameterId(DbConst.nPARA_ID_CONFIG_SINGLE_DEVICES_COUNT);
 
 			Byte? bValue = Parameters.GetParameterValueUInt08(nParameterId);
 

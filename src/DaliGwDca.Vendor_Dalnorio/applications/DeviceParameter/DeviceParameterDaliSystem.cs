@@ -34,7 +34,7 @@ namespace Dratalix.CS.DaliGwDca
 
 
 		public DeviceParameterDaliSystem(IParameterManager _parameterManager, UInt32 _nSystemNumber)
-			: base(_parameterManager, _nSystemNumber, 30000)
+			: base(_parameterManager, _nSystemNumber, DbConst.nPARA_ID_SYSTEM_OFFSET)
 		{
 		}
 
@@ -46,7 +46,7 @@ namespace Dratalix.CS.DaliGwDca
             String         sDebugMsgEventChain = String.Empty;
 
             {
-                UInt32 nParameterId = GetParameterId(90074);
+                UInt32 nParameterId = GetParameterId(DbConst.nPARA_ID_ADDRESSING);
 
                 EnumAddressing? eAddressingFromDatabase = DaliHelper.ToEnumEnumAddressing((Byte?)m_parameterManager.GetParameterValueRestriction(nParameterId), ref sDebugMsgEventChain);
 
@@ -108,13 +108,13 @@ namespace Dratalix.CS.DaliGwDca
 
 		Byte[] GetParameterValueProjectDeviceId()
 		{
-			UInt32 nParameterId = GetParameterId(300000);
-			return m_parameterManager.GetParameterValueRaw(6, nParameterId);
+			UInt32 nParameterId = GetParameterId(DbConst.nPARA_ID_PROJECT_DEVICE_ID);
+			return m_parameterManager.GetParameterValueRaw(DbConst.nSIZEOF_PROJECT_DEVICE_ID, nParameterId);
 		}
 
 		Boolean SetParameterValueProjectDeviceId(in Byte[] _baProjectDeviceId)
 		{
-			UInt32 nParameterId = GetParameterId(300000);
+			UInt32 nParameterId = GetParameterId(DbConst.nPARA_ID_PROJECT_DEVICE_ID);
 			return m_parameterManager.SetParameterValueRaw(_baProjectDeviceId, nParameterId);
 		}
         #endregion
