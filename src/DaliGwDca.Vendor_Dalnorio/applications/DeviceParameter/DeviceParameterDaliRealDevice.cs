@@ -126,7 +126,7 @@ namespace Dratalix.CS.DaliGwDca
 
 			UInt32 nParameterId = GetParameterId(DbConst.nPARA_ID_REALDEVICE_DEVICE_TYPES);
 
-			Byte[] baData = Parameters.GetParameterValueRaw(10, nParameterId);
+			Byte[] baData = Parameters.GetParameterValueRaw(DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_DEVICE_TYPE, nParameterId);
 
 			if (baData != null)
 			{
@@ -148,7 +148,7 @@ namespace Dratalix.CS.DaliGwDca
 		{
 			UInt32 nParameterId = GetParameterId(DbConst.nPARA_ID_REALDEVICE_DEVICE_TYPES);
 
-			Byte[] baByteArray = CSHelper.CreateAndInitByteArray(10, (Byte)0xFF);
+			Byte[] baByteArray = CSHelper.CreateAndInitByteArray((Int32)DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_DEVICE_TYPE, (Byte)0xFF);
 
 			Int32 nIndex = 0;
 			foreach (EnumDaliDeviceType eDeviceType in _liDaliDeviceTypes)
@@ -170,7 +170,7 @@ namespace Dratalix.CS.DaliGwDca
 
 			UInt32 nParameterId = GetParameterId(DbConst.nPARA_ID_REALDEVICE_SUB_INFOS);
 
-			Byte[] baData = Parameters.GetParameterValueRaw(10, nParameterId);
+			Byte[] baData = Parameters.GetParameterValueRaw(DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_SUB_INFO, nParameterId);
 
 			if (baData != null)
 			{
@@ -193,7 +193,7 @@ namespace Dratalix.CS.DaliGwDca
 			UInt32 nParameterID = GetParameterId(DbConst.nPARA_ID_REALDEVICE_SUB_INFOS);
 
             SubInformationOfDaliDeviceType subInfo = new SubInformationOfDaliDeviceType();
-			Byte[] baByteArray = CSHelper.CreateAndInitByteArray(10, subInfo.RawValue);
+			Byte[] baByteArray = CSHelper.CreateAndInitByteArray((Int32)DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_SUB_INFO, subInfo.RawValue);
 
 			Int32 nIndex = 0;
 			foreach (SubInformationOfDaliDeviceType eSubInfo in _liDaliSubInfos)
