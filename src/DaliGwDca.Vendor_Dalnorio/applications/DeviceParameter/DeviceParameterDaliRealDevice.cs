@@ -196,9 +196,9 @@ namespace Dratalix.CS.DaliGwDca
 			Byte[] baByteArray = CSHelper.CreateAndInitByteArray((Int32)DbConst.nSIZEOF_COMMISSIONIG_REALDEVICE_SUB_INFO, subInfo.RawValue);
 
 			Int32 nIndex = 0;
-			foreach (SubInformationOfDaliDeviceType eSubInfo in _liDaliSubInfos)
+			foreach (SubInformationOfDaliDeviceType daliSubInfo in _liDaliSubInfos)
 			{
-				baByteArray[nIndex] = eSubInfo.RawValue;
+				baByteArray[nIndex] = daliSubInfo.RawValue;
 				nIndex += 1;
 			}
 
