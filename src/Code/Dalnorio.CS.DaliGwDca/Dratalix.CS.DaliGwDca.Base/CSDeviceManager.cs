@@ -272,17 +272,17 @@ namespace Dratalix.CS.DaliGwDca
         /// <returns> List of all devices from eTS. </returns>
         public IEnumerable<IDevice> GetAllDevicesFromEts()
         {
-            IEnumerable<IDevice> _liDevices = null;
+            IEnumerable<IDevice> liDevices = null;
             if (m_liDevices != null)
             {
-                _liDevices = m_liDevices;
+                liDevices = m_liDevices;
             }
             else
             {
-                _liDevices = GetAllDevicesFromEtsProject(m_project);
+                liDevices = GetAllDevicesFromEtsProject(m_project);
             }
 
-            return _liDevices;
+            return liDevices;
         }
 
         /// <summary> Get a list of all devices from the cache. </summary>
@@ -307,8 +307,8 @@ namespace Dratalix.CS.DaliGwDca
         /// <summary> Read list of all devices. </summary>
         public void DoLoadDevicesFromEtsProject(Dictionary<ushort, HashSet<ulong>> _dicSupportedHWTypesForManufacturer)
         {
-            IEnumerable<IDevice> _liDevices = this.GetAllDevicesFromEts();
-            m_devicesCache.DoLoadDevicesFromDevicesList(_liDevices,
+            IEnumerable<IDevice> liDevices = this.GetAllDevicesFromEts();
+            m_devicesCache.DoLoadDevicesFromDevicesList(liDevices,
                                                         _dicSupportedHWTypesForManufacturer);
         }
 
@@ -316,8 +316,8 @@ namespace Dratalix.CS.DaliGwDca
         public bool DoLoadDevicesFromEtsProjectSync(Dictionary<ushort, HashSet<ulong>> _dicSupportedHWTypesForManufacturer,
                                                     Func<int,Object,bool> _fncReportProgress)
         {
-            IEnumerable<IDevice> _liDevices = this.GetAllDevicesFromEts();
-            return m_devicesCache.DoLoadDevicesFromDevicesListSync(_liDevices,
+            IEnumerable<IDevice> liDevices = this.GetAllDevicesFromEts();
+            return m_devicesCache.DoLoadDevicesFromDevicesListSync(liDevices,
                                                                    _dicSupportedHWTypesForManufacturer,
                                                                    _fncReportProgress);
         }
@@ -449,13 +449,13 @@ namespace Dratalix.CS.DaliGwDca
 
             _liCSDevices.Clear();
 
-            foreach (ICSDevice _csDevice in this.GetDevicesFromCache())
+            foreach (ICSDevice csDevice in this.GetDevicesFromCache())
             {
 
-                if (_csDevice.IsMatchDevice(_fnIsSelected, _enStates))
+                if (csDevice.IsMatchDevice(_fnIsSelected, _enStates))
                 {
-                    _liDevices.Add(_csDevice.Device);
-                    _liCSDevices.Add(_csDevice);
+                    _liDevices.Add(csDevice.Device);
+                    _liCSDevices.Add(csDevice);
                     iCount++;
                 }
             }
@@ -495,14 +495,14 @@ namespace Dratalix.CS.DaliGwDca
                     liCollectedDeviceTypesToCheck = new List<ulong>();
                 }
 
-                foreach (ICSDevice _csDevice in _liDevicesToCheck)
+                foreach (ICSDevice csDevice in _liDevicesToCheck)
                 {
-                    if (_csDevice.IsMatchDevice(_fnIsSelected, _enStates))
+                    if (csDevice.IsMatchDevice(_fnIsSelected, _enStates))
                     {
                         bool fTakeDevice = true;
                         if (_fDifferentDevicesOnly && liCollectedDeviceTypesToCheck != null)
                         {
-                            ulong enDeviceType = _csDevice.Info.HardwareTypeAsLong;
+                            ulong enDeviceType = csDevice.Info.HardwareTypeAsLong;
                             if (!liCollectedDeviceTypesToCheck.Contains(enDeviceType))
                             {
                                 liCollectedDeviceTypesToCheck.Add(enDeviceType);
@@ -514,7 +514,7 @@ namespace Dratalix.CS.DaliGwDca
                         }
                         if (fTakeDevice)
                         {
-                            _liFoundDevices.Add(_csDevice);
+                            _liFoundDevices.Add(csDevice);
                         }
 
                         iCount++;
@@ -552,36 +552,36 @@ namespace Dratalix.CS.DaliGwDca
                 return false;
             }
 
-            bool _fIsSupported = true;
+            bool fIsSupported = true;
 
-            bool _fHasIndividualAddress = _device.IndividualAddress != null
+            bool fHasIndividualAddress = _device.IndividualAddress != null
                                           || CSDeviceManager.IsIndividualAddressParked(_device);
 
-            if (_fnCheckIndividualAddress != null && !_fHasIndividualAddress)
+            if (_fnCheckIndividualAddress != null && !fHasIndividualAddress)
             {
-                _fIsSupported = false;
+                fIsSupported = false;
             }
 
 
             if (_hsManufacturerIds != null)
             {
-                ushort? _nullWManufacturerId = CSDevice.GetManufacturerIdFromProductDataBaseOfDevice(_device);
-                if (_nullWManufacturerId != null && !_hsManufacturerIds.Contains(_nullWManufacturerId.Value))
+                ushort? nullWManufacturerId = CSDevice.GetManufacturerIdFromProductDataBaseOfDevice(_device);
+                if (nullWManufacturerId != null && !_hsManufacturerIds.Contains(nullWManufacturerId.Value))
                 {
-                    _fIsSupported = false;
+                    fIsSupported = false;
                 }
             }
 
             if (_hsHWTypes != null)
             {
-                ulong _lHardwareType = CSDeviceManager.GetHardwareType(_device);
-                if (!_hsHWTypes.Contains(_lHardwareType))
+                ulong lHardwareType = CSDeviceManager.GetHardwareType(_device);
+                if (!_hsHWTypes.Contains(lHardwareType))
                 {
-                    _fIsSupported = false;
+                    fIsSupported = false;
                 }
             }
 
-            return _fIsSupported;
+            return fIsSupported;
         }
 
         /// <summary> Determines whether individual address is parked. </summary>
@@ -609,9 +609,9 @@ namespace Dratalix.CS.DaliGwDca
                         new StackFrame().GetMethod().Name);
 
             int iCount = 0;
-            foreach (ICSDevice _csDevice in this.GetDevicesFromCache())
+            foreach (ICSDevice csDevice in this.GetDevicesFromCache())
             {
-                if (_csDevice.IsMatchDevice(_fnIsSelected: true,
+                if (csDevice.IsMatchDevice(_fnIsSelected: true,
                                             _enStates: null))
                 {
                     iCount++;
@@ -694,12 +694,12 @@ namespace Dratalix.CS.DaliGwDca
                         GetType().Name,
                         new StackFrame().GetMethod().Name);
 
-            bool _fHasDevice = false;
-            foreach (ICSDevice _csDevice in this.GetDevicesFromCache())
+            bool fHasDevice = false;
+            foreach (ICSDevice csDevice in this.GetDevicesFromCache())
             {
-                if (_csDevice.IsMatchDevice(_fnIsSelected, _enStates))
+                if (csDevice.IsMatchDevice(_fnIsSelected, _enStates))
                 {
-                    _fHasDevice = true;
+                    fHasDevice = true;
                     break;
                 }
             }
@@ -708,7 +708,7 @@ namespace Dratalix.CS.DaliGwDca
                         GetType().Name,
                         new StackFrame().GetMethod().Name);
 
-            return _fHasDevice;
+            return fHasDevice;
         }
 
         /// <summary> Query if there is a selected device with specified states in the list. </summary>
@@ -721,9 +721,9 @@ namespace Dratalix.CS.DaliGwDca
             bool hasDevice = false;
             if (_liDevices != null)
             {
-                foreach (ICSDevice _csDevice in _liDevices)
+                foreach (ICSDevice csDevice in _liDevices)
                 {
-                    if (_csDevice.IsMatchDevice(_fnIsSelected, _enStates))
+                    if (csDevice.IsMatchDevice(_fnIsSelected, _enStates))
                     {
                         hasDevice = true;
                         break;
@@ -747,7 +747,7 @@ namespace Dratalix.CS.DaliGwDca
         {
             byte[] _hardwareType = new byte[6];
 
-            bool _fHasFoundParam = false;
+            bool fHasFoundParam = false;
             foreach (IParameterInstanceRef _isParam in _device.ParameterInstanceRefs)
             {
                 if (_isParam.ParameterRef.Parameter is IPropertyParameter)
@@ -765,14 +765,14 @@ namespace Dratalix.CS.DaliGwDca
                                     if (_isEnum.Value == (uint)_isParam.Value)
                                     {
                                         _hardwareType = _isEnum.BinaryValue;
-                                        _fHasFoundParam = true;
+                                        fHasFoundParam = true;
                                         break;
                                     }
                                 }
                             }
                         }
 
-                        if (_fHasFoundParam)
+                        if (fHasFoundParam)
                         {
                             break;
                         }
@@ -803,17 +803,17 @@ namespace Dratalix.CS.DaliGwDca
             EnumDeviceState enState = EnumDeviceState.dsUnknown;
             _csDevice.SetDeviceState(enState);
 
-            IInterfaceObjectDevice _ioDevice = _csDevice.GetInterfaceObjectDevice(_fncDoCancel);
-            if (_ioDevice == null)
+            IInterfaceObjectDevice ioDevice = _csDevice.GetInterfaceObjectDevice(_fncDoCancel);
+            if (ioDevice == null)
             {
                 return;
             }
 
-            ushort? _nullWVersion = 0;
-            if (_nullWVersion != null && CSInterfaceObject.IsValidVersion(_nullWVersion.Value))
+            ushort? nullWVersion = 0;
+            if (nullWVersion != null && CSInterfaceObject.IsValidVersion(nullWVersion.Value))
             {
-                EnumDeviceState enTempState = CSDevice.GetDeviceStateFromInterfaceObjectDevice(_ioDevice,
-                                                                                               _nullWVersion.Value);
+                EnumDeviceState enTempState = CSDevice.GetDeviceStateFromInterfaceObjectDevice(ioDevice,
+                                                                                               nullWVersion.Value);
 
                 if (enTempState == EnumDeviceState.dsUpdate)
                 {
@@ -864,8 +864,8 @@ namespace Dratalix.CS.DaliGwDca
         /// <summary> Determine max usable apdu length to target device. </summary>
         private static int DetermineMaxUsableApduLengthToDevice(IProject _project, IDevice _device)
         {
-            ushort _wLineAddressSrc = 0;
-            ushort _wAreaAddressSrc = 0;
+            ushort wLineAddressSrc = 0;
+            ushort wAreaAddressSrc = 0;
             int iApduLengthController = int.MaxValue;
             int iApduLengthA_AddressZero = int.MaxValue;
             int iApduLengthA_AddressZero_KL_AddressUnequal_Zero = int.MaxValue;
@@ -875,34 +875,34 @@ namespace Dratalix.CS.DaliGwDca
             int iApduLengthA_AddressUnequal_Zero_L_AddressZero = int.MaxValue;
 
 
-            ushort _wLineAddressDest = 0;
-            ushort _wAreaAddressDest = 0;
+            ushort wLineAddressDest = 0;
+            ushort wAreaAddressDest = 0;
             int iApduLengthL = int.MaxValue;
             int iApduLengthA_AddressZero_KL = int.MaxValue;
 
-            using (INetworkManagement _networkManagement = _project.Root.CreateNetworkManagement())
+            using (INetworkManagement networkManagement = _project.Root.CreateNetworkManagement())
             {
-                ILocalGatewayConfiguration _localGatewayConfiguration = _networkManagement.LocalGatewayConfiguration;
-                ushort _wIndividualAddressController = _localGatewayConfiguration.IndividualAddress;
+                ILocalGatewayConfiguration localGatewayConfiguration = networkManagement.LocalGatewayConfiguration;
+                ushort wIndividualAddressController = localGatewayConfiguration.IndividualAddress;
 
-                _wLineAddressSrc = CSDeviceManager.GetLineAddress(_wIndividualAddressController);
-                _wAreaAddressSrc = CSDeviceManager.GetAreaAddress(_wIndividualAddressController);
+                wLineAddressSrc = CSDeviceManager.GetLineAddress(wIndividualAddressController);
+                wAreaAddressSrc = CSDeviceManager.GetAreaAddress(wIndividualAddressController);
 
-                iApduLengthController = _localGatewayConfiguration.ApduLength;
+                iApduLengthController = localGatewayConfiguration.ApduLength;
             }
 
 
             if (_device.IndividualAddress != null)
             {
-                ushort _wIndividualAddress = _device.IndividualAddress.Value;
-                _wLineAddressDest = CSDeviceManager.GetLineAddress(_wIndividualAddress);
-                _wAreaAddressDest = CSDeviceManager.GetAreaAddress(_wIndividualAddress);
+                ushort wIndividualAddress = _device.IndividualAddress.Value;
+                wLineAddressDest = CSDeviceManager.GetLineAddress(wIndividualAddress);
+                wAreaAddressDest = CSDeviceManager.GetAreaAddress(wIndividualAddress);
             }
 
 
-            IDeviceCollection _filteredDeviceCollection = CSDeviceManager.GetAllDevicesFromEtsProject(_project);
-            if (_filteredDeviceCollection != null)
-            foreach (IDevice f in _filteredDeviceCollection)
+            IDeviceCollection filteredDeviceCollection = CSDeviceManager.GetAllDevicesFromEtsProject(_project);
+            if (filteredDeviceCollection != null)
+            foreach (IDevice f in filteredDeviceCollection)
             {
                 if (!f.IsCoupler)
                 {
@@ -911,8 +911,8 @@ namespace Dratalix.CS.DaliGwDca
 
                 if (f.IndividualAddress != null)
                 {
-                    if (CSDeviceManager.GetAreaAddress(f.IndividualAddress.Value) == _wAreaAddressSrc &&
-                        CSDeviceManager.GetLineAddress(f.IndividualAddress.Value) == _wLineAddressSrc)
+                    if (CSDeviceManager.GetAreaAddress(f.IndividualAddress.Value) == wAreaAddressSrc &&
+                        CSDeviceManager.GetLineAddress(f.IndividualAddress.Value) == wLineAddressSrc)
                     {
                         if (CSDeviceManager.GetDeviceAddress(f.IndividualAddress.Value) == 0)
                         {
@@ -925,7 +925,7 @@ namespace Dratalix.CS.DaliGwDca
                     }
 
 
-                    if (CSDeviceManager.GetAreaAddress(f.IndividualAddress.Value) == _wAreaAddressSrc)
+                    if (CSDeviceManager.GetAreaAddress(f.IndividualAddress.Value) == wAreaAddressSrc)
                     {
                         if (CSDeviceManager.GetLineAddress(f.IndividualAddress.Value) == 0 &&
                             CSDeviceManager.GetDeviceAddress(f.IndividualAddress.Value) == 0)
@@ -939,7 +939,7 @@ namespace Dratalix.CS.DaliGwDca
                     }
 
 
-                    if (CSDeviceManager.GetAreaAddress(f.IndividualAddress.Value) == _wAreaAddressDest)
+                    if (CSDeviceManager.GetAreaAddress(f.IndividualAddress.Value) == wAreaAddressDest)
                     {
                         if (CSDeviceManager.GetLineAddress(f.IndividualAddress.Value) == 0 &&
                             CSDeviceManager.GetDeviceAddress(f.IndividualAddress.Value) == 0)
@@ -952,8 +952,8 @@ namespace Dratalix.CS.DaliGwDca
                         }
                     }
 
-                    if (CSDeviceManager.GetAreaAddress(f.IndividualAddress.Value) == _wAreaAddressDest &&
-                        CSDeviceManager.GetLineAddress(f.IndividualAddress.Value) == _wLineAddressDest)
+                    if (CSDeviceManager.GetAreaAddress(f.IndividualAddress.Value) == wAreaAddressDest &&
+                        CSDeviceManager.GetLineAddress(f.IndividualAddress.Value) == wLineAddressDest)
                     {
                         if (CSDeviceManager.GetDeviceAddress(f.IndividualAddress.Value) == 0)
                         {
@@ -976,12 +976,12 @@ namespace Dratalix.CS.DaliGwDca
             int[] arrResultCaseAreaSrcUnequalAreaDestAndAreaDestEqualZero = new int[] { iApduLengthL_AddressZero, iApduLengthA_AddressZero_L_AddressZero_A_KL_AddressUnequal_Zero };
 
             lstMinimumResult.AddRange(arrResultCaseAreaSrcEuqalAreaDestAndLineSrcEqualLineDest);
-            if (_wAreaAddressSrc == _wAreaAddressDest && _wLineAddressSrc != _wLineAddressDest)
+            if (wAreaAddressSrc == wAreaAddressDest && wLineAddressSrc != wLineAddressDest)
             {
                 lstMinimumResult.AddRange(arrResultCaseAreaSrcEuqalAreaDestAndLineSrcUnequalLineDest);
             }
 
-            if (_wAreaAddressSrc != _wAreaAddressDest)
+            if (wAreaAddressSrc != wAreaAddressDest)
             {
                 lstMinimumResult.AddRange(arrResultCaseAreaSrcEuqalAreaDestAndLineSrcUnequalLineDest);
                 lstMinimumResult.AddRange(arrResultCaseAreaSrcUnequalAreaDestAndAreaDestEqualZero);
