@@ -902,66 +902,66 @@ namespace Dratalix.CS.DaliGwDca
 
             IDeviceCollection filteredDeviceCollection = CSDeviceManager.GetAllDevicesFromEtsProject(_project);
             if (filteredDeviceCollection != null)
-            foreach (IDevice f in filteredDeviceCollection)
+            foreach (IDevice device in filteredDeviceCollection)
             {
-                if (!f.IsCoupler)
+                if (!device.IsCoupler)
                 {
                     continue;
                 }
 
-                if (f.IndividualAddress != null)
+                if (device.IndividualAddress != null)
                 {
-                    if (CSDeviceManager.GetAreaAddress(f.IndividualAddress.Value) == wAreaAddressSrc &&
-                        CSDeviceManager.GetLineAddress(f.IndividualAddress.Value) == wLineAddressSrc)
+                    if (CSDeviceManager.GetAreaAddress(device.IndividualAddress.Value) == wAreaAddressSrc &&
+                        CSDeviceManager.GetLineAddress(device.IndividualAddress.Value) == wLineAddressSrc)
                     {
-                        if (CSDeviceManager.GetDeviceAddress(f.IndividualAddress.Value) == 0)
+                        if (CSDeviceManager.GetDeviceAddress(device.IndividualAddress.Value) == 0)
                         {
-                            iApduLengthA_AddressZero = f.MaxRoutingApduLength;
+                            iApduLengthA_AddressZero = device.MaxRoutingApduLength;
                         }
                         else
                         {
-                            iApduLengthA_AddressZero_KL_AddressUnequal_Zero = Math.Min(iApduLengthA_AddressZero_KL_AddressUnequal_Zero, f.MaxRoutingApduLength);
+                            iApduLengthA_AddressZero_KL_AddressUnequal_Zero = Math.Min(iApduLengthA_AddressZero_KL_AddressUnequal_Zero, device.MaxRoutingApduLength);
                         }
                     }
 
 
-                    if (CSDeviceManager.GetAreaAddress(f.IndividualAddress.Value) == wAreaAddressSrc)
+                    if (CSDeviceManager.GetAreaAddress(device.IndividualAddress.Value) == wAreaAddressSrc)
                     {
-                        if (CSDeviceManager.GetLineAddress(f.IndividualAddress.Value) == 0 &&
-                            CSDeviceManager.GetDeviceAddress(f.IndividualAddress.Value) == 0)
+                        if (CSDeviceManager.GetLineAddress(device.IndividualAddress.Value) == 0 &&
+                            CSDeviceManager.GetDeviceAddress(device.IndividualAddress.Value) == 0)
                         {
-                            iApduLengthL_AddressZero = f.MaxRoutingApduLength;
+                            iApduLengthL_AddressZero = device.MaxRoutingApduLength;
                         }
-                        else if (CSDeviceManager.GetLineAddress(f.IndividualAddress.Value) == 0)
+                        else if (CSDeviceManager.GetLineAddress(device.IndividualAddress.Value) == 0)
                         {
-                            iApduLengthL_AddressZero_A_KL_AddressUnequal_Zero = Math.Min(iApduLengthL_AddressZero_A_KL_AddressUnequal_Zero, f.MaxRoutingApduLength);
+                            iApduLengthL_AddressZero_A_KL_AddressUnequal_Zero = Math.Min(iApduLengthL_AddressZero_A_KL_AddressUnequal_Zero, device.MaxRoutingApduLength);
                         }
                     }
 
 
-                    if (CSDeviceManager.GetAreaAddress(f.IndividualAddress.Value) == wAreaAddressDest)
+                    if (CSDeviceManager.GetAreaAddress(device.IndividualAddress.Value) == wAreaAddressDest)
                     {
-                        if (CSDeviceManager.GetLineAddress(f.IndividualAddress.Value) == 0 &&
-                            CSDeviceManager.GetDeviceAddress(f.IndividualAddress.Value) == 0)
+                        if (CSDeviceManager.GetLineAddress(device.IndividualAddress.Value) == 0 &&
+                            CSDeviceManager.GetDeviceAddress(device.IndividualAddress.Value) == 0)
                         {
-                            iApduLengthA_AddressZero_L_AddressZero_A_KL_AddressUnequal_Zero = f.MaxRoutingApduLength;
+                            iApduLengthA_AddressZero_L_AddressZero_A_KL_AddressUnequal_Zero = device.MaxRoutingApduLength;
                         }
-                        else if (CSDeviceManager.GetLineAddress(f.IndividualAddress.Value) == 0)
+                        else if (CSDeviceManager.GetLineAddress(device.IndividualAddress.Value) == 0)
                         {
-                            iApduLengthA_AddressUnequal_Zero_L_AddressZero = Math.Min(iApduLengthA_AddressUnequal_Zero_L_AddressZero, f.MaxRoutingApduLength);
+                            iApduLengthA_AddressUnequal_Zero_L_AddressZero = Math.Min(iApduLengthA_AddressUnequal_Zero_L_AddressZero, device.MaxRoutingApduLength);
                         }
                     }
 
-                    if (CSDeviceManager.GetAreaAddress(f.IndividualAddress.Value) == wAreaAddressDest &&
-                        CSDeviceManager.GetLineAddress(f.IndividualAddress.Value) == wLineAddressDest)
+                    if (CSDeviceManager.GetAreaAddress(device.IndividualAddress.Value) == wAreaAddressDest &&
+                        CSDeviceManager.GetLineAddress(device.IndividualAddress.Value) == wLineAddressDest)
                     {
-                        if (CSDeviceManager.GetDeviceAddress(f.IndividualAddress.Value) == 0)
+                        if (CSDeviceManager.GetDeviceAddress(device.IndividualAddress.Value) == 0)
                         {
-                            iApduLengthL = f.MaxRoutingApduLength;
+                            iApduLengthL = device.MaxRoutingApduLength;
                         }
                         else
                         {
-                            iApduLengthA_AddressZero_KL = Math.Min(iApduLengthA_AddressZero_KL, f.MaxRoutingApduLength);
+                            iApduLengthA_AddressZero_KL = Math.Min(iApduLengthA_AddressZero_KL, device.MaxRoutingApduLength);
                         }
                     }
                 }
