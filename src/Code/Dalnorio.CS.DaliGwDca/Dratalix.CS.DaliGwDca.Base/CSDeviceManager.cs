@@ -502,10 +502,10 @@ namespace Dratalix.CS.DaliGwDca
                         bool fTakeDevice = true;
                         if (_fDifferentDevicesOnly && liCollectedDeviceTypesToCheck != null)
                         {
-                            ulong enDeviceType = csDevice.Info.HardwareTypeAsLong;
-                            if (!liCollectedDeviceTypesToCheck.Contains(enDeviceType))
+                            ulong lHardwareType = csDevice.Info.HardwareTypeAsLong;
+                            if (!liCollectedDeviceTypesToCheck.Contains(lHardwareType))
                             {
-                                liCollectedDeviceTypesToCheck.Add(enDeviceType);
+                                liCollectedDeviceTypesToCheck.Add(lHardwareType);
                             }
                             else
                             {
@@ -592,13 +592,13 @@ namespace Dratalix.CS.DaliGwDca
                 return false;
             }
 
-            bool _fHasIndividualAddress = false;
+            bool fIsParked = false;
             if (_device.IndividualAddress == null && _device.Line != null)
             {
-                _fHasIndividualAddress = true;
+                fIsParked = true;
             }
 
-            return _fHasIndividualAddress;
+            return fIsParked;
         }
 
         /// <summary> Count selected devices from the cache. </summary>
@@ -745,26 +745,26 @@ namespace Dratalix.CS.DaliGwDca
         /// <summary> Gets the hardware type array. </summary>
         public static byte[] GetHardwareTypeArray(IDevice _device)
         {
-            byte[] _hardwareType = new byte[6];
+            byte[] baHardwareType = new byte[6];
 
             bool fHasFoundParam = false;
-            foreach (IParameterInstanceRef _isParam in _device.ParameterInstanceRefs)
+            foreach (IParameterInstanceRef parameterInstanceRef in _device.ParameterInstanceRefs)
             {
-                if (_isParam.ParameterRef.Parameter is IPropertyParameter)
+                if (parameterInstanceRef.ParameterRef.Parameter is IPropertyParameter)
                 {
-                    IPropertyParameter _isProtParam = _isParam.ParameterRef.Parameter as IPropertyParameter;
-                    if (_isProtParam.ObjectIndex == 0 && _isProtParam.PropertyId == 78)
+                    IPropertyParameter propertyParameter = parameterInstanceRef.ParameterRef.Parameter as IPropertyParameter;
+                    if (propertyParameter.ObjectIndex == 0 && propertyParameter.PropertyId == 78)
                     {
-                        if (_isParam.IsActive && _isParam.ParameterRef.Parameter.ParameterType is IParameterTypeRestriction)
+                        if (parameterInstanceRef.IsActive && parameterInstanceRef.ParameterRef.Parameter.ParameterType is IParameterTypeRestriction)
                         {
-                            IParameterTypeRestriction _isParamRest = _isParam.ParameterRef.Parameter.ParameterType as IParameterTypeRestriction;
-                            if (_isParamRest.BaseType == BaseTypes.BinaryValue)
+                            IParameterTypeRestriction typeRestriction = parameterInstanceRef.ParameterRef.Parameter.ParameterType as IParameterTypeRestriction;
+                            if (typeRestriction.BaseType == BaseTypes.BinaryValue)
                             {
-                                foreach (ITypeRestrictionEnumeration _isEnum in _isParamRest.Enumerations)
+                                foreach (ITypeRestrictionEnumeration restrictionEnumeration in typeRestriction.Enumerations)
                                 {
-                                    if (_isEnum.Value == (uint)_isParam.Value)
+                                    if (restrictionEnumeration.Value == (uint)parameterInstanceRef.Value)
                                     {
-                                        _hardwareType = _isEnum.BinaryValue;
+                                        baHardwareType = restrictionEnumeration.BinaryValue;
                                         fHasFoundParam = true;
                                         break;
                                     }
@@ -779,7 +779,7 @@ namespace Dratalix.CS.DaliGwDca
                     }
                 }
             }
-            return _hardwareType;
+            return baHardwareType;
         }
 
         /// <summary> Check and update device state. </summary>
