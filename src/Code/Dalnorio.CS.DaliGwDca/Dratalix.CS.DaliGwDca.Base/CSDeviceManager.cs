@@ -753,7 +753,7 @@ namespace Dratalix.CS.DaliGwDca
                 if (parameterInstanceRef.ParameterRef.Parameter is IPropertyParameter)
                 {
                     IPropertyParameter propertyParameter = parameterInstanceRef.ParameterRef.Parameter as IPropertyParameter;
-                    if (propertyParameter.ObjectIndex == 0 && propertyParameter.PropertyId == 78)
+                    if (propertyParameter.ObjectIndex == 0 && propertyParameter.PropertyId == CSPropertyAccessDevice.bPID_HARDWARE_TYPE)
                     {
                         if (parameterInstanceRef.IsActive && parameterInstanceRef.ParameterRef.Parameter.ParameterType is IParameterTypeRestriction)
                         {
@@ -840,19 +840,19 @@ namespace Dratalix.CS.DaliGwDca
         /// <summary> Gets the area address from the individual address. </summary>
         public static ushort GetAreaAddress(ushort _wIndividualAddress)
         {
-            return (ushort)(_wIndividualAddress & 61440);
+            return (ushort)(_wIndividualAddress & DaliGwConst.wMASK_AREA_ADDRESS);
         }
 
         /// <summary> Gets the line address from the individual address. </summary>
         public static ushort GetLineAddress(ushort _wIndividualAddress)
         {
-            return (ushort)(_wIndividualAddress & 3840);
+            return (ushort)(_wIndividualAddress & DaliGwConst.wMASK_LINE_ADDRESS);
         }
 
         /// <summary> Gets the device address from the individual address. </summary>
         public static ushort GetDeviceAddress(ushort _wIndividualAddress)
         {
-            return (ushort)(_wIndividualAddress & 255);
+            return (ushort)(_wIndividualAddress & DaliGwConst.wMASK_DEVICE_ADDRESS);
         }
 
         /// <summary> Determine max usable apdu length to target device. </summary>
@@ -987,7 +987,7 @@ namespace Dratalix.CS.DaliGwDca
                 lstMinimumResult.AddRange(arrResultCaseAreaSrcUnequalAreaDestAndAreaDestEqualZero);
             }
 
-            int iMaxApduLength = Math.Max(CSHelper.Min(lstMinimumResult), 15);
+            int iMaxApduLength = Math.Max(CSHelper.Min(lstMinimumResult), DaliGwConst.nMIN_APDU_LENGTH);
             return iMaxApduLength;
         }
         #endregion KNX-Telegramm helper functions
