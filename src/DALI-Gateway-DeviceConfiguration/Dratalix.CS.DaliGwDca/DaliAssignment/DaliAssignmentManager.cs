@@ -711,7 +711,7 @@ namespace Dratalix.CS.DaliGwDca
             IDeviceParameterDaliSingleDevices parameterDaliSingleDevices = m_databaseManager.DeviceParameters.GetDaliSystem(m_eDaliSystem).DaliSingleDevices;
             
             // for every index
-            for (uint nNumber = 1; nNumber <= 64; nNumber++)
+            for (uint nNumber = 1; nNumber <= DaliConst.nDALI_SINGLE_DEVICES_MAX; nNumber++)
             {
                 GetCheckAndResetDaliSingleDeviceToDefault(parameterDaliSingleDevices, nNumber);
             }
@@ -985,7 +985,7 @@ namespace Dratalix.CS.DaliGwDca
             IDeviceParameterDaliSingleDevices parameterDaliSingleDevices = m_databaseManager.DeviceParameters.GetDaliSystem(m_eDaliSystem).DaliSingleDevices;
             
             // for every index, starting after last
-            for (uint nNumber = (parameterDaliSingleDevices.Count + 1u); nNumber <= 64; nNumber++)
+            for (uint nNumber = (parameterDaliSingleDevices.Count + 1u); nNumber <= DaliConst.nDALI_SINGLE_DEVICES_MAX; nNumber++)
             {
                 GetCheckAndResetDaliSingleDeviceToDefault(parameterDaliSingleDevices, nNumber);
             }
@@ -1081,7 +1081,7 @@ namespace Dratalix.CS.DaliGwDca
             // get only the empty containers min the group 1 to nCountOfDaliGroups are empty
             List<EmptyContainerTable> liEmptyContainers = parameterDaliGroups.EmptyContainers;
 
-            for (int nDaliGroupNumber = nNextIndex; nDaliGroupNumber <= 32; nDaliGroupNumber++)
+            for (int nDaliGroupNumber = nNextIndex; nDaliGroupNumber <= DaliConst.bGROUP_NO_MAX; nDaliGroupNumber++)
             {
                 // handle empty container for canceld groups                
                 int nIndex = nDaliGroupNumber - 1;
@@ -1623,7 +1623,7 @@ namespace Dratalix.CS.DaliGwDca
                                 
                             List<byte> liUsedShortAddresses = GetListOfUsedShortAddresses(bShortAddress, realDevice.ID);
                                 
-                            if((64 - liUsedShortAddresses.Count()) > 0)
+                            if((DaliConst.bETS_SHORT_ADDRESS_MAX - liUsedShortAddresses.Count()) > 0)
                             {
                                 fFidFreeShortAddresses = true;
                                 break;
@@ -2100,7 +2100,7 @@ namespace Dratalix.CS.DaliGwDca
             // create list of free shortaddress
             List<byte> liFreeShortAddresses = new List<byte>();
             
-            for (byte bCounter = 1; bCounter <= 64; bCounter++)
+            for (byte bCounter = 1; bCounter <= DaliConst.bETS_SHORT_ADDRESS_MAX; bCounter++)
             {
                 if (!_liUsedShortAddresses.Contains(bCounter))
                 {
@@ -2148,7 +2148,7 @@ namespace Dratalix.CS.DaliGwDca
             uint numberOfFreeDaliSingleDevices;
 
             // get maximum number
-            UInt32 nMaxNumberOfDaliDevicesPerDaliGroup = 64;
+            UInt32 nMaxNumberOfDaliDevicesPerDaliGroup = DaliConst.nDALI_DEVICES_PER_DALI_GROUP_MAX;
 
             // get number of used DALI single devices
             numberOfFreeDaliSingleDevices = (uint)m_virtualDeviceManager.GetNumberOfDaliSingleDevices();
@@ -2156,9 +2156,9 @@ namespace Dratalix.CS.DaliGwDca
             // calculate maximum numbers per DALI group
             nMaxNumberOfDaliDevicesPerDaliGroup -= numberOfFreeDaliSingleDevices;
 
-            if (_daliGroup.InstanceNumber >= 17)
+            if (_daliGroup.InstanceNumber >= DaliConst.nINSTANCE_NUMBER_OFFSET_OF_DALI_GROUPS_WITH_REDUCED_DALI_DEVICES)
             {
-                nMaxNumberOfDaliDevicesPerDaliGroup = 5;
+                nMaxNumberOfDaliDevicesPerDaliGroup = DaliConst.nDALI_DEVICES_PER_DALI_GROUP_MAX_REDUCED;
             }
 
             return nMaxNumberOfDaliDevicesPerDaliGroup;
@@ -2815,7 +2815,7 @@ namespace Dratalix.CS.DaliGwDca
                 liUsedShortAddress.Sort();
 
                 // check complete range of free short addresses
-                for (byte bCandidate = 1; bCandidate <= 64; bCandidate++)
+                for (byte bCandidate = 1; bCandidate <= DaliConst.bETS_SHORT_ADDRESS_MAX; bCandidate++)
                 {
                     if (liUsedShortAddress.Contains(bCandidate) == false)
                     {
