@@ -3007,7 +3007,7 @@ namespace Dratalix.CS.DaliGwDca
                     // commissiong state 
                     daliSingleDevice.Commission();
 
-                    m_databaseManager.DeviceParameters.GetDaliSystem(m_eDaliSystem).DaliSingleDevices.GetSingleDevice((uint)daliSingleDevice.InstanceNumber).CommissioningState = daliSingleDevice.CommissioningState;
+                    m_databaseManager.DeviceParameters.GetDaliSystem(m_eDaliSystem).DaliSingleDevices.GetSingleDevice(daliSingleDevice.InstanceNumber).CommissioningState = daliSingleDevice.CommissioningState;
                 }
             }
         }
