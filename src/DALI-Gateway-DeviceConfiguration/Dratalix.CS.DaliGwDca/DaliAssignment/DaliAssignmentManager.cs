@@ -2145,16 +2145,16 @@ namespace Dratalix.CS.DaliGwDca
 
         private UInt32 GetMaxNumberOfDaliDevicesPerDaliGroup(IDaliGroup _daliGroup)
         {
-            uint numberOfFreeDaliSingleDevices;
+            uint nNumberOfDaliSingleDevices;
 
             // get maximum number
             UInt32 nMaxNumberOfDaliDevicesPerDaliGroup = DaliConst.nDALI_DEVICES_PER_DALI_GROUP_MAX;
 
             // get number of used DALI single devices
-            numberOfFreeDaliSingleDevices = (uint)m_virtualDeviceManager.GetNumberOfDaliSingleDevices();
+            nNumberOfDaliSingleDevices = (uint)m_virtualDeviceManager.GetNumberOfDaliSingleDevices();
 
             // calculate maximum numbers per DALI group
-            nMaxNumberOfDaliDevicesPerDaliGroup -= numberOfFreeDaliSingleDevices;
+            nMaxNumberOfDaliDevicesPerDaliGroup -= nNumberOfDaliSingleDevices;
 
             if (_daliGroup.InstanceNumber >= DaliConst.nINSTANCE_NUMBER_OFFSET_OF_DALI_GROUPS_WITH_REDUCED_DALI_DEVICES)
             {
