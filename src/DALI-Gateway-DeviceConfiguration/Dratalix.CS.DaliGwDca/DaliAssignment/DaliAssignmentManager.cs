@@ -1378,15 +1378,15 @@ namespace Dratalix.CS.DaliGwDca
             return String.Format(Dratalix.CS.DaliGwDca.Properties.Resources.sEvgBaseName);
         }
 
-        private void AssignRealDeviceOrCreateContainerToDaliGroup(IDaliGroup _daliGroup, IDaliRealDevice _realDevice, byte bShortAddressForRealDeviceContainer, bool _fUpdateCommissionigState)
+        private void AssignRealDeviceOrCreateContainerToDaliGroup(IDaliGroup _daliGroup, IDaliRealDevice _realDevice, byte _bShortAddressForRealDeviceContainer, bool _fUpdateCommissionigState)
         {
             // create real device container
-            _daliGroup.AssignRealDeviceOrCreateContainer(_realDevice, bShortAddressForRealDeviceContainer, CreateDaliRealDeviceContainer);
+            _daliGroup.AssignRealDeviceOrCreateContainer(_realDevice, _bShortAddressForRealDeviceContainer, CreateDaliRealDeviceContainer);
 
             // set attribute assigned short address
-            if (_realDevice.AssignedShortAddress != bShortAddressForRealDeviceContainer)
+            if (_realDevice.AssignedShortAddress != _bShortAddressForRealDeviceContainer)
             {
-                _realDevice.AssignedShortAddress = bShortAddressForRealDeviceContainer;
+                _realDevice.AssignedShortAddress = _bShortAddressForRealDeviceContainer;
             }
             
             // complete assignment
