@@ -2744,8 +2744,6 @@ namespace Dratalix.CS.DaliGwDca
 
         private List<byte> GetListOfUsedShortAddresses(byte _bShortAddress, Guid? _gnDaliRealDeviceID)
         {
-            byte bShortAddress = _bShortAddress;
-            
             // get list of real device container
             // collection for used short address
             List<byte> liUsedShortAddresses = new List<byte>();
@@ -2762,7 +2760,7 @@ namespace Dratalix.CS.DaliGwDca
                     {
                         byte bCurrentShortAddress = daliRealDeviceContainer.ShortAddress;
                         
-                        if (bCurrentShortAddress == bShortAddress)
+                        if (bCurrentShortAddress == _bShortAddress)
                         {
                             // no real DALI device in container => skip
                             if (daliRealDeviceContainer.DaliRealDevice == null)
