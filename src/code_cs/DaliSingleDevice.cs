@@ -41,7 +41,7 @@ namespace Dratalix.CS.DaliGwDca
         #region c'tors
 
         public DaliSingleDevice()
-            : this(string.Empty, false, 0xFFFFFFFF, 0x00, 0xFFFFFF, EnumDaliDeviceType.unknown, 0xFF, EnumDaliDeviceState.dsNotAssigned, EnumDaliDeviceCommissioningState.dcsNotCommissioned, false)
+            : this(string.Empty, false, DaliConst.nINSTANCE_NUMBER_INVALID, DaliConst.bETS_SHORT_ADDRESS_INVALID, DaliConst.nLONG_ADDRESS_INVALID, EnumDaliDeviceType.unknown, 0xFF, EnumDaliDeviceState.dsNotAssigned, EnumDaliDeviceCommissioningState.dcsNotCommissioned, false)
         {
         }
 
@@ -49,7 +49,7 @@ namespace Dratalix.CS.DaliGwDca
                                 EnumDaliDeviceType _eDaliDeviceType, byte _bDaliSubType, 
                                 EnumDaliDeviceState _eState, EnumDaliDeviceCommissioningState _eCommissioningState,
                                 bool _fIsSelected)
-            : this(_sName, _fError, _nInstanceNumber, _bShortAddress, 0xFFFFFF, _eDaliDeviceType, _bDaliSubType,
+            : this(_sName, _fError, _nInstanceNumber, _bShortAddress, DaliConst.nLONG_ADDRESS_INVALID, _eDaliDeviceType, _bDaliSubType,
                    _eState, _eCommissioningState, _fIsSelected)
         {
         }

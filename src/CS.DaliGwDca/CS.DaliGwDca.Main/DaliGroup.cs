@@ -96,7 +96,7 @@ namespace Dratalix.CS.DaliGwDca
         /// <summary>
         /// Initializes a new instance of the <see cref="DaliGroup"/> class.
         /// </summary>
-        public DaliGroup() : this(string.Empty, false, 0xFFFFFFFF, 0x00, 0xFFFFFF, 0x00, EnumDaliDeviceState.dsNotAssigned, EnumDaliDeviceCommissioningState.dcsNotCommissioned, false) { }
+        public DaliGroup() : this(string.Empty, false, DaliConst.nINSTANCE_NUMBER_INVALID, DaliConst.bETS_SHORT_ADDRESS_INVALID, DaliConst.nLONG_ADDRESS_INVALID, 0x00, EnumDaliDeviceState.dsNotAssigned, EnumDaliDeviceCommissioningState.dcsNotCommissioned, false) { }
 
 
         /// <summary>
@@ -112,7 +112,7 @@ namespace Dratalix.CS.DaliGwDca
         
         public DaliGroup(string _sName, bool _fError, uint _nInstanceNumber, EnumDaliGroupType _eDaliGroupType, EnumDaliDeviceState _eState, 
             EnumDaliDeviceCommissioningState _eCommissioningState, bool _fIsSelected) 
-            : this(_sName, _fError, _nInstanceNumber, 0x00, 0xFFFFFF, _eDaliGroupType, _eState, _eCommissioningState, _fIsSelected)
+            : this(_sName, _fError, _nInstanceNumber, DaliConst.bETS_SHORT_ADDRESS_INVALID, DaliConst.nLONG_ADDRESS_INVALID, _eDaliGroupType, _eState, _eCommissioningState, _fIsSelected)
         {
         }
 
