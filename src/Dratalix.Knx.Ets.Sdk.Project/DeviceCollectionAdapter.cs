@@ -105,8 +105,7 @@ namespace Dratalix.Knx.Ets.Sdk.Project
         /// <param name="device">The device.</param>
         public void  Delete(Knx.Ets.Sdk.Project.IDevice device)
         {
-            global::Knx.Ets.Sdk.Project.Device c = ((DeviceAdapter)device).RawObject;
-            m_deviceCollection.Delete(c);
+            m_deviceCollection.Delete(((DeviceAdapter)device).RawObject);
         }
 
         /// <summary>Deletes the specified devices.</summary>
