@@ -272,17 +272,17 @@ namespace Dratalix.CS.DaliGwDca
         /// <returns> List of all devices from eTS. </returns>
         public IEnumerable<IDevice> GetAllDevicesFromEts()
         {
-            IEnumerable<IDevice> _liDevices = null;
+            IEnumerable<IDevice> liDevices = null;
             if (m_liDevices != null)
             {
-                _liDevices = m_liDevices;
+                liDevices = m_liDevices;
             }
             else
             {
-                _liDevices = GetAllDevicesFromEtsProject(m_project);
+                liDevices = GetAllDevicesFromEtsProject(m_project);
             }
 
-            return _liDevices;
+            return liDevices;
         }
 
         /// <summary> Get a list of all devices from the cache. </summary>
@@ -307,8 +307,8 @@ namespace Dratalix.CS.DaliGwDca
         /// <summary> Read list of all devices. </summary>
         public void DoLoadDevicesFromEtsProject(Dictionary<ushort, HashSet<ulong>> _dicSupportedHWTypesForManufacturer)
         {
-            IEnumerable<IDevice> _liDevices = this.GetAllDevicesFromEts();
-            m_devicesCache.DoLoadDevicesFromDevicesList(_liDevices,
+            IEnumerable<IDevice> liDevices = this.GetAllDevicesFromEts();
+            m_devicesCache.DoLoadDevicesFromDevicesList(liDevices,
                                                         _dicSupportedHWTypesForManufacturer);
         }
 
@@ -316,8 +316,8 @@ namespace Dratalix.CS.DaliGwDca
         public bool DoLoadDevicesFromEtsProjectSync(Dictionary<ushort, HashSet<ulong>> _dicSupportedHWTypesForManufacturer,
                                                     Func<int,Object,bool> _fncReportProgress)
         {
-            IEnumerable<IDevice> _liDevices = this.GetAllDevicesFromEts();
-            return m_devicesCache.DoLoadDevicesFromDevicesListSync(_liDevices,
+            IEnumerable<IDevice> liDevices = this.GetAllDevicesFromEts();
+            return m_devicesCache.DoLoadDevicesFromDevicesListSync(liDevices,
                                                                    _dicSupportedHWTypesForManufacturer,
                                                                    _fncReportProgress);
         }
@@ -449,13 +449,13 @@ namespace Dratalix.CS.DaliGwDca
 
             _liCSDevices.Clear();
 
-            foreach (ICSDevice _csDevice in this.GetDevicesFromCache())
+            foreach (ICSDevice csDevice in this.GetDevicesFromCache())
             {
 
-                if (_csDevice.IsMatchDevice(_fnIsSelected, _enStates))
+                if (csDevice.IsMatchDevice(_fnIsSelected, _enStates))
                 {
-                    _liDevices.Add(_csDevice.Device);
-                    _liCSDevices.Add(_csDevice);
+                    _liDevices.Add(csDevice.Device);
+                    _liCSDevices.Add(csDevice);
                     iCount++;
                 }
             }
@@ -495,17 +495,17 @@ namespace Dratalix.CS.DaliGwDca
                     liCollectedDeviceTypesToCheck = new List<ulong>();
                 }
 
-                foreach (ICSDevice _csDevice in _liDevicesToCheck)
+                foreach (ICSDevice csDevice in _liDevicesToCheck)
                 {
-                    if (_csDevice.IsMatchDevice(_fnIsSelected, _enStates))
+                    if (csDevice.IsMatchDevice(_fnIsSelected, _enStates))
                     {
                         bool fTakeDevice = true;
                         if (_fDifferentDevicesOnly && liCollectedDeviceTypesToCheck != null)
                         {
-                            ulong enDeviceType = _csDevice.Info.HardwareTypeAsLong;
-                            if (!liCollectedDeviceTypesToCheck.Contains(enDeviceType))
+                            ulong lHardwareType = csDevice.Info.HardwareTypeAsLong;
+                            if (!liCollectedDeviceTypesToCheck.Contains(lHardwareType))
                             {
-                                liCollectedDeviceTypesToCheck.Add(enDeviceType);
+                                liCollectedDeviceTypesToCheck.Add(lHardwareType);
                             }
                             else
                             {
@@ -514,7 +514,7 @@ namespace Dratalix.CS.DaliGwDca
                         }
                         if (fTakeDevice)
                         {
-                            _liFoundDevices.Add(_csDevice);
+                            _liFoundDevices.Add(csDevice);
                         }
 
                         iCount++;
@@ -552,36 +552,36 @@ namespace Dratalix.CS.DaliGwDca
                 return false;
             }
 
-            bool _fIsSupported = true;
+            bool fIsSupported = true;
 
-            bool _fHasIndividualAddress = _device.IndividualAddress != null
+            bool fHasIndividualAddress = _device.IndividualAddress != null
                                           || CSDeviceManager.IsIndividualAddressParked(_device);
 
-            if (_fnCheckIndividualAddress != null && !_fHasIndividualAddress)
+            if (_fnCheckIndividualAddress != null && !fHasIndividualAddress)
             {
-                _fIsSupported = false;
+                fIsSupported = false;
             }
 
 
             if (_hsManufacturerIds != null)
             {
-                ushort? _nullWManufacturerId = CSDevice.GetManufacturerIdFromProductDataBaseOfDevice(_device);
-                if (_nullWManufacturerId != null && !_hsManufacturerIds.Contains(_nullWManufacturerId.Value))
+                ushort? nullWManufacturerId = CSDevice.GetManufacturerIdFromProductDataBaseOfDevice(_device);
+                if (nullWManufacturerId != null && !_hsManufacturerIds.Contains(nullWManufacturerId.Value))
                 {
-                    _fIsSupported = false;
+                    fIsSupported = false;
                 }
             }
 
             if (_hsHWTypes != null)
             {
-                ulong _lHardwareType = CSDeviceManager.GetHardwareType(_device);
-                if (!_hsHWTypes.Contains(_lHardwareType))
+                ulong lHardwareType = CSDeviceManager.GetHardwareType(_device);
+                if (!_hsHWTypes.Contains(lHardwareType))
                 {
-                    _fIsSupported = false;
+                    fIsSupported = false;
                 }
             }
 
-            return _fIsSupported;
+            return fIsSupported;
         }
 
         /// <summary> Determines whether individual address is parked. </summary>
@@ -592,13 +592,13 @@ namespace Dratalix.CS.DaliGwDca
                 return false;
             }
 
-            bool _fHasIndividualAddress = false;
+            bool fIsParked = false;
             if (_device.IndividualAddress == null && _device.Line != null)
             {
-                _fHasIndividualAddress = true;
+                fIsParked = true;
             }
 
-            return _fHasIndividualAddress;
+            return fIsParked;
         }
 
         /// <summary> Count selected devices from the cache. </summary>
@@ -609,9 +609,9 @@ namespace Dratalix.CS.DaliGwDca
                         new StackFrame().GetMethod().Name);
 
             int iCount = 0;
-            foreach (ICSDevice _csDevice in this.GetDevicesFromCache())
+            foreach (ICSDevice csDevice in this.GetDevicesFromCache())
             {
-                if (_csDevice.IsMatchDevice(_fnIsSelected: true,
+                if (csDevice.IsMatchDevice(_fnIsSelected: true,
                                             _enStates: null))
                 {
                     iCount++;
@@ -694,12 +694,12 @@ namespace Dratalix.CS.DaliGwDca
                         GetType().Name,
                         new StackFrame().GetMethod().Name);
 
-            bool _fHasDevice = false;
-            foreach (ICSDevice _csDevice in this.GetDevicesFromCache())
+            bool fHasDevice = false;
+            foreach (ICSDevice csDevice in this.GetDevicesFromCache())
             {
-                if (_csDevice.IsMatchDevice(_fnIsSelected, _enStates))
+                if (csDevice.IsMatchDevice(_fnIsSelected, _enStates))
                 {
-                    _fHasDevice = true;
+                    fHasDevice = true;
                     break;
                 }
             }
@@ -708,7 +708,7 @@ namespace Dratalix.CS.DaliGwDca
                         GetType().Name,
                         new StackFrame().GetMethod().Name);
 
-            return _fHasDevice;
+            return fHasDevice;
         }
 
         /// <summary> Query if there is a selected device with specified states in the list. </summary>
@@ -721,9 +721,9 @@ namespace Dratalix.CS.DaliGwDca
             bool hasDevice = false;
             if (_liDevices != null)
             {
-                foreach (ICSDevice _csDevice in _liDevices)
+                foreach (ICSDevice csDevice in _liDevices)
                 {
-                    if (_csDevice.IsMatchDevice(_fnIsSelected, _enStates))
+                    if (csDevice.IsMatchDevice(_fnIsSelected, _enStates))
                     {
                         hasDevice = true;
                         break;
@@ -745,41 +745,41 @@ namespace Dratalix.CS.DaliGwDca
         /// <summary> Gets the hardware type array. </summary>
         public static byte[] GetHardwareTypeArray(IDevice _device)
         {
-            byte[] _hardwareType = new byte[6];
+            byte[] baHardwareType = new byte[6];
 
-            bool _fHasFoundParam = false;
-            foreach (IParameterInstanceRef _isParam in _device.ParameterInstanceRefs)
+            bool fHasFoundParam = false;
+            foreach (IParameterInstanceRef parameterInstanceRef in _device.ParameterInstanceRefs)
             {
-                if (_isParam.ParameterRef.Parameter is IPropertyParameter)
+                if (parameterInstanceRef.ParameterRef.Parameter is IPropertyParameter)
                 {
-                    IPropertyParameter _isProtParam = _isParam.ParameterRef.Parameter as IPropertyParameter;
-                    if (_isProtParam.ObjectIndex == 0 && _isProtParam.PropertyId == 78)
+                    IPropertyParameter propertyParameter = parameterInstanceRef.ParameterRef.Parameter as IPropertyParameter;
+                    if (propertyParameter.ObjectIndex == 0 && propertyParameter.PropertyId == CSPropertyAccessDevice.bPID_HARDWARE_TYPE)
                     {
-                        if (_isParam.IsActive && _isParam.ParameterRef.Parameter.ParameterType is IParameterTypeRestriction)
+                        if (parameterInstanceRef.IsActive && parameterInstanceRef.ParameterRef.Parameter.ParameterType is IParameterTypeRestriction)
                         {
-                            IParameterTypeRestriction _isParamRest = _isParam.ParameterRef.Parameter.ParameterType as IParameterTypeRestriction;
-                            if (_isParamRest.BaseType == BaseTypes.BinaryValue)
+                            IParameterTypeRestriction typeRestriction = parameterInstanceRef.ParameterRef.Parameter.ParameterType as IParameterTypeRestriction;
+                            if (typeRestriction.BaseType == BaseTypes.BinaryValue)
                             {
-                                foreach (ITypeRestrictionEnumeration _isEnum in _isParamRest.Enumerations)
+                                foreach (ITypeRestrictionEnumeration restrictionEnumeration in typeRestriction.Enumerations)
                                 {
-                                    if (_isEnum.Value == (uint)_isParam.Value)
+                                    if (restrictionEnumeration.Value == (uint)parameterInstanceRef.Value)
                                     {
-                                        _hardwareType = _isEnum.BinaryValue;
-                                        _fHasFoundParam = true;
+                                        baHardwareType = restrictionEnumeration.BinaryValue;
+                                        fHasFoundParam = true;
                                         break;
                                     }
                                 }
                             }
                         }
 
-                        if (_fHasFoundParam)
+                        if (fHasFoundParam)
                         {
                             break;
                         }
                     }
                 }
             }
-            return _hardwareType;
+            return baHardwareType;
         }
 
         /// <summary> Check and update device state. </summary>
@@ -803,17 +803,17 @@ namespace Dratalix.CS.DaliGwDca
             EnumDeviceState enState = EnumDeviceState.dsUnknown;
             _csDevice.SetDeviceState(enState);
 
-            IInterfaceObjectDevice _ioDevice = _csDevice.GetInterfaceObjectDevice(_fncDoCancel);
-            if (_ioDevice == null)
+            IInterfaceObjectDevice ioDevice = _csDevice.GetInterfaceObjectDevice(_fncDoCancel);
+            if (ioDevice == null)
             {
                 return;
             }
 
-            ushort? _nullWVersion = 0;
-            if (_nullWVersion != null && CSInterfaceObject.IsValidVersion(_nullWVersion.Value))
+            ushort? nullWVersion = 0;
+            if (nullWVersion != null && CSInterfaceObject.IsValidVersion(nullWVersion.Value))
             {
-                EnumDeviceState enTempState = CSDevice.GetDeviceStateFromInterfaceObjectDevice(_ioDevice,
-                                                                                               _nullWVersion.Value);
+                EnumDeviceState enTempState = CSDevice.GetDeviceStateFromInterfaceObjectDevice(ioDevice,
+                                                                                               nullWVersion.Value);
 
                 if (enTempState == EnumDeviceState.dsUpdate)
                 {
@@ -840,19 +840,19 @@ namespace Dratalix.CS.DaliGwDca
         /// <summary> Gets the area address from the individual address. </summary>
         public static ushort GetAreaAddress(ushort _wIndividualAddress)
         {
-            return (ushort)(_wIndividualAddress & 61440);
+            return (ushort)(_wIndividualAddress & DaliGwConst.wMASK_AREA_ADDRESS);
         }
 
         /// <summary> Gets the line address from the individual address. </summary>
         public static ushort GetLineAddress(ushort _wIndividualAddress)
         {
-            return (ushort)(_wIndividualAddress & 3840);
+            return (ushort)(_wIndividualAddress & DaliGwConst.wMASK_LINE_ADDRESS);
         }
 
         /// <summary> Gets the device address from the individual address. </summary>
         public static ushort GetDeviceAddress(ushort _wIndividualAddress)
         {
-            return (ushort)(_wIndividualAddress & 255);
+            return (ushort)(_wIndividualAddress & DaliGwConst.wMASK_DEVICE_ADDRESS);
         }
 
         /// <summary> Determine max usable apdu length to target device. </summary>
@@ -864,8 +864,8 @@ namespace Dratalix.CS.DaliGwDca
         /// <summary> Determine max usable apdu length to target device. </summary>
         private static int DetermineMaxUsableApduLengthToDevice(IProject _project, IDevice _device)
         {
-            ushort _wLineAddressSrc = 0;
-            ushort _wAreaAddressSrc = 0;
+            ushort wLineAddressSrc = 0;
+            ushort wAreaAddressSrc = 0;
             int iApduLengthController = int.MaxValue;
             int iApduLengthA_AddressZero = int.MaxValue;
             int iApduLengthA_AddressZero_KL_AddressUnequal_Zero = int.MaxValue;
@@ -875,93 +875,93 @@ namespace Dratalix.CS.DaliGwDca
             int iApduLengthA_AddressUnequal_Zero_L_AddressZero = int.MaxValue;
 
 
-            ushort _wLineAddressDest = 0;
-            ushort _wAreaAddressDest = 0;
+            ushort wLineAddressDest = 0;
+            ushort wAreaAddressDest = 0;
             int iApduLengthL = int.MaxValue;
             int iApduLengthA_AddressZero_KL = int.MaxValue;
 
-            using (INetworkManagement _networkManagement = _project.Root.CreateNetworkManagement())
+            using (INetworkManagement networkManagement = _project.Root.CreateNetworkManagement())
             {
-                ILocalGatewayConfiguration _localGatewayConfiguration = _networkManagement.LocalGatewayConfiguration;
-                ushort _wIndividualAddressController = _localGatewayConfiguration.IndividualAddress;
+                ILocalGatewayConfiguration localGatewayConfiguration = networkManagement.LocalGatewayConfiguration;
+                ushort wIndividualAddressController = localGatewayConfiguration.IndividualAddress;
 
-                _wLineAddressSrc = CSDeviceManager.GetLineAddress(_wIndividualAddressController);
-                _wAreaAddressSrc = CSDeviceManager.GetAreaAddress(_wIndividualAddressController);
+                wLineAddressSrc = CSDeviceManager.GetLineAddress(wIndividualAddressController);
+                wAreaAddressSrc = CSDeviceManager.GetAreaAddress(wIndividualAddressController);
 
-                iApduLengthController = _localGatewayConfiguration.ApduLength;
+                iApduLengthController = localGatewayConfiguration.ApduLength;
             }
 
 
             if (_device.IndividualAddress != null)
             {
-                ushort _wIndividualAddress = _device.IndividualAddress.Value;
-                _wLineAddressDest = CSDeviceManager.GetLineAddress(_wIndividualAddress);
-                _wAreaAddressDest = CSDeviceManager.GetAreaAddress(_wIndividualAddress);
+                ushort wIndividualAddress = _device.IndividualAddress.Value;
+                wLineAddressDest = CSDeviceManager.GetLineAddress(wIndividualAddress);
+                wAreaAddressDest = CSDeviceManager.GetAreaAddress(wIndividualAddress);
             }
 
 
-            IDeviceCollection _filteredDeviceCollection = CSDeviceManager.GetAllDevicesFromEtsProject(_project);
-            if (_filteredDeviceCollection != null)
-            foreach (IDevice f in _filteredDeviceCollection)
+            IDeviceCollection filteredDeviceCollection = CSDeviceManager.GetAllDevicesFromEtsProject(_project);
+            if (filteredDeviceCollection != null)
+            foreach (IDevice device in filteredDeviceCollection)
             {
-                if (!f.IsCoupler)
+                if (!device.IsCoupler)
                 {
                     continue;
                 }
 
-                if (f.IndividualAddress != null)
+                if (device.IndividualAddress != null)
                 {
-                    if (CSDeviceManager.GetAreaAddress(f.IndividualAddress.Value) == _wAreaAddressSrc &&
-                        CSDeviceManager.GetLineAddress(f.IndividualAddress.Value) == _wLineAddressSrc)
+                    if (CSDeviceManager.GetAreaAddress(device.IndividualAddress.Value) == wAreaAddressSrc &&
+                        CSDeviceManager.GetLineAddress(device.IndividualAddress.Value) == wLineAddressSrc)
                     {
-                        if (CSDeviceManager.GetDeviceAddress(f.IndividualAddress.Value) == 0)
+                        if (CSDeviceManager.GetDeviceAddress(device.IndividualAddress.Value) == 0)
                         {
-                            iApduLengthA_AddressZero = f.MaxRoutingApduLength;
+                            iApduLengthA_AddressZero = device.MaxRoutingApduLength;
                         }
                         else
                         {
-                            iApduLengthA_AddressZero_KL_AddressUnequal_Zero = Math.Min(iApduLengthA_AddressZero_KL_AddressUnequal_Zero, f.MaxRoutingApduLength);
+                            iApduLengthA_AddressZero_KL_AddressUnequal_Zero = Math.Min(iApduLengthA_AddressZero_KL_AddressUnequal_Zero, device.MaxRoutingApduLength);
                         }
                     }
 
 
-                    if (CSDeviceManager.GetAreaAddress(f.IndividualAddress.Value) == _wAreaAddressSrc)
+                    if (CSDeviceManager.GetAreaAddress(device.IndividualAddress.Value) == wAreaAddressSrc)
                     {
-                        if (CSDeviceManager.GetLineAddress(f.IndividualAddress.Value) == 0 &&
-                            CSDeviceManager.GetDeviceAddress(f.IndividualAddress.Value) == 0)
+                        if (CSDeviceManager.GetLineAddress(device.IndividualAddress.Value) == 0 &&
+                            CSDeviceManager.GetDeviceAddress(device.IndividualAddress.Value) == 0)
                         {
-                            iApduLengthL_AddressZero = f.MaxRoutingApduLength;
+                            iApduLengthL_AddressZero = device.MaxRoutingApduLength;
                         }
-                        else if (CSDeviceManager.GetLineAddress(f.IndividualAddress.Value) == 0)
+                        else if (CSDeviceManager.GetLineAddress(device.IndividualAddress.Value) == 0)
                         {
-                            iApduLengthL_AddressZero_A_KL_AddressUnequal_Zero = Math.Min(iApduLengthL_AddressZero_A_KL_AddressUnequal_Zero, f.MaxRoutingApduLength);
+                            iApduLengthL_AddressZero_A_KL_AddressUnequal_Zero = Math.Min(iApduLengthL_AddressZero_A_KL_AddressUnequal_Zero, device.MaxRoutingApduLength);
                         }
                     }
 
 
-                    if (CSDeviceManager.GetAreaAddress(f.IndividualAddress.Value) == _wAreaAddressDest)
+                    if (CSDeviceManager.GetAreaAddress(device.IndividualAddress.Value) == wAreaAddressDest)
                     {
-                        if (CSDeviceManager.GetLineAddress(f.IndividualAddress.Value) == 0 &&
-                            CSDeviceManager.GetDeviceAddress(f.IndividualAddress.Value) == 0)
+                        if (CSDeviceManager.GetLineAddress(device.IndividualAddress.Value) == 0 &&
+                            CSDeviceManager.GetDeviceAddress(device.IndividualAddress.Value) == 0)
                         {
-                            iApduLengthA_AddressZero_L_AddressZero_A_KL_AddressUnequal_Zero = f.MaxRoutingApduLength;
+                            iApduLengthA_AddressZero_L_AddressZero_A_KL_AddressUnequal_Zero = device.MaxRoutingApduLength;
                         }
-                        else if (CSDeviceManager.GetLineAddress(f.IndividualAddress.Value) == 0)
+                        else if (CSDeviceManager.GetLineAddress(device.IndividualAddress.Value) == 0)
                         {
-                            iApduLengthA_AddressUnequal_Zero_L_AddressZero = Math.Min(iApduLengthA_AddressUnequal_Zero_L_AddressZero, f.MaxRoutingApduLength);
+                            iApduLengthA_AddressUnequal_Zero_L_AddressZero = Math.Min(iApduLengthA_AddressUnequal_Zero_L_AddressZero, device.MaxRoutingApduLength);
                         }
                     }
 
-                    if (CSDeviceManager.GetAreaAddress(f.IndividualAddress.Value) == _wAreaAddressDest &&
-                        CSDeviceManager.GetLineAddress(f.IndividualAddress.Value) == _wLineAddressDest)
+                    if (CSDeviceManager.GetAreaAddress(device.IndividualAddress.Value) == wAreaAddressDest &&
+                        CSDeviceManager.GetLineAddress(device.IndividualAddress.Value) == wLineAddressDest)
                     {
-                        if (CSDeviceManager.GetDeviceAddress(f.IndividualAddress.Value) == 0)
+                        if (CSDeviceManager.GetDeviceAddress(device.IndividualAddress.Value) == 0)
                         {
-                            iApduLengthL = f.MaxRoutingApduLength;
+                            iApduLengthL = device.MaxRoutingApduLength;
                         }
                         else
                         {
-                            iApduLengthA_AddressZero_KL = Math.Min(iApduLengthA_AddressZero_KL, f.MaxRoutingApduLength);
+                            iApduLengthA_AddressZero_KL = Math.Min(iApduLengthA_AddressZero_KL, device.MaxRoutingApduLength);
                         }
                     }
                 }
@@ -976,18 +976,18 @@ namespace Dratalix.CS.DaliGwDca
             int[] arrResultCaseAreaSrcUnequalAreaDestAndAreaDestEqualZero = new int[] { iApduLengthL_AddressZero, iApduLengthA_AddressZero_L_AddressZero_A_KL_AddressUnequal_Zero };
 
             lstMinimumResult.AddRange(arrResultCaseAreaSrcEuqalAreaDestAndLineSrcEqualLineDest);
-            if (_wAreaAddressSrc == _wAreaAddressDest && _wLineAddressSrc != _wLineAddressDest)
+            if (wAreaAddressSrc == wAreaAddressDest && wLineAddressSrc != wLineAddressDest)
             {
                 lstMinimumResult.AddRange(arrResultCaseAreaSrcEuqalAreaDestAndLineSrcUnequalLineDest);
             }
 
-            if (_wAreaAddressSrc != _wAreaAddressDest)
+            if (wAreaAddressSrc != wAreaAddressDest)
             {
                 lstMinimumResult.AddRange(arrResultCaseAreaSrcEuqalAreaDestAndLineSrcUnequalLineDest);
                 lstMinimumResult.AddRange(arrResultCaseAreaSrcUnequalAreaDestAndAreaDestEqualZero);
             }
 
-            int iMaxApduLength = Math.Max(CSHelper.Min(lstMinimumResult), 15);
+            int iMaxApduLength = Math.Max(CSHelper.Min(lstMinimumResult), DaliGwConst.nMIN_APDU_LENGTH);
             return iMaxApduLength;
         }
         #endregion KNX-Telegramm helper functions
