@@ -201,8 +201,8 @@ namespace Dratalix.CS.DaliGwDca {
         /// <param name="_baseDevice"></param>
         /// <returns></returns>
         public override bool Equals(object _baseDevice) {
-            DaliBaseDevice boolTmp = _baseDevice as DaliBaseDevice;
-            return boolTmp != null && EqualityComparer<Guid>.Default.Equals(ID, boolTmp.ID);
+            DaliBaseDevice daliBaseDevice = _baseDevice as DaliBaseDevice;
+            return daliBaseDevice != null && EqualityComparer<Guid>.Default.Equals(ID, daliBaseDevice.ID);
         }
 
         /// <summary>
