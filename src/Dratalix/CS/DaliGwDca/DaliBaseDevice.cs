@@ -223,10 +223,8 @@ namespace Dratalix.CS.DaliGwDca {
         /// <returns>True, wenn das Matching zu dem Filter passt</returns>
         public bool IsMatchDaliDevice(bool? _fnIsSelected, EnumDaliDeviceState? _enState, EnumDaliDeviceCommissioningState? _enCommissioningState) {
             bool fRet = true;
-            bool fTmp;
 
-            fTmp = IsSelected;
-            if (_fnIsSelected.HasValue == true && _fnIsSelected.Value != fTmp) {
+            if (_fnIsSelected.HasValue == true && _fnIsSelected.Value != IsSelected) {
                 fRet = false;
             }
             if (_enState.HasValue == true && _enState.Value != State) {
