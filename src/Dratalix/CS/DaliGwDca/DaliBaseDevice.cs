@@ -140,7 +140,7 @@ namespace Dratalix.CS.DaliGwDca {
         /// DaliBaseDevice
         /// </summary>
         public DaliBaseDevice()
-            : this(string.Empty, false, UInt32.MaxValue, 0, 0x00FFFFFF, EnumDaliDeviceState.dsNotAssigned, EnumDaliDeviceCommissioningState.dcsNotCommissioned, false) {
+            : this(string.Empty, false, UInt32.MaxValue, 0, DaliConst.nLONG_ADDRESS_INVALID, EnumDaliDeviceState.dsNotAssigned, EnumDaliDeviceCommissioningState.dcsNotCommissioned, false) {
         }
 
         /// <summary>
