@@ -62,7 +62,7 @@ namespace Dratalix.CS.DaliGwDca {
         /// <returns></returns>
         private static Assembly GetAssemblyByName(string _sAssemblyName) {
             return AppDomain.CurrentDomain.GetAssemblies().
-                  SingleOrDefault(assemblyTmp => assemblyTmp.GetName().Name == _sAssemblyName);
+                  SingleOrDefault(assembly => assembly.GetName().Name == _sAssemblyName);
         }
 
         /// <summary>
@@ -72,7 +72,7 @@ namespace Dratalix.CS.DaliGwDca {
         /// <returns></returns>
         private static AssemblyName GetReferencedAssemblyNameByName(string _sReferencedAssemblyName) {
             return Assembly.GetExecutingAssembly().GetReferencedAssemblies().
-                  SingleOrDefault(assemblyNameTmp => assemblyNameTmp.Name == _sReferencedAssemblyName);
+                  SingleOrDefault(assemblyName => assemblyName.Name == _sReferencedAssemblyName);
         }
     }
 }
