@@ -87,7 +87,7 @@ namespace Dratalix.CS.DaliGwDca
 
         public List<IParameterInstanceRef> GetAllActiveParameterInstanceRefsWithTag()
         {
-            List<IParameterInstanceRef> sResult = new List<IParameterInstanceRef>();
+            List<IParameterInstanceRef> liResult = new List<IParameterInstanceRef>();
 
             foreach (IParameterInstanceRef pir in Device.ActiveParameterInstanceRefs)
             {
@@ -98,10 +98,10 @@ namespace Dratalix.CS.DaliGwDca
                 if (nParaId == 0)
                     continue;
 
-                sResult.Add(pir);
+                liResult.Add(pir);
             }
 
-            return sResult;
+            return liResult;
         }
 
         public uint GetParaIdOfFirstModuleParameterInstanceRefWithValidParaId(IModuleInstance _moduleInstance)
