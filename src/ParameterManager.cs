@@ -594,7 +594,7 @@ namespace Dratalix.CS.DaliGwDca
 
             if ((_pir != null) && CheckParameterTypeNumber(_pir.ParameterRef.Parameter.ParameterType, NumberTypes.UnsignedInt, 8))
             {
-                if ((int?)GetParameterValueUInt08(_pir) != (int)_bValue)
+                if (GetParameterValueUInt08(_pir) != _bValue)
                     _pir.Value = _bValue;
                 fResult = true;
             }
