@@ -234,12 +234,12 @@ namespace Dratalix.CS.DaliGwDca
 
                 uint iNumDaliScenes = parameterDaliScenes.Count;
 
-                for (uint _nDaliSceneNumber = 1; _nDaliSceneNumber <= iNumDaliScenes; _nDaliSceneNumber++) {
+                for (uint nDaliSceneNumber = 1; nDaliSceneNumber <= iNumDaliScenes; nDaliSceneNumber++) {
                     if (_worker.CancellationPending) {
                         break;
                     }
 
-                    IDeviceParameterDaliScene parameterDaliScene = parameterDaliScenes.GetDaliScene(_nDaliSceneNumber);
+                    IDeviceParameterDaliScene parameterDaliScene = parameterDaliScenes.GetDaliScene(nDaliSceneNumber);
                     IDaliScene daliScene = ReadParametersFromEtsAndCreateDaliScene(parameterDaliScene);
 
                     _liDaliScenes.Add(daliScene);
