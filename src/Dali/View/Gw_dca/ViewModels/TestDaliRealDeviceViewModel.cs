@@ -772,15 +772,15 @@ namespace Dratalix.CS.DaliGwDca.ViewModels
 
         private Nullable<EnumColourType> GetColourTypeFromDaliColourType(EnumDaliColourType _eDaliColourType)
         {
-            Nullable<EnumColourType> enDaliColourType = null;
+            Nullable<EnumColourType> enColourType = null;
 
             if (_eDaliColourType == EnumDaliColourType.Rgb)
-                enDaliColourType = EnumColourType.Rgb;
+                enColourType = EnumColourType.Rgb;
 
             else if (_eDaliColourType == EnumDaliColourType.Rgbw)
-                enDaliColourType = EnumColourType.Rgbw;
+                enColourType = EnumColourType.Rgbw;
 
-            return enDaliColourType;
+            return enColourType;
         }
 
         /// <summary>
