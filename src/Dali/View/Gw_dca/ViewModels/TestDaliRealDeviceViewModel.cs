@@ -509,7 +509,7 @@ namespace Dratalix.CS.DaliGwDca.ViewModels
             _colItemsLightOutputValues.Add(comboBoxItem);
 
             // Add all items for 0.409 to 100 %
-            while ((bTagContent = (Byte)(bTagContent + 1)) < 0xFE)
+            while ((bTagContent = (Byte)(bTagContent + 1)) < DaliConst.bARC_POWER_LEVEL_MAX)
             {
                 Double dbLightOutput = DaliHelper.CalcLightOutputFromArcPowerLevel(bTagContent);
                 sContent = String.Format((bTagContent >= 170) /* 170 (-> 10 % LightOutput) --> e ^ (  (AB - 1)/ 18.11125 ) */
@@ -520,7 +520,7 @@ namespace Dratalix.CS.DaliGwDca.ViewModels
 
             // Add item for 100 %
             sContent = String.Format("{0:F1} %", 100);
-            bTagContent = 0xFE;
+            bTagContent = DaliConst.bARC_POWER_LEVEL_MAX;
             comboBoxItem = new ComboBoxImageItemObject(-1, imageSource, null, sContent, bTagContent);
             _colItemsLightOutputValues.Add(comboBoxItem);
         }
