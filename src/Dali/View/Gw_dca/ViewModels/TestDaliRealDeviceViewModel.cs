@@ -944,7 +944,7 @@ namespace Dratalix.CS.DaliGwDca.ViewModels
         private Byte PurgeMaskValue(Byte _bValue)
         {
             Byte bNewValue = _bValue;
-            if (_bValue == 0xFF)
+            if (_bValue == DaliConst.bMASK)
                 bNewValue = (Byte)(_bValue - 1);
             return bNewValue;
         }
