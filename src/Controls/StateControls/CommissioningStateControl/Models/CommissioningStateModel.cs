@@ -22,7 +22,7 @@ namespace Dratalix.CS.DaliGwDca.Controls.StateControls
         {
             get
             {
-                return eCommissioningState;
+                return m_eCommissioningState;
             }
             set
             {
@@ -32,7 +32,7 @@ namespace Dratalix.CS.DaliGwDca.Controls.StateControls
         #endregion
 
         #region private data members
-        private EnumCommissioningState eCommissioningState;
+        private EnumCommissioningState m_eCommissioningState;
         #endregion
 
         public CommissioningStateModel()
@@ -48,9 +48,9 @@ namespace Dratalix.CS.DaliGwDca.Controls.StateControls
 
         private void SetCommissioningState(EnumCommissioningState _eCommissioningState)
         {
-            if (_eCommissioningState != eCommissioningState)
+            if (_eCommissioningState != m_eCommissioningState)
             {
-                eCommissioningState = _eCommissioningState;
+                m_eCommissioningState = _eCommissioningState;
                 RaisePropertyChanged(sPROPERTY_NAME_COMMISSIONING_STATE);
             }
         }
