@@ -212,14 +212,14 @@ namespace Dratalix.CS.Controls.ColorPicker.ViewModels
         private Brush GetTextColorBrushFromBackgroundColor(Color _clBackground)
         {
             Color cWhite = Colors.White;
-            Color cBlack = Colors.Black;
+            Color cText = Colors.Black;
 
-            if (ColorUtil.CalcContrast(cBlack, _clBackground) < 6)
+            if (ColorUtil.CalcContrast(cText, _clBackground) < 6)
             {
-                cBlack = cWhite;
+                cText = cWhite;
             }
 
-            return (new SolidColorBrush(cBlack));
+            return (new SolidColorBrush(cText));
         }
 
         private void OnOpenDropDown_Clicked()
