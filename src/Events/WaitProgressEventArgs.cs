@@ -23,9 +23,9 @@ namespace Dratalix.CS.DaliGwDca.Events
         #endregion
 
         #region Constructor / Destructor
-        public WaitProgressEventArgs(int _nRemainingActivationDurationInSeconds)
+        public WaitProgressEventArgs(int _nRemainingTimeToWaitInSeconds)
         {
-            m_nRemainingTimeToWaitInSeconds = _nRemainingActivationDurationInSeconds;
+            m_nRemainingTimeToWaitInSeconds = _nRemainingTimeToWaitInSeconds;
         }
         #endregion
     }
