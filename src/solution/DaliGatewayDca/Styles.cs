@@ -24,28 +24,28 @@ namespace Dratalix.CS.DaliGwDca
             document.Styles.AddStyle("TextNormalBoldCentered", "TextNormalBold").ParagraphFormat.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Center;
 
             style = document.Styles.AddStyle("Text1", "Normal");
-            style.Font.Size = (Unit)14;
+            style.Font.Size = 14;
             style.ParagraphFormat.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Left;
-            document.Styles.AddStyle("Text2", "Text1").Font.Size = (Unit)11;
+            document.Styles.AddStyle("Text2", "Text1").Font.Size = 11;
 
             document.Styles.AddStyle("TextBold1", "Text1").Font.Bold = true;
             document.Styles.AddStyle("TextBold2", "Text2").Font.Bold = true;
 
             var styleTextSpaced1 = document.Styles.AddStyle("TextSpaced1", "Text1");
-            styleTextSpaced1.ParagraphFormat.SpaceBefore = (Unit)3;
-            styleTextSpaced1.ParagraphFormat.SpaceAfter = (Unit)3;
+            styleTextSpaced1.ParagraphFormat.SpaceBefore = 3;
+            styleTextSpaced1.ParagraphFormat.SpaceAfter = 3;
 
             var styleTextSpaced2 = document.Styles.AddStyle("TextSpaced2", "Text2");
-            styleTextSpaced2.ParagraphFormat.SpaceBefore = (Unit)3;
-            styleTextSpaced2.ParagraphFormat.SpaceAfter = (Unit)3;
+            styleTextSpaced2.ParagraphFormat.SpaceBefore = 3;
+            styleTextSpaced2.ParagraphFormat.SpaceAfter = 3;
 
             var styleTextBoldSpaced1 = document.Styles.AddStyle("TextBoldSpaced1", "TextBold1");
-            styleTextBoldSpaced1.ParagraphFormat.SpaceBefore = (Unit)3;
-            styleTextBoldSpaced1.ParagraphFormat.SpaceAfter = (Unit)3;
+            styleTextBoldSpaced1.ParagraphFormat.SpaceBefore = 3;
+            styleTextBoldSpaced1.ParagraphFormat.SpaceAfter = 3;
 
             var styleTextBoldSpaced2 = document.Styles.AddStyle("TextBoldSpaced2", "TextBold2");
-            styleTextBoldSpaced2.ParagraphFormat.SpaceBefore = (Unit)3;
-            styleTextBoldSpaced2.ParagraphFormat.SpaceAfter = (Unit)3;
+            styleTextBoldSpaced2.ParagraphFormat.SpaceBefore = 3;
+            styleTextBoldSpaced2.ParagraphFormat.SpaceAfter = 3;
 
 
             // Heading1 to Heading9 are predefined styles with an outline level. An outline level
@@ -56,8 +56,8 @@ namespace Dratalix.CS.DaliGwDca
             style.Font.Size = 16;
             style.Font.Bold = true;
             style.ParagraphFormat.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Center;
-            style.ParagraphFormat.SpaceBefore = (Unit)6;
-            style.ParagraphFormat.SpaceAfter = (Unit)6;
+            style.ParagraphFormat.SpaceBefore = 6;
+            style.ParagraphFormat.SpaceAfter = 6;
             style.ParagraphFormat.KeepWithNext = true;
 
             var styleHeader2 = document.Styles.AddStyle("Heading2", "Heading1");
@@ -70,7 +70,7 @@ namespace Dratalix.CS.DaliGwDca
             styleHeader3.ParagraphFormat.SpaceBefore = 12;
 
             style = document.Styles.AddStyle("Legend", "Heading2");
-            style.ParagraphFormat.SpaceBefore = (Unit)18;
+            style.ParagraphFormat.SpaceBefore = 18;
 
             // Add a right aligned tab stop to the predefined style Header
             document.Styles["Header"]
