@@ -140,7 +140,7 @@ namespace Dratalix.CS.DaliGwDca {
         /// DaliBaseDevice
         /// </summary>
         public DaliBaseDevice()
-            : this(string.Empty, false, UInt32.MaxValue, 0, 0x00FFFFFF, EnumDaliDeviceState.dsNotAssigned, EnumDaliDeviceCommissioningState.dcsNotCommissioned, false) {
+            : this(string.Empty, false, UInt32.MaxValue, 0, DaliConst.nLONG_ADDRESS_INVALID, EnumDaliDeviceState.dsNotAssigned, EnumDaliDeviceCommissioningState.dcsNotCommissioned, false) {
         }
 
         /// <summary>
@@ -201,8 +201,8 @@ namespace Dratalix.CS.DaliGwDca {
         /// <param name="_baseDevice"></param>
         /// <returns></returns>
         public override bool Equals(object _baseDevice) {
-            DaliBaseDevice boolTmp = _baseDevice as DaliBaseDevice;
-            return boolTmp != null && EqualityComparer<Guid>.Default.Equals(ID, boolTmp.ID);
+            DaliBaseDevice daliBaseDevice = _baseDevice as DaliBaseDevice;
+            return daliBaseDevice != null && EqualityComparer<Guid>.Default.Equals(ID, daliBaseDevice.ID);
         }
 
         /// <summary>
@@ -223,10 +223,8 @@ namespace Dratalix.CS.DaliGwDca {
         /// <returns>True, wenn das Matching zu dem Filter passt</returns>
         public bool IsMatchDaliDevice(bool? _fnIsSelected, EnumDaliDeviceState? _enState, EnumDaliDeviceCommissioningState? _enCommissioningState) {
             bool fRet = true;
-            bool fTmp;
 
-            fTmp = IsSelected;
-            if (_fnIsSelected.HasValue == true && _fnIsSelected.Value != fTmp) {
+            if (_fnIsSelected.HasValue == true && _fnIsSelected.Value != IsSelected) {
                 fRet = false;
             }
             if (_enState.HasValue == true && _enState.Value != State) {

@@ -509,7 +509,7 @@ namespace Dratalix.CS.DaliGwDca.ViewModels
             _colItemsLightOutputValues.Add(comboBoxItem);
 
             // Add all items for 0.409 to 100 %
-            while ((bTagContent = (Byte)(bTagContent + 1)) < 0xFE)
+            while ((bTagContent = (Byte)(bTagContent + 1)) < DaliConst.bARC_POWER_LEVEL_MAX)
             {
                 Double dbLightOutput = DaliHelper.CalcLightOutputFromArcPowerLevel(bTagContent);
                 sContent = String.Format((bTagContent >= 170) /* 170 (-> 10 % LightOutput) --> e ^ (  (AB - 1)/ 18.11125 ) */
@@ -520,7 +520,7 @@ namespace Dratalix.CS.DaliGwDca.ViewModels
 
             // Add item for 100 %
             sContent = String.Format("{0:F1} %", 100);
-            bTagContent = 0xFE;
+            bTagContent = DaliConst.bARC_POWER_LEVEL_MAX;
             comboBoxItem = new ComboBoxImageItemObject(-1, imageSource, null, sContent, bTagContent);
             _colItemsLightOutputValues.Add(comboBoxItem);
         }
@@ -772,15 +772,15 @@ namespace Dratalix.CS.DaliGwDca.ViewModels
 
         private Nullable<EnumColourType> GetColourTypeFromDaliColourType(EnumDaliColourType _eDaliColourType)
         {
-            Nullable<EnumColourType> enDaliColourType = null;
+            Nullable<EnumColourType> enColourType = null;
 
             if (_eDaliColourType == EnumDaliColourType.Rgb)
-                enDaliColourType = EnumColourType.Rgb;
+                enColourType = EnumColourType.Rgb;
 
             else if (_eDaliColourType == EnumDaliColourType.Rgbw)
-                enDaliColourType = EnumColourType.Rgbw;
+                enColourType = EnumColourType.Rgbw;
 
-            return enDaliColourType;
+            return enColourType;
         }
 
         /// <summary>
@@ -944,7 +944,7 @@ namespace Dratalix.CS.DaliGwDca.ViewModels
         private Byte PurgeMaskValue(Byte _bValue)
         {
             Byte bNewValue = _bValue;
-            if (_bValue == 0xFF)
+            if (_bValue == DaliConst.bMASK)
                 bNewValue = (Byte)(_bValue - 1);
             return bNewValue;
         }
