@@ -9,7 +9,7 @@ namespace Dratalix.CS.DaliGwDca.Exceptions
     public class EtsDatabaseParameterExcpetion : Exception
     {
         #region Definitions.
-        public const string sFORMAT_INVALID_ENUM_VALUE = "ETS database parameter corrupt. [Parameter id: '{0}'; Module id: '{1}']";
+        public const string sFORMAT_ETS_DATABASE_PARAMETER_CORRUPT = "ETS database parameter corrupt. [Parameter id: '{0}'; Module id: '{1}']";
         #endregion
 
         #region Member variables.
@@ -34,7 +34,7 @@ namespace Dratalix.CS.DaliGwDca.Exceptions
             {
                 sModuleId = _moduleInstance.Id;
             }
-            this.m_sMessage = string.Format(sFORMAT_INVALID_ENUM_VALUE, _nParaId, sModuleId);
+            this.m_sMessage = string.Format(sFORMAT_ETS_DATABASE_PARAMETER_CORRUPT, _nParaId, sModuleId);
         }
         #endregion
     }
