@@ -43,7 +43,7 @@ namespace Dratalix.CS.DaliGwDca.ViewModels
     #region MEMBER VARIABLES
 
     protected ILogger m_log;
-    protected IDocumentManager m_documentMamager;
+    protected IDocumentManager m_documentManager;
 
     private bool m_fCanBeApplyedCreateConfigDocumentation;
     #endregion // MEMBER VARIABLES
@@ -69,13 +69,13 @@ namespace Dratalix.CS.DaliGwDca.ViewModels
 
 
       this.m_log = _log;
-      this.m_documentMamager = _documentManager;
+      this.m_documentManager = _documentManager;
 
       this.m_fCanBeApplyedCreateConfigDocumentation = true;
 
 
 
-      this.m_documentMamager.Init();
+      this.m_documentManager.Init();
 
       this.CommandCreateConfigDocumentation = new RelayCommand(
       (exec) =>
@@ -129,16 +129,16 @@ namespace Dratalix.CS.DaliGwDca.ViewModels
       ShowDebugMsg("Create config documentation clicked!");
 
       SaveFileDialog pdfFileDialog = new SaveFileDialog();
-      pdfFileDialog.FileName = m_documentMamager.GetDefaultFileName();
+      pdfFileDialog.FileName = m_documentManager.GetDefaultFileName();
       pdfFileDialog.DefaultExt = ".pdf";
-      pdfFileDialog.Filter = m_documentMamager.GetFileFilter();
+      pdfFileDialog.Filter = m_documentManager.GetFileFilter();
 
       bool? fResult = pdfFileDialog.ShowDialog();
 
       if (fResult == true)
       {
         string filename = pdfFileDialog.FileName;
-        m_documentMamager.CreateAndSaveDocument(filename);
+        m_documentManager.CreateAndSaveDocument(filename);
       }
     }
     #endregion // CLICKED METHODS
