@@ -20,9 +20,9 @@ namespace Dratalix.CS.DaliGwDca.Views
         /// <summary>
         /// Constructor.
         /// </summary>
-        public TestAllDaliDevicesView() : this(null, null, EnumDaliSystem.Dali1)
+        public TestAllDaliDevicesView()
         {
-
+            this.InitializeComponent();
         }
 
         /// <summary>

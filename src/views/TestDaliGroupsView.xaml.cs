@@ -21,9 +21,9 @@ namespace Dratalix.CS.DaliGwDca.Views
         /// <summary>
         /// Constructor.
         /// </summary>
-        public TestDaliGroupsView() : this(null, null, EnumDaliSystem.Dali1, null)
+        public TestDaliGroupsView()
         {
-
+            this.InitializeComponent();
         }
 
         /// <summary>

@@ -20,9 +20,9 @@ namespace Dratalix.CS.DaliGwDca.Views
         /// <summary>
         /// Constructor.
         /// </summary>
-        public TestDaliRealDevicesView() : this(null, null, EnumDaliSystem.Dali1, null)
+        public TestDaliRealDevicesView()
         {
-
+            this.InitializeComponent();
         }
 
         /// <summary>

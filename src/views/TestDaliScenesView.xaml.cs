@@ -20,9 +20,9 @@ namespace Dratalix.CS.DaliGwDca.Views
         /// <summary>
         /// Constructor.
         /// </summary>
-        public TestDaliScenesView() : this(null, null, EnumDaliSystem.Dali1, null)
+        public TestDaliScenesView()
         {
-
+            this.InitializeComponent();
         }
 
         /// <summary>

@@ -17,14 +17,10 @@ namespace Dratalix.CS.DaliGwDca.Views
 
         #region Constructors
 
-        public TestDaliSingleDevicesView() : this
-            (
-                  null
-                , null
-                , EnumDaliSystem.Dali1
-                , null
-            )
-        { ; }
+        public TestDaliSingleDevicesView()
+        {
+            this.InitializeComponent();
+        }
 
         /// <summary>
         /// Initializes a new instance of the <see cref="TestDaliSingleDevicesView"/> class.
