@@ -330,9 +330,9 @@ namespace Dratalix.CS.DaliGwDca
             {
                 byte[] bytes = BitConverter.GetBytes((uint)(_nnRawValue)); // AARRGGBB
 
-                byte R = bytes.ElementAt(1);
-                byte G = bytes.ElementAt(2);
-                byte B = bytes.ElementAt(3);
+                byte R = bytes.ElementAt(2);
+                byte G = bytes.ElementAt(1);
+                byte B = bytes.ElementAt(0);
 
                 ccolorResult = Color.FromRgb(R, G, B);
             }
@@ -347,7 +347,7 @@ namespace Dratalix.CS.DaliGwDca
             byte G = _clValue.G;
             byte B = _clValue.B;
 
-            return BitConverter.ToUInt32(new byte[] { A, R, G, B }, 0); // AARRGGBB
+            return BitConverter.ToUInt32(new byte[] { B, G, R, A }, 0); // AARRGGBB
         }
 
         private ColorHSV ConvertRawValueToColorHSV(uint? _nnRawValue)
